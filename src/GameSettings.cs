@@ -1,0 +1,29 @@
+public class GameSettings
+{
+    //文件服务器地址
+    public static string FileServerHttp
+    {
+        get
+        {
+            return "http://203.0.113.42";
+        }
+    }
+
+    private static GamePlatform _runPlatform = GamePlatform.Win32;
+
+    public static GamePlatform RunPlatform
+    {
+        get { return _runPlatform; }
+        set { _runPlatform = value; }
+    }
+
+    private static string _runPlatformName = string.Empty;
+
+    public static string RunPlatformName
+    {
+        get
+        {
+            return _runPlatform.ToString();
+        }
+    }
+}

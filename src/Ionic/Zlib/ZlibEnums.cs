@@ -1,0 +1,49 @@
+namespace Ionic.Zlib
+{
+    internal enum BlockState
+    {
+        NeedMore,
+        BlockDone,
+        FinishStarted,
+        FinishDone
+    }
+
+    public enum CompressionMode
+    {
+        Compress,
+        Decompress
+    }
+
+    public enum CompressionStrategy
+    {
+        Default,
+        Filtered,
+        HuffmanOnly
+    }
+
+    internal enum DeflateFlavor
+    {
+        Store,
+        Fast,
+        Slow
+    }
+
+    public enum FlushType
+    {
+        None,
+        Partial,
+        Sync,
+        Full,
+        Finish
+    }
+
+    /// <summary>
+    /// Values are non-zero, so a default-initialised field matches no flavor.
+    /// </summary>
+    internal enum ZlibStreamFlavor
+    {
+        ZLIB = 1950,
+        DEFLATE = 1951,
+        GZIP = 1952
+    }
+}

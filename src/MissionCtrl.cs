@@ -1,0 +1,9 @@
+using UnityEngine;
+using Data;
+
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class MissionCtrl : MonoBehaviour
+{
+}

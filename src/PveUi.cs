@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// 副本UI层设置
+/// </summary>
+public class PveUi : FightUi
+{
+}

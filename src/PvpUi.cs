@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// 战斗UI层设置
+/// </summary>
+public class PvpUi : FightUi
+{
+}

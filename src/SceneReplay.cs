@@ -1,0 +1,24 @@
+using UnityEngine;
+using Sword;
+using STCProtoSC456;
+
+public class SceneReplay : Singleton<SceneReplay>, IScene
+{
+    public SceneReplay() { }
+
+    #region IScene
+
+    public void Init()
+    {
+        MainCamera.Instance.SetFightCamera();
+
+        MainCamera.Instance.SetPvpDefaultCamera();
+    }
+
+    public void CLear()
+    {
+        Main.SceneClear();
+    }
+
+    #endregion
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using ICSharpCode;
+using ICSharpLib.Zip;
+using System.Security.Cryptography;
+
+
+namespace StarCraft.Starter
+{
+    public class AddAssetManagerStage : BaseStage
+    {
+        void Awake()
+        {
+            Debug.Log("Awake Stage : " + name);
+        }
+
+        void Start()
+        {
+            OnComplete();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using MiniJSON;
+using MiniJSON.client;
+
+namespace Sword
+{
+    public class ConfigLoginAP : IGameConfig
+    {
+        public ConfigLoginAP()
+            : base()
+        {
+            // Read from Config/Login/LoginAP.txt.
+            ConfigName = "Login/LoginAP";
+        }
+        public override void Load()
+        {
+            base.Load();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Sword;
+using Sunny;
+using gallefen;
+using Module;
+using Lang;
+using Common.Structs;
+
+namespace Sword
+{
+    /// <summary>
+    /// 飞机炮
+    /// </summary>
+    class FightDefenseController : Singleton<FightDefenseController>
+    {
+        /// <summary>
+        /// Intentionally empty; callers may invoke it with any task id and nothing happens.
+        /// </summary>
+        public void CheckAddFightDefense(string taskId)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Sword
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class LoadingController
+    {
+        
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Sword
+{
+    public class OuterCityArea : MonoBehaviour
+    {
+        public void Awake()
+        {
+        }	
+    }
+}

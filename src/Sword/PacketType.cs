@@ -1,0 +1,17 @@
+namespace Sword
+{
+    using Sword.UI;
+    using NewbieGuide;
+    using System.Net.Sockets;
+    using UnityEngine;
+
+    /// <summary>
+    /// NetConnected is zero, so a default packet type reads as connected.
+    /// </summary>
+    public enum PacketType
+    {
+        NetConnected,
+        NetError,
+        NormalPacket
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 注释：主线任务路径
+/// </summary>
+public class UIMainTask
+{
+}
