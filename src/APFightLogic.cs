@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Sword;
-using SwordUI;
 
 /// <summary>
 /// Fight logic for the Galaxy scene. The fight stays in preparing until the first deploy, then

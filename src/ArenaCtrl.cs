@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Multiple_Scroll_View;
 using UnityEngine;
 using Sword;
 

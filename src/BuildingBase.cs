@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Sword;
-using wProtobuf;
-using Sword.Activation;
 
 /// <summary>
 /// Scene component for one placed building: drag placement, selection, the upgrade lifecycle driven

@@ -1,5 +1,3 @@
-using Snake.Zip;
-using GarnoRex.Common;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

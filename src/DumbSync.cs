@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Seldenor.VectorGraphics;
 using Seldenor.Pathfinding;
 
 using Sword;

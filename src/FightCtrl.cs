@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Sword;
-using Sword.NetWork;
 
 /// <summary>
 /// Single battle controller: instance is non-null only while a fight scene is alive, and every

@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.ResMgr;
 using Sword;
-using Sword.GuideModel;
-using Sword.Struct;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Seldenor.VectorGraphics;
 using Seldenor.Pathfinding;
 
 using Sword;

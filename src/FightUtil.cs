@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Seldenor.VectorGraphics;
 using Seldenor.Pathfinding;
 
 using Sword;

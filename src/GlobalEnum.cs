@@ -239,13 +239,6 @@ public enum ExpenseType : byte
     RMB,
 }
 
-public enum SoldierCommandState
-{
-    WaitCommand,
-    Defense,
-    Attack
-}
-
 public enum FightType : byte
 {
     Pve = 0,

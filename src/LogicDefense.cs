@@ -3,7 +3,6 @@ using System.Collections;
 using Sword;
 using System.Collections.Generic;
 using System;
-using cn.sharesdk.unity3d;
 
 /// <summary>
 /// Defense stage: attackers spawn from one deploy point built in Init; the fight is scored by

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Astar.SaveData;
 using Sword;
-using LitJson;
 using UnityEngine;
 /// <summary>
 /// Static controller for the gift-code panel. The panel transform is cached in ckdRewardTr and is

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Astar.SaveData;
-using LitJson;
 
 public class LoginDiscounts
 {

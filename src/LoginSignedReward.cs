@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sword;
 using DG.Tweening;
-using com.game.module.core;
-using com.game;
-using Module.Log;
-using com.game.sound;
-using com.u3d.bases.debug;
-using com.game.module.lottery;
-using com.game.Public.Message;
 /// <summary>
 /// 登录系统签到奖励管理类
 /// </summary>

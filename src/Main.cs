@@ -5,12 +5,7 @@ using System.Collections.Generic;  //导入Dictionary的包
 using Sword;
 using NewbieGuide;
 using ProtoBuf;
-using Battle;
 
-using Net;
-using Rpc;
-using Logic_Rank;
-using Eastern;
 
 public class Main : SingletonComUpdate<Main>
 {

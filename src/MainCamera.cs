@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Sword;
 using System.Collections.Generic;
-using Google.ProtocolBuffers.Serialization.ProtoReader;
-using DRCSV;
 /// <summary>
 /// 平滑摄像机＋最小/最大缩放距离
 /// </summary>

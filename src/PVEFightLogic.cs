@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Sword;
-using Sword.GuideModel;
 
 /// <summary>
 /// Story-stage battle: runs the pre-battle scene and guide finger, counts down the fight, and plays

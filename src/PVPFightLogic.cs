@@ -6,7 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 
 using Sword;
-using Sword.GuideModel;
 
 /// <summary>
 /// Raid on another player: follows how much of the defender's b1006 resource has been plundered,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Sword;
-using Server;
 
 /// <summary>
 /// 封装PVE的4个战斗结果面板, 切换的方式只有如果配置了 title标签 也有总体的成功失败

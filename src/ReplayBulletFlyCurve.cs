@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using KXSGCodec;
 
 /// <summary>
 /// A bullet steered toward a moving target, along a curved or directional path.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using KXSGCodec;
 
 /// <summary>
 /// A bullet that homes on the target's current position at a constant speed.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sword;
-using STCProtoSC456;
 
 public class SceneReplay : Singleton<SceneReplay>, IScene
 {

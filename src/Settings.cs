@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Sword.GameSys;
 
 /// <summary>
 /// Settings panel driven through static entry points. One panel exists at a time; rootTr marks

@@ -9,6 +9,9 @@ public enum SoldierCommandState
 	Guard = 0,
 	MoveTo = 2,
 	Defense = 3,
+	WaitCommand = Guard,
+	Defend = Defense,
+	Expel = 4,
 }
 
 public class Soldier : FightUnit

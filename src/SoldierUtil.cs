@@ -1,5 +1,4 @@
 using UnityEngine;
-using DTO;
 using System.Collections.Generic;
 using Sword;
 using System;

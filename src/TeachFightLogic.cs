@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Garverio.Military.Proto;
 
 /// <summary>
 /// Tutorial battle whose defenders and attackers come from static config keyed by teachFightId

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Sword;
 
-public delegate void ScheduleCallback(object args);
-
 public class TimeManager : ComMonoUpdate
 {
 	private static int INDEX_START_FRAME=0;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
 using Sword;
-using Config;
-using Util;
 
 /// <summary>
 /// 士兵页面

@@ -1,4 +1,3 @@
-using GarnoRex.Common;
 using System.Collections;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System;
 using DG.Tweening;
-using UnityEngine.EventSystems;
 
 
 public class UILoginReward : MonoBehaviour {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Selleria.Protocol.Packet.Weapon;
-using Selleria.Protocol.Packet;
 
 /// <summary>
 /// Prefab paths, UI node names and scene paths for the weapon screens, plus the click table for the

@@ -1,6 +1,4 @@
 using Sword;
-using DTO;
-using SBC;
 using UnityEngine;
 
 /// <summary>

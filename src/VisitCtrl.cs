@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Sword;
-using LC.Struct;
 
 public class VisitCtrl : MonoBehaviour
 {

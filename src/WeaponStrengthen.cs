@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Selleria.Protocol.Packet.Weapon;
-using Selleria.Protocol.Packet;
 
 /// <summary>
 /// Lists owned add-ons of one unit category, or the warehouse, six per page, and opens the upgrade

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Selleria.Protocol.Packet.Weapon;
-using Selleria.Protocol.Packet;
 
 /// <summary>
 /// Dialog for one add-on showing current and next-level stats and the experience cost, and sending

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using NewbieGuide;
 using UnityEngine;
-using Project.LuaSerializer;
 
 namespace NewbieGuide
 {

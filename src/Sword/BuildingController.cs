@@ -1,5 +1,4 @@
 using System;
-using Cross;
 using System.Collections.Generic;
 
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading;
 using System.Collections.Generic;
 using UnityEngine;
-using processor;
 
 namespace Sword{
 	/// <summary>

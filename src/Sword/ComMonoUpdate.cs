@@ -1,4 +1,3 @@
-using EventDispatch;
 using UnityEngine;
 
 namespace Sword

@@ -1,4 +1,3 @@
-using MiniJSON.client;
 using MiniJSON;
 
 namespace Sword

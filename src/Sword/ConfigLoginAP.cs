@@ -1,5 +1,4 @@
 using MiniJSON;
-using MiniJSON.client;
 
 namespace Sword
 {

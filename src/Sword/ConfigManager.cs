@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sword;
 using MiniJSON;
-using client;
 using System.Collections;
 using Sword;
 namespace Sword

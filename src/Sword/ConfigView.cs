@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MiniJSON.client;
 using MiniJSON;
 
 namespace Sword

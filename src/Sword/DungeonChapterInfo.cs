@@ -1,4 +1,3 @@
-using JALNENORGalaxy;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Proto;
-using gallefen;
 namespace Sword
 {
     public class DungeonController

@@ -1,4 +1,3 @@
-using JALNENORGalaxy;
 using MiniJSON;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,5 @@
 using UnityEngine;
 using Sword;
-using Sunny;
-using gallefen;
-using Module;
-using Lang;
-using Common.Structs;
 
 namespace Sword
 {

@@ -1,13 +1,5 @@
 using UnityEngine;
-using Sunny;
-using Logic;
-using Common.Structs;
-using Net;
-using Lang;
-using Module;
-using Proto;
 using DG.Tweening;
-using gallefen;
 
 namespace Sword
 {

@@ -1,10 +1,4 @@
-using Common.Structs;
-using Proto;
-using Net;
-using Common.Variables;
 using UnityEngine;
-using Common;
-using gallefen;
 
 namespace Sword
 {

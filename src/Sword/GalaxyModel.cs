@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using DG.Tweening;
-using Matrix;
 using Sword;
-using JALNENORGalaxy;
 
 namespace Sword
 {

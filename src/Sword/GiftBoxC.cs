@@ -1,7 +1,5 @@
-using DataCenter;
 using Sword;
 using UnityEngine;
-using Utils;
 using System.Collections.Generic;
 
 

@@ -1,9 +1,7 @@
-using DataCenter;
 using Sword;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Utils;
 
 namespace Sword
 {

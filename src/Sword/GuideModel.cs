@@ -1,6 +1,5 @@
 namespace Sword
 {
-using ClientServerCommon;
 using System.Collections.Generic;
 using UnityEngine;
 

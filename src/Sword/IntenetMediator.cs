@@ -1,6 +1,5 @@
 namespace Sword
 {
-    using Sword.UI;
 
     /// <summary>
     /// Values are explicit with gaps at 1, 2 and 12; keep existing numbers when adding.

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts;
-using Assets.Scripts.Framework;
-using Assets.Scripts.Event;
 
 
 namespace Sword
 {
-    public delegate void InvokerHandler(object arg);
     
     /// <summary>
     /// A RepeatTime of -1 repeats forever, and 0 or 1 both run once.

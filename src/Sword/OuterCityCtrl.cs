@@ -1,6 +1,5 @@
 namespace Sword
 {
-    using GameEnum;
     using UnityEngine;
     using System;
     using System.Collections.Generic;

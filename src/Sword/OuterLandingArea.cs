@@ -1,4 +1,3 @@
-using GameEnum;
 using UnityEngine;
 
 namespace Sword

@@ -1,6 +1,5 @@
 namespace Sword
 {
-    using GameEnum;
     using UnityEngine;
 
     /// 外観の建物

@@ -1,4 +1,3 @@
-using DataCenter;
 using Sword;
 using UnityEngine;
 

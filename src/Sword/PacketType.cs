@@ -1,6 +1,5 @@
 namespace Sword
 {
-    using Sword.UI;
     using NewbieGuide;
     using System.Net.Sockets;
     using UnityEngine;

@@ -1,4 +1,3 @@
-using Moonlight.Client;
 using UnityEngine;
 
 namespace Sword

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Sword;
 using System;
-using StarCraft.Pattern;
-using STCProtoSC456;
 
 namespace Sword
 {

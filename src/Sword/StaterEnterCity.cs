@@ -1,6 +1,5 @@
 using Sword;
 using UnityEngine;
-using client;
 
 namespace Sword
 {

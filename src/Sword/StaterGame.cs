@@ -1,5 +1,4 @@
 using Sword;
-using SDK;
 
 namespace Sword
 {

@@ -1,8 +1,6 @@
 using ProtoBuf;
-using ClientServerCommon;
 using System.Collections.Generic;
 using System.Linq;
-using Snake.Tween;
 
 namespace Sword
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Snake.UGUI;
 using System;
-using Snake.Tween;
 
 
 namespace Sword

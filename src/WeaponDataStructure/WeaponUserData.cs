@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 
-using com.game.module.core;
 
 
 namespace WeaponDataStructure

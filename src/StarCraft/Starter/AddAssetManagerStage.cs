@@ -1,6 +1,4 @@
 using UnityEngine;
-using ICSharpCode;
-using ICSharpLib.Zip;
 using System.Security.Cryptography;
 
 

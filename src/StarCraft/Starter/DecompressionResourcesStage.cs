@@ -5,8 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
-using ICSharpCode;
-using ICSharpLib.Zip;
 using System.Security;
 using Sword;
 
