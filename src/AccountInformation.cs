@@ -172,8 +172,8 @@ public class AccountInformation : MonoBehaviour
         // The input is seeded with the current nickname, so the confirm handler rejects it
         // unchanged until the player edits it.
         myui2 = UIManager.InstantiateToParent(NICHNAME_UI_PATH, "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel", "NickName").gameObject;
-        this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = Singleton<UserData>.Instance.Nickname;
-        this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().onChange.Add(new EventDelegate(this, "OnNameChange"));
+        myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = Singleton<UserData>.Instance.Nickname;
+        myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().onChange.Add(new EventDelegate(this, "OnNameChange"));
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui2.transform.Find("changenamerandon")), changenamerandon_callback);
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui2.transform.Find("no")), changenamecancel_callback);
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui2.transform.Find("yes")), changenamecertain2_callback);
@@ -211,21 +211,21 @@ public class AccountInformation : MonoBehaviour
         // top rank, so dashes are shown in place of targets.
         if (RankInfo.GetJunGong(nextRankLevel) == 0)
         {
-            this.myui3.transform.Find("bg2/nextrank").GetComponent<UILabel>().text = "最高等级";
-            this.myui3.transform.Find("bg2/currank").GetComponent<UILabel>().text = string.Format("{0} / {1}", Singleton<UserData>.Instance.Jungong, "-----");
-            this.myui3.transform.Find("bg2/nextluoduo").GetComponent<UILabel>().text = "---";
-            this.myui3.transform.Find("bg2/nextrankvalue").GetComponent<UILabel>().text = "---";
+            myui3.transform.Find("bg2/nextrank").GetComponent<UILabel>().text = "最高等级";
+            myui3.transform.Find("bg2/currank").GetComponent<UILabel>().text = string.Format("{0} / {1}", Singleton<UserData>.Instance.Jungong, "-----");
+            myui3.transform.Find("bg2/nextluoduo").GetComponent<UILabel>().text = "---";
+            myui3.transform.Find("bg2/nextrankvalue").GetComponent<UILabel>().text = "---";
         }
         else
         {
-            this.myui3.transform.Find("bg2/nextrank").GetComponent<UILabel>().text = RankInfo.GetNameByLevel(nextRankLevel);
-            this.myui3.transform.Find("bg2/currank").GetComponent<UILabel>().text = string.Format("{0} / {1}", Singleton<UserData>.Instance.Jungong, RankInfo.GetJunGong(nextRankLevel));
-            this.myui3.transform.Find("bg2/nextluoduo").GetComponent<UILabel>().text = RankInfo.GetExtraRewardByLevel(nextRankLevel).ToString() + "%";
-            this.myui3.transform.Find("bg2/nextrankvalue").GetComponent<UILabel>().text = RankInfo.GetJungongByLevel(nextRankLevel).ToString();
+            myui3.transform.Find("bg2/nextrank").GetComponent<UILabel>().text = RankInfo.GetNameByLevel(nextRankLevel);
+            myui3.transform.Find("bg2/currank").GetComponent<UILabel>().text = string.Format("{0} / {1}", Singleton<UserData>.Instance.Jungong, RankInfo.GetJunGong(nextRankLevel));
+            myui3.transform.Find("bg2/nextluoduo").GetComponent<UILabel>().text = RankInfo.GetExtraRewardByLevel(nextRankLevel).ToString() + "%";
+            myui3.transform.Find("bg2/nextrankvalue").GetComponent<UILabel>().text = RankInfo.GetJungongByLevel(nextRankLevel).ToString();
         }
-        this.myui3.transform.Find("bg2/curluoduo").GetComponent<UILabel>().text = RankInfo.GetExtraRewardByLevel(curRankLevel).ToString() + "%";
+        myui3.transform.Find("bg2/curluoduo").GetComponent<UILabel>().text = RankInfo.GetExtraRewardByLevel(curRankLevel).ToString() + "%";
         // The progress bar and the current bonus are filled in both branches.
-        this.myui3.transform.Find("bg2/Progress Bar").GetComponent<UISlider>().value = RankInfo.GetExpProgressByJungong(Singleton<UserData>.Instance.Jungong);
+        myui3.transform.Find("bg2/Progress Bar").GetComponent<UISlider>().value = RankInfo.GetExpProgressByJungong(Singleton<UserData>.Instance.Jungong);
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui3.transform.Find("bg2/btn_close")), rankcancel_callback);
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui3.transform.Find("bg2/nextlevel")), ranknextlevel_callback);
     }
@@ -239,7 +239,7 @@ public class AccountInformation : MonoBehaviour
         {
             return;
         }
-        string value = this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value;
+        string value = myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value;
         string aj = string.Empty;
         for (int j = 0; j < value.Length; j++)
         {
@@ -248,7 +248,7 @@ public class AccountInformation : MonoBehaviour
                 aj += value[j];
             }
         }
-        this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = aj;
+        myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = aj;
     }
 
     void changenamecertain2_callback(object args)
@@ -257,7 +257,7 @@ public class AccountInformation : MonoBehaviour
         {
             return;
         }
-        string value = this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value;
+        string value = myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value;
         // An empty name and an unchanged name are rejected on the client before any RPC is sent.
         if (value == string.Empty)
         {
@@ -270,7 +270,7 @@ public class AccountInformation : MonoBehaviour
             return;
         }
         List<object> aj = new List<object>() {
-      this.myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value
+      myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value
     };
         var arguments = aj;
         // The rename result arrives asynchronously through OnChangeNickname and OnNicknameChange.

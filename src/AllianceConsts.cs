@@ -29,6 +29,16 @@ public class AllianceConsts
 		List
 	}
 
+	/// <summary>
+	/// Join setting, in the order of LimitationList.
+	/// </summary>
+	public enum AllianceLimitation
+	{
+		FREE,
+		NEED_APPROVAL,
+		REJECT_ALL
+	}
+
 	public enum AlliancePackageStatus : byte
 	{
 		NotEnough,

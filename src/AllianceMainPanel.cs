@@ -88,7 +88,7 @@ public class AllianceMainPanel : MonoBehaviour
 		
 		// Sets curTabBtnTr before any tab switch, so the first ChangeTabBtnState call has a
 		// previous button to deselect.
-		this.ChangeTabBtnState(infoBtnTr);
+		ChangeTabBtnState(infoBtnTr);
 		
 		this.allianceRequests = requestListTr.gameObject.AddComponent<AllianceRequests>();
 		this.allianceMembers = memberListTr.gameObject.AddComponent<AllianceMembers>();

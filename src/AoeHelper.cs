@@ -16,7 +16,7 @@ public class AoeHelper
 	{
         LayerMask mask;
 
-        if (side == Side.ATTACK)
+        if (side == (int)Side.ATTACK)
         {
             if (attackType == AttackRangeType.GROUND_AIR)
             {
@@ -47,12 +47,12 @@ public class AoeHelper
             if (hitcollider.transform.parent != null)
             {
                 Soldier tempSoldier = hitcollider.transform.parent.GetComponent<Soldier>();
-                if (tempSoldier != null && tempSoldier.moveWay == moveway)
+                if (tempSoldier != null && (int)tempSoldier.moveWay == moveway)
                 {
                     continue;
                 }
 
-                if (tempSoldier != null && tempSoldier.side == side)
+                if (tempSoldier != null && (int)tempSoldier.side == side)
                 {
                     continue;
                 }

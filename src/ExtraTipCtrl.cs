@@ -19,6 +19,22 @@ public class ExtraTipCtrl : MonoBehaviour
 		ExtraTip.InitRankTipByLevel (ShowRankTipCb, lvl, isMore);
 	}
 
+	private static int lastRankLevel = -1;
+
+	/// <summary>
+	/// Shows the rank tip 3 seconds after the rank reached by jungong rises; the first call only
+	/// records the rank.
+	/// </summary>
+	public static void ShowExpJunGong(int exp, int jungong)
+	{
+		int rankLevel = RankInfo.GetLevelByJungong(jungong);
+		if (lastRankLevel >= 0 && lastRankLevel < rankLevel)
+		{
+			TimeManager.RunAfterTime(3f, RankTipByLevel, new List<object> { rankLevel, true });
+		}
+		lastRankLevel = rankLevel;
+	}
+
 	//vip升级
 	public static void ShowVipLevelUp(int VipLevel)
 	{

@@ -396,8 +396,8 @@ public class FightCtrl : MonoBehaviour
         Sword.Singleton<DungeonModel>.Instance.CurDungeon = null;
         // The scene type and backToHome are read before fightLogic is set to null below; reading
         // them later would throw.
-        Sword.SceneType sceneType = fightLogic.GetSceneType();
-        if (sceneType != Sword.SceneType.Galaxy)
+        SceneType sceneType = fightLogic.GetSceneType();
+        if (sceneType != SceneType.Galaxy)
         {
             Sword.Singleton<SceneGalaxy>.Instance.CurStarId = null;
         }
@@ -476,7 +476,7 @@ public class FightCtrl : MonoBehaviour
 
         if (backToHome)
         {
-            Sword.Singleton<SceneManager>.Instance.GoToScene(Sword.SceneType.MainCity);
+            Sword.Singleton<SceneManager>.Instance.GoToScene(SceneType.MainCity);
         }
         else
         {

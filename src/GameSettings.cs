@@ -5,7 +5,7 @@ public class GameSettings
     {
         get
         {
-            return "http://203.0.113.42";
+            return Config.fileServerURL;
         }
     }
 

@@ -217,7 +217,9 @@ public enum SoldierState
 	UnActive = 0,
 	Locked,
 	UnLocked,
-	Top
+	Top,
+	Active = UnLocked,
+	NotActive = Locked,
 }
 
 public enum CapacityType : byte
@@ -226,7 +228,18 @@ public enum CapacityType : byte
     Mineral,
     Gas,
     DarkMatter,
-    Population
+    Population,
+    MINERAL = Mineral,
+    GAS = Gas,
+    DARK = DarkMatter,
+    cash = Mineral,
+    mine = Gas,
+    dark = DarkMatter,
+    Army = Population,
+    CT_ArmyPopulation = Population,
+    Colony = Population,
+    FightPopulation = Population,
+    CONCENTRATED_TROOP = Population,
 }
 
 public enum ExpenseType : byte

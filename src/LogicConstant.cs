@@ -26,7 +26,9 @@ public enum FightStage : byte
     /// <summary>
     /// 战斗结束
     /// </summary>
-    end
+    end,
+    prepareEnd,
+    none = invalid,
 }
 
 public enum ShopBuildTypeKey
@@ -78,6 +80,7 @@ public enum StarcraftFundItemState : byte
     UnFinish = 0,
     Finished = 1,
     Picked = 2,
+    CannotPick = UnFinish,
 }
 
 public enum StarcraftFundState : byte
@@ -85,13 +88,15 @@ public enum StarcraftFundState : byte
     UnReach = 0,
     Canbuy = 1,
     Buyed = 2,
+    InValid = UnReach,
 }
 
 public enum MoveWay
 {
     None,
     MoveGround,
-    MoveAir
+    MoveAir,
+    MoveNull = None,
 
 }
 
@@ -170,6 +175,7 @@ public enum Side
 	/// </summary>
 	attackSide = 0,
 	defenseSide = 1,
+	ATTACK = attackSide,
 }
 
 /// <summary>
@@ -211,6 +217,7 @@ public enum MoveStatus
     /// 已停止
     /// </summary>
     STOPPED,
+    ARRIVED,
 }
 
 /// <summary>

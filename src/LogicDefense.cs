@@ -15,6 +15,7 @@ public class LogicDefense : FightLogic
 	private List<GameObject> deploysoldierpointlist = new List<GameObject>();
 	private Vector3 deployPos = new Vector3 (27, 0.2f, 37);
 	private float endPrepareTime;
+	private float onPrepareStartTime;
 	private bool IsStart;
 	public  LogicDefense (){}
 	
@@ -248,7 +249,7 @@ public class LogicDefense : FightLogic
 	{
 		string effectId = "e050";
 		
-		Transform effect = EffectManager.Play (effectId, null, soldier.transform.position + new Vector3 (0, 0.1f, 0), Quaternion.identity, Vector3.one, false);
+		GameObject effect = EffectManager.Play (effectId, null, soldier.transform.position + new Vector3 (0, 0.1f, 0), Quaternion.identity, Vector3.one, false);
 			if (soldier.side == Side.attackSide) {
 				attackSoldierAmount++;
 			}	

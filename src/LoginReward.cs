@@ -9,6 +9,11 @@ using UnityEngine;
 public class LoginReward : MonoBehaviour
 {
     /// <summary>
+    /// Parent path of the sign-in panels (UILoginReward.PATH_LOGINREWARD_SIGNED_PANEL).
+    /// </summary>
+    public const string URLROOT = UIPath.PATH_STRETCH_PANEL + "/";
+
+    /// <summary>
     /// Static handle to the panel; it survives hiding, so Active reuses it instead of building a
     /// second panel, and ClearUI destroys its object.
     /// </summary>

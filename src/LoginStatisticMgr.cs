@@ -14,7 +14,7 @@ class LoginStatisticMgr
     public static bool RecordOnOff = false;
     public static float RecordTime = 0;
 
-    public static string RecordURL = "http://203.0.113.10:7608/log_point/record/";
+    public static string RecordURL = Config.statisticsURL;
     public static string PlayerString = GetPlayerString();
     public static void RecordStep(RecordType type)
     {

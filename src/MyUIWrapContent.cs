@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameObjectUtil = Sword.GameObjectUtil;
 
 [AddComponentMenu("NGUI/Interaction/My Wrap Content")]
 public class MyUIWrapContent : MonoBehaviour

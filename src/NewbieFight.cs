@@ -400,7 +400,7 @@ public class NewbieFight : FightLogic
     /// <summary>
     /// Pops from deployManager without a count check, unlike LogicDefense.DeploySoldier.
     /// </summary>
-    public void DeployNewbieSoldier(string type, Vector2 soldierPos, SoldierCommandState state)
+    public void DeployNewbieSoldier(string type, Vector2 soldierPos, SoldierCommandState state = SoldierCommandState.Attack)
     {
         DeploySoldierData data = deployManager.PopSoldier(type);
 

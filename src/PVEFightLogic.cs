@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Sword;
+using static Sword.GuideModel;
 
 /// <summary>
 /// Story-stage battle: runs the pre-battle scene and guide finger, counts down the fight, and plays

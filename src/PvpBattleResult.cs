@@ -47,7 +47,7 @@ public class PvpBattleResult : MonoBehaviour
 
         public BattleResultBean(){}
         public BattleResultBean(bool isWin, int destryPercent, int crystal, int darkMatter, int gas, int junGong, 
-            float Rankadd, ArrayList usedSoldiers,int firstVictory,
+            float Rankadd, ArrayList usedSoldiers,int firstVictory = 0,
             int duringEvent = 0, List<object> items = null)
         {
             this.isWin = isWin;

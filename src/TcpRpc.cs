@@ -354,8 +354,25 @@ public class TcpRpc
         Rpc(RPC_TYPE_WEB_PROXY, webRpcData);
     }
 
-    public static void Call(int rpcId, object rpcData)
+    public static void Call(int rpcId, object rpcData = null)
     {
         Rpc(rpcId, rpcData);
+    }
+
+    /// <summary>
+    /// Alliance actions, numbered as RpcDispatch's RPC_SERVER_ALLIANCE_* requests.
+    /// </summary>
+    public enum ActionId
+    {
+        LeagueDismiss = RpcDispatch.RPC_SERVER_ALLIANCE_DISMISS,
+        LeagueQuit = RpcDispatch.RPC_SERVER_ALLIANCE_LEAVE,
+        LeagueKick = RpcDispatch.RPC_SERVER_ALLIANCE_KICK,
+        LeagueAppoint = RpcDispatch.RPC_SERVER_ALLIANCE_APPOINT,
+        AllianceApplyPresident = RpcDispatch.RPC_SERVER_ALLIANCE_APPLY_PRESIDENT,
+    }
+
+    public static void Call(ActionId actionId, object rpcData = null)
+    {
+        Rpc((int)actionId, rpcData);
     }
 }

@@ -310,7 +310,7 @@ public class TimeManager : ComMonoUpdate
 	/**
 	 * afterTime  在一段时间后运行,单位为秒
 	 */
-	public  static int RunAfterTime(float afterTime, ScheduleCallback callback, object args)
+	public  static int RunAfterTime(float afterTime, ScheduleCallback callback, object args = null)
 	{
 		// A negative delay still runs the callback, because fixTime makes a past start fire at
 		// once.
@@ -319,7 +319,7 @@ public class TimeManager : ComMonoUpdate
 	/**
 	 * afterFrame  在一段时间后运行,单位为帧
 	 */
-	public static int RunAfterFrame(int afterFrame, ScheduleCallback callback, object args)
+	public static int RunAfterFrame(int afterFrame, ScheduleCallback callback, object args = null)
 	{
 
 		return ScheduleFrame (Time.frameCount + afterFrame, 0, 1, callback, args);
@@ -337,7 +337,7 @@ public class TimeManager : ComMonoUpdate
 	/**
 	 * 每 intervalTime 秒运行一次,单位为秒
 	 */
-	public static int RunTimeEvery(float intervalTime, ScheduleCallback callback, object args)
+	public static int RunTimeEvery(float intervalTime, ScheduleCallback callback, object args = null)
 	{
 		UtilLog.LogSpecial ("RunTimeEvery");
 		// Start 0 is always in the past, so the callback runs right away and then every
@@ -349,13 +349,13 @@ public class TimeManager : ComMonoUpdate
 	/**
 	 * 每 interval 帧运行一次,单位为帧
 	 */
-	public static int RunFrameEvery(int interval, ScheduleCallback callback, object args)
+	public static int RunFrameEvery(int interval, ScheduleCallback callback, object args = null)
 	{
 		UtilLog.LogSpecial ("RunFrameEvery");
 		return ScheduleFrame (Time.frameCount, interval, -1, callback, args);
 	}
 
-	public static int RunAtNewDay(ScheduleCallback callback, object args)
+	public static int RunAtNewDay(ScheduleCallback callback, object args = null)
 	{
 		UtilLog.LogSpecial ("RunAtNewDay");
 		// Seconds until the next 0:00:00 by UtilTime; after that it repeats every 86400 seconds of

@@ -153,7 +153,7 @@ public class UIEventManager
 	/************* end ********************/
 	
 	
-	public static void RegisterClickEvent(string fullName,UIEventCallback callback,object args,int callCnt)
+	public static void RegisterClickEvent(string fullName,UIEventCallback callback,object args = null,int callCnt = -1)
 	{
 		RegisterEvent (fullName,EVENT_CLICK, callback, args, callCnt);
 	}

@@ -13,6 +13,10 @@ public class UIManager : MonoBehaviour
 	/// cached root object is destroyed.
 	/// </summary>
 	private static Transform rootTransform = null;
+
+	public const string PATH_UI_CAMERA = "/ALL_UI/UIRoot/Camera";
+	public const string PATH_UI_STRETCH_PANEL = UIPath.PATH_STRETCH_PANEL;
+	public const string ROOT_STRETCH_PANEL = UIPath.PATH_STRETCH_PANEL;
 	
 	public static GameObject GetUIPrefab(string prefabPath)
 	{

@@ -374,7 +374,7 @@ public class UserData : Singleton<UserData>
         ViewMgr.Instance.Close(ViewMgr.Old.BuildingInfoCtrl);
     }
 
-    public bool IsSufficientResources(List<int> cost, AlertDialog.Control insufficientRes, AlertDialog.Control insufficientGold, AlertDialog.Control insufficientDark, System.Collections.ArrayList arg)
+    public bool IsSufficientResources(List<int> cost, AlertDialog.Control insufficientRes, AlertDialog.Control insufficientGold, AlertDialog.Control insufficientDark = null, System.Collections.ArrayList arg = null)
     {
         int needMineral = cost[0];
         int needGas = cost[1];

@@ -66,9 +66,9 @@ public class UtilLog
 		Log(oLog, SCLogType.Debug);
 	}
 
-	public static void LogWarning (object oLog)
+	public static void LogWarning (object oLog, params object[] args)
 	{
-		Log(oLog, SCLogType.Warning);
+		Log(args.Length == 0 ? oLog : string.Format(oLog.ToString(), args), SCLogType.Warning);
 	}
 
 	public static void LogException (object oLog)
@@ -81,9 +81,9 @@ public class UtilLog
 		Log(oLog, SCLogType.Error);
 	}
 
-	public static void LogSpecial (object log)
+	public static void LogSpecial (object log, params object[] args)
 	{
-		Log(log, SCLogType.Special);
+		Log(args.Length == 0 ? log : string.Format(log.ToString(), args), SCLogType.Special);
 	}
 
 	public static void LogNet (object oLog)

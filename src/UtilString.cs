@@ -6,6 +6,10 @@ using System;
 
 public class UtilString : UnityEngine.Object
 {
+    // Building types of the mechanical (tank) and aircraft factories.
+    public const string TANKFACTORY_1_BUILD = "b1013";
+    public const string WARFACTORY_1_BUILD = "b1012";
+
     /// <summary>
     /// Drops the first path segment, e.g. "/ALL_UI/Panel/Button" becomes "Button" and
     /// "/Panel/Button" becomes "Button".

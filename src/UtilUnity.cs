@@ -8,7 +8,7 @@ public static class UtilUnity
     public const int SERVER_CMD_ID_MESSAGE_TO_OBJECT = 1;
 
 
-    public static string GetFullPath(Transform tr)
+    public static string GetFullPath(this Transform tr)
     {
         string fullPath = string.Empty;
 

@@ -84,7 +84,7 @@ public class WeaponArm : WeaponSubSystem
         // Icons are forced to 82x82 whatever size CreateIconByID returns.
         icon.gameObject.GetComponent<UISprite>().width = 82;
         icon.gameObject.GetComponent<UISprite>().height = 82;
-        int quality = WeaponConfig.GetWeaponQuality(weaponID);
+        var quality = WeaponConfig.GetWeaponQuality(weaponID);
         GameObject qualityFrame = WeaponSystem.CreateQualityFrame(quality);
         qualityFrame.name = "quality";
         qualityFrame.transform.parent = tr;

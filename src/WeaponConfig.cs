@@ -509,9 +509,9 @@ public class WeaponConfig
 
         var usedTable = WeaponSystem.GetWeaponUserData().GetArmedWeaponTable();
 
-        foreach (var value in usedTable.Values)
+        foreach (var armed in usedTable.Values)
         {
-            foreach (var weapon in value.Values)
+            foreach (var weapon in armed.Values)
             {
                 string weaponID = weapon.id;
 

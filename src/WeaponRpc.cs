@@ -13,7 +13,7 @@ public class WeaponRpc
         TcpRpc.Call(2305, null);
     }
 
-    public static void C2SRequestShopData(int type)
+    public static void C2SRequestShopData(int type = 0)
     {
         List<object> paramList = new List<object>()
         {

@@ -50,6 +50,13 @@ namespace ConfigDef
         CoolPad = 1035,
         GuoMei = 1036,
         YouLeYuan = 1037,
+        SolsaVo = 1038,
+        Dev = 1039,
+        Windows = 1040,
+        Apple = 1041,
+        AppStore = 1042,
+        iOSKY = 1043,
+        NDuoIOS = 1044,
     }
 
     public enum ExternalServerId

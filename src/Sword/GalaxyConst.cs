@@ -30,5 +30,25 @@ namespace Sword
         public static int GALAXY_FIGHT_LOG_LIST = "galaxy_fight_log_list".GetHashCode();
         public static int GALAXY_PVE_DATA = "galaxy_pve_data".GetHashCode();
         public static int PVE_REWARD = "pve_reward".GetHashCode();
+
+        // Keys of the PvE and fight log replies.
+        public const string RES_VAR_PVE_ID = "pveStarId";
+        public const string RES_VAR_ISINSCIENCE = "isInScience";
+        public const string RES_VAR_LASTBEATTACKEDTIME = "lastBeAttackedTime";
+        public const string RES_VAR_PIRATE_ID = "pirateId";
+        public const string RES_VAR_PIRATE_LEVEL = "pirateLevel";
+        public const string RES_VAR_PIRATE_NAME = "pirateName";
+        public const string RES_VAR_SCIENCE_LIST = "scienceList";
+        public const string RES_VAR_SCIENCEID = "scienceId";
+        public const string RES_VAR_FINISHTIMESTAMP = "finishTimestamp";
+        public const string RES_VAR_LOG_ID = "logId";
+        public const string RES_VAR_STARID = "starId";
+        public const string RES_VAR_TIMESTAMP = "timestamp";
+        public const string RES_VAR_FIGHTLOG_TYPE = "logType";
+        public const string RES_VAR_ENEMEY_ID = "enemyId";
+        public const string RES_VAR_ENEMEY_NAME = "enemyName";
+        public const string RES_VAR_ENEMEY_LEVEL = "enemyLevel";
+        public const string RES_VAR_ENEMEY_LOST = "enemyLost";
+        public const string RES_VAR_MY_RESOURCE_LOST = "myResourceLost";
     }
 }

@@ -19,5 +19,10 @@ namespace Sword
         {
             return Config.chanelId == ConfigDef.ChanelId.TongRen;
         }
+
+        public static bool IsSolsavoLogin()
+        {
+            return Config.chanelId == ConfigDef.ChanelId.SolsaVo;
+        }
     }
 }

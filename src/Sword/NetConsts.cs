@@ -22,7 +22,8 @@ namespace Sword
         Logined,
         LoginError,
         BeAttack,
-        IsBlock
+        IsBlock,
+        None
     }
 
     /// <summary>

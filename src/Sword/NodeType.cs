@@ -15,6 +15,8 @@ namespace Sword
         Coor,
         Galaxy,
         UI3D,
-        BuildingMenu
+        BuildingMenu,
+        BaseScene,
+        HomePlanet
     }
 }

@@ -8,6 +8,11 @@ namespace Sword
 	/// 
 	public class OuterRallyBulding : OuterBuilding
 	{
+        // Rally buildings of the barracks b1007, b1013 and b1012 (CityBuildingCtrl.GetRallyType).
+        public const string RALLY_BUILDING_TYPE_1 = "b3004";
+        public const string RALLY_BUILDING_TYPE_2 = "b3005";
+        public const string RALLY_BUILDING_TYPE_3 = "b3006";
+
         #region Draw GIZMO
 
         /// <summary>

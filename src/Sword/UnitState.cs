@@ -6,6 +6,9 @@ namespace Sword
     public enum UnitState
     {
         StateIdle,
-        StateStart
+        StateStart,
+        Stop,
+        Attack,
+        Repel
     }
 }

@@ -156,7 +156,7 @@ namespace Sword
         /// <summary>
         /// Same pooling rules as the UIGrid overload, applied to a UITable.
         /// </summary>
-        public static void ReloadChild(this UITable table, GameObject prefab, int length, GridAction fillAction, GridAction initAction = null, int indexOffset = 0, int startIndex = 0)
+        public static void ReloadChild(this UITable table, GameObject prefab, int length, GridAction fillAction = null, GridAction initAction = null, int indexOffset = 0, int startIndex = 0)
         {
             table.hideInactive = false;
             var itemList = table.GetChildList();

@@ -13,6 +13,7 @@ namespace WeaponDataStructure
         Green,
         Blue,
         Purple,
-        Orange
+        Orange,
+        Iridium = Purple
     }
 }

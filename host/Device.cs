@@ -1,0 +1,55 @@
+// Does the device's part: a typed tap or text reaches the game as NGUI's camera would pass it.
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Device
+    {
+        /// <summary>A tap on the object at PATH: NGUI's camera hovers it, raises its onClick and sends OnClick.</summary>
+        public static bool Click(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null || !go.activeInHierarchy)
+                return false;
+            UICamera.hoveredObject = go;
+            if (UICamera.onClick != null)
+                UICamera.onClick(go);
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        public static bool Type(string path, string text)
+        {
+            GameObject go = GameObject.Find(path);
+            UIInput input = go == null ? null : go.GetComponent<UIInput>();
+            if (input == null)
+                return false;
+            input.value = text;
+            return true;
+        }
+
+        /// <summary>The active objects under ALL_UI, one a line, indented by depth, with each UILabel's text.</summary>
+        public static string Screen()
+        {
+            StringBuilder text = new StringBuilder();
+            GameObject allUI = GameObject.Find("ALL_UI");
+            if (allUI != null)
+                Append(text, allUI.transform, 0);
+            return text.ToString();
+        }
+
+        static void Append(StringBuilder text, Transform tr, int depth)
+        {
+            if (!tr.gameObject.activeSelf)
+                return;
+            text.Append(' ', depth * 2).Append(tr.name);
+            UILabel label = tr.GetComponent<UILabel>();
+            if (label != null)
+                text.Append(" \"").Append(label.text).Append('"');
+            text.Append('\n');
+            foreach (Transform child in tr)
+                Append(text, child, depth + 1);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using static ConfigMgr;
+
+/// <summary>
+/// EvpStrategy 表: 每项 [x, y, 兵种, 等级, [四个出兵点坐标]]
+/// </summary>
+public class EvpStrategyData
+{
+    static Dictionary<object, object> data;
+
+    public static Dictionary<object, object> GetData()
+    {
+        if (data == null)
+        {
+            data = Table(new[] { "id", "strategy" },
+                R("1", R(R(0, 35, "s001", 1, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))), R(70, 35, "s002", 1, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))))),
+                R("2", R(R(0, 35, "s001", 2, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))), R(70, 35, "s002", 2, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))))),
+                R("3", R(R(0, 35, "s001", 3, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))), R(70, 35, "s002", 3, R(R(0, 35), R(70, 35), R(35, 0), R(35, 70))))));
+        }
+        return data;
+    }
+}

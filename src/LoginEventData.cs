@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using static ConfigMgr;
+
+/// <summary>
+/// LoginEvent 表: 活动
+/// </summary>
+public class LoginEventData
+{
+    static Dictionary<object, object> data;
+
+    public static Dictionary<object, object> GetData()
+    {
+        if (data == null)
+        {
+            data = Table(new[] { "id", "name", "desc", "icon", "image", "show" },
+                R("1", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
+                R("2", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
+                R("3", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1));
+        }
+        return data;
+    }
+
+    public static object GetValueByKey(object id, string key)
+    {
+        return GetCell(GetData(), id, key);
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using Sword;
+
+/// <summary>
+/// Mission 表: 任务引导所需的目标(类型、建筑、兵种、副本、界面路径)
+/// </summary>
+public class MissionInfo
+{
+    public static Dictionary<object, object> data = MissionData.GetData();
+
+    static object Get(string id, string column)
+    {
+        return ((Dictionary<object, object>)data[id])[column];
+    }
+
+    public static BaseMissionGuide.MissionType GetMissionType(string id)
+    {
+        return (BaseMissionGuide.MissionType)Util.ToInt(Get(id, "type"));
+    }
+
+    public static string GetBuildingType(string id)
+    {
+        return Get(id, "buildingType").ToString();
+    }
+
+    public static int GetBuildAmount(string id)
+    {
+        return Util.ToInt(Get(id, "buildAmount"));
+    }
+
+    public static int GetBuildRequireLevel(string id)
+    {
+        return Util.ToInt(Get(id, "buildLevel"));
+    }
+
+    public static int GetFubenId(string id)
+    {
+        return Util.ToInt(Get(id, "fubenId"));
+    }
+
+    public static string GetSoldierType(string id)
+    {
+        return Get(id, "soldierType").ToString();
+    }
+
+    public static int GetSoldierRequireAmount(string id)
+    {
+        return Util.ToInt(Get(id, "soldierAmount"));
+    }
+
+    public static List<string> GetUiList(string id)
+    {
+        List<string> list = new List<string>();
+        foreach (object o in (object[])Get(id, "uiList"))
+        {
+            list.Add(o.ToString());
+        }
+        return list;
+    }
+
+    public static int GetResearchRequireLevel(string id)
+    {
+        return Util.ToInt(Get(id, "researchLevel"));
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using static ConfigMgr;
+
+/// <summary>
+/// TotalPayReward 表: 累计充值档位, gold 为所需金额, itemList 为奖励
+/// </summary>
+public class TotalPayRewardData
+{
+    static Dictionary<object, object> data;
+
+    public static Dictionary<object, object> GetData()
+    {
+        if (data == null)
+        {
+            data = Table(new[] { "id", "gold", "itemList" },
+                R("1", 60, new object[] { R("1001", 5) }),
+                R("2", 300, R(R("1003", 5), R("1005", 1))));
+        }
+        return data;
+    }
+}

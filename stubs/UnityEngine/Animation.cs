@@ -1,0 +1,56 @@
+// Stands in for the Unity engine: Animation and Animator keep the states and parameters set on them
+// and play nothing (a clip here holds no keys, so it ends as soon as it starts).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AnimationClip : Object
+	{
+		public float length;
+	}
+
+	public class AnimationState
+	{
+		public AnimationClip clip;
+		public float speed = 1f;
+	}
+
+	public class Animation : Behaviour
+	{
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
+		// A state named by the caller is made on first use, with an empty clip of that name.
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!states.TryGetValue(name, out s))
+				{
+					s = new AnimationState { clip = new AnimationClip { name = name } };
+					states[name] = s;
+				}
+				return s;
+			}
+		}
+
+		public AnimationClip GetClip(string name) { return this[name].clip; }
+
+		public bool isPlaying { get { return false; } }
+
+		public bool Play() { return false; }
+		public bool Play(string animation) { return false; }
+		public void CrossFade(string animation) { }
+		public void Stop() { }
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		public string currentState;
+
+		public void Play(string stateName) { currentState = stateName; }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+	}
+}
