@@ -15,7 +15,6 @@ namespace Host
             foreach (string name in UIRoots)
             {
                 GameObject root = Child(allUI, name);
-                root.AddComponent<UIRoot>();
                 GameObject camera = Child(root, "Camera");
                 camera.AddComponent<Camera>();
                 camera.AddComponent<UICamera>();

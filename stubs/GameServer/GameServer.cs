@@ -11,7 +11,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace GameServerStandIn
@@ -34,14 +33,27 @@ namespace GameServerStandIn
             throw new FileNotFoundException("Assets/Resources/Config/Config.txt not found upward from " + Directory.GetCurrentDirectory());
         }
 
-        /// <summary>The game's settings file names the ports: the HTTP URLs and the TCP port of the server list.</summary>
+        /// <summary>
+        /// The game's settings file (one "name=value" a line) names the HTTP port in its URLs; the TCP
+        /// game server, which the server list hands out, listens on the next port.
+        /// </summary>
         public static ServerSettings FromConfigFile(string path)
         {
-            JsonElement root = JsonDocument.Parse(File.ReadAllText(path)).RootElement;
             ServerSettings settings = new ServerSettings();
-            settings.HttpPort = new Uri(root.GetProperty("umsURL").GetString()).Port;
-            settings.TcpPort = root.GetProperty("gameServerPort").GetInt32();
-            settings.VersionCode = root.GetProperty("versionCode").GetInt32();
+            foreach (string raw in File.ReadAllLines(path))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.StartsWith("#") || eq <= 0)
+                    continue;
+                string name = line.Substring(0, eq).Trim();
+                string value = line.Substring(eq + 1).Trim();
+                if (name == "umsURL")
+                    settings.HttpPort = new Uri(value).Port;
+                else if (name == "versionCode")
+                    settings.VersionCode = int.Parse(value);
+            }
+            settings.TcpPort = settings.HttpPort + 1;
             return settings;
         }
     }
@@ -75,6 +87,7 @@ namespace GameServerStandIn
     {
         readonly ServerSettings settings;
         readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        readonly Dictionary<string, byte[]> replays = new Dictionary<string, byte[]>();
         readonly object gate = new object();
         HttpListener http;
         TcpListener tcp;
@@ -121,10 +134,10 @@ namespace GameServerStandIn
                 catch (Exception) { return; }
                 try
                 {
-                    Dictionary<string, string> form = ReadForm(ctx.Request);
-                    object reply = HandleHttp(ctx.Request.Url.AbsolutePath, form);
-                    byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
-                    ctx.Response.ContentType = "application/json";
+                    string path = ctx.Request.Url.AbsolutePath;
+                    byte[] body = path.StartsWith("/replay/")
+                        ? Replay(path.Substring("/replay/".Length), ctx.Request)
+                        : Encoding.UTF8.GetBytes(JsonSerializer.Serialize(HandleHttp(path, ReadForm(ctx.Request))));
                     ctx.Response.OutputStream.Write(body, 0, body.Length);
                 }
                 catch (Exception e)
@@ -133,6 +146,23 @@ namespace GameServerStandIn
                     ctx.Response.StatusCode = 500;
                 }
                 ctx.Response.Close();
+            }
+        }
+
+        /// <summary>A fight's recorded clip: POST keeps it under its battle id, GET gives it back.</summary>
+        byte[] Replay(string battleId, HttpListenerRequest request)
+        {
+            lock (gate)
+            {
+                byte[] clip;
+                if (request.HttpMethod == "POST")
+                {
+                    MemoryStream body = new MemoryStream();
+                    request.InputStream.CopyTo(body);
+                    replays[battleId] = body.ToArray();
+                    return new byte[0];
+                }
+                return replays.TryGetValue(battleId, out clip) ? clip : new byte[0];
             }
         }
 
@@ -170,7 +200,7 @@ namespace GameServerStandIn
             Console.WriteLine("http {0}", path);
             lock (gate)
             {
-                if (path.StartsWith("/version/"))
+                if (path == "/version")
                 {
                     return new Dictionary<string, object>
                     {
@@ -182,7 +212,7 @@ namespace GameServerStandIn
                     return Verify(Field(form, "uname"), Field(form, "passwd"));
                 if (path == "/platform/verify")
                     return PlatformVerify(Field(form, "auth_data"));
-                if (path == "/serverlist")
+                if (path == "/server/list")
                     return ServerList(Field(form, "login_key"));
                 // device stats and login statistics: accepted and ignored
                 return new Dictionary<string, object> { { "result", 1 } };
@@ -255,7 +285,7 @@ namespace GameServerStandIn
                         new Dictionary<string, object>
                         {
                             { "id", 1 }, { "name", "Local" }, { "ip", "127.0.0.1" }, { "port", settings.TcpPort },
-                            { "domain", "127.0.0.1" }, { "server_status", 1 }, { "clientInvokeUrl", "" }, { "replayURL", "" },
+                            { "domain", "127.0.0.1" }, { "server_status", 1 }, { "clientInvokeUrl", "" }, { "replayURL", "http://127.0.0.1:" + settings.HttpPort },
                         }
                     }
                 },

@@ -47,9 +47,9 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public string currentState;
+		string state;
 
-		public void Play(string stateName) { currentState = stateName; }
+		public void Play(string stateName) { state = stateName; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 	}

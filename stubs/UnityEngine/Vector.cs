@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float this[int i]
 		{
 			get { switch (i) { case 0: return x; case 1: return y; default: throw new IndexOutOfRangeException("Invalid Vector2 index!"); } }
-			set { switch (i) { case 0: x = value; break; case 1: y = value; break; default: throw new IndexOutOfRangeException("Invalid Vector2 index!"); } }
 		}
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
