@@ -329,6 +329,6 @@ public class UIManager : MonoBehaviour
         {
             return path;
         }
-        return "/ALL_UI" + path;
+        return "/ALL_UI/" + path.TrimStart('/');
     }
 }
