@@ -21,7 +21,7 @@ public class SundriesManager : MonoBehaviour
         get {
             if (sundriesRoot == null) {
                 sundriesRoot = new GameObject("SundriesRoot").transform;
-                sundriesRoot.transform.parent = UIManager.Find("/3dUiRoot/3dUiPanel").transform;
+                sundriesRoot.transform.parent = UIManager.Find("3dUiRoot/3dUiPanel").transform;
             }
             return sundriesRoot;
         }
