@@ -26,6 +26,8 @@ namespace Host
             GameObject mainCamera = new GameObject("MainCamera");
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>();
+            mainCamera.AddComponent<MainCamera>();
+            mainCamera.AddComponent<Sword.CGCamera>().animator = mainCamera.AddComponent<Animator>();
             foreach (string name in SceneCameras)
             {
                 Child(mainCamera, name).AddComponent<Camera>();

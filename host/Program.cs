@@ -1,5 +1,5 @@
 // The start: builds the boot scene, then runs frames and reads the device commands on standard input
-// (click PATH, type PATH TEXT, screen, frames N, quit).
+// (click PATH, type PATH TEXT, screen, frames N, quit). With --log the game logs as a developer build does.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -9,8 +9,12 @@ namespace Host
 {
     public static class Program
     {
+        const int FrameMilliseconds = 33;
+
         public static void Main(string[] args)
         {
+            if (Array.IndexOf(args, "--log") >= 0)
+                ShowGameLog();
             BootScene.Build();
             BlockingCollection<string> commands = new BlockingCollection<string>();
             new Thread(() =>
@@ -24,14 +28,29 @@ namespace Host
             while (true)
             {
                 string command;
-                if (!commands.TryTake(out command, 33))
+                if (!commands.TryTake(out command, FrameMilliseconds))
                 {
-                    EngineLoop.RunFrame();
+                    Frame();
                     continue;
                 }
                 if (!Run(command.Trim()))
                     return;
             }
+        }
+
+        /// <summary>Turns on the game's own log switch (GameStarterSetting.IsShowLog), as a developer build would.</summary>
+        static void ShowGameLog()
+        {
+            Type setting = typeof(Sword.TaskManager).Assembly.GetType("Sword.GameStarterSetting");
+            object instance = typeof(Sword.Singleton<>).MakeGenericType(setting).GetProperty("Instance").GetValue(null);
+            setting.GetField("IsShowLog").SetValue(instance, true);
+        }
+
+        static void Frame()
+        {
+            EngineLoop.RunFrame();
+            foreach (string task in Chain.Finished())
+                Console.WriteLine("task done: " + task);
         }
 
         /// <summary>Runs one command; false on quit.</summary>
@@ -46,7 +65,10 @@ namespace Host
                     return false;
                 case "frames":
                     for (int i = int.Parse(parts[1]); i > 0; i--)
-                        EngineLoop.RunFrame();
+                    {
+                        Frame();
+                        Thread.Sleep(FrameMilliseconds);
+                    }
                     break;
                 case "screen":
                     Console.Write(Device.Screen());

@@ -65,6 +65,7 @@ namespace GameServerStandIn
         public int Uid;
         public string Token;
         public string LoginKey;
+        public int CgWatched = 1;
         public string GuideStep = "0";
         public Dictionary<string, long> Resources = new Dictionary<string, long>
         {
@@ -358,7 +359,9 @@ namespace GameServerStandIn
             {
                 case 1:
                     replies.Add(new object[] { 1, new object[] { account.Uid.ToString(), Now(), 0, account.Token, "normal", "" } });
-                    replies.Add(new object[] { 3009, new object[] { 1 } });
+                    break;
+                case 3009:
+                    replies.Add(new object[] { 3009, new object[] { account.CgWatched } });
                     break;
                 case 3006:
                     replies.Add(new object[] { 3006, new object[] { account.GuideStep } });

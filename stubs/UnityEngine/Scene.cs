@@ -417,12 +417,13 @@ namespace UnityEngine
 
 		// ---- class names ----
 
-		// A component class by name: a global-namespace (or fully qualified) name first, then any namespace.
+		// A component class by name: a global-namespace (or fully qualified) name first, then any namespace;
+		// only among the assemblies loaded beside this engine (a test may load the game more than once).
 		internal static Type FindComponentType(string name)
 		{
 			Type found;
 			if (types.TryGetValue(name, out found)) return found;
-			Assembly[] asms = AppDomain.CurrentDomain.GetAssemblies();
+			Assembly[] asms = new List<Assembly>(System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Scene).Assembly).Assemblies).ToArray();
 			foreach (Assembly a in asms)
 			{
 				Type t = a.GetType(name);
