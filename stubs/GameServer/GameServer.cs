@@ -58,7 +58,7 @@ namespace GameServerStandIn
         }
     }
 
-    public class Account
+    public partial class Account
     {
         public string Name;
         public string Password;
@@ -84,7 +84,7 @@ namespace GameServerStandIn
         public int Y;
     }
 
-    public class GameServer
+    public partial class GameServer
     {
         readonly ServerSettings settings;
         readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
@@ -100,6 +100,7 @@ namespace GameServerStandIn
         public GameServer(ServerSettings settings)
         {
             this.settings = settings;
+            RegisterLogin();
         }
 
         public void Start()
@@ -352,32 +353,45 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>A request's handler adds the replies it sends back, built from the account's state.</summary>
+        delegate void Handler(Account account, JsonElement data, List<object[]> replies);
+
+        readonly Dictionary<int, Handler> handlers = new Dictionary<int, Handler>();
+
+        void RegisterLogin()
+        {
+            handlers[1] = (account, data, replies) =>
+                replies.Add(new object[] { 1, new object[] { account.Uid.ToString(), Now(), 0, account.Token, "normal", "" } });
+            handlers[3009] = (account, data, replies) => replies.Add(new object[] { 3009, new object[] { account.CgWatched } });
+            handlers[3006] = (account, data, replies) => replies.Add(new object[] { 3006, new object[] { account.GuideStep } });
+            handlers[1001] = (account, data, replies) =>
+            {
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1067, BuildingList(account) });
+            };
+            // heartbeat: never answered (id 3 from the server starts a PvE fight)
+            handlers[3] = (account, data, replies) => { };
+        }
+
         List<object[]> Handle(Account account, int id, JsonElement data)
         {
             List<object[]> replies = new List<object[]>();
-            switch (id)
-            {
-                case 1:
-                    replies.Add(new object[] { 1, new object[] { account.Uid.ToString(), Now(), 0, account.Token, "normal", "" } });
-                    break;
-                case 3009:
-                    replies.Add(new object[] { 3009, new object[] { account.CgWatched } });
-                    break;
-                case 3006:
-                    replies.Add(new object[] { 3006, new object[] { account.GuideStep } });
-                    break;
-                case 1001:
-                    replies.Add(new object[] { 1001, UserData(account) });
-                    replies.Add(new object[] { 1067, BuildingList(account) });
-                    break;
-                case 3:
-                    // heartbeat: never answered (id 3 from the server starts a PvE fight)
-                    break;
-                default:
-                    Console.WriteLine("tcp: request {0} has no handler here", id);
-                    break;
-            }
+            Handler handler;
+            if (handlers.TryGetValue(id, out handler))
+                handler(account, data, replies);
+            else
+                Console.WriteLine("tcp: request {0} has no handler here", id);
             return replies;
+        }
+
+        /// <summary>The state of the account of that name, for a test to read.</summary>
+        public Account FindAccount(string name)
+        {
+            lock (gate)
+            {
+                Account account;
+                return accounts.TryGetValue(name, out account) ? account : null;
+            }
         }
 
         static Dictionary<string, object> UserData(Account account)
