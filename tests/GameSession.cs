@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -27,7 +28,7 @@ public sealed class GameSession : IDisposable
     {
         Server = new GameServer(new ServerSettings { HttpPort = FreePort(), TcpPort = FreePort() });
         Server.Start();
-        Call("UnityEngine", "UnityEngine.Application", "SetPaths", null, persistent);
+        Call("UnityEngine", "UnityEngine.Application", "SetPaths", Assets(), persistent);
         PointConfigAt(Server.HttpPort);
         Call("Host", "Host.BootScene", "Build");
     }
@@ -138,6 +139,12 @@ public sealed class GameSession : IDisposable
             string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
             return name.Name.StartsWith("System.") || !File.Exists(path) ? null : LoadFromAssemblyPath(path);
         }
+    }
+
+    /// <summary>The repository's Assets folder, wherever the tests are built.</summary>
+    static string Assets([CallerFilePath] string source = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "Assets"));
     }
 
     public static int FreePort()
