@@ -6,16 +6,46 @@ namespace Host
 {
     public static class Device
     {
-        /// <summary>A tap on the object at PATH: NGUI's camera hovers it, raises its onClick and sends OnClick.</summary>
+        /// <summary>
+        /// A tap on the object at PATH: NGUI's camera hovers it, raises its onClick and sends OnClick. An
+        /// object outside ALL_UI with no OnClick of its own is in the 3D scene: the tap falls through the
+        /// UI (NGUI hovers the main camera) and FingerGestures reports it at the object's screen point.
+        /// </summary>
         public static bool Click(string path)
         {
             GameObject go = GameObject.Find(path);
             if (go == null || !go.activeInHierarchy)
                 return false;
+            if (!path.TrimStart('/').StartsWith("ALL_UI/") && !HasOnClick(go))
+                return Tap(go);
             UICamera.hoveredObject = go;
             if (UICamera.onClick != null)
                 UICamera.onClick(go);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        static bool HasOnClick(GameObject go)
+        {
+            foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
+            {
+                if (c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)
+                    return true;
+            }
+            return false;
+        }
+
+        static bool Tap(GameObject go)
+        {
+            Camera camera = Camera.main;
+            FingerManager fingers = (FingerManager)Object.FindObjectOfType(typeof(FingerManager));
+            if (camera == null || fingers == null)
+                return false;
+            Vector2 point = camera.WorldToScreenPoint(go.transform.position);
+            TapGesture tap = new TapGesture { Position = point };
+            tap.Fingers.Add(new FingerGestures.Finger { Index = 0, Position = point });
+            UICamera.hoveredObject = camera.gameObject;
+            fingers.SendMessage("OnTap", tap, SendMessageOptions.DontRequireReceiver);
             return true;
         }
 

@@ -19,6 +19,10 @@ public class AudioData
                 R("m185", "bg/rally.ogg"),
                 R("m305", "bg/other_city.ogg"),
                 R("m148", "ui/select_building.ogg"),
+                R("m149", "ui/m149.ogg"),
+                R("m150", "ui/m150.ogg"),
+                R("m164", "ui/m164.ogg"),
+                R("m306", "ui/m306.ogg"),
                 R("m151", "ui/m151.ogg"),
                 R("m152", "ui/m152.ogg"),
                 R("m153", "ui/m153.ogg"),
@@ -42,7 +46,14 @@ public class AudioData
                 R("m206", "fight/destroy.ogg"),
                 R("m207", "voice/order1.ogg"),
                 R("m208", "voice/order2.ogg"),
-                R("m209", "voice/train_done.ogg"));
+                R("m209", "voice/train_done.ogg"),
+                R("m091", "fight/building_destroy.ogg"),
+                R("m141", "fight/deploy.ogg"),
+                R("m146", "ui/arena_win.ogg"),
+                R("m147", "ui/arena_lose.ogg"),
+                R("m163", "ui/score.ogg"),
+                R("m303", "fight/defense_start.ogg"),
+                R("m304", "fight/undeploy.ogg"));
         }
         return data;
     }

@@ -18,7 +18,8 @@ public class EffectData
                 R("e003", "Effect/Fight/explode", 1.5f),
                 R("e004", "Effect/Fight/hit", 0.5f),
                 R("e005", "Effect/Fight/missile_fire", 0.5f),
-                R("e006", "Effect/Fight/big_hit", 1f));
+                R("e006", "Effect/Fight/big_hit", 1f),
+                R("e050", "Effect/Fight/deploy", 1f));
         }
         return data;
     }

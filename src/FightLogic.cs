@@ -508,9 +508,9 @@ public class FightLogic
                 FightGuide.OnNoSoldierForDeploy(soldier);
             }
         }
-        EffectManager.InitFightEffectsForSoldier(data.id);
+        EffectManager.InitFightEffectsForSoldier(data.type);
         BulletManager.InitFightBullets(ArmyNatureInfo.GetString(UtilString.GetIdFromTypeLevel(data.type, data.level), "Bullet"));
-        AudioManager.InitFightAudioForSoldier(data.id);
+        AudioManager.InitFightAudioForSoldier(data.type);
         return soldier;
     }
 

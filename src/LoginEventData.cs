@@ -13,9 +13,10 @@ public class LoginEventData
         if (data == null)
         {
             data = Table(new[] { "id", "name", "desc", "icon", "image", "show" },
-                R("1", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
-                R("2", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
-                R("3", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1));
+                R("2", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
+                R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
+                R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
+                R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1));
         }
         return data;
     }

@@ -13,9 +13,9 @@ public class PvpOpenLimitData
         if (data == null)
         {
             data = Table(new[] { "id", "OpenPvpStarIdList" },
-                R("b1011_01", R(1, 2)),
-                R("b1011_02", R(1, 2, 3, 4)),
-                R("b1011_03", R(1, 2, 3, 4, 5, 6)));
+                R("b1011_01", R(7, 8)),
+                R("b1011_02", R(7, 8, 9)),
+                R("b1011_03", R(7, 8, 9, 10)));
         }
         return data;
     }

@@ -24,10 +24,19 @@ public sealed class GameSession : IDisposable
     readonly AssemblyLoadContext game = new GameLoad();
     readonly string persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
-    public GameSession()
+    readonly bool ownsServer;
+
+    public GameSession() : this(null)
     {
-        Server = new GameServer(new ServerSettings { HttpPort = FreePort(), TcpPort = FreePort() });
-        Server.Start();
+    }
+
+    /// <summary>Another player's device on the given server stand-in (a new one when null).</summary>
+    public GameSession(GameServer server)
+    {
+        ownsServer = server == null;
+        Server = server ?? new GameServer(new ServerSettings { HttpPort = FreePort(), TcpPort = FreePort() });
+        if (ownsServer)
+            Server.Start();
         Call("UnityEngine", "UnityEngine.Application", "SetPaths", Assets(), persistent);
         PointConfigAt(Server.HttpPort);
         Call("Host", "Host.BootScene", "Build");
@@ -35,7 +44,8 @@ public sealed class GameSession : IDisposable
 
     public void Dispose()
     {
-        Server.Stop();
+        if (ownsServer)
+            Server.Stop();
         if (Directory.Exists(persistent))
             Directory.Delete(persistent, true);
     }

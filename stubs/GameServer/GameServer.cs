@@ -101,6 +101,12 @@ namespace GameServerStandIn
         {
             this.settings = settings;
             RegisterLogin();
+            RegisterPlayer();
+            RegisterCity();
+            RegisterGalaxy();
+            RegisterSocial();
+            RegisterArmy();
+            RegisterFight();
         }
 
         public void Start()
@@ -247,6 +253,9 @@ namespace GameServerStandIn
         {
             Account account = new Account { Name = name, Password = password, Uid = nextUid++ };
             account.Buildings.Add(new Building { Uid = account.Uid + "_1", Type = "b1001", Level = 1, X = 20, Y = 20 });
+            account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1007", Level = 1, X = 25, Y = 15 });
+            account.Buildings.Add(new Building { Uid = account.Uid + "_3", Type = "b1014", Level = 1, X = 10, Y = 15 });
+            account.Buildings.Add(new Building { Uid = account.Uid + "_4", Type = "b3004", Level = 1, X = 4, Y = -46 });
             return account;
         }
 
@@ -341,9 +350,12 @@ namespace GameServerStandIn
                             if (id == 1)
                                 account = FindByLoginKey(data[0].GetString());
                             replies = account == null ? new List<object[]>() : Handle(account, id, data);
+                            if (id == 1 && account != null)
+                                account.Push = reply => { lock (stream) Send(stream, reply); };
                         }
-                        foreach (object[] reply in replies)
-                            Send(stream, reply);
+                        lock (stream)
+                            foreach (object[] reply in replies)
+                                Send(stream, reply);
                     }
                 }
                 catch (Exception e)

@@ -55,7 +55,7 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("Origin: {0}, Dir: {1}", o, d); }
 	}
 
-	// Raycasts of this stand-in hit nothing, so a RaycastHit stays empty.
+	// What Physics.Raycast(All) found: the collider and the point where the ray enters it.
 	public struct RaycastHit
 	{
 		public Vector3 point;

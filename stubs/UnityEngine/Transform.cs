@@ -92,18 +92,19 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return children[index]; }
 
 		// A child path "a/b/c", inactive children included.
+		/// <summary>Like Unity: an empty path is this transform; a path goes on through every child of the same name until one has the rest of it.</summary>
 		public Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
+			if (name.Length == 0) return this;
+			int slash = name.IndexOf('/');
+			string part = slash < 0 ? name : name.Substring(0, slash);
+			foreach (Transform c in children)
 			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (c.go.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
+				if (c.go.name != part) continue;
+				Transform found = slash < 0 ? c : c.Find(name.Substring(slash + 1));
+				if (found != null) return found;
 			}
-			return t;
+			return null;
 		}
 
 		public Transform FindChild(string name) { return Find(name); }

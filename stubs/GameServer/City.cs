@@ -1,0 +1,231 @@
+// Stand-in of the game server's city jobs: build, upgrade (cancel, finish with gold, free finish),
+// move, collect and debris. Replies are built from the account's buildings and resources; costs,
+// times and production follow the game's Build table in its plainest form (see CostOf/Produce).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServerStandIn
+{
+    public partial class Account
+    {
+        /// <summary>Building uid -> [start, seconds] of the construction or upgrade under way.</summary>
+        public Dictionary<string, long[]> Works = new Dictionary<string, long[]>();
+        /// <summary>Building uid -> when its resources were last collected.</summary>
+        public Dictionary<string, long> LastCollect = new Dictionary<string, long>();
+        public int BuildingNo = 1;
+
+        public Building FindBuilding(string uid)
+        {
+            return Buildings.Find(b => b.Uid == uid);
+        }
+    }
+
+    public partial class GameServer
+    {
+        /// <summary>Level-1 cost [cash, mine, gold, dark] of a type; level L costs L times as much.</summary>
+        static readonly Dictionary<string, int[]> BaseCost = new Dictionary<string, int[]>
+        {
+            { "b1022", new[] { 0, 100, 0, 0 } }, { "b1002", new[] { 100, 0, 0, 0 } }, { "b1023", new[] { 200, 200, 0, 0 } },
+            { "b1003", new[] { 150, 50, 0, 0 } }, { "b1004", new[] { 0, 150, 0, 0 } }, { "b1005", new[] { 150, 0, 0, 0 } },
+            { "b1006", new[] { 300, 300, 0, 0 } }, { "b1007", new[] { 200, 0, 0, 0 } }, { "b1013", new[] { 300, 100, 0, 0 } },
+            { "b1012", new[] { 300, 200, 0, 0 } }, { "b1010", new[] { 300, 300, 0, 0 } }, { "b1011", new[] { 400, 400, 0, 0 } },
+            { "b1014", new[] { 400, 200, 0, 0 } }, { "b1020", new[] { 300, 300, 0, 0 } }, { "b1008", new[] { 300, 300, 0, 0 } },
+            { "b1009", new[] { 200, 100, 0, 0 } }, { "b1016", new[] { 150, 0, 0, 0 } }, { "b1017", new[] { 200, 50, 0, 0 } },
+            { "b1018", new[] { 250, 100, 0, 0 } }, { "b1019", new[] { 300, 150, 0, 0 } }, { "b1021", new[] { 350, 200, 0, 0 } },
+        };
+        static readonly int[][] HomeCost = { new[] { 0, 0, 0, 0 }, new[] { 1000, 1000, 0, 0 }, new[] { 3000, 3000, 0, 100 } };
+        static readonly int[] BuildSeconds = { 0, 10, 60, 300 };
+        const int MaxLevel = 3;
+        static readonly string[] CostKeys = { "cash", "mine", "gold", "dark" };
+
+        static int[] CostOf(string type, int level)
+        {
+            if (type == "b1001")
+                return HomeCost[level - 1];
+            int[] cost = BaseCost.TryGetValue(type, out int[] basic) ? basic : new int[4];
+            return Array.ConvertAll(cost, c => c * level);
+        }
+
+        /// <summary>Resource buildings: resource, amount per minute and storage at level 1 (amount x L, storage x 2^(L-1)).</summary>
+        static readonly Dictionary<string, (string key, int amount, int capacity)> Produce = new Dictionary<string, (string, int, int)>
+        {
+            { "b1022", ("cash", 10, 500) }, { "b1002", ("mine", 10, 500) }, { "b1023", ("dark", 1, 50) },
+        };
+        const int ProduceInterval = 60;
+
+        /// <summary>The account of a player who has played before (made now if new), for its city to be set up before a login.</summary>
+        public Account OpenAccount(string name, string password)
+        {
+            lock (gate)
+            {
+                if (!accounts.ContainsKey(name))
+                    accounts[name] = NewAccount(name, password);
+                return accounts[name];
+            }
+        }
+
+        void RegisterCity()
+        {
+            // the city's data: user data and every building with its timings
+            handlers[1001] = (account, data, replies) =>
+            {
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1067, account.Buildings.ConvertAll(b => (object)BuildingReply(account, b)) });
+            };
+            // create: [[type, x, y, gold], ...]; paying gold covers the missing resources
+            handlers[1004] = (account, data, replies) =>
+            {
+                foreach (JsonElement call in data.EnumerateArray())
+                {
+                    string type = call[0].GetString();
+                    if (!PayBuild(account, CostOf(type, 1), call[3].GetInt32(), replies))
+                        return;
+                    while (account.FindBuilding(account.Uid + "_" + account.BuildingNo) != null)
+                        account.BuildingNo++;
+                    Building b = new Building { Uid = account.Uid + "_" + account.BuildingNo, Type = type, Level = 0, X = call[1].GetInt32(), Y = call[2].GetInt32() };
+                    account.Buildings.Add(b);
+                    account.Works[b.Uid] = new[] { Now(), (long)BuildSeconds[1] };
+                    replies.Add(new object[] { 1003, BuildingReply(account, b) });
+                }
+                replies.Add(new object[] { 1001, UserData(account) });
+            };
+            // upgrade: [uid, gold]
+            handlers[1005] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                if (b == null || b.Level >= MaxLevel || account.Works.ContainsKey(b.Uid) || !PayBuild(account, CostOf(b.Type, b.Level + 1), data[1].GetInt32(), replies))
+                    return;
+                account.Works[b.Uid] = new[] { Now(), (long)BuildSeconds[b.Level + 1] };
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1003, BuildingReply(account, b) });
+            };
+            // the client's countdown ran out: [uid]
+            handlers[1003] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                if (b == null)
+                    return;
+                if (account.Works.TryGetValue(b.Uid, out long[] work) && Now() >= work[0] + work[1])
+                    FinishWork(account, b);
+                replies.Add(new object[] { 1003, BuildingReply(account, b) });
+            };
+            // cancel: [uid]; half the cost comes back (the client says so), a building never finished goes
+            handlers[1006] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                if (b == null || !account.Works.Remove(b.Uid))
+                    return;
+                int[] cost = CostOf(b.Type, b.Level + 1);
+                for (int i = 0; i < CostKeys.Length; i++)
+                    account.Resources[CostKeys[i]] += cost[i] / 2;
+                if (b.Level == 0)
+                    account.Buildings.Remove(b);
+                replies.Add(new object[] { 1001, UserData(account) });
+                if (b.Level > 0)
+                    replies.Add(new object[] { 1003, BuildingReply(account, b) });
+            };
+            // finish now for gold: [uid] or [uid, gold]; free finish: [uid]
+            handlers[1007] = (account, data, replies) =>
+            {
+                string uid = data[0].GetString();
+                int gold = data.GetArrayLength() > 1 ? data[1].GetInt32() : account.Works.TryGetValue(uid, out long[] work) ? FinishGold(work) : 0;
+                FinishNow(account, uid, gold, replies);
+            };
+            handlers[1101] = (account, data, replies) => FinishNow(account, data[0].GetString(), 0, replies);
+            // move: [uid, x, y]
+            handlers[1002] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                if (b == null)
+                    return;
+                b.X = data[1].GetInt32();
+                b.Y = data[2].GetInt32();
+                replies.Add(new object[] { 1002, new object[] { b.Uid, b.X, b.Y } });
+            };
+            // speed-up panel: [uid] -> [uid, seconds left]
+            handlers[1089] = (account, data, replies) =>
+            {
+                string uid = data[0].GetString();
+                long left = account.Works.TryGetValue(uid, out long[] work) ? Math.Max(0, work[0] + work[1] - Now()) : 0;
+                replies.Add(new object[] { 1066, new object[] { uid, left } });
+            };
+            // collect: [uid]
+            handlers[1008] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                if (b == null || b.Level == 0 || account.Works.ContainsKey(b.Uid) || !Produce.TryGetValue(b.Type, out var produce))
+                    return;
+                long intervals = Math.Max(1, (Now() - CollectedAt(account, b)) / ProduceInterval);
+                account.Resources[produce.key] += Math.Min(produce.capacity << (b.Level - 1), intervals * produce.amount * b.Level);
+                account.LastCollect[b.Uid] = Now();
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1003, BuildingReply(account, b) });
+            };
+        }
+
+        /// <summary>Takes a cost; with gold, the gold pays what the resources lack. False (and a tip) when short.</summary>
+        static bool PayBuild(Account account, int[] cost, int gold, List<object[]> replies)
+        {
+            bool enough = account.Resources["gold"] >= cost[2] + gold;
+            for (int i = 0; i < CostKeys.Length; i++)
+                enough &= i == 2 || gold > 0 || account.Resources[CostKeys[i]] >= cost[i];
+            if (!enough)
+            {
+                replies.Add(new object[] { 9999, new object[] { 1, "资源不足" } });
+                return false;
+            }
+            for (int i = 0; i < CostKeys.Length; i++)
+                account.Resources[CostKeys[i]] = Math.Max(0, account.Resources[CostKeys[i]] - cost[i]);
+            account.Resources["gold"] -= gold;
+            return true;
+        }
+
+        /// <summary>The game's price of the time left (UtilMath.ConvertBuildTimeToGold, no VIP).</summary>
+        static int FinishGold(long[] work)
+        {
+            long left = work[0] + work[1] - Now();
+            return left <= 0 ? 0 : (int)Math.Ceiling(0.15 * Math.Pow(work[1], 0.95) * left / work[1]);
+        }
+
+        static void FinishNow(Account account, string uid, int gold, List<object[]> replies)
+        {
+            Building b = account.FindBuilding(uid);
+            if (b == null || !account.Works.ContainsKey(b.Uid) || account.Resources["gold"] < gold)
+                return;
+            account.Resources["gold"] -= gold;
+            FinishWork(account, b);
+            replies.Add(new object[] { 1001, UserData(account) });
+            replies.Add(new object[] { 1003, BuildingReply(account, b) });
+        }
+
+        static void FinishWork(Account account, Building b)
+        {
+            account.Works.Remove(b.Uid);
+            b.Level++;
+            if (b.Level == 1)
+                account.LastCollect[b.Uid] = Now();
+        }
+
+        static long CollectedAt(Account account, Building b)
+        {
+            return account.LastCollect.TryGetValue(b.Uid, out long at) ? at : Now();
+        }
+
+        /// <summary>[uid, fields] as the client's 1003/1067 handlers read them.</summary>
+        static object[] BuildingReply(Account account, Building b)
+        {
+            Dictionary<string, object> fields = new Dictionary<string, object>
+            {
+                { "bldtype", b.Type }, { "bldlvl", b.Level }, { "bldcoor", new[] { b.X, b.Y } },
+                { "bld_upgd_start_tm", 0 }, { "bld_last_collect_tm", CollectedAt(account, b) },
+            };
+            if (account.Works.TryGetValue(b.Uid, out long[] work))
+            {
+                fields["bld_upgd_start_tm"] = work[0];
+                fields["bld_upgd_need_tm"] = work[1];
+            }
+            return new object[] { b.Uid, fields };
+        }
+    }
+}

@@ -1,0 +1,170 @@
+// Stand-in of the game server's fights: the PvE campaign's fights (start, stars), the fight itself
+// (start, synced events, end with a result built from the events), PvP raid and battle reports.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace GameServerStandIn
+{
+    public partial class Account
+    {
+        public Battle Fight;
+        public List<Battle> Battles = new List<Battle>();
+    }
+
+    /// <summary>A fight while it runs and, once ended, its report.</summary>
+    public class Battle
+    {
+        public string Id;
+        public string Kind;
+        public int Fuben;
+        public string Attacker;
+        public string Defender;
+        public long Time;
+        /// <summary>Defending building id → [hp, hp taken], from the client's synced events.</summary>
+        public Dictionary<string, long[]> Buildings = new Dictionary<string, long[]>();
+        public Dictionary<string, string> Types = new Dictionary<string, string>();
+        public HashSet<string> Deployed = new HashSet<string>();
+        public Dictionary<string, string> SoldierTypes = new Dictionary<string, string>();
+        public bool Win;
+        public int Stars;
+        public int Percent;
+    }
+
+    public partial class GameServer
+    {
+        const int FubenCount = 10;
+        /// <summary>Level 1 hp of the building types a PvE base has (the client's Build table).</summary>
+        static readonly Dictionary<string, long> BuildingHp = new Dictionary<string, long> { { "b1001", 2000 }, { "b1022", 400 } };
+        int nextBattle = 1;
+
+        void RegisterFight()
+        {
+            // help soldiers come from an alliance; none here: no soldiers, no times left
+            handlers[2040] = (account, data, replies) => replies.Add(new object[] { 1038, 0 });
+            handlers[11] = (account, data, replies) => replies.Add(new object[] { 1037, new object[] { new object[0], 0, 0, 0 } });
+            handlers[20] = (account, data, replies) => { };
+            handlers[4] = (account, data, replies) =>
+            {
+                int fuben = data.ValueKind == JsonValueKind.Number ? data.GetInt32() : int.Parse(data.GetString());
+                if (fuben < 1 || fuben > account.PveCur)
+                    return;
+                Battle battle = NewBattle(account, "pve", "pve" + fuben);
+                battle.Fuben = fuben;
+                replies.Add(new object[] { 3, new object[] { fuben, AttackData(account, battle), PveDefense(battle) } });
+            };
+            handlers[6] = (account, data, replies) =>
+            {
+                if (account.Fight != null)
+                    foreach (JsonElement e in data.EnumerateArray())
+                        FightEvent(account.Fight, e);
+            };
+            handlers[7] = (account, data, replies) =>
+            {
+                Battle battle = account.Fight;
+                if (battle == null)
+                    return;
+                account.Fight = null;
+                EndBattle(account, battle);
+                if (battle.Kind == "pve")
+                {
+                    replies.Add(new object[] { 7, PveResult(account, battle) });
+                    replies.Add(new object[] { 2001, DungeonData(account) });
+                }
+            };
+        }
+
+        Battle NewBattle(Account account, string kind, string defender)
+        {
+            Battle battle = new Battle { Id = account.Uid + "_" + nextBattle++, Kind = kind, Attacker = account.Name, Defender = defender, Time = Now() };
+            account.Fight = battle;
+            return battle;
+        }
+
+        /// <summary>The attacker's side: the account's soldiers and its stock.</summary>
+        static Dictionary<string, object> AttackData(Account account, Battle battle)
+        {
+            List<object> soldiers = new List<object>();
+            foreach (Soldier soldier in account.Soldiers)
+            {
+                battle.SoldierTypes[soldier.Id] = soldier.Type;
+                soldiers.Add(new Dictionary<string, object> { { "id", soldier.Id }, { "type", soldier.Type }, { "hp", soldier.Hp }, { "level", soldier.Level } });
+            }
+            return new Dictionary<string, object>
+            {
+                { "soldierList", soldiers }, { "cash", account.Resources["cash"] }, { "maxCash", 100000 },
+                { "mine", account.Resources["mine"] }, { "maxMine", 100000 }, { "name", account.Name },
+                { "population", 20 * HomeLevel(account) }, { "level", HomeLevel(account) },
+            };
+        }
+
+        /// <summary>A stage's base: one mine per stage in a row before the landing edge, and from stage 3 an HQ behind them.</summary>
+        static Dictionary<string, object> PveDefense(Battle battle)
+        {
+            List<object> buildings = new List<object>();
+            for (int i = battle.Fuben < 3 ? 1 : 0; i <= battle.Fuben; i++)
+            {
+                string id = "d" + i;
+                string type = i == 0 ? "b1001" : "b1022";
+                battle.Types[id] = type;
+                battle.Buildings[id] = new long[] { BuildingHp[type], 0 };
+                buildings.Add(new Dictionary<string, object> { { "id", id }, { "type", type }, { "level", 1 }, { "pos", i == 0 ? new[] { 32, 24 } : new[] { 30 + 4 * i, 14 } } });
+            }
+            return new Dictionary<string, object>
+            {
+                { "soldierList", new List<object>() }, { "buildingList", buildings },
+                { "cash", 0 }, { "maxCash", 0 }, { "mine", 0 }, { "maxMine", 0 }, { "name", "pve" + battle.Fuben }, { "level", 1 },
+            };
+        }
+
+        /// <summary>The client's events (FightSync): 1 deploy [id], 5 undo deploy [id], 3 building hp taken [id, hp].</summary>
+        static void FightEvent(Battle battle, JsonElement e)
+        {
+            int code = e[0].GetInt32();
+            string id = e[1].ToString();
+            long[] hp;
+            if (code == 1 && battle.SoldierTypes.ContainsKey(id))
+                battle.Deployed.Add(id);
+            else if (code == 5)
+                battle.Deployed.Remove(id);
+
+            else if (code == 3 && battle.Buildings.TryGetValue(id, out hp))
+                hp[1] += e[2].GetInt64();
+        }
+
+        /// <summary>Stars: half the buildings down, the HQ down (or none there), all down.</summary>
+        void EndBattle(Account account, Battle battle)
+        {
+            int down = battle.Buildings.Count(b => b.Value[1] >= b.Value[0]);
+            bool hq = !battle.Types.ContainsValue("b1001") || battle.Buildings.Any(b => b.Value[1] >= b.Value[0] && battle.Types[b.Key] == "b1001");
+            battle.Percent = battle.Types.Count == 0 ? 0 : down * 100 / battle.Types.Count;
+            battle.Stars = (battle.Percent >= 50 ? 1 : 0) + (hq ? 1 : 0) + (battle.Percent == 100 ? 1 : 0);
+            battle.Win = battle.Stars > 0;
+            account.Battles.Add(battle);
+            // the soldiers deployed are spent (the result lists them as consumed)
+            account.Soldiers.RemoveAll(x => battle.Deployed.Contains(x.Id));
+        }
+
+        object[] PveResult(Account account, Battle battle)
+        {
+            int old;
+            account.PveStars.TryGetValue(battle.Fuben, out old);
+            int gold = 0;
+            if (battle.Win && battle.Stars > old)
+            {
+                account.PveStars[battle.Fuben] = battle.Stars;
+                account.PveCur = Math.Max(account.PveCur, Math.Min(battle.Fuben + 1, FubenCount));
+                gold = 10 * (battle.Stars - old);
+                account.Resources["gold"] += gold;
+            }
+            Dictionary<string, object> used = new Dictionary<string, object>();
+            foreach (string id in battle.Deployed)
+            {
+                string type = battle.SoldierTypes[id];
+                used[type] = (used.TryGetValue(type, out object n) ? (int)n : 0) + 1;
+            }
+            return new object[] { used, battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, 0, "" };
+        }
+    }
+}

@@ -1,0 +1,278 @@
+// Stand-in of the game server's galaxy jobs: the galaxy map (PvE chapters, PvP stars, gift boxes,
+// fight log), the galaxy science tree, the newbie name, the space map and the star system. Replies are
+// built from the account's state and the request.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServerStandIn
+{
+    public partial class Account
+    {
+        /// <summary>The last PvE dungeon opened to the player, and the stars won per dungeon.</summary>
+        public int PveCur = 1;
+        public Dictionary<int, int> PveStars = new Dictionary<int, int>();
+        public List<string> GiftBoxes = new List<string> { "1", "2", "3" };
+        /// <summary>PvP star id → the player who defends it there.</summary>
+        public Dictionary<string, PvpStar> PvpStars = new Dictionary<string, PvpStar>();
+        public List<Dictionary<string, object>> GalaxyLogs = new List<Dictionary<string, object>>();
+        /// <summary>Science id without its level ("pve01_01") → level reached and when its upgrade ends.</summary>
+        public Dictionary<string, long[]> Sciences = new Dictionary<string, long[]>();
+        public string Nickname = "";
+    }
+
+    public class PvpStar
+    {
+        public int DefenderUid;
+        public string DefenderName;
+        public int DefenderLevel;
+        public long Begin;
+        public long ProtectEnd;
+    }
+
+    public partial class GameServer
+    {
+        /// <summary>PvE chapters and their dungeon ids, as the client's FubenMap table numbers them.</summary>
+        static readonly int[][] Chapters = { new[] { 1, 2, 3, 4, 5 }, new[] { 6, 7, 8, 9, 10 } };
+        /// <summary>Galaxy centre (b1011) level n opens the PvP stars of the first n+1 ids here.</summary>
+        static readonly string[] PvpStarIds = { "7", "8", "9", "10" };
+        const int PvpFightPeriod = 14400;
+
+        void RegisterGalaxy()
+        {
+            handlers[2001] = (account, data, replies) => replies.Add(new object[] { 2001, DungeonData(account) });
+            handlers[2210] = (account, data, replies) => replies.Add(new object[] { 2210, PveList(account) });
+            handlers[2203] = (account, data, replies) => replies.Add(new object[] { 2203, account.GiftBoxes.ConvertAll(b => (object)b) });
+            handlers[2204] = (account, data, replies) =>
+            {
+                string box = data.ValueKind == JsonValueKind.String ? data.GetString() : data.ToString();
+                if (!account.GiftBoxes.Remove(box))
+                    return;
+                replies.Add(new object[] { 2204, new object[] { box } });
+                replies.Add(new object[] { 2203, account.GiftBoxes.ConvertAll(b => (object)b) });
+            };
+            handlers[2213] = (account, data, replies) => replies.Add(new object[] { 2213, account.GalaxyLogs });
+            handlers[2205] = (account, data, replies) => replies.Add(new object[] { 2205, PvpList(account) });
+            handlers[2207] = (account, data, replies) =>
+            {
+                // Each open star still empty gets a defender: another player, in turn.
+                List<object> added = new List<object>();
+                List<Account> others = new List<Account>();
+                foreach (Account other in accounts.Values)
+                {
+                    if (other != account)
+                        others.Add(other);
+                }
+                foreach (string star in OpenPvpStars(account))
+                {
+                    if (account.PvpStars.ContainsKey(star) || others.Count == 0)
+                        continue;
+                    Account defender = others[account.PvpStars.Count % others.Count];
+                    account.PvpStars[star] = new PvpStar { DefenderUid = defender.Uid, DefenderName = defender.Name, DefenderLevel = HomeLevel(defender), Begin = Now() };
+                    added.Add(PvpStarData(star, account.PvpStars[star]));
+                }
+                replies.Add(new object[] { 2207, added });
+            };
+            handlers[2208] = (account, data, replies) =>
+            {
+                string star = data[0].GetString();
+                PvpStar current;
+                if (!account.PvpStars.TryGetValue(star, out current))
+                    return;
+                foreach (Account other in accounts.Values)
+                {
+                    if (other != account && other.Uid != current.DefenderUid)
+                    {
+                        account.PvpStars[star] = new PvpStar { DefenderUid = other.Uid, DefenderName = other.Name, DefenderLevel = HomeLevel(other), Begin = Now() };
+                        break;
+                    }
+                }
+                replies.Add(new object[] { 2208, PvpStarData(star, account.PvpStars[star]) });
+            };
+            // newbie name: a random free name (→ 1056), then set it (→ 1009 result, 1008 the name)
+            handlers[1071] = (account, data, replies) =>
+            {
+                string name;
+                do
+                    name = "指挥官" + random.Next(10000, 100000);
+                while (NameTaken(name, account));
+                replies.Add(new object[] { 1056, new object[] { name } });
+            };
+            handlers[1024] = (account, data, replies) =>
+            {
+                string name = data[0].GetString().Trim();
+                int result = name.Length == 0 ? 1 : NameTaken(name, account) ? 2 : 0;
+                replies.Add(new object[] { 1009, new object[] { result } });
+                if (result != 0)
+                    return;
+                account.Nickname = name;
+                replies.Add(new object[] { 1008, new object[] { new Dictionary<string, object> { { "nickname", name } } } });
+            };
+            handlers[3008] = (account, data, replies) => account.CgWatched = data[0].GetInt32();
+            handlers[3005] = (account, data, replies) => account.GuideStep = data[0].ToString();
+            // the star system: where the player is (→ 10001), who lives in an area (→ 10003); a visit (→ 1027)
+            handlers[9] = (account, data, replies) =>
+            {
+                int[] at = UniversePos(account);
+                replies.Add(new object[] { 10001, new object[] { 1, at[0], at[1] } });
+            };
+            handlers[10] = (account, data, replies) =>
+            {
+                int x1 = data[0].GetInt32(), y1 = data[1].GetInt32(), x2 = data[2].GetInt32(), y2 = data[3].GetInt32();
+                List<object> found = new List<object>();
+                foreach (Account other in accounts.Values)
+                {
+                    int[] at = UniversePos(other);
+                    if (at[0] >= x1 && at[0] <= x2 && at[1] >= y1 && at[1] <= y2)
+                        found.Add(new object[] { other.Uid, ShownName(other), at[0], at[1] });
+                }
+                replies.Add(new object[] { 10003, new object[] { new object[] { x1, y1, x2, y2 }, found } });
+            };
+            handlers[1046] = (account, data, replies) =>
+            {
+                string uid = data[0].ToString();
+                foreach (Account other in accounts.Values)
+                {
+                    if (other.Uid.ToString() != uid)
+                        continue;
+                    List<object> buildings = other.Buildings.ConvertAll(b => (object)new Dictionary<string, object>
+                        { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
+                    replies.Add(new object[] { 1027, new object[] { new Dictionary<string, object>
+                        { { "buildingList", buildings }, { "soldierList", new List<object>() }, { "name", ShownName(other) }, { "population", 0 } } } });
+                }
+            };
+            handlers[2212] = (account, data, replies) => replies.Add(new object[] { 2212, UpgradeScience(account, data[0].GetString(), data[1].GetInt32()) });
+        }
+
+        readonly Random random = new Random();
+
+        bool NameTaken(string name, Account self)
+        {
+            foreach (Account other in accounts.Values)
+            {
+                if (other != self && other.Nickname == name)
+                    return true;
+            }
+            return false;
+        }
+
+        static string ShownName(Account account)
+        {
+            return account.Nickname.Length > 0 ? account.Nickname : account.Name;
+        }
+
+        /// <summary>Each home has its place in the universe (0-5000 both ways), laid out by uid on a 50 × 50 grid, 40 apart.</summary>
+        static int[] UniversePos(Account account)
+        {
+            return new[] { 100 + account.Uid % 50 * 40, 100 + account.Uid / 50 % 50 * 40 };
+        }
+
+        static int HomeLevel(Account account)
+        {
+            return account.Buildings.Count > 0 ? account.Buildings[0].Level : 1;
+        }
+
+        static Dictionary<string, object> DungeonData(Account account)
+        {
+            Dictionary<string, object> chapters = new Dictionary<string, object>();
+            for (int c = 0; c < Chapters.Length; c++)
+            {
+                int[] dungeons = Chapters[c];
+                int cur = Math.Max(0, Math.Min(account.PveCur, dungeons[dungeons.Length - 1]) - dungeons[0] + 1);
+                chapters[(c + 1).ToString()] = new Dictionary<string, object> { { "cur", cur }, { "max", dungeons.Length }, { "reward", new List<object>() } };
+            }
+            Dictionary<string, object> stars = new Dictionary<string, object>();
+            foreach (KeyValuePair<int, int> star in account.PveStars)
+                stars[star.Key.ToString()] = star.Value;
+            return new Dictionary<string, object>
+            {
+                { "cur", account.PveCur }, { "max", Chapters[Chapters.Length - 1][Chapters[Chapters.Length - 1].Length - 1] },
+                { "chapter", chapters }, { "star", stars },
+            };
+        }
+
+        /// <summary>The PvE stars of the chapters the player has cleared, with the sciences researched there.</summary>
+        static List<object> PveList(Account account)
+        {
+            List<object> list = new List<object>();
+            for (int c = 0; c < Chapters.Length; c++)
+            {
+                int[] dungeons = Chapters[c];
+                if (account.PveCur <= dungeons[dungeons.Length - 1])
+                    continue;
+                string plan = string.Format("pve{0:D2}", c + 1);
+                List<object> sciences = new List<object>();
+                foreach (KeyValuePair<string, long[]> science in account.Sciences)
+                {
+                    if (science.Key.StartsWith(plan))
+                        sciences.Add(ScienceData(science.Key, science.Value));
+                }
+                list.Add(new Dictionary<string, object>
+                {
+                    { "pveStarId", (c + 1).ToString() }, { "isInScience", 1 }, { "lastBeAttackedTime", 0 },
+                    { "pirateId", 0 }, { "pirateLevel", 0 }, { "pirateName", "" }, { "scienceList", sciences },
+                });
+            }
+            return list;
+        }
+
+        static Dictionary<string, object> ScienceData(string id, long[] state)
+        {
+            return new Dictionary<string, object> { { "scienceId", string.Format("{0}_{1:D2}", id, state[0]) }, { "finishTimestamp", state[1] }, { "showTimestamp", state[1] } };
+        }
+
+        /// <summary>
+        /// Starts the next level of a science (cfg id "pveNN_MM_LL"): level n costs 200·n mineral and
+        /// gas and takes 300·n s; with the flag 1 it ends at once.
+        /// </summary>
+        List<object> UpgradeScience(Account account, string cfgId, int immediately)
+        {
+            string id = cfgId.Substring(0, 8);
+            int level = int.Parse(cfgId.Substring(9, 2));
+            long[] state;
+            account.Sciences.TryGetValue(id, out state);
+            if (immediately == 1 && state != null && state[0] == level)
+                state[1] = Now();
+            else if (state == null ? level == 1 : level == state[0] + 1 && state[1] <= Now())
+            {
+                if (account.Resources["cash"] < 200 * level || account.Resources["mine"] < 200 * level)
+                    return new List<object>();
+                account.Resources["cash"] -= 200 * level;
+                account.Resources["mine"] -= 200 * level;
+                state = new long[] { level, immediately == 1 ? Now() : Now() + 300 * level };
+                account.Sciences[id] = state;
+            }
+            else
+                return new List<object>();
+            return new List<object> { ScienceData(id, state) };
+        }
+
+        List<object> PvpList(Account account)
+        {
+            List<object> stars = new List<object>();
+            foreach (KeyValuePair<string, PvpStar> star in account.PvpStars)
+                stars.Add(PvpStarData(star.Key, star.Value));
+            return new List<object> { Now() - Now() % PvpFightPeriod + PvpFightPeriod, stars };
+        }
+
+        static Dictionary<string, object> PvpStarData(string id, PvpStar star)
+        {
+            return new Dictionary<string, object>
+            {
+                { "pvpStarId", id }, { "defenserId", star.DefenderUid.ToString() }, { "defenserName", star.DefenderName },
+                { "defenserLevel", star.DefenderLevel }, { "beginTimestamp", star.Begin }, { "protectEndTimestamp", star.ProtectEnd },
+            };
+        }
+
+        static List<string> OpenPvpStars(Account account)
+        {
+            int level = 0;
+            foreach (Building b in account.Buildings)
+            {
+                if (b.Type == "b1011")
+                    level = Math.Max(level, b.Level);
+            }
+            return new List<string>(PvpStarIds).GetRange(0, level == 0 ? 0 : Math.Min(PvpStarIds.Length, level + 1));
+        }
+    }
+}

@@ -1,0 +1,418 @@
+// Stand-in of the game server's player jobs: main tasks and achievements, bag, cash shop (gold only;
+// real-money orders stay unpaid), first charge / month card / charge rewards status, activities,
+// notices. Replies are built from the account's state and the server's own catalogue below.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace GameServerStandIn
+{
+    public partial class Account
+    {
+        /// <summary>Main task the player is on (0 = all done) and its counter for counted tasks.</summary>
+        public int TaskId = 1;
+        public int TaskCount;
+        /// <summary>Achievement id -> claimed.</summary>
+        public HashSet<string> AchievementsClaimed = new HashSet<string>();
+        /// <summary>Bag: item id -> number held.</summary>
+        public SortedDictionary<string, int> Items = new SortedDictionary<string, int> { { "1001", 2 } };
+        public int BagGrids = 50;
+        public long ProtectUntil;
+        public int VipPoints;
+        /// <summary>Real-money orders made: good id each; none is ever paid here.</summary>
+        public List<string> UnpaidOrders = new List<string>();
+        /// <summary>Dates signed in on, and activation codes already used.</summary>
+        public HashSet<DateTime> SignedDates = new HashSet<DateTime>();
+        public HashSet<string> CodesUsed = new HashSet<string>();
+    }
+
+    public partial class GameServer
+    {
+        /// <summary>Notices every player gets after login (title, content).</summary>
+        public readonly List<KeyValuePair<string, string>> Notices = new List<KeyValuePair<string, string>>();
+        /// <summary>Activation (CDK) codes the server accepts, each worth that much gold once per player.</summary>
+        public readonly Dictionary<string, int> ActivationCodes = new Dictionary<string, int>();
+
+        // Main tasks: id -> type (1 build, 2 upgrade, other counted), building type, need, reward cash, mine, gold.
+        static readonly Dictionary<int, object[]> TaskList = new Dictionary<int, object[]>
+        {
+            { 1, new object[] { 1, "b1022", 1, 500, 0, 10 } },
+            { 2, new object[] { 2, "b1001", 2, 1000, 500, 20 } },
+            { 3, new object[] { 6, "", 10, 500, 500, 10 } },
+        };
+
+        // Achievements: id -> building type whose level counts (or "" = not tracked here), need, reward cash, mine, gold.
+        static readonly Dictionary<string, object[]> AchievementList = new Dictionary<string, object[]>
+        {
+            { "1", new object[] { "b1001", 2, 500, 0, 0 } },
+            { "2", new object[] { "", 100, 0, 3300, 0 } },
+            { "3", new object[] { "", 10, 0, 0, 210 } },
+        };
+
+        // Bag items: id -> gold price, resource given on use, amount, shield seconds, seconds taken off a building's work.
+        static readonly Dictionary<string, object[]> ItemList = new Dictionary<string, object[]>
+        {
+            { "1001", new object[] { 10, "cash", 1000, 0, 0 } },
+            { "1002", new object[] { 10, "mine", 1000, 0, 0 } },
+            { "1003", new object[] { 5, "", 0, 0, 300 } },
+            { "1004", new object[] { 5, "", 0, 0, 0 } },
+            { "1005", new object[] { 50, "", 0, 28800, 0 } },
+            { "1006", new object[] { 30, "", 0, 0, 0 } },
+            { "10601001", new object[] { 5, "", 0, 0, 300 } },
+            { "10602001", new object[] { 50, "", 0, 0, 3600 } },
+            { "10603001", new object[] { 300, "", 0, 0, 28800 } },
+        };
+
+        // Cash shop goods bought with gold: id -> price, resource given, amount, shield seconds, item given.
+        const long Forever = 2000000000;
+        // reward (LoginReward row) of the first charge
+        const int FirstChargeReward = 5;
+
+        static readonly Dictionary<string, object[]> ShopGoods = new Dictionary<string, object[]>
+        {
+            { "c201", new object[] { 10, "cash", 1000, 0, "" } },
+            { "c202", new object[] { 10, "mine", 3300, 0, "" } },
+            { "c301", new object[] { 50, "", 0, 28800, "" } },
+            { "c401", new object[] { 5, "", 0, 0, "1003" } },
+            { "c501", new object[] { 30, "vip", 100, 0, "" } },
+        };
+
+        void RegisterPlayer()
+        {
+            // main task: [notice task, shown task, rewards to take]
+            handlers[3001] = (account, data, replies) => replies.Add(new object[] { 3001, TaskInfoData(account) });
+            handlers[3002] = (account, data, replies) =>
+            {
+                int id = account.TaskId;
+                if (id == 0 || TaskStatus(account, id) != 2)
+                {
+                    replies.Add(new object[] { 3002, new object[] { 0 } });
+                    return;
+                }
+                object[] task = TaskList[id];
+                GainResource(account, "cash", (int)task[3]);
+                GainResource(account, "mine", (int)task[4]);
+                GainResource(account, "gold", (int)task[5]);
+                account.TaskId = TaskList.ContainsKey(id + 1) ? id + 1 : 0;
+                account.TaskCount = 0;
+                replies.Add(new object[] { 3002, new object[] { id } });
+                replies.Add(new object[] { 2007, ResourceData(account) });
+                replies.Add(new object[] { 3001, TaskInfoData(account) });
+            };
+
+            // achievements: {id: [status 0 doing / 1 to take / 2 taken, progress, need]}
+            handlers[2100] = (account, data, replies) => replies.Add(new object[] { 1062, AchievementData(account) });
+            handlers[2101] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                Dictionary<string, object> all = AchievementData(account);
+                if (!all.ContainsKey(id) || (int)((object[])all[id])[0] != 1)
+                    return;
+                object[] a = AchievementList[id];
+                account.AchievementsClaimed.Add(id);
+                GainResource(account, "cash", (int)a[2]);
+                GainResource(account, "mine", (int)a[3]);
+                GainResource(account, "gold", (int)a[4]);
+                replies.Add(new object[] { 1060, new Dictionary<string, object> { { id, AchievementData(account)[id] } } });
+                replies.Add(new object[] { 2007, ResourceData(account) });
+            };
+
+            // bag: [{max_grid, bag: {slot: {id, num, is_new}}}]
+            handlers[2311] = (account, data, replies) => replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+            handlers[2312] = handlers[2311];
+            handlers[2313] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                int num = Math.Max(1, PlayerArgInt(data, 1));
+                int held;
+                if (!account.Items.TryGetValue(id, out held) || held < num || !ItemList.ContainsKey(id))
+                {
+                    replies.Add(new object[] { 2313, new object[] { 0, id, num } });
+                    return;
+                }
+                object[] item = ItemList[id];
+                TakeItem(account, id, num);
+                GainResource(account, (string)item[1], (int)item[2] * num);
+                AddShield(account, (int)item[3] * num, replies);
+                // a speed-up item is used on the building named in its parameters: [id, num, [building uid]]
+                string uid = data.GetArrayLength() > 2 && data[2].ValueKind == JsonValueKind.Array && data[2].GetArrayLength() > 0 ? data[2][0].ToString() : "";
+                long[] work;
+                if ((int)item[4] > 0 && account.Works.TryGetValue(uid, out work))
+                {
+                    work[1] -= (long)(int)item[4] * num;
+                    replies.Add(new object[] { 1066, new object[] { uid, Math.Max(0, work[0] + work[1] - Now()) } });
+                }
+                replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                replies.Add(new object[] { 2313, new object[] { 1, id, num } });
+                replies.Add(new object[] { 2007, ResourceData(account) });
+            };
+            handlers[2315] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                int num = Math.Max(1, PlayerArgInt(data, 1));
+                bool ok = ItemList.ContainsKey(id) && PayGold(account, (int)ItemList[id][0] * num);
+                if (ok)
+                {
+                    int held;
+                    account.Items.TryGetValue(id, out held);
+                    account.Items[id] = held + num;
+                    replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                }
+                replies.Add(new object[] { 2315, new object[] { ok ? 1 : 0, id } });
+            };
+
+            // cash shop: [{good id: [cdTime, userLimit, maxUserLimit, serverLimit, maxServerLimit, startTime,
+            // endTime, limitType, showStartTime, showEndTime, saleOffshowStartTime, saleOffshowEndTime]}]
+            handlers[1029] = (account, data, replies) =>
+            {
+                Dictionary<string, object> goods = new Dictionary<string, object>();
+                foreach (string id in ShopGoods.Keys)
+                    goods[id] = new object[] { 0, 0, 0, 0, 0, 0, Forever, 0, 0, Forever, 0, 0 };
+                replies.Add(new object[] { 1014, new object[] { goods } });
+            };
+            handlers[1028] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                int num = Math.Max(1, PlayerArgInt(data, 1));
+                object[] good;
+                if (!ShopGoods.TryGetValue(id, out good) || !PayGold(account, (int)good[0] * num))
+                {
+                    replies.Add(new object[] { 1013, new object[] { 0L } });
+                    return;
+                }
+                if ((string)good[1] == "vip")
+                    account.VipPoints += (int)good[2] * num;
+                else
+                    GainResource(account, (string)good[1], (int)good[2] * num);
+                AddShield(account, (int)good[3] * num, replies);
+                if ((string)good[4] != "")
+                {
+                    int held;
+                    account.Items.TryGetValue((string)good[4], out held);
+                    account.Items[(string)good[4]] = held + num;
+                    replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                }
+                replies.Add(new object[] { 2007, ResourceData(account) });
+                replies.Add(new object[] { 1013, new object[] { 1L } });
+            };
+            // real-money order: the order is made and kept unpaid; payment happens in the platform's SDK only
+            handlers[1055] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 1);
+                account.UnpaidOrders.Add(id);
+                replies.Add(new object[] { 1049, new object[] { 1, account.Uid + "_" + account.UnpaidOrders.Count, id, new Dictionary<string, object>() } });
+            };
+
+            // first charge (1 = not charged yet), month card (not bought), charge rewards: nothing paid
+            handlers[2060] = (account, data, replies) => replies.Add(new object[] { 2050, 1 });
+            handlers[2061] = (account, data, replies) => replies.Add(new object[] { 2051, FirstChargeReward });
+            handlers[2070] = (account, data, replies) =>
+            {
+                replies.Add(new object[] { 2060, 1 });
+                replies.Add(new object[] { 2061, new object[] { 0, 0, 0 } });
+            };
+            handlers[2071] = (account, data, replies) => replies.Add(new object[] { 2061, new object[] { 0, 0, 0 } });
+            handlers[2080] = (account, data, replies) =>
+            {
+                replies.Add(new object[] { 2070, 1 });
+                replies.Add(new object[] { 2071, new object[0] });
+                replies.Add(new object[] { 2072, new object[] { 0, 0, new Dictionary<string, object>() } });
+            };
+
+            // activities: [{activity id: fields}] for daily sign-in (2) and activation codes (19)
+            handlers[1045] = (account, data, replies) => replies.Add(new object[] { 1026, ActivityList(account) });
+            // daily sign-in: today's item of the month's calendar into the bag, then the activities again
+            handlers[1039] = (account, data, replies) =>
+            {
+                if (!account.SignedDates.Add(DateTime.Today))
+                    return;
+                string[] item = SignCalendar[DateTime.Today.Day - 1].Split('x');
+                int held;
+                account.Items.TryGetValue(item[0], out held);
+                account.Items[item[0]] = held + int.Parse(item[1]);
+                replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                replies.Add(new object[] { 1026, ActivityList(account) });
+            };
+            // activation code: [{msg}]
+            handlers[1048] = (account, data, replies) =>
+            {
+                string code = PlayerArg(data, 0).Trim();
+                int gold;
+                string msg;
+                if (!ActivationCodes.TryGetValue(code, out gold))
+                    msg = "激活码无效";
+                else if (!account.CodesUsed.Add(code))
+                    msg = "激活码已使用";
+                else
+                {
+                    GainResource(account, "gold", gold);
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                    msg = "领取成功，获得军费x" + gold;
+                }
+                replies.Add(new object[] { 1039, new object[] { new Dictionary<string, object> { { "msg", msg } } } });
+            };
+
+            handlers[1047] = (account, data, replies) => replies.Add(new object[] { 1011, new object[]
+                { Notices.ConvertAll(n => (object)new Dictionary<string, object> { { "title", n.Key }, { "content", n.Value } }) } });
+        }
+
+        /// <summary>Test fixture: an account made before its first login, so its state can be set up.</summary>
+        public Account CreateAccount(string name, string password)
+        {
+            lock (gate)
+            {
+                Account account = NewAccount(name, password);
+                accounts[name] = account;
+                return account;
+            }
+        }
+
+        // item x number given for signing in on each day of the month
+        static readonly string[] SignCalendar = ("1001x1 1002x1 1003x1 1004x1 1005x1 1006x1 1001x2 1002x2 1003x2 1004x2 1005x2 1006x2 1001x2 1002x3 1003x3 "
+            + "1004x3 1005x3 1006x3 1001x3 1002x3 1003x4 1004x4 1005x4 1006x4 1001x4 1002x4 1003x4 1004x5 1005x5 1006x5 1001x5").Split(' ');
+
+        /// <summary>[{activity id: fields}]: daily sign-in (2) with this month's signed days, activation codes (19).</summary>
+        static object[] ActivityList(Account account)
+        {
+            DateTime today = DateTime.Today;
+            Dictionary<string, object> days = new Dictionary<string, object>();
+            for (int day = 1; day <= 31; day++)
+                days[day.ToString()] = day <= DateTime.DaysInMonth(today.Year, today.Month) && account.SignedDates.Contains(new DateTime(today.Year, today.Month, day)) ? 1 : 0;
+            int run = 0;
+            for (DateTime d = account.SignedDates.Contains(today) ? today : today.AddDays(-1); account.SignedDates.Contains(d); d = d.AddDays(-1))
+                run++;
+            return new object[] { new Dictionary<string, object>
+            {
+                { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", 0 } }) },
+                { "19", ActivityFields(2, new Dictionary<string, object> { { "status", 0 } }) },
+            } };
+        }
+
+        static Dictionary<string, object> ActivityFields(int sort, Dictionary<string, object> data)
+        {
+            long end = Now() + 10 * 365 * 86400L;
+            return new Dictionary<string, object>
+            {
+                { "sort", sort }, { "status", 0 }, { "destroy_time", end }, { "channel_type", new object[0] },
+                { "start_time", 0 }, { "create_time", 0 }, { "end_time", end }, { "member", new object[0] },
+                { "new", 0 }, { "data", data }, { "top", 0 },
+            };
+        }
+
+        static string PlayerArg(JsonElement data, int index)
+        {
+            if (data.ValueKind != JsonValueKind.Array || data.GetArrayLength() <= index)
+                return "";
+            JsonElement e = data[index];
+            return e.ValueKind == JsonValueKind.String ? e.GetString() : e.ToString();
+        }
+
+        static int PlayerArgInt(JsonElement data, int index)
+        {
+            int value;
+            return int.TryParse(PlayerArg(data, index), out value) ? value : 0;
+        }
+
+        static void GainResource(Account account, string resource, int amount)
+        {
+            if (resource != "" && amount != 0)
+                account.Resources[resource] += amount;
+        }
+
+        static bool PayGold(Account account, int gold)
+        {
+            if (account.Resources["gold"] < gold)
+                return false;
+            account.Resources["gold"] -= gold;
+            return true;
+        }
+
+        static void TakeItem(Account account, string id, int num)
+        {
+            account.Items[id] -= num;
+            if (account.Items[id] <= 0)
+                account.Items.Remove(id);
+        }
+
+        static void AddShield(Account account, int seconds, List<object[]> replies)
+        {
+            if (seconds <= 0)
+                return;
+            account.ProtectUntil = Math.Max(account.ProtectUntil, Now()) + seconds;
+            replies.Add(new object[] { 1006, new object[] { account.ProtectUntil } });
+        }
+
+        static Dictionary<string, object> ResourceData(Account account)
+        {
+            Dictionary<string, object> res = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, long> r in account.Resources)
+                res[r.Key] = r.Value;
+            return res;
+        }
+
+        static int HighestLevel(Account account, string type)
+        {
+            int level = 0;
+            foreach (Building b in account.Buildings)
+            {
+                if (b.Type == type)
+                    level = Math.Max(level, b.Level);
+            }
+            return level;
+        }
+
+        /// <summary>Progress of a task: buildings of the type (build), the building's level (upgrade), else the counter.</summary>
+        static int TaskProgress(Account account, int id)
+        {
+            object[] task = TaskList[id];
+            if ((int)task[0] == 1)
+                return account.Buildings.Count(b => b.Type == (string)task[1]);
+            if ((int)task[0] == 2)
+                return HighestLevel(account, (string)task[1]);
+            return account.TaskCount;
+        }
+
+        /// <summary>TaskModel.TaskStatus: 1 doing, 2 finished (reward to take).</summary>
+        static int TaskStatus(Account account, int id)
+        {
+            return TaskProgress(account, id) >= (int)TaskList[id][2] ? 2 : 1;
+        }
+
+        static object[] TaskInfoData(Account account)
+        {
+            int id = account.TaskId;
+            Dictionary<string, object> task = id == 0
+                ? new Dictionary<string, object> { { "taskId", 0 }, { "curNum", 0 }, { "needNum", 0 }, { "status", 0 } }
+                : new Dictionary<string, object>
+                {
+                    { "taskId", id }, { "curNum", Math.Min(TaskProgress(account, id), (int)TaskList[id][2]) },
+                    { "needNum", TaskList[id][2] }, { "status", TaskStatus(account, id) },
+                };
+            return new object[] { task, task, id != 0 && TaskStatus(account, id) == 2 ? 1 : 0 };
+        }
+
+        static Dictionary<string, object> AchievementData(Account account)
+        {
+            Dictionary<string, object> all = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object[]> a in AchievementList)
+            {
+                int need = (int)a.Value[1];
+                int progress = (string)a.Value[0] == "" ? 0 : Math.Min(HighestLevel(account, (string)a.Value[0]), need);
+                int status = account.AchievementsClaimed.Contains(a.Key) ? 2 : progress >= need ? 1 : 0;
+                all[a.Key] = new object[] { status, progress, need };
+            }
+            return all;
+        }
+
+        static Dictionary<string, object> BagData(Account account)
+        {
+            Dictionary<string, object> bag = new Dictionary<string, object>();
+            int slot = 1;
+            foreach (KeyValuePair<string, int> item in account.Items)
+                bag[(slot++).ToString()] = new Dictionary<string, object> { { "id", item.Key }, { "num", item.Value }, { "is_new", 0 } };
+            return new Dictionary<string, object> { { "max_grid", account.BagGrids }, { "bag", bag } };
+        }
+    }
+}

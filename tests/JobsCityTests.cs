@@ -1,0 +1,120 @@
+using System;
+using GameServerStandIn;
+using Xunit;
+
+// The city jobs (build, upgrade, move, collect, debris) driven from the city as a player drives them.
+[Collection("Engine")]
+public class JobsCityTests
+{
+    const string Stretch = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel";
+    const string Shop = Stretch + "/BuildingShopPanel";
+    const string Menu = Stretch + "/BuildingMenu/Container";
+    const string Upgrade = Stretch + "/BuildingUpgradePanel";
+    const string Sure = "/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure";
+    const string Hud3D = "/ALL_UI/3dUiRoot/3dUiPanel/";
+    const string City = "/ScriptContainer/CityBuildingCtrl/";
+
+    [Fact]
+    public void JobsCityBuildANewBuilding()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("builder");
+            Account fresh = new Account();
+            game.Click(GameSession.InfoPanel + "/CreateBtn");
+            game.Click(Shop + "/LeftPart/ArmyBtn");
+            game.Settle();
+            Assert.Equal("武器库", game.Label(Shop + "/MidPart/ContentLists/ScrollParent/s2003/Name"));
+            Assert.Equal("0/1", game.Label(Shop + "/MidPart/ContentLists/ScrollParent/s2003/Count"));
+
+            game.Click(Shop + "/MidPart/ContentLists/ScrollParent/s2003");
+            game.Settle();
+            Assert.True(game.Click(Stretch + "/BuildingHud/Create"));
+            game.Settle();
+
+            Account account = game.Server.FindAccount("builder");
+            Building built = account.Buildings.Find(b => b.Type == "b1010");
+            Assert.NotNull(built);
+            Assert.Equal(0, built.Level);
+            Assert.Equal(fresh.Resources["cash"] - 300, account.Resources["cash"]);
+            Assert.Equal(fresh.Resources["mine"] - 300, account.Resources["mine"]);
+            Assert.EndsWith("秒", game.Label(Hud3D + "b1010_01/CountDown/Label"));
+            Assert.Equal((fresh.Resources["cash"] - 300).ToString(), game.Label(GameSession.InfoPanel + "/UserRes/Mineral/Num"));
+        }
+    }
+
+    [Fact]
+    public void JobsCityUpgradeCancelAndFinishNow()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.OpenAccount("upgrader", "secret");
+            account.Resources["exp"] = 100;
+            string home = account.Buildings[0].Uid;
+            game.LoginToCity("upgrader");
+
+            game.Click(City + home);
+            game.Settle();
+            game.Click(Menu + "/btn01/Main");
+            game.Settle();
+            Assert.Equal("将主基地升至2级", game.Label(Upgrade + "/InfoValues/Name"));
+            game.Click(Upgrade + "/InfoValues/Upgrade/UpgradeBtn");
+            game.Settle();
+            Assert.True(account.Works.ContainsKey(home));
+            Assert.Equal(4000, account.Resources["cash"]);
+            Assert.Equal("1/1", game.Label(GameSession.InfoPanel + "/BuildingQueue"));
+
+            game.Click(City + home);
+            game.Settle();
+            game.Click(Menu + "/btn03/Main");
+            game.Settle();
+            game.Click(Sure);
+            game.Settle();
+            Assert.False(account.Works.ContainsKey(home));
+            Assert.Equal(4500, account.Resources["cash"]);
+
+            game.Click(City + home);
+            game.Settle();
+            game.Click(Menu + "/btn01/Main");
+            game.Settle();
+            game.Click(Upgrade + "/InfoValues/Upgrade/UpgradeBtn");
+            game.Settle();
+            game.Click(City + home);
+            game.Settle();
+            game.Click(Menu + "/btn04/Main");
+            game.Settle();
+            game.Click(Sure);
+            game.Settle();
+            Assert.Equal(2, account.Buildings[0].Level);
+            Assert.True(account.Resources["gold"] < 500);
+            game.Click(City + home);
+            game.Settle();
+            Assert.Equal("主基地 Lv 2", game.Label(Menu + "/Name"));
+            Assert.Equal("0/1", game.Label(GameSession.InfoPanel + "/BuildingQueue"));
+
+            game.Click(Menu + "/btn02/Main");
+            game.Settle();
+            Assert.Equal("主基地2级", game.Label(Stretch + "/BuildingInfoPanel/InfoValues/Name"));
+        }
+    }
+
+    [Fact]
+    public void JobsCityCollectResources()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.OpenAccount("collector", "secret");
+            string mill = account.Uid + "_9";
+            account.Buildings.Add(new Building { Uid = mill, Type = "b1022", Level = 1, X = 35, Y = 35 });
+            account.LastCollect[mill] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;
+            account.Resources["cash"] = 1000;
+            game.LoginToCity("collector");
+
+            game.Click(City + mill);
+            string screen = game.Settle();
+            Assert.Contains("+500", screen);
+            Assert.Equal(1500, account.Resources["cash"]);
+            Assert.Equal("1500", game.Label(GameSession.InfoPanel + "/UserRes/Mineral/Num"));
+        }
+    }
+}

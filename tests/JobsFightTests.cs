@@ -1,0 +1,63 @@
+using GameServerStandIn;
+using Xunit;
+
+// The fight jobs (PvE campaign, battle runtime, PvP raid, replays, arena, EVP, exercise) from the city.
+[Collection("Engine")]
+public class JobsFightTests
+{
+    const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
+    const string FightUI = Panels + "FightCommonUI/";
+
+    // Deploys every soldier of the first slot on the landing area and starts the attack.
+    static void DeployAndAttack(GameSession game, int soldiers)
+    {
+        game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
+        for (int i = 0; i < soldiers; i++)
+        {
+            game.Click("/Scene/LandingArea");
+            game.RunUntil(s => false, 10);
+        }
+        game.Click(FightUI + "soldierlist/autoai");
+    }
+
+    // City → galaxy → chapter 1's star → its first stage → deploy and attack → the result screen →
+    // home to the galaxy; the server keeps the stars and opens the next stage.
+    [Fact]
+    public void APveStageIsFoughtFromTheGalaxyToItsResultAndBack()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("pvefighter", "secret");
+            account.TaskId = 2; // stage 1 opens once task 1 is done
+            for (int i = 0; i < 5; i++)
+                account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
+            long gold = account.Resources["gold"];
+            game.LoginToCity("pvefighter");
+
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            game.RunUntil(s => s.Contains("GalaxyPanel") || s.Contains("PvePanel"));
+            game.Click("/Scene/Galaxy/starts/1");
+            string stage = Panels + "PvePanel/PvePanel/content/0";
+            Assert.Contains("关卡1", game.RunUntil(s => s.Contains("PvePanel")));
+            game.Click(stage);
+            game.RunUntil(s => false, 10);
+            game.Click(stage);
+            string screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            Assert.Contains("username \"pvefighter\"", screen);
+            Assert.Contains("username \"pve1\"", screen);
+
+            DeployAndAttack(game, 5);
+            screen = game.RunUntil(s => s.Contains("Home"), 1500);
+            Assert.Contains("PveBattleResult", screen);
+            Assert.Contains("Star3", screen);
+            Assert.Equal(3, account.PveStars[1]);
+            Assert.Equal(2, account.PveCur);
+            Assert.Equal(gold + 30, account.Resources["gold"]);
+            Assert.Empty(account.Soldiers);
+
+            game.Click(Panels + "PveBattleResult/Button/Win/Home");
+            screen = game.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("FightCommonUI"));
+            Assert.DoesNotContain("PveBattleResult", screen);
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using GameServerStandIn;
+using Xunit;
+
+// Galaxy jobs as a player does them: the galaxy map (13), science research (15), the newbie name (3).
+[Collection("Engine")]
+public class JobsGalaxyTests
+{
+    const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
+
+    /// <summary>Logs in as the player named; setup gives the account its state before the city asks for it.</summary>
+    static Account Login(GameSession game, string name, Action<Account> setup)
+    {
+        game.RunUntil(s => s.Contains("LoginBt"));
+        game.Type(GameSession.LoginControl + "/Name", name);
+        game.Type(GameSession.LoginControl + "/Password", "secret");
+        game.Click(GameSession.LoginControl + "/LoginBt");
+        game.RunUntil(s => s.Contains("BeginGameBtn"));
+        Account account = game.Server.FindAccount(name);
+        setup(account);
+        game.Click(GameSession.BeginGame);
+        game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+        game.Settle();
+        return account;
+    }
+
+    /// <summary>Troops to fight with: the galaxy opens only to a player who has some.</summary>
+    static void Troops(Account account)
+    {
+        account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Uid + "_s1", Type = "s001", Level = 1, Hp = 60 });
+    }
+
+    /// <summary>Another player: the account the server makes at that player's first login.</summary>
+    static void NewPlayer(GameSession game, string name)
+    {
+        new HttpClient().PostAsync("http://127.0.0.1:" + game.Server.HttpPort + "/ums/verify",
+            new FormUrlEncodedContent(new Dictionary<string, string> { { "uname", name }, { "passwd", "x" } })).Wait();
+    }
+
+    /// <summary>Taps a star of the galaxy once the camera shows it.</summary>
+    static bool Tap(GameSession game, string path)
+    {
+        game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", path) != null, 300);
+        return game.Click(path);
+    }
+
+    static void RunUntil(GameSession game, Func<bool> check)
+    {
+        game.RunUntil(s => check(), 300);
+    }
+
+    [Fact]
+    public void JobsGalaxyMap()
+    {
+        using (GameSession game = new GameSession())
+        {
+            NewPlayer(game, "galaxyfoe");
+            Account account = Login(game, "galaxymap", a =>
+            {
+                Troops(a);
+                a.Buildings.Add(new Building { Uid = a.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
+                a.GalaxyLogs.Add(new Dictionary<string, object> { { "logId", "l1" }, { "starId", "1" }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60 }, { "logType", 4 } });
+            });
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            Assert.Contains("GalaxyPanel", game.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel")));
+
+            // a gift box: opened, the server gives it
+            Assert.True(Tap(game, "/Scene/Galaxy/GiftBox/0"));
+            RunUntil(game, () => account.GiftBoxes.Count == 2);
+            Assert.Equal(2, account.GiftBoxes.Count);
+
+            // the unexplored PvP stars get defenders (other players); one is attacked
+            Assert.True(Tap(game, "/Scene/Galaxy/starts/openPvpList"));
+            RunUntil(game, () => account.PvpStars.Count == 2);
+            Assert.Equal("galaxyfoe", account.PvpStars["7"].DefenderName);
+            game.RunUntil(s => false, 60);
+            Assert.True(Tap(game, "/Scene/Galaxy/starts/7"));
+            game.RunUntil(s => false, 60);
+
+            // the fight log, and one entry's report
+            game.Click(Panels + "GalaxyPanel/GalaxyPanel/LogBtn");
+            string screen = game.RunUntil(s => s.Contains("星球防守成功"));
+            Assert.Contains("Label_title \"新星前哨星球防守成功\"", screen);
+            game.Click(Panels + "GalaxyPanel/GalaxyPanel/FightLogPanel/Container/Grid/Item");
+            screen = game.RunUntil(s => s.Contains("GalaxyLogPanel"));
+            Assert.Contains("驻兵成功击退了星际海盗", screen);
+
+            // a PvE star: its defend / research buttons
+            Assert.True(Tap(game, "/Scene/Galaxy/starts/1"));
+            screen = game.RunUntil(s => s.Contains("yanjiu"));
+            Assert.Contains("zhushou", screen);
+        }
+    }
+
+    [Fact]
+    public void JobsGalaxyScience()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // chapter 2 cleared, its first science researched to level 1
+            Account account = Login(game, "galaxysci", a => { Troops(a); a.PveCur = 11; a.Sciences["pve02_01"] = new long[] { 1, 0 }; });
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            game.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel"));
+            Assert.True(Tap(game, "/Scene/Galaxy/starts/2"));
+            game.RunUntil(s => s.Contains("yanjiu"));
+            game.Click(Panels + "GalaxyButtonPanel/GalaxyButtonPanel/yanjiu");
+            string tree = Panels + "ScienceSkillPanel/ScienceSkillView(Clone)/science_plan_2(Clone)/";
+            game.RunUntil(s => s.Contains("science_plan_2"));
+            Assert.Equal("1/3", game.Label(tree + "node1/science_preview_grid(Clone)/lbl_lvl"));
+            Assert.Equal("0/3", game.Label(tree + "node2/science_preview_grid(Clone)/lbl_lvl"));
+
+            game.Click(tree + "node1");
+            game.RunUntil(s => s.Contains("btn_get"));
+            string detail = Panels + "ScienceDetailPanel/ScienceDetailView(Clone)/";
+            Assert.Equal("LV.1", game.Label(detail + "top/lbl_cur_level"));
+            Assert.Equal("4%", game.Label(detail + "top/lbl_next_digit"));
+            game.Click(detail + "to_hide/btn_get");
+            RunUntil(game, () => account.Sciences["pve02_01"][0] == 2);
+            Assert.Equal(2, account.Sciences["pve02_01"][0]);
+            Assert.Equal(5000 - 400, account.Resources["cash"]);
+        }
+    }
+
+    [Fact]
+    public void JobsGalaxyStarSystem()
+    {
+        using (GameSession game = new GameSession())
+        {
+            NewPlayer(game, "galaxyfoe");
+            Login(game, "galaxystar", a => { });
+            Account foe = game.Server.FindAccount("galaxyfoe");
+            game.Click(GameSession.InfoPanel + "/StarSysBtn");
+            string map = Panels + "StarSystem/Map/Seacher/";
+            string screen = game.RunUntil(s => s.Contains("Name \"galaxyfoe\""));
+            Assert.Contains("Name \"galaxystar\"", screen);
+            Assert.Contains("Name \"galaxyfoe\"", screen);
+            // the first home found is the other player's: its card, with the attack button
+            game.Click(map + "StarSystemItem");
+            game.RunUntil(s => s.Contains("StarUserInfo"));
+            Assert.Equal(foe.Uid.ToString(), game.Label(Panels + "StarSystem/StarUserInfo/Name"));
+            Assert.Contains("AttackBt", game.Screen());
+        }
+    }
+
+    [Fact]
+    public void JobsGalaxyName()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // a new player: the guide's first step asks for a name
+            Account account = Login(game, "galaxyname", a => a.GuideStep = "10001");
+            string panel = Panels + "ChangeNamePanel/ChangeNamePanel(Clone)/";
+            game.RunUntil(s => s.Contains("lbl_name \"指挥官"));
+            string offered = game.Label(panel + "lbl_name");
+            game.Click(panel + "btn_random");
+            game.RunUntil(s => !s.Contains(offered));
+            string name = game.Label(panel + "lbl_name");
+            Assert.NotEqual(offered, name);
+
+            game.Click(panel + "btn_confirm");
+            string screen = game.RunUntil(s => !s.Contains("ChangeNamePanel"));
+            Assert.Equal(name, account.Nickname);
+            Assert.Equal(1, account.CgWatched);
+            // the guide goes on with its first dialog
+            Assert.Contains("DialogPanel", screen);
+        }
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using GameServerStandIn;
+using Xunit;
+
+// Jobs 24-26 (alliance, chat, mail) driven from the city as a player drives them.
+[Collection("Engine")]
+public class JobsSocialTests
+{
+    const string Email = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/Email";
+    const string AlertDialog = "/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";
+    const string Alliance = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/AllianceMainPanel";
+    const string ReportInfo = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/BattleReportInfoPanel";
+    const string Ground = "/StaticShow/BuildArea";
+    const string Chat = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/Chat/Middle";
+
+    [Fact]
+    public void JobsSocialMailReportAndWelcomeAttachment()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // a raid on the player's base while he was away: the report opens at login, its details in the mail's report tab
+            Register(game.Server, "alice").Reports.Add(new Dictionary<string, object>
+            {
+                { "id", 1 }, { "uid", "10099" }, { "name", "raider" }, { "time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60 },
+                { "win", false }, { "jungong", 12 }, { "soldiers", new object[] { new object[] { "a1001", 3 } } }, { "read", false },
+            });
+            game.LoginToCity("alice");
+            Assert.Equal("12", game.Label(ReportInfo + "/Right/JunGong"));
+            Assert.Equal("x3", game.Label(ReportInfo + "/Right/Center/Grid/BattleReportInfoItem/Count"));
+            game.Click(ReportInfo + "/Right/DetailBt");
+            string reports = game.Settle();
+            Assert.Contains("Name \"raider\"", reports);
+            Assert.Contains("Result \"[FF0000]防守失败[-]\"", reports);
+            Assert.True((bool)game.Server.FindAccount("alice").Reports[0]["read"]);
+
+            Account fresh = new Account();
+            game.Click(Email + "/ClassesBtns/InboxBtn");
+            game.Settle();
+            Assert.Equal("欢迎指挥官", game.Label(Email + "/CenterPanel/EmailInbox/ScrollParent/0/Intro"));
+
+            game.Click(Email + "/CenterPanel/EmailInbox/ScrollParent/0");
+            string read = game.Settle();
+            Assert.Contains("欢迎来到星际战场", game.Label(Email + "/CenterPanel/EmailRead/Content"));
+            Assert.Contains("Count \"x1000\"", read);
+            game.Click(Email + "/CenterPanel/EmailRead/GetBt");
+            game.Settle();
+            Assert.Equal(2, Convert.ToInt32(game.Server.FindAccount("alice").FindMail("welcome")["status"]));
+
+            game.Click(Email + "/CenterPanel/EmailRead/Back");
+            game.Click(Email + "/CloseBtn");
+            game.Settle();
+            Assert.Equal((fresh.Resources["cash"] + 1000).ToString(), game.Label(GameSession.InfoPanel + "/UserRes/Mineral/Num"));
+            Assert.Equal((fresh.Resources["gold"] + 50).ToString(), game.Label(GameSession.InfoPanel + "/UserRes/Gold/Num"));
+            Assert.Equal(fresh.Resources["mine"] + 1000, game.Server.FindAccount("alice").Resources["mine"]);
+        }
+    }
+
+    [Fact]
+    public void JobsSocialChatWorldAndLoudspeakerReachAnotherPlayer()
+    {
+        using (GameSession alice = new GameSession())
+        using (GameSession bobby = new GameSession(alice.Server))
+        {
+            alice.LoginToCity("alice");
+            bobby.LoginToCity("bobby");
+            bobby.Click(GameSession.InfoPanel + "/ChatBtn");
+            bobby.Settle();
+            alice.Click(GameSession.InfoPanel + "/ChatBtn");
+            alice.Settle();
+            alice.Type(Chat + "/inputkuang", "hello bobby");
+            alice.Click(Chat + "/inputkuang/SubmitBtn");
+            alice.Settle();
+            Assert.Contains("【您】", alice.Label(Chat + "/ContentLists/WorldScrollParent/Content/RichTextItem0/Label"));
+            bobby.RunUntil(s => s.Contains("hello bobby"));
+            Assert.Contains("alice[-] [FFD200]：[-][51A3FF]hello bobby", bobby.Label(Chat + "/ContentLists/WorldScrollParent/Content/RichTextItem0/Label"));
+
+            // the loudspeaker costs 10 gold, after the player confirms
+            alice.Click(Chat + "/ClassesBtns/LabaBtn");
+            alice.Type(Chat + "/inputkuang", "loud news");
+            alice.Click(Chat + "/inputkuang/SubmitBtn");
+            alice.RunUntil(s => s.Contains("AlertDialog"));
+            alice.Click(AlertDialog + "/Main/Content/BtSure");
+            alice.Settle();
+            Assert.Equal(new Account().Resources["gold"] - 10, alice.Server.FindAccount("alice").Resources["gold"]);
+            bobby.Click(Chat + "/ClassesBtns/LabaBtn");
+            bobby.RunUntil(s => s.Contains("loud news"));
+            Assert.Contains("loud news", bobby.Label(Chat + "/ContentLists/LabaScrollParent/Content/RichTextItem0/Label"));
+        }
+    }
+
+    /// <summary>A player who registered earlier (the account verify makes the account).</summary>
+    static Account Register(GameServer server, string name)
+    {
+        using (HttpClient http = new HttpClient())
+        {
+            FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uname", name }, { "passwd", "secret" } });
+            http.PostAsync("http://127.0.0.1:" + server.HttpPort + "/ums/verify", form).Result.EnsureSuccessStatusCode();
+        }
+        return server.FindAccount(name);
+    }
+
+    /// <summary>A player who registered earlier and has since built an alliance center and gathered minerals.</summary>
+    static Account Veteran(GameServer server, string name)
+    {
+        Account account = Register(server, name);
+        account.Buildings.Add(new Building { Uid = account.Uid + "_20", Type = "b1020", Level = 1, X = 30, Y = 30 });
+        account.Resources["cash"] = 100000;
+        return account;
+    }
+
+    [Fact]
+    public void JobsSocialAllianceCreateRequestApproveCheckinKick()
+    {
+        using (GameSession alice = new GameSession())
+        using (GameSession bobby = new GameSession(alice.Server))
+        {
+            Account president = Veteran(alice.Server, "alice");
+            Account member = Veteran(alice.Server, "bobby");
+            alice.LoginToCity("alice");
+            OpenAlliance(alice, president, "btn09");
+            alice.Click(Alliance + "/MidPart/Alliance List/CreationBtn");
+            alice.Type(Alliance + "/MidPart/Create Alliance/Inputs/Name", "Starfleet");
+            alice.Type(Alliance + "/MidPart/Create Alliance/Inputs/QQ", "123456");
+            alice.Type(Alliance + "/MidPart/Create Alliance/Inputs/JungongLimit", "0");
+            alice.Click(Alliance + "/MidPart/Create Alliance/Inputs/Limitation/Right");
+            alice.Click(Alliance + "/MidPart/Create Alliance/CreateBtn");
+            alice.Settle();
+            Assert.Equal("Starfleet", alice.Label(Alliance + "/MidPart/Alliance Info/Name"));
+            Assert.Equal("申请加入", alice.Label(Alliance + "/MidPart/Alliance Info/Limitation"));
+            Assert.Equal(100000 - 80000, president.Resources["cash"]);
+
+            // another player finds it in the list and asks to join; the president approves
+            bobby.LoginToCity("bobby");
+            OpenAlliance(bobby, member, "btn10");
+            bobby.Type(Alliance + "/MidPart/Alliance List/Search/Search Name", "fleet");
+            bobby.Click(Alliance + "/MidPart/Alliance List/Search/Search Name/SearchBtn");
+            bobby.Settle();
+            Assert.Equal("Starfleet", bobby.Label(Alliance + "/MidPart/Alliance List/List/Alliance Item 0/Name"));
+            bobby.Click(Alliance + "/MidPart/Alliance List/List/Alliance Item 0");
+            bobby.Click(Alliance + "/MidPart/Alliance List Info/Infos/ApplyBtn");
+            bobby.Settle();
+            alice.Click(Alliance + "/LeftPart/RequestBtn");
+            alice.RunUntil(s => s.Contains("Alliance Request Item 0"));
+            Assert.Equal("bobby", alice.Label(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/Name"));
+            alice.Click(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/ApproveBtn");
+            alice.Click(Alliance + "/LeftPart/InfoBtn");
+            alice.RunUntil(s => s.Contains("Alliance Member Item 1"));
+            Assert.Equal(president.AllianceId, member.AllianceId);
+
+            // the new member reopens the alliance center, sees his alliance and checks in
+            bobby.Settle();
+            bobby.Click(Alliance + "/RightPart/CloseBtn");
+            OpenAlliance(bobby, member, "btn11");
+            Assert.Equal("2/50", bobby.Label(Alliance + "/MidPart/Alliance Info/Members"));
+            bobby.Click(Alliance + "/LeftPart/EventBtn");
+            bobby.Settle();
+            bobby.Click(Alliance + "/MidPart/Checkin Panel/CheckinBtn");
+            bobby.Settle();
+            Assert.Equal("1", bobby.Label(Alliance + "/MidPart/Checkin Panel/Count"));
+            Assert.Equal("bobby", bobby.Label(Alliance + "/MidPart/Checkin Panel/Checkedin List/List/Alliance Checkin Item 0/Name"));
+
+            // the alliance channel reaches the other member
+            // (a tap on the ground closes the alliance center's menu, which hides the chat button)
+            bobby.Click(Alliance + "/RightPart/CloseBtn");
+            alice.Click(Alliance + "/RightPart/CloseBtn");
+            bobby.Click(Ground);
+            alice.Click(Ground);
+            alice.Settle();
+            alice.Click(GameSession.InfoPanel + "/ChatBtn");
+            alice.Click(Chat + "/ClassesBtns/LianmengBtn");
+            bobby.Click(GameSession.InfoPanel + "/ChatBtn");
+            bobby.Click(Chat + "/ClassesBtns/LianmengBtn");
+            bobby.Type(Chat + "/inputkuang", "reporting in");
+            bobby.Click(Chat + "/inputkuang/SubmitBtn");
+            bobby.Settle();
+            alice.RunUntil(s => s.Contains("reporting in"));
+            Assert.Contains("bobby", alice.Label(Chat + "/ContentLists/LianmengScrollParent/Content/RichTextItem0/Label"));
+            alice.Click(Chat + "/CloseBtn");
+            alice.Settle();
+            OpenAlliance(alice, president, "btn11");
+
+            // the president kicks him out
+            alice.Click(Alliance + "/MidPart/Member List/List/Alliance Member Item 1");
+            alice.Click(Alliance + "/MidPart/Member List/List/Alliance Member Item 1/KickBtn");
+            alice.RunUntil(s => s.Contains("AlertDialog"));
+            alice.Click(AlertDialog + "/Main/Content/BtSure");
+            alice.RunUntil(s => !s.Contains("Alliance Member Item 1"));
+            Assert.Equal(-1, member.AllianceId);
+            bobby.Click(Chat + "/CloseBtn");
+            bobby.Settle();
+            OpenAlliance(bobby, member, "btn10");
+            Assert.Null(bobby.Label(Alliance + "/MidPart/Alliance Info/Name"));
+            Assert.Equal("Starfleet", bobby.Label(Alliance + "/MidPart/Alliance List/List/Alliance Item 0/Name"));
+        }
+    }
+
+    /// <summary>Taps the player's alliance center, then the menu's alliance button (btn09 create, btn10 list, btn11 alliance).</summary>
+    static void OpenAlliance(GameSession game, Account account, string button)
+    {
+        game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_20");
+        game.RunUntil(s => s.Contains(button));
+        game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/BuildingMenu/Container/" + button + "/Main");
+        game.Settle();
+    }
+}
