@@ -52,6 +52,7 @@ public class AudioData
                 R("m146", "ui/arena_win.ogg"),
                 R("m147", "ui/arena_lose.ogg"),
                 R("m163", "ui/score.ogg"),
+                R("m200", "ui/type.ogg"),
                 R("m303", "fight/defense_start.ogg"),
                 R("m304", "fight/undeploy.ogg"));
         }

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Loader;
 using GameServerStandIn;
 using Xunit;
 
@@ -63,10 +60,15 @@ public class JobsArmyTests
             Assert.Equal(4900, account.Resources["cash"]);
             Assert.Equal(2, (int)account.Training.Values.Single().Lots.Single()[1]);
 
+            // a tap on the queued marines takes one back
+            game.Click(Train + "CurTrain/TrainList/Item");
+            game.RunUntil(s => game.Label(Train + "CurTrain/TrainList/Item/Num") == "1");
+            Assert.Equal(4950, account.Resources["cash"]);
+
             FinishWithGold(game, Train + "CurTrain/FinishBtn", "请选择训练兵种");
-            Assert.Equal("[00ff00]2[-]/20", game.Label(Train + "Population/Num1"));
-            Assert.Equal(2, account.Soldiers.Count(x => x.Type == "s001"));
-            Assert.Equal(495, account.Resources["gold"]);
+            Assert.Equal("[00ff00]1[-]/20", game.Label(Train + "Population/Num1"));
+            Assert.Equal(1, account.Soldiers.Count(x => x.Type == "s001"));
+            Assert.Equal(497, account.Resources["gold"]);
         }
     }
 
@@ -95,6 +97,33 @@ public class JobsArmyTests
     }
 
     [Fact]
+    public void MarinesTakeTheirPlaceAtTheRallyPointAndLeaveItWhenCleared()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("marshal");
+            QueueTwoMarines(game, "marshal");
+            FinishWithGold(game, Train + "CurTrain/FinishBtn", "请选择训练兵种");
+            game.Click(Train + "CloseBtn");
+            game.RunUntil(s => s.Contains("InfoPanel"));
+            BuildingMenu(game, "marshal", "b3004", "btn18");
+            const string Rally = Panels + "RallyPanel/RallyPanel(Clone)/";
+            game.RunUntil(s => s.Contains("RallyPanel"));
+            Assert.Equal("2", game.Label(Rally + "spr_list2/0/num"));
+
+            game.Click(Rally + "spr_list2/0");
+            game.RunUntil(s => game.Label(Rally + "spr_list1/0/num") == "1");
+            Assert.Equal("1", game.Label(Rally + "spr_list2/0/num"));
+            Account account = game.Server.FindAccount("marshal");
+            Assert.Single(account.Soldiers, x => x.Slot == 1);
+
+            game.Click(Rally + "btn_clear");
+            game.RunUntil(s => game.Label(Rally + "spr_list2/0/num") == "2");
+            Assert.All(account.Soldiers, x => Assert.Equal(0, x.Slot));
+        }
+    }
+
+    [Fact]
     public void UnlockingFirebatsAtTheInstituteAndFinishingWithGold()
     {
         using (GameSession game = new GameSession())
@@ -116,57 +145,6 @@ public class JobsArmyTests
             Assert.Equal("120", game.Label(Unlock + "Scroll View/wrap/Item/Res/Mineral/Price"));
             Assert.Equal(1, account.UnitLevels["s002"]);
             Assert.Equal(492, account.Resources["gold"]);
-        }
-    }
-
-    [Fact]
-    public void JobsArmyDev()
-    {
-        if (!File.Exists("/tmp/jarmy/script.txt"))
-            return;
-        StringWriter log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        TextWriter oldErr = Console.Error;
-        Console.SetError(log);
-        StringWriter outp = new StringWriter();
-        try
-        {
-            using (GameSession game = new GameSession())
-            {
-                AssemblyLoadContext alc = (AssemblyLoadContext)typeof(GameSession).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-                Assembly asm = alc.LoadFromAssemblyName(new AssemblyName("Game"));
-                Type setting = asm.GetType("Sword.GameStarterSetting");
-                object inst = asm.GetType("Sword.Singleton`1").MakeGenericType(setting).GetProperty("Instance").GetValue(null);
-                setting.GetField("IsShowLog").SetValue(inst, true);
-                outp.WriteLine(game.LoginToCity("armydev"));
-                foreach (string line in File.ReadAllLines("/tmp/jarmy/script.txt"))
-                {
-                    string[] p = line.Split(' ', 3);
-                    Console.WriteLine("### " + line);
-                    outp.WriteLine("### " + line);
-                    if (p[0] == "click") outp.WriteLine(game.Click(line.Substring(6)));
-                    else if (p[0] == "type") game.Type(p[1], p[2]);
-                    else if (p[0] == "frames") game.RunUntil(s => false, int.Parse(p[1]));
-                    else if (p[0] == "settle") game.Settle();
-                    else if (p[0] == "screen") outp.WriteLine(game.Screen());
-                    else if (p[0] == "press") Tap(game, p[1]);
-                    else if (p[0] == "where")
-                    {
-                        System.Collections.IList l = (System.Collections.IList)game.Call("Game", "CityBuildingCtrl", "GetBuildingsByType", p[1]);
-                        object tr = l[0].GetType().GetProperty("transform").GetValue(l[0]);
-                        outp.WriteLine(game.Call("Game", "UtilUnity", "GetFullPath", tr));
-                    }
-                    else if (p[0] == "select") game.Call("Game", "CityBuildingCtrl", "RandomSelectOneBuilding", p[1]);
-                }
-            }
-        }
-        finally
-        {
-            Console.SetOut(old);
-            Console.SetError(oldErr);
-            File.WriteAllText("/tmp/jarmy/log.txt", log.ToString());
-            File.WriteAllText("/tmp/jarmy/out.txt", outp.ToString());
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using GameServerStandIn;
 using Xunit;
 
-// The city jobs (build, upgrade, move, collect, debris) driven from the city as a player drives them.
+// The city jobs (build, upgrade, move, collect) driven from the city as a player drives them.
 [Collection("Engine")]
 public class JobsCityTests
 {
@@ -48,9 +50,11 @@ public class JobsCityTests
     {
         using (GameSession game = new GameSession())
         {
-            Account account = game.Server.OpenAccount("upgrader", "secret");
+            Account account = game.Server.CreateAccount("upgrader", "secret");
             account.Resources["exp"] = 100;
             string home = account.Buildings[0].Uid;
+            Building depot = new Building { Uid = account.Uid + "_8", Type = "b1010", Level = 1, X = 10, Y = 45 };
+            account.Buildings.Add(depot);
             game.LoginToCity("upgrader");
 
             game.Click(City + home);
@@ -95,7 +99,85 @@ public class JobsCityTests
             game.Click(Menu + "/btn02/Main");
             game.Settle();
             Assert.Equal("主基地2级", game.Label(Stretch + "/BuildingInfoPanel/InfoValues/Name"));
+            game.Click(Stretch + "/BuildingInfoPanel/CloseBtn1");
+
+            // the weapons depot, now allowed level 2, upgraded at once for gold
+            long gold = account.Resources["gold"];
+            game.Click(City + depot.Uid);
+            game.Settle();
+            game.Click(Menu + "/btn01/Main");
+            game.Settle();
+            game.Click(Upgrade + "/InfoValues/FinishNow/UpgradeBtn");
+            game.Settle();
+            game.Click(Sure);
+            game.Settle();
+            Assert.Equal(2, depot.Level);
+            Assert.Equal(gold - 8, account.Resources["gold"]);
         }
+    }
+
+    [Fact]
+    public void JobsCityMoveABuilding()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("mover", "secret");
+            Building depot = new Building { Uid = account.Uid + "_8", Type = "b1010", Level = 1, X = 10, Y = 45 };
+            account.Buildings.Add(depot);
+            game.LoginToCity("mover");
+
+            game.Click(City + depot.Uid);
+            game.Settle();
+            Drag(game, City + depot.Uid, 10, 0);
+            game.Settle();
+            // a tap elsewhere puts the building down where it was dragged
+            game.Click(City + account.Buildings[0].Uid);
+            game.Settle();
+            Assert.Equal(20, depot.X);
+            Assert.Equal(45, depot.Y);
+        }
+    }
+
+    /// <summary>
+    /// A one-finger drag of the 3D object at the path by (dx, dz) world units, reported to FingerManager
+    /// as FingerGestures would (host/ passes taps only).
+    /// </summary>
+    static void Drag(GameSession game, string path, float dx, float dz)
+    {
+        object go = game.Call("UnityEngine", "UnityEngine.GameObject", "Find", path);
+        object camera = game.Call("UnityEngine", "UnityEngine.Camera", "get_main");
+        Type fingerManager = game.Call("Game", "CityBuildingCtrl", "get_Instance").GetType().Assembly.GetType("FingerManager");
+        object fingers = game.Call("UnityEngine", "UnityEngine.Object", "FindObjectOfType", fingerManager);
+        Type drag = fingerManager.GetMethod("OnDrag", BindingFlags.NonPublic | BindingFlags.Instance).GetParameters()[0].ParameterType;
+        object position = Get(Get(go, "transform"), "position");
+        Type vector3 = position.GetType();
+        MethodInfo toScreen = camera.GetType().GetMethod("WorldToScreenPoint");
+        object from = toScreen.Invoke(camera, new[] { position });
+        object to = toScreen.Invoke(camera, new[] { vector3.GetMethod("op_Addition").Invoke(null, new[] { position, Activator.CreateInstance(vector3, dx, 0f, dz) }) });
+        drag.Assembly.GetType("UICamera").GetField("hoveredObject").SetValue(null, Get(camera, "gameObject"));
+        string[] phases = { "Started", "Updated", "Ended" };
+        for (int i = 0; i < phases.Length; i++)
+        {
+            object point = ToVector2(i == 0 ? from : to, drag.GetField("Position").FieldType);
+            object gesture = Activator.CreateInstance(drag);
+            drag.GetField("Phase").SetValue(gesture, Enum.Parse(drag.GetField("Phase").FieldType, phases[i]));
+            drag.GetField("Position").SetValue(gesture, point);
+            object finger = Activator.CreateInstance(drag.GetField("Fingers").FieldType.GetGenericArguments()[0]);
+            finger.GetType().GetField("Position").SetValue(finger, point);
+            ((IList)drag.GetField("Fingers").GetValue(gesture)).Add(finger);
+            fingers.GetType().GetMethod("SendMessage", new[] { typeof(string), typeof(object) }).Invoke(fingers, new[] { "OnDrag", gesture });
+        }
+    }
+
+    static object Get(object target, string property)
+    {
+        return target.GetType().GetProperty(property).GetValue(target);
+    }
+
+    static object ToVector2(object vector3, Type vector2)
+    {
+        Type t = vector3.GetType();
+        return Activator.CreateInstance(vector2, t.GetField("x").GetValue(vector3), t.GetField("y").GetValue(vector3));
     }
 
     [Fact]
@@ -103,7 +185,7 @@ public class JobsCityTests
     {
         using (GameSession game = new GameSession())
         {
-            Account account = game.Server.OpenAccount("collector", "secret");
+            Account account = game.Server.CreateAccount("collector", "secret");
             string mill = account.Uid + "_9";
             account.Buildings.Add(new Building { Uid = mill, Type = "b1022", Level = 1, X = 35, Y = 35 });
             account.LastCollect[mill] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;

@@ -33,9 +33,12 @@ public class JobsFightTests
                 account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
             long gold = account.Resources["gold"];
             game.LoginToCity("pvefighter");
+            game.RunUntil(s => s.Contains("\"5/20\"")); // the troops have arrived
 
             game.Click(GameSession.InfoPanel + "/FightBtn");
             game.RunUntil(s => s.Contains("GalaxyPanel") || s.Contains("PvePanel"));
+            game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/Scene/Galaxy/starts/1") != null, 300);
+            game.RunUntil(s => false, 60); // the camera settles on the star
             game.Click("/Scene/Galaxy/starts/1");
             string stage = Panels + "PvePanel/PvePanel/content/0";
             Assert.Contains("关卡1", game.RunUntil(s => s.Contains("PvePanel")));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
 using GameServerStandIn;
 using Xunit;
 
@@ -29,14 +28,7 @@ public class JobsGalaxyTests
     /// <summary>Troops to fight with: the galaxy opens only to a player who has some.</summary>
     static void Troops(Account account)
     {
-        account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Uid + "_s1", Type = "s001", Level = 1, Hp = 60 });
-    }
-
-    /// <summary>Another player: the account the server makes at that player's first login.</summary>
-    static void NewPlayer(GameSession game, string name)
-    {
-        new HttpClient().PostAsync("http://127.0.0.1:" + game.Server.HttpPort + "/ums/verify",
-            new FormUrlEncodedContent(new Dictionary<string, string> { { "uname", name }, { "passwd", "x" } })).Wait();
+        account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Uid + "_s1", Type = "s001", Level = 1, Hp = 60, Pos = new int[0] });
     }
 
     /// <summary>Taps a star of the galaxy once the camera shows it.</summary>
@@ -56,7 +48,7 @@ public class JobsGalaxyTests
     {
         using (GameSession game = new GameSession())
         {
-            NewPlayer(game, "galaxyfoe");
+            game.Server.CreateAccount("galaxyfoe", "x");
             Account account = Login(game, "galaxymap", a =>
             {
                 Troops(a);
@@ -87,10 +79,12 @@ public class JobsGalaxyTests
             screen = game.RunUntil(s => s.Contains("GalaxyLogPanel"));
             Assert.Contains("驻兵成功击退了星际海盗", screen);
 
-            // a PvE star: its defend / research buttons
+            // a PvE star: its defend / research buttons; research opens the planet's science tree
             Assert.True(Tap(game, "/Scene/Galaxy/starts/1"));
             screen = game.RunUntil(s => s.Contains("yanjiu"));
             Assert.Contains("zhushou", screen);
+            game.Click(Panels + "GalaxyButtonPanel/GalaxyButtonPanel/yanjiu");
+            Assert.Contains("science_plan_1", game.RunUntil(s => s.Contains("science_plan_1")));
         }
     }
 
@@ -99,18 +93,29 @@ public class JobsGalaxyTests
     {
         using (GameSession game = new GameSession())
         {
-            // chapter 2 cleared, its first science researched to level 1
-            Account account = Login(game, "galaxysci", a => { Troops(a); a.PveCur = 11; a.Sciences["pve02_01"] = new long[] { 1, 0 }; });
-            game.Click(GameSession.InfoPanel + "/FightBtn");
-            game.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel"));
-            Assert.True(Tap(game, "/Scene/Galaxy/starts/2"));
-            game.RunUntil(s => s.Contains("yanjiu"));
-            game.Click(Panels + "GalaxyButtonPanel/GalaxyButtonPanel/yanjiu");
+            // chapter 2 cleared with three stars, its first science researched to level 1
+            Account account = Login(game, "galaxysci", a =>
+            {
+                a.Buildings.Add(new Building { Uid = a.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
+                a.PveCur = 11;
+                for (int i = 1; i <= 10; i++)
+                    a.PveStars[i] = 3;
+                a.Sciences["pve02_01"] = new long[] { 1, 0 };
+            });
+            // the satellite station's Science button: the planets, then planet 2's tree
+            Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2"));
+            game.RunUntil(s => s.Contains("btn31\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn31/Main");
+            string planets = Panels + "SciencePanel/ScienceView(Clone)/star_root/";
+            game.RunUntil(s => s.Contains("star_root"));
+            Assert.Equal("荒原要塞", game.Label(planets + "star2/lbl_name"));
+            game.Click(planets + "star2");
             string tree = Panels + "ScienceSkillPanel/ScienceSkillView(Clone)/science_plan_2(Clone)/";
             game.RunUntil(s => s.Contains("science_plan_2"));
             Assert.Equal("1/3", game.Label(tree + "node1/science_preview_grid(Clone)/lbl_lvl"));
             Assert.Equal("0/3", game.Label(tree + "node2/science_preview_grid(Clone)/lbl_lvl"));
 
+            // its first science: level 1, upgraded to 2 for 400 mineral and gas
             game.Click(tree + "node1");
             game.RunUntil(s => s.Contains("btn_get"));
             string detail = Panels + "ScienceDetailPanel/ScienceDetailView(Clone)/";
@@ -120,6 +125,7 @@ public class JobsGalaxyTests
             RunUntil(game, () => account.Sciences["pve02_01"][0] == 2);
             Assert.Equal(2, account.Sciences["pve02_01"][0]);
             Assert.Equal(5000 - 400, account.Resources["cash"]);
+            Assert.Equal(5000 - 400, account.Resources["mine"]);
         }
     }
 
@@ -128,9 +134,8 @@ public class JobsGalaxyTests
     {
         using (GameSession game = new GameSession())
         {
-            NewPlayer(game, "galaxyfoe");
+            Account foe = game.Server.CreateAccount("galaxyfoe", "x");
             Login(game, "galaxystar", a => { });
-            Account foe = game.Server.FindAccount("galaxyfoe");
             game.Click(GameSession.InfoPanel + "/StarSysBtn");
             string map = Panels + "StarSystem/Map/Seacher/";
             string screen = game.RunUntil(s => s.Contains("Name \"galaxyfoe\""));

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Sword
 {
     /// <summary>
-    /// 背包物品表(UI/Bag/BagTable): 每个道具一个 BagTableItem, 点击后显示详情(BagTableExtra)
+    /// 背包物品表(UI/Bag/BagTable): 每个道具一个 BagTableItem, 点击后显示详情(BagTableExtra), 可使用或购买
     /// </summary>
     public class BagTable : MonoBehaviour
     {
@@ -55,6 +55,8 @@ namespace Sword
                 extra = AssetManager.Clone(AssetManager.GetAsset(UIBag.PREFAB_BAG_TABLE_EXTRA, true, null));
                 extra.transform.parent = transform;
                 extra.transform.localScale = Vector3.one;
+                UIEventListener.Get(extra.transform.Find("UseBtn").gameObject).onClick = delegate { BagController.ReqPropUse(Selected.id, 1); };
+                UIEventListener.Get(extra.transform.Find("BuyBtn").gameObject).onClick = delegate { BagController.ReqPropsBuy(Selected.id, 1); };
             }
             extra.SetActive(true);
             Transform label = extra.transform.Find("Desc");

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 
 namespace GameServerStandIn
 {
@@ -15,7 +14,7 @@ namespace GameServerStandIn
         public int Level;
         public int Hp;
         public int State = 2;
-        /// <summary>Rally slot (0 = not placed) and the cells it takes there.</summary>
+        /// <summary>Rally slot (0 = not placed) and the cell it takes there (given when first reported).</summary>
         public int Slot;
         public int[] Pos = new int[0];
     }
@@ -116,6 +115,15 @@ namespace GameServerStandIn
                 queue.Start = 0;
         }
 
+        /// <summary>The first cell no soldier takes in a slot (a rally slot has 16; the unplaced ones are just counted on).</summary>
+        static int FreeCell(Account account, int slot)
+        {
+            int cell = 1;
+            while (account.Soldiers.Any(s => s.Slot == slot && s.Pos.Contains(cell)))
+                cell++;
+            return cell;
+        }
+
         /// <summary>1004: unit levels, soldiers by type, each soldier and the training queues.</summary>
         object[] ArmyReply(Account account)
         {
@@ -123,12 +131,13 @@ namespace GameServerStandIn
             Dictionary<string, object> soldiers = new Dictionary<string, object>();
             foreach (Soldier s in account.Soldiers)
             {
-                Dictionary<string, object> info = new Dictionary<string, object>
+                if (s.Pos.Length == 0)
+                    s.Pos = new[] { FreeCell(account, s.Slot) };
+                soldiers[s.Id] = new Dictionary<string, object>
                 {
-                    { "type", s.Type }, { "level", s.Level }, { "hp", s.Hp }, { "state", s.State }, { "coordinate", s.Pos },
+                    { "type", s.Type }, { "level", s.Level }, { "hp", s.Hp }, { "state", s.State }, { "coordinate", new int[0] },
                     { "RallyPoint", new object[] { s.Slot, s.Pos } },
                 };
-                soldiers[s.Id] = info;
             }
             Dictionary<string, object> queues = new Dictionary<string, object>();
             foreach (KeyValuePair<string, TrainQueue> q in account.Training)
@@ -229,9 +238,7 @@ namespace GameServerStandIn
             {
                 string uid = data[0].GetString();
                 if (account.Research.Remove(uid, out var research))
-                {
                     Refund(account, Array.ConvertAll(Times(Units[research.type].research, account.UnitLevels[research.type] + 1), c => c / 2));
-                }
                 ResearchReplies(account, uid, replies);
             };
             // finish now for gold: [building uid, type]; the countdown ran out: [building uid]
@@ -243,12 +250,12 @@ namespace GameServerStandIn
             {
                 Soldier soldier = account.Soldiers.Find(s => s.Id == data[0].GetString());
                 int to = data[2].GetInt32();
-                int cell = Enumerable.Range(1, 16).FirstOrDefault(c => !account.Soldiers.Any(s => s.Slot == to && s.Pos.Contains(c)));
-                int status = soldier == null ? 1 : to > 0 && cell == 0 ? 3 : 0;
+                int cell = FreeCell(account, to);
+                int status = soldier == null ? 1 : to > 0 && cell > 16 ? 3 : 0;
                 if (status == 0)
                 {
                     soldier.Slot = to;
-                    soldier.Pos = to > 0 ? new[] { cell } : new int[0];
+                    soldier.Pos = new[] { cell };
                 }
                 replies.Add(new object[] { 4001, new object[] { status, data[0].GetString(), data[1].GetInt32(), to, new object[] { to, soldier?.Pos ?? new int[0] }, new int[0] } });
             };
@@ -266,8 +273,8 @@ namespace GameServerStandIn
                 int a = data[0].GetInt32();
                 foreach (Soldier s in account.Soldiers.FindAll(s => s.Slot == a))
                 {
+                    s.Pos = new[] { FreeCell(account, 0) };
                     s.Slot = 0;
-                    s.Pos = new int[0];
                 }
                 replies.Add(new object[] { 4003, new object[] { 0, a } });
             };

@@ -1,5 +1,5 @@
-// Stand-in of the game server's city jobs: build, upgrade (cancel, finish with gold, free finish),
-// move, collect and debris. Replies are built from the account's buildings and resources; costs,
+// Stand-in of the game server's city jobs: build, upgrade (cancel, finish with gold, free finish,
+// speed-up panel), move and collect. Replies are built from the account's buildings and resources; costs,
 // times and production follow the game's Build table in its plainest form (see CostOf/Produce).
 using System;
 using System.Collections.Generic;
@@ -54,17 +54,6 @@ namespace GameServerStandIn
         };
         const int ProduceInterval = 60;
 
-        /// <summary>The account of a player who has played before (made now if new), for its city to be set up before a login.</summary>
-        public Account OpenAccount(string name, string password)
-        {
-            lock (gate)
-            {
-                if (!accounts.ContainsKey(name))
-                    accounts[name] = NewAccount(name, password);
-                return accounts[name];
-            }
-        }
-
         void RegisterCity()
         {
             // the city's data: user data and every building with its timings
@@ -99,6 +88,20 @@ namespace GameServerStandIn
                 account.Works[b.Uid] = new[] { Now(), (long)BuildSeconds[b.Level + 1] };
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 1003, BuildingReply(account, b) });
+            };
+            // upgrade at once: [uid, gold for the missing resources]; the upgrade's time is paid in gold too
+            handlers[2320] = (account, data, replies) =>
+            {
+                Building b = account.FindBuilding(data[0].GetString());
+                bool ok = b != null && b.Level > 0 && b.Level < MaxLevel && !account.Works.ContainsKey(b.Uid)
+                    && PayBuild(account, CostOf(b.Type, b.Level + 1), data[1].GetInt32(), replies, FinishGold(new[] { Now(), (long)BuildSeconds[b.Level + 1] }));
+                if (ok)
+                {
+                    b.Level++;
+                    replies.Add(new object[] { 1001, UserData(account) });
+                    replies.Add(new object[] { 1003, BuildingReply(account, b) });
+                }
+                replies.Add(new object[] { 2320, new object[] { ok ? 1 : 0 } });
             };
             // the client's countdown ran out: [uid]
             handlers[1003] = (account, data, replies) =>
@@ -164,12 +167,16 @@ namespace GameServerStandIn
             };
         }
 
-        /// <summary>Takes a cost; with gold, the gold pays what the resources lack. False (and a tip) when short.</summary>
-        static bool PayBuild(Account account, int[] cost, int gold, List<object[]> replies)
+        /// <summary>
+        /// Takes a cost; gold for the resources (resGold) pays what they lack, gold for the time (timeGold)
+        /// is taken besides. False (and a tip) when short.
+        /// </summary>
+        static bool PayBuild(Account account, int[] cost, int resGold, List<object[]> replies, int timeGold = 0)
         {
+            int gold = resGold + timeGold;
             bool enough = account.Resources["gold"] >= cost[2] + gold;
             for (int i = 0; i < CostKeys.Length; i++)
-                enough &= i == 2 || gold > 0 || account.Resources[CostKeys[i]] >= cost[i];
+                enough &= i == 2 || resGold > 0 || account.Resources[CostKeys[i]] >= cost[i];
             if (!enough)
             {
                 replies.Add(new object[] { 9999, new object[] { 1, "资源不足" } });
@@ -207,9 +214,12 @@ namespace GameServerStandIn
                 account.LastCollect[b.Uid] = Now();
         }
 
+        /// <summary>When the building's resources were last collected; a building never collected produces from now on.</summary>
         static long CollectedAt(Account account, Building b)
         {
-            return account.LastCollect.TryGetValue(b.Uid, out long at) ? at : Now();
+            if (!account.LastCollect.TryGetValue(b.Uid, out long at))
+                account.LastCollect[b.Uid] = at = Now();
+            return at;
         }
 
         /// <summary>[uid, fields] as the client's 1003/1067 handlers read them.</summary>

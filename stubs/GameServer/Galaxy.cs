@@ -1,6 +1,6 @@
 // Stand-in of the game server's galaxy jobs: the galaxy map (PvE chapters, PvP stars, gift boxes,
-// fight log), the galaxy science tree, the newbie name, the space map and the star system. Replies are
-// built from the account's state and the request.
+// fight log), the galaxy science tree, the newbie name, the star system and visits to other players'
+// bases. Replies are built from the account's state and the request.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -184,10 +184,14 @@ namespace GameServerStandIn
             Dictionary<string, object> stars = new Dictionary<string, object>();
             foreach (KeyValuePair<int, int> star in account.PveStars)
                 stars[star.Key.ToString()] = star.Value;
+            // 1 for each open dungeon not yet fought: its first entry
+            Dictionary<string, object> first = new Dictionary<string, object>();
+            for (int id = 1; id <= account.PveCur; id++)
+                first[id.ToString()] = account.PveStars.ContainsKey(id) ? 0 : 1;
             return new Dictionary<string, object>
             {
                 { "cur", account.PveCur }, { "max", Chapters[Chapters.Length - 1][Chapters[Chapters.Length - 1].Length - 1] },
-                { "chapter", chapters }, { "star", stars },
+                { "chapter", chapters }, { "star", stars }, { "first", first },
             };
         }
 

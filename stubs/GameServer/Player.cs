@@ -1,6 +1,7 @@
-// Stand-in of the game server's player jobs: main tasks and achievements, bag, cash shop (gold only;
-// real-money orders stay unpaid), first charge / month card / charge rewards status, activities,
-// notices. Replies are built from the account's state and the server's own catalogue below.
+// Stand-in of the game server's player jobs: main tasks and achievements, bag (get, use, buy), cash shop
+// (gold only; real-money orders are recorded and stay unpaid), first charge / month card / charge rewards
+// status, activities (daily sign-in, activation codes), notices. Replies are built from the account's
+// state and the server's own catalogue below.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,11 +65,12 @@ namespace GameServerStandIn
             { "10603001", new object[] { 300, "", 0, 0, 28800 } },
         };
 
-        // Cash shop goods bought with gold: id -> price, resource given, amount, shield seconds, item given.
+        // Time far ahead: the shop's goods are on sale and shown until then.
         const long Forever = 2000000000;
-        // reward (LoginReward row) of the first charge
+        // Reward (LoginReward row) of the first charge.
         const int FirstChargeReward = 5;
 
+        // Cash shop goods bought with gold: id -> price, resource given, amount, shield seconds, item given.
         static readonly Dictionary<string, object[]> ShopGoods = new Dictionary<string, object[]>
         {
             { "c201", new object[] { 10, "cash", 1000, 0, "" } },
@@ -154,9 +156,7 @@ namespace GameServerStandIn
                 bool ok = ItemList.ContainsKey(id) && PayGold(account, (int)ItemList[id][0] * num);
                 if (ok)
                 {
-                    int held;
-                    account.Items.TryGetValue(id, out held);
-                    account.Items[id] = held + num;
+                    AddItem(account, id, num);
                     replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                     replies.Add(new object[] { 2007, ResourceData(account) });
                 }
@@ -189,9 +189,7 @@ namespace GameServerStandIn
                 AddShield(account, (int)good[3] * num, replies);
                 if ((string)good[4] != "")
                 {
-                    int held;
-                    account.Items.TryGetValue((string)good[4], out held);
-                    account.Items[(string)good[4]] = held + num;
+                    AddItem(account, (string)good[4], num);
                     replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 }
                 replies.Add(new object[] { 2007, ResourceData(account) });
@@ -221,7 +219,8 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2072, new object[] { 0, 0, new Dictionary<string, object>() } });
             };
 
-            // activities: [{activity id: fields}] for daily sign-in (2) and activation codes (19)
+            // seven-day event status [running, rewards to take]: this server runs no seven-day event
+            handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
             handlers[1045] = (account, data, replies) => replies.Add(new object[] { 1026, ActivityList(account) });
             // daily sign-in: today's item of the month's calendar into the bag, then the activities again
             handlers[1039] = (account, data, replies) =>
@@ -229,9 +228,7 @@ namespace GameServerStandIn
                 if (!account.SignedDates.Add(DateTime.Today))
                     return;
                 string[] item = SignCalendar[DateTime.Today.Day - 1].Split('x');
-                int held;
-                account.Items.TryGetValue(item[0], out held);
-                account.Items[item[0]] = held + int.Parse(item[1]);
+                AddItem(account, item[0], int.Parse(item[1]));
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 1026, ActivityList(account) });
             };
@@ -273,7 +270,7 @@ namespace GameServerStandIn
         static readonly string[] SignCalendar = ("1001x1 1002x1 1003x1 1004x1 1005x1 1006x1 1001x2 1002x2 1003x2 1004x2 1005x2 1006x2 1001x2 1002x3 1003x3 "
             + "1004x3 1005x3 1006x3 1001x3 1002x3 1003x4 1004x4 1005x4 1006x4 1001x4 1002x4 1003x4 1004x5 1005x5 1006x5 1001x5").Split(' ');
 
-        /// <summary>[{activity id: fields}]: daily sign-in (2) with this month's signed days, activation codes (19).</summary>
+        /// <summary>[{activity id: fields}]: daily sign-in (2) with this month's signed days, month card (14), activation codes (19).</summary>
         static object[] ActivityList(Account account)
         {
             DateTime today = DateTime.Today;
@@ -286,7 +283,8 @@ namespace GameServerStandIn
             return new object[] { new Dictionary<string, object>
             {
                 { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", 0 } }) },
-                { "19", ActivityFields(2, new Dictionary<string, object> { { "status", 0 } }) },
+                { "14", ActivityFields(2, new Dictionary<string, object>()) },
+                { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
             } };
         }
 
@@ -327,6 +325,13 @@ namespace GameServerStandIn
                 return false;
             account.Resources["gold"] -= gold;
             return true;
+        }
+
+        static void AddItem(Account account, string id, int num)
+        {
+            int held;
+            account.Items.TryGetValue(id, out held);
+            account.Items[id] = held + num;
         }
 
         static void TakeItem(Account account, string id, int num)
