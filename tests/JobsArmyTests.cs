@@ -124,6 +124,38 @@ public class JobsArmyTests
     }
 
     [Fact]
+    public void AMarineGuardsAPveStarFromTheGalaxysDefendButton()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("guard", "secret");
+            for (int i = 1; i <= 2; i++)
+                account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60 });
+            game.LoginToCity("guard");
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/Scene/Galaxy/starts/1") != null);
+            game.RunUntil(s => false, 60); // the camera settles on the star
+            game.Click("/Scene/Galaxy/starts/1");
+            game.RunUntil(s => s.Contains("zhushou"));
+            game.Click(Panels + "GalaxyButtonPanel/GalaxyButtonPanel/zhushou");
+            game.RunUntil(s => s.Contains("GalaxyRallyPanel") && !s.Contains("LoadingPanel"));
+            const string Guard = Panels + "GalaxyRallyPanel/GalaxyRallyPanel(Clone)/lbl_pop";
+            Assert.Equal("驻守人口 0/50", game.Label(Guard));
+
+            Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/b3004-0"));
+            game.RunUntil(s => s.Contains("btn18\n"));
+            game.Click(Menu + "btn18/Main");
+            const string Rally = Panels + "RallyPanel/RallyPanel(Clone)/";
+            game.RunUntil(s => s.Contains("RallyPanel(Clone)"));
+            Assert.Equal("2", game.Label(Rally + "spr_list2/0/num"));
+            game.Click(Rally + "spr_list2/0");
+            game.RunUntil(s => game.Label(Guard) == "驻守人口 1/50");
+            Assert.Equal("1", game.Label(Rally + "spr_list1/0/num"));
+            Assert.Single(account.Soldiers, x => x.Star == "1" && x.Slot == 1);
+        }
+    }
+
+    [Fact]
     public void UnlockingFirebatsAtTheInstituteAndFinishingWithGold()
     {
         using (GameSession game = new GameSession())

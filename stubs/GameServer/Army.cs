@@ -14,7 +14,9 @@ namespace GameServerStandIn
         public int Level;
         public int Hp;
         public int State = 2;
-        /// <summary>Rally slot (0 = not placed) and the cell it takes there (given when first reported).</summary>
+        /// <summary>The star it guards (null: at home), its rally slot there (0 = not placed) and the cell it
+        /// takes in that slot (given when first reported).</summary>
+        public string Star;
         public int Slot;
         public int[] Pos = new int[0];
     }
@@ -116,29 +118,35 @@ namespace GameServerStandIn
         }
 
         /// <summary>The first cell no soldier takes in a slot (a rally slot has 16; the unplaced ones are just counted on).</summary>
-        static int FreeCell(Account account, int slot)
+        static int FreeCell(Account account, string star, int slot)
         {
             int cell = 1;
-            while (account.Soldiers.Any(s => s.Slot == slot && s.Pos.Contains(cell)))
+            while (account.Soldiers.Any(s => s.Star == star && s.Slot == slot && s.Pos.Contains(cell)))
                 cell++;
             return cell;
         }
 
-        /// <summary>1004: unit levels, soldiers by type, each soldier and the training queues.</summary>
-        object[] ArmyReply(Account account)
+        /// <summary>Each soldier of a place (home, or a star) and those not placed: type, level, hp, rally slot and cell.</summary>
+        static Dictionary<string, object> Garrison(Account account, string star)
         {
-            Advance(account);
             Dictionary<string, object> soldiers = new Dictionary<string, object>();
-            foreach (Soldier s in account.Soldiers)
+            foreach (Soldier s in account.Soldiers.Where(s => s.Star == star || s.Star == null && s.Slot == 0))
             {
                 if (s.Pos.Length == 0)
-                    s.Pos = new[] { FreeCell(account, s.Slot) };
+                    s.Pos = new[] { FreeCell(account, s.Star, s.Slot) };
                 soldiers[s.Id] = new Dictionary<string, object>
                 {
                     { "type", s.Type }, { "level", s.Level }, { "hp", s.Hp }, { "state", s.State }, { "coordinate", new int[0] },
                     { "RallyPoint", new object[] { s.Slot, s.Pos } },
                 };
             }
+            return soldiers;
+        }
+
+        /// <summary>1004: unit levels, soldiers by type, each soldier and the training queues.</summary>
+        object[] ArmyReply(Account account)
+        {
+            Advance(account);
             Dictionary<string, object> queues = new Dictionary<string, object>();
             foreach (KeyValuePair<string, TrainQueue> q in account.Training)
             {
@@ -149,7 +157,7 @@ namespace GameServerStandIn
             {
                 { "soldier_level_map", account.UnitLevels },
                 { "soldier_amount_map", account.Soldiers.GroupBy(s => s.Type).ToDictionary(g => g.Key, g => g.Count()) },
-                { "soldier_fight_info", soldiers },
+                { "soldier_fight_info", Garrison(account, null) },
                 { "queue", queues },
             };
             return new object[] { 1004, new object[] { army, "all" } };
@@ -245,39 +253,56 @@ namespace GameServerStandIn
             handlers[1011] = (account, data, replies) => EndResearch(account, data[0].GetString(), true, replies);
             handlers[1016] = (account, data, replies) => EndResearch(account, data[0].GetString(), false, replies);
 
-            // garrison (city rally slots 1-16, slot 0 = not placed): move a soldier [soldier id, from, to]
-            handlers[4001] = (account, data, replies) =>
+            // garrison, at home (4001-4003) and at a star (4020-4023, the star id last): rally slots 1-16, 0 = not placed
+            handlers[4020] = (account, data, replies) => replies.Add(new object[] { 4020, new object[] { Garrison(account, data[0].GetString()) } });
+            foreach (int id in new[] { 4001, 4021 })
             {
-                Soldier soldier = account.Soldiers.Find(s => s.Id == data[0].GetString());
-                int to = data[2].GetInt32();
-                int cell = FreeCell(account, to);
-                int status = soldier == null ? 1 : to > 0 && cell > 16 ? 3 : 0;
-                if (status == 0)
+                // move a soldier: [soldier id, from, to]
+                handlers[id] = (account, data, replies) =>
                 {
-                    soldier.Slot = to;
-                    soldier.Pos = new[] { cell };
-                }
-                replies.Add(new object[] { 4001, new object[] { status, data[0].GetString(), data[1].GetInt32(), to, new object[] { to, soldier?.Pos ?? new int[0] }, new int[0] } });
-            };
-            // swap two slots' troops: [a, b]
-            handlers[4002] = (account, data, replies) =>
+                    string star = id == 4021 ? data[3].GetString() : null;
+                    Soldier soldier = account.Soldiers.Find(s => s.Id == data[0].GetString());
+                    int to = data[2].GetInt32();
+                    string place = to > 0 ? star : null;
+                    int cell = FreeCell(account, place, to);
+                    int status = soldier == null ? 1 : to > 0 && cell > 16 ? 3 : 0;
+                    if (status == 0)
+                    {
+                        soldier.Star = place;
+                        soldier.Slot = to;
+                        soldier.Pos = new[] { cell };
+                    }
+                    replies.Add(new object[] { id, new object[] { status, data[0].GetString(), data[1].GetInt32(), to, new object[] { to, soldier?.Pos ?? new int[0] }, new int[0] } });
+                };
+            }
+            foreach (int id in new[] { 4002, 4022 })
             {
-                int a = data[0].GetInt32(), b = data[1].GetInt32();
-                foreach (Soldier s in account.Soldiers)
-                    s.Slot = s.Slot == a ? b : s.Slot == b ? a : s.Slot;
-                replies.Add(new object[] { 4002, new object[] { 0, a, b } });
-            };
-            // empty a slot: [a]
-            handlers[4003] = (account, data, replies) =>
-            {
-                int a = data[0].GetInt32();
-                foreach (Soldier s in account.Soldiers.FindAll(s => s.Slot == a))
+                // swap two slots' troops: [a, b]
+                handlers[id] = (account, data, replies) =>
                 {
-                    s.Pos = new[] { FreeCell(account, 0) };
-                    s.Slot = 0;
-                }
-                replies.Add(new object[] { 4003, new object[] { 0, a } });
-            };
+                    string star = id == 4022 ? data[2].GetString() : null;
+                    int a = data[0].GetInt32(), b = data[1].GetInt32();
+                    foreach (Soldier s in account.Soldiers.Where(s => s.Star == star && s.Slot > 0))
+                        s.Slot = s.Slot == a ? b : s.Slot == b ? a : s.Slot;
+                    replies.Add(new object[] { id, new object[] { 0, a, b } });
+                };
+            }
+            foreach (int id in new[] { 4003, 4023 })
+            {
+                // empty a slot: [a]; its troops are no longer placed
+                handlers[id] = (account, data, replies) =>
+                {
+                    string star = id == 4023 ? data[1].GetString() : null;
+                    int a = data[0].GetInt32();
+                    foreach (Soldier s in account.Soldiers.FindAll(s => s.Star == star && s.Slot == a))
+                    {
+                        s.Star = null;
+                        s.Slot = 0;
+                        s.Pos = new[] { FreeCell(account, null, 0) };
+                    }
+                    replies.Add(new object[] { id, new object[] { 0, a } });
+                };
+            }
         }
 
         void EndResearch(Account account, string uid, bool buy, List<object[]> replies)

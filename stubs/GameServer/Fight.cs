@@ -54,6 +54,16 @@ namespace GameServerStandIn
                 battle.Fuben = fuben;
                 replies.Add(new object[] { 3, new object[] { fuben, AttackData(account, battle), PveDefense(battle) } });
             };
+            // a PvP star of the galaxy: the base of the player who holds it
+            handlers[2209] = (account, data, replies) =>
+            {
+                PvpStar star;
+                Account defender = account.PvpStars.TryGetValue(data[0].GetString(), out star) ? accounts.Values.FirstOrDefault(a => a.Uid == star.DefenderUid) : null;
+                if (defender == null)
+                    return;
+                Battle battle = NewBattle(account, "pvp", defender.Name);
+                replies.Add(new object[] { 4, new object[] { 0, AttackData(account, battle), BaseDefense(defender, battle), battle.Id, 0, 0 } });
+            };
             handlers[6] = (account, data, replies) =>
             {
                 if (account.Fight != null)
@@ -72,6 +82,8 @@ namespace GameServerStandIn
                     replies.Add(new object[] { 7, PveResult(account, battle) });
                     replies.Add(new object[] { 2001, DungeonData(account) });
                 }
+                else
+                    replies.Add(new object[] { 6, PvpResult(account, battle) });
             };
         }
 
@@ -94,7 +106,7 @@ namespace GameServerStandIn
             return new Dictionary<string, object>
             {
                 { "soldierList", soldiers }, { "cash", account.Resources["cash"] }, { "maxCash", 100000 },
-                { "mine", account.Resources["mine"] }, { "maxMine", 100000 }, { "name", account.Name },
+                { "mine", account.Resources["mine"] }, { "maxMine", 100000 }, { "dark", account.Resources["dark"] }, { "name", account.Name },
                 { "population", 20 * HomeLevel(account) }, { "level", HomeLevel(account) },
             };
         }
@@ -116,6 +128,55 @@ namespace GameServerStandIn
                 { "soldierList", new List<object>() }, { "buildingList", buildings },
                 { "cash", 0 }, { "maxCash", 0 }, { "mine", 0 }, { "maxMine", 0 }, { "name", "pve" + battle.Fuben }, { "level", 1 },
             };
+        }
+
+        /// <summary>A player's base as its defender left it: buildings, stock, and (for the rally) its population.</summary>
+        static Dictionary<string, object> BaseDefense(Account defender, Battle battle)
+        {
+            List<object> buildings = new List<object>();
+            foreach (Building b in defender.Buildings)
+            {
+                battle.Types[b.Uid] = b.Type;
+                battle.Buildings[b.Uid] = new long[] { BuildingHp.TryGetValue(b.Type, out long hp) ? hp * b.Level : 1000, 0 };
+                buildings.Add(new Dictionary<string, object> { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
+            }
+            return new Dictionary<string, object>
+            {
+                { "soldierList", new List<object>() }, { "buildingList", buildings },
+                { "cash", defender.Resources["cash"] }, { "maxCash", 100000 }, { "mine", defender.Resources["mine"] }, { "maxMine", 100000 },
+                { "dark", defender.Resources["dark"] }, { "name", defender.Name }, { "level", HomeLevel(defender) }, { "population", 0 },
+            };
+        }
+
+        /// <summary>
+        /// 6 (PVPFightLogic.EndFight): soldiers spent, loot cash/mine/gold, win, stars, score, 3 unused, destroyed share,
+        /// fights done/left, can fight on, prizes, back home. The loot is a fifth of the defender's stock per share destroyed.
+        /// </summary>
+        object[] PvpResult(Account account, Battle battle)
+        {
+            Account defender = accounts.Values.FirstOrDefault(a => a.Name == battle.Defender);
+            long cash = 0, mine = 0;
+            if (defender != null)
+            {
+                cash = defender.Resources["cash"] * battle.Percent / 500;
+                mine = defender.Resources["mine"] * battle.Percent / 500;
+                defender.Resources["cash"] -= cash;
+                defender.Resources["mine"] -= mine;
+            }
+            account.Resources["cash"] += cash;
+            account.Resources["mine"] += mine;
+            return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Stars * 10, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
+        }
+
+        static Dictionary<string, object> Used(Battle battle)
+        {
+            Dictionary<string, object> used = new Dictionary<string, object>();
+            foreach (string id in battle.Deployed)
+            {
+                string type = battle.SoldierTypes[id];
+                used[type] = (used.TryGetValue(type, out object n) ? (int)n : 0) + 1;
+            }
+            return used;
         }
 
         /// <summary>The client's events (FightSync): 1 deploy [id], 5 undo deploy [id], 3 building hp taken [id, hp].</summary>
@@ -158,13 +219,7 @@ namespace GameServerStandIn
                 gold = 10 * (battle.Stars - old);
                 account.Resources["gold"] += gold;
             }
-            Dictionary<string, object> used = new Dictionary<string, object>();
-            foreach (string id in battle.Deployed)
-            {
-                string type = battle.SoldierTypes[id];
-                used[type] = (used.TryGetValue(type, out object n) ? (int)n : 0) + 1;
-            }
-            return new object[] { used, battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, 0, "" };
+            return new object[] { Used(battle), battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, 0, "" };
         }
     }
 }
