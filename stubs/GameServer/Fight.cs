@@ -1,5 +1,6 @@
-// Stand-in of the game server's fights: the PvE campaign's fights (start, stars), the fight itself
-// (start, synced events, end with a result built from the events), PvP raid and battle reports.
+// Stand-in of the game server's fights: PvE stages (start, stars, next stage), a galaxy PvP star's
+// raid on its holder's base, and the fight itself (start, synced events, end with a result built
+// from the events; the soldiers deployed are spent).
 using System;
 using System.Collections.Generic;
 using System.Linq;
