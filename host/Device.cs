@@ -7,7 +7,7 @@ namespace Host
     public static class Device
     {
         /// <summary>
-        /// A tap on the object at PATH: NGUI's camera hovers it, raises its onClick and sends OnClick. An
+        /// A tap on the object at PATH: NGUI's camera hovers it, sends OnPress (down, up), raises its onClick and sends OnClick. An
         /// object outside ALL_UI with no OnClick of its own is in the 3D scene: the tap falls through the
         /// UI (NGUI hovers the main camera) and FingerGestures reports it at the object's screen point.
         /// </summary>
@@ -19,6 +19,8 @@ namespace Host
             if (!path.TrimStart('/').StartsWith("ALL_UI/") && !HasOnClick(go))
                 return Tap(go);
             UICamera.hoveredObject = go;
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (UICamera.onClick != null)
                 UICamera.onClick(go);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -10,15 +10,6 @@ public class JobsArmyTests
     const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
     const string Menu = Panels + "BuildingMenu/Container/";
 
-    /// <summary>A tap as NGUI's camera passes it: press, release, then click.</summary>
-    static void Tap(GameSession game, string path)
-    {
-        object go = game.Call("UnityEngine", "UnityEngine.GameObject", "Find", path);
-        foreach (bool down in new[] { true, false })
-            go.GetType().GetMethod("SendMessage", new[] { typeof(string), typeof(object) }).Invoke(go, new object[] { "OnPress", down });
-        game.Click(path);
-    }
-
     /// <summary>Taps the account's building of that type in the city and the menu button of that id.</summary>
     static void BuildingMenu(GameSession game, string player, string type, string button)
     {
@@ -35,8 +26,8 @@ public class JobsArmyTests
     {
         BuildingMenu(game, player, "b1007", "btn05");
         game.RunUntil(s => s.Contains("ArmyTrainPanel"));
-        Tap(game, Train + "Grid/Item");
-        Tap(game, Train + "Grid/Item");
+        game.Click(Train + "Grid/Item");
+        game.Click(Train + "Grid/Item");
         game.RunUntil(s => game.Label(Train + "CurTrain/TrainList/Item/Num") == "2" && s.Contains("00:00:40"));
     }
 

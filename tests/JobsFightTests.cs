@@ -20,37 +20,40 @@ public class JobsFightTests
         game.Click(FightUI + "soldierlist/autoai");
     }
 
-    // City → galaxy → chapter 1's star → its first stage → deploy and attack → the result screen →
-    // home to the galaxy; the server keeps the stars and opens the next stage.
-    [Fact(Skip = "galaxy: a PvE star's tap (PVEC.mClick) opens GalaxyButtonPanel, as StarCtrC gives every chapter a PveInfo; PvePanel never opens from it")]
-    public void APveStageIsFoughtFromTheGalaxyToItsResultAndBack()
+    // City → the science station's Science button → chapter 1's planet (not three-starred) → PvePanel →
+    // its first stage → deploy and attack → the result screen → home; the server keeps the stars and opens the next stage.
+    [Fact]
+    public void APveStageIsFoughtFromTheScienceStationToItsResultAndBack()
     {
         using (GameSession game = new GameSession())
         {
             Account account = game.Server.CreateAccount("pvefighter", "secret");
             account.TaskId = 2; // stage 1 opens once task 1 is done
+            account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
             for (int i = 0; i < 5; i++)
                 account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
             long gold = account.Resources["gold"];
             game.LoginToCity("pvefighter");
             game.RunUntil(s => s.Contains("\"5/20\"")); // the troops have arrived
 
-            game.Click(GameSession.InfoPanel + "/FightBtn");
-            game.RunUntil(s => s.Contains("GalaxyPanel") || s.Contains("PvePanel"));
-            game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/Scene/Galaxy/starts/1") != null, 300);
-            game.RunUntil(s => false, 60); // the camera settles on the star
-            game.Click("/Scene/Galaxy/starts/1");
+            Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2"));
+            game.RunUntil(s => s.Contains("btn31\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn31/Main");
+            game.RunUntil(s => s.Contains("star_root"));
+            game.Click(Panels + "SciencePanel/ScienceView(Clone)/star_root/star1");
             string stage = Panels + "PvePanel/PvePanel/content/0";
-            Assert.Contains("关卡1", game.RunUntil(s => s.Contains("PvePanel")));
+            string screen = game.RunUntil(s => s.Contains("PvePanel"));
+            Assert.Contains("关卡1", screen);
             game.Click(stage);
             game.RunUntil(s => false, 10);
             game.Click(stage);
-            string screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
             Assert.Contains("username \"pvefighter\"", screen);
             Assert.Contains("username \"pve1\"", screen);
 
             DeployAndAttack(game, 5);
             screen = game.RunUntil(s => s.Contains("Home"), 1500);
+            System.Console.WriteLine(screen);
             Assert.Contains("PveBattleResult", screen);
             Assert.Contains("Star3", screen);
             Assert.Equal(3, account.PveStars[1]);
@@ -107,5 +110,76 @@ public class JobsFightTests
             game.Click(Panels + "PvpBattleResult/Button/Win/Home");
             Assert.DoesNotContain("PvpBattleResult", game.RunUntil(s => !s.Contains("PvpBattleResult") && !s.Contains("FightCommonUI")));
         }
+    }
+
+    // Job 23: a raid on a player's base → at his next login the defence report opens (mail reports tab), and
+    // the galaxy log's entry plays the raid's clip back in the replay scene.
+    [Fact]
+    public void TheRaidedPlayerSeesHisReportAndReplaysTheRaid()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("holder", "secret");
+            defender.Buildings.RemoveAll(b => b.Type != "b1001");
+            Troops(defender, 1);
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            raider.Buildings.Add(new Building { Uid = raider.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
+            Troops(raider, 20);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            game.RunUntil(s => s.Contains("GalaxyPanel"));
+            game.RunUntil(s => game.Click("/Scene/Galaxy/starts/openPvpList"), 300);
+            game.RunUntil(s => raider.PvpStars.Count > 0, 300);
+            game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/Scene/Galaxy/starts/7") != null, 300);
+            game.RunUntil(s => false, 60);
+            game.Click("/Scene/Galaxy/starts/7");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
+            DeployAndAttack(game, 20);
+            game.RunUntil(s => s.Contains("PvpBattleResult"), 1500);
+            string battleId = raider.Battles[0].Id;
+            Assert.Equal(battleId, defender.Reports[0]["id"]);
+
+            using (GameSession device = new GameSession(game.Server))
+            {
+                device.LoginToCity("holder");
+                string reportInfo = Panels + "BattleReportInfoPanel/Right/";
+                Assert.Equal("-30", device.Label(reportInfo + "JunGong"));
+                Assert.Equal("x20", device.Label(reportInfo + "Center/Grid/BattleReportInfoItem/Count"));
+                device.Click(reportInfo + "DetailBt");
+                string screen = device.Settle();
+                Assert.Contains("Name \"raider\"", screen);
+                Assert.Contains("Result \"[FF0000]防守失败[-]\"", screen);
+                device.Click(Panels + "Email/CloseBtn");
+                device.Settle();
+
+                device.Click(GameSession.InfoPanel + "/FightBtn");
+                device.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel"));
+                device.Click(Panels + "GalaxyPanel/GalaxyPanel/LogBtn");
+                screen = device.RunUntil(s => s.Contains("主基地被攻陷"));
+                System.Console.WriteLine(screen);
+                Assert.Contains("主基地被攻陷", screen);
+                device.Click(Panels + "GalaxyPanel/GalaxyPanel/FightLogPanel/Container/Grid/Item");
+                screen = device.RunUntil(s => s.Contains("LookBtn"));
+                System.Console.WriteLine(screen);
+                device.Click(Panels + "GalaxyLogPanel/GalaxyLogPanel/Container_1/LookBtn");
+                System.Collections.ICollection buildings = null;
+                device.RunUntil(s => (buildings = Playback(device, "playbackBuildings")).Count > 0, 300);
+                Assert.Equal(defender.Buildings.Count, buildings.Count);
+                Assert.Equal(20, Playback(device, "playbackSoldiers").Count);
+                System.Console.WriteLine(device.Screen());
+            }
+        }
+    }
+
+    /// <summary>The replay's units (ReplayManager's static tables, on its module object).</summary>
+    static System.Collections.ICollection Playback(GameSession game, string table)
+    {
+        object go = game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/ScriptContainer/Replay Manager");
+        System.Type component = go.GetType().Assembly.GetType("UnityEngine.Component");
+        foreach (object c in (System.Array)go.GetType().GetMethod("GetComponents", System.Type.EmptyTypes).MakeGenericMethod(component).Invoke(go, null))
+            if (c.GetType().Name == "ReplayManager")
+                return (System.Collections.ICollection)c.GetType().GetField(table).GetValue(null);
+        return null;
     }
 }

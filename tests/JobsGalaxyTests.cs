@@ -63,13 +63,10 @@ public class JobsGalaxyTests
             RunUntil(game, () => account.GiftBoxes.Count == 2);
             Assert.Equal(2, account.GiftBoxes.Count);
 
-            // the unexplored PvP stars get defenders (other players); one is attacked
+            // the unexplored PvP stars get defenders (other players); the raid on one is a fight job
             Assert.True(Tap(game, "/Scene/Galaxy/starts/openPvpList"));
             RunUntil(game, () => account.PvpStars.Count == 2);
             Assert.Equal("galaxyfoe", account.PvpStars["7"].DefenderName);
-            game.RunUntil(s => false, 60);
-            Assert.True(Tap(game, "/Scene/Galaxy/starts/7"));
-            game.RunUntil(s => false, 60);
 
             // the fight log, and one entry's report
             game.Click(Panels + "GalaxyPanel/GalaxyPanel/LogBtn");

@@ -22,6 +22,7 @@ namespace GameServerStandIn
         public int Fuben;
         public string Attacker;
         public string Defender;
+        public string Star;
         public long Time;
         /// <summary>Defending building id → [hp, hp taken], from the client's synced events.</summary>
         public Dictionary<string, long[]> Buildings = new Dictionary<string, long[]>();
@@ -31,6 +32,8 @@ namespace GameServerStandIn
         public bool Win;
         public int Stars;
         public int Percent;
+        /// <summary>Crystal and mineral taken from the defender.</summary>
+        public long[] Loot = new long[2];
     }
 
     public partial class GameServer
@@ -63,6 +66,7 @@ namespace GameServerStandIn
                 if (defender == null)
                     return;
                 Battle battle = NewBattle(account, "pvp", defender.Name);
+                battle.Star = data[0].GetString();
                 replies.Add(new object[] { 4, new object[] { 0, AttackData(account, battle), BaseDefense(defender, battle), battle.Id, 0, 0 } });
             };
             handlers[6] = (account, data, replies) =>
@@ -84,7 +88,10 @@ namespace GameServerStandIn
                     replies.Add(new object[] { 2001, DungeonData(account) });
                 }
                 else
+                {
                     replies.Add(new object[] { 6, PvpResult(account, battle) });
+                    DefenceReport(account, battle);
+                }
             };
         }
 
@@ -166,6 +173,7 @@ namespace GameServerStandIn
             }
             account.Resources["cash"] += cash;
             account.Resources["mine"] += mine;
+            battle.Loot = new[] { cash, mine };
             return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Stars * 10, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
         }
 
@@ -206,6 +214,26 @@ namespace GameServerStandIn
             account.Battles.Add(battle);
             // the soldiers deployed are spent (the result lists them as consumed)
             account.Soldiers.RemoveAll(x => battle.Deployed.Contains(x.Id));
+        }
+
+        /// <summary>The defender's report (mail reports tab) and galaxy log entry (its replay), both under the battle id.</summary>
+        void DefenceReport(Account attacker, Battle battle)
+        {
+            Account defender = accounts.Values.FirstOrDefault(a => a.Name == battle.Defender);
+            if (defender == null)
+                return;
+            Dictionary<string, object> used = Used(battle);
+            defender.Reports.Add(new Dictionary<string, object>
+            {
+                { "id", battle.Id }, { "uid", attacker.Uid.ToString() }, { "name", attacker.Name }, { "time", battle.Time }, { "win", !battle.Win },
+                { "jungong", -battle.Stars * 10 }, { "soldiers", used.Select(u => new object[] { u.Key, u.Value }).ToList() }, { "read", false },
+            });
+            defender.GalaxyLogs.Add(new Dictionary<string, object>
+            {
+                { "logId", battle.Id }, { "starId", battle.Star }, { "timestamp", battle.Time }, { "logType", battle.Win ? 1 : 2 },
+                { "enemyId", attacker.Uid.ToString() }, { "enemyName", attacker.Name }, { "enemyLevel", HomeLevel(attacker) },
+                { "enemyLost", used.Select(u => new object[] { u.Key, u.Value, u.Value }).ToList() }, { "myResourceLost", battle.Loot },
+            });
         }
 
         object[] PveResult(Account account, Battle battle)

@@ -107,6 +107,7 @@ namespace GameServerStandIn
             RegisterSocial();
             RegisterArmy();
             RegisterFight();
+            RegisterArena();
         }
 
         public void Start()

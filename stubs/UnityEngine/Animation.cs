@@ -49,7 +49,23 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state;
 
-		public void Play(string stateName) { state = stateName; }
+		/// <summary>
+		/// What a clip does to the hierarchy, given by the prefab since the clip itself (art) is not here:
+		/// "clip:child/path:1" shows that child when the clip plays, ":0" hides it.
+		/// </summary>
+		public string[] clipActivations;
+
+		public void Play(string stateName)
+		{
+			state = stateName;
+			if (clipActivations == null) return;
+			foreach (string entry in clipActivations)
+			{
+				string[] part = entry.Split(':');
+				Transform child = part[0] == stateName ? transform.Find(part[1]) : null;
+				if (child != null) child.gameObject.SetActive(part[2] == "1");
+			}
+		}
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 	}

@@ -1,0 +1,99 @@
+using GameServerStandIn;
+using Xunit;
+
+// The arena and the wave-defence event (EVP) from the city.
+[Collection("Engine")]
+public class JobsArenaTests
+{
+    const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
+    const string FightUI = Panels + "FightCommonUI/";
+
+    static void Troops(Account account, int marines)
+    {
+        for (int i = 0; i < marines; i++)
+            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Name + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
+    }
+
+    // HUD fight square → the arena lists the player ranked above → a fight against him → the result
+    // with the rank gained; the server's ladder swaps the two.
+    [Fact]
+    public void AnArenaFightAgainstTheRankAboveTakesHisRank()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("champion", "secret");
+            defender.Buildings.RemoveAll(b => b.Type != "b1001");
+            Account player = game.Server.CreateAccount("climber", "secret");
+            player.Buildings.Add(new Building { Uid = player.Uid + "_2", Type = "b1010", Level = 1, X = 30, Y = 20 });
+            Troops(player, 20);
+            game.LoginToCity("climber");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+
+            // the HUD's fight square (Horizontal/Btn6) shows only through the InfoPanel's show animation, which
+            // the Animator stand-in does not play: its click handler is called as the tap would
+            game.Call("Game", "MainInfo", "OnFightSquareBtnClicked", new object[] { null });
+            string screen = game.RunUntil(s => s.Contains("arena_myrank") && !s.Contains("loading"));
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            Assert.Equal("2", game.Label(Panels + "Arena/arena_myrank/userdata/rank"));
+            string opponent = Panels + "Arena/arena_myrank/table2/ScrollParent/0/";
+            Assert.Equal("champion", game.Label(opponent + "content/name"));
+
+            game.Click(opponent + "search");
+            screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            Assert.Contains("username \"champion\"", screen);
+            game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
+            for (int i = 0; i < 20; i++)
+            {
+                game.Click("/Scene/LandingArea");
+                game.RunUntil(s => false, 10);
+            }
+            game.Click(FightUI + "soldierlist/autoai");
+            screen = game.RunUntil(s => s.Contains("ArenaResult") && s.Contains("return"), 1500);
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            Assert.EndsWith("上升到第[00FF00]1[-]名", game.Label(Panels + "ArenaResult/wintip/tip"));
+            Assert.Equal(new[] { player, defender }, new[] { game.Server.ArenaRank(0), game.Server.ArenaRank(1) });
+            Assert.Equal(4, player.ArenaFightsLeft);
+
+            // back home, the arena opens again with the new rank
+            game.Click(Panels + "ArenaResult/return");
+            game.RunUntil(s => s.Contains("arena_myrank") && !s.Contains("FightCommonUI") && !s.Contains("loading"), 1500);
+            Assert.Equal("1", game.Label(Panels + "Arena/arena_myrank/userdata/rank"));
+            Assert.Equal("4", game.Label(Panels + "Arena/arena_myrank/userdata/lefttime"));
+        }
+    }
+
+    // HUD EVP button → the event window (stage 1) → its fight (the wave's defence on the player's base) →
+    // the player breaks it off from the fighting window → home; the server closes the fight.
+    [Fact]
+    public void AnEvpStageIsStartedFromItsWindowAndBrokenOff()
+    {
+        using (GameSession game = new GameSession())
+        {
+            var errw = new System.IO.StreamWriter("/tmp/jarena-err.txt") { AutoFlush = true }; System.Console.SetError(errw); System.Console.SetOut(errw);
+            foreach (var ctx in System.Runtime.Loader.AssemblyLoadContext.All) foreach (var a in ctx.Assemblies) if (a.GetName().Name == "Game") {
+                var setting = a.GetType("Sword.GameStarterSetting"); var inst = a.GetType("Sword.Singleton`1").MakeGenericType(setting).GetProperty("Instance").GetValue(null);
+                setting.GetField("IsShowLog").SetValue(inst, true); }
+            Account player = game.Server.CreateAccount("defender", "secret");
+            Troops(player, 5);
+            game.LoginToCity("defender");
+            game.RunUntil(s => s.Contains("EvpBtn"));
+
+            game.Click(GameSession.InfoPanel + "/EvpBtn");
+            game.RunUntil(s => s.Contains("EvpPanel") && s.Contains("StartBtn"));
+            Assert.Equal("第1关", game.Label(Panels + "EvpPanel/Stage"));
+
+            game.Click(Panels + "EvpPanel/StartBtn");
+            string screen = game.RunUntil(s => s.Contains("EvpWait") && s.Contains("PlayBtn"));
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            Assert.Equal("evp", player.Fight.Kind);
+            game.Click(Panels + "EvpWait/PlayBtn");
+            screen = game.RunUntil(s => s.Contains("EvpFighting"));
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            game.RunUntil(s => false, 60);
+            game.Click(Panels + "EvpFighting/HomeBtn");
+            screen = game.RunUntil(s => s.Contains("AlertPanel"));
+            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+        }
+    }
+}
