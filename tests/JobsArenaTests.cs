@@ -29,18 +29,15 @@ public class JobsArenaTests
             game.LoginToCity("climber");
             game.RunUntil(s => s.Contains("\"20/20\""));
 
-            // the HUD's fight square (Horizontal/Btn6) shows only through the InfoPanel's show animation, which
-            // the Animator stand-in does not play: its click handler is called as the tap would
-            game.Call("Game", "MainInfo", "OnFightSquareBtnClicked", new object[] { null });
+            game.Click(GameSession.InfoPanel + "/MainCtrlBtn");
+            game.RunUntil(s => game.Click(GameSession.InfoPanel + "/Horizontal/Btn6"), 100);
             string screen = game.RunUntil(s => s.Contains("arena_myrank") && !s.Contains("loading"));
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
             Assert.Equal("2", game.Label(Panels + "Arena/arena_myrank/userdata/rank"));
             string opponent = Panels + "Arena/arena_myrank/table2/ScrollParent/0/";
             Assert.Equal("champion", game.Label(opponent + "content/name"));
 
             game.Click(opponent + "search");
             screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
             Assert.Contains("username \"champion\"", screen);
             game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
             for (int i = 0; i < 20; i++)
@@ -50,7 +47,6 @@ public class JobsArenaTests
             }
             game.Click(FightUI + "soldierlist/autoai");
             screen = game.RunUntil(s => s.Contains("ArenaResult") && s.Contains("return"), 1500);
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
             Assert.EndsWith("上升到第[00FF00]1[-]名", game.Label(Panels + "ArenaResult/wintip/tip"));
             Assert.Equal(new[] { player, defender }, new[] { game.Server.ArenaRank(0), game.Server.ArenaRank(1) });
             Assert.Equal(4, player.ArenaFightsLeft);
@@ -70,10 +66,6 @@ public class JobsArenaTests
     {
         using (GameSession game = new GameSession())
         {
-            var errw = new System.IO.StreamWriter("/tmp/jarena-err.txt") { AutoFlush = true }; System.Console.SetError(errw); System.Console.SetOut(errw);
-            foreach (var ctx in System.Runtime.Loader.AssemblyLoadContext.All) foreach (var a in ctx.Assemblies) if (a.GetName().Name == "Game") {
-                var setting = a.GetType("Sword.GameStarterSetting"); var inst = a.GetType("Sword.Singleton`1").MakeGenericType(setting).GetProperty("Instance").GetValue(null);
-                setting.GetField("IsShowLog").SetValue(inst, true); }
             Account player = game.Server.CreateAccount("defender", "secret");
             Troops(player, 5);
             game.LoginToCity("defender");
@@ -85,15 +77,16 @@ public class JobsArenaTests
 
             game.Click(Panels + "EvpPanel/StartBtn");
             string screen = game.RunUntil(s => s.Contains("EvpWait") && s.Contains("PlayBtn"));
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
             Assert.Equal("evp", player.Fight.Kind);
             game.Click(Panels + "EvpWait/PlayBtn");
-            screen = game.RunUntil(s => s.Contains("EvpFighting"));
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
-            game.RunUntil(s => false, 60);
+            game.RunUntil(s => s.Contains("EvpFighting"));
             game.Click(Panels + "EvpFighting/HomeBtn");
-            screen = game.RunUntil(s => s.Contains("AlertPanel"));
-            System.IO.File.WriteAllText("/tmp/jarena-screen.txt", screen);
+            Assert.Contains("指挥官是否决定暂停本关防守？", game.RunUntil(s => s.Contains("AlertDialog")));
+            game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure");
+            screen = game.RunUntil(s => s.Contains("EvpBtn") && !s.Contains("EvpFighting") && !s.Contains("LoadingPanel"));
+            Assert.Contains("InfoPanel", screen);
+            Assert.Null(player.Fight);
+            Assert.Equal(1, player.EvpStage);
         }
     }
 }

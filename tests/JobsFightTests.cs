@@ -21,14 +21,16 @@ public class JobsFightTests
     }
 
     // City → the science station's Science button → chapter 1's planet (not three-starred) → PvePanel →
-    // its first stage → deploy and attack → the result screen → home; the server keeps the stars and opens the next stage.
+    // its second stage (the first, cleared, has story dialogs) → deploy and attack → the result screen → home; the server keeps the stars and opens the next stage.
     [Fact]
     public void APveStageIsFoughtFromTheScienceStationToItsResultAndBack()
     {
         using (GameSession game = new GameSession())
         {
             Account account = game.Server.CreateAccount("pvefighter", "secret");
-            account.TaskId = 2; // stage 1 opens once task 1 is done
+            account.TaskId = 2; // the stages open once task 1 is done
+            account.PveStars[1] = 3;
+            account.PveCur = 2;
             account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
             for (int i = 0; i < 5; i++)
                 account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
@@ -41,29 +43,29 @@ public class JobsFightTests
             game.Click(Panels + "BuildingMenu/Container/btn31/Main");
             game.RunUntil(s => s.Contains("star_root"));
             game.Click(Panels + "SciencePanel/ScienceView(Clone)/star_root/star1");
-            string stage = Panels + "PvePanel/PvePanel/content/0";
+            string stage = Panels + "PvePanel/PvePanel/content/1";
             string screen = game.RunUntil(s => s.Contains("PvePanel"));
-            Assert.Contains("关卡1", screen);
+            Assert.Contains("关卡2", screen);
             game.Click(stage);
             game.RunUntil(s => false, 10);
             game.Click(stage);
             screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
             Assert.Contains("username \"pvefighter\"", screen);
-            Assert.Contains("username \"pve1\"", screen);
+            Assert.Contains("username \"pve2\"", screen);
 
             DeployAndAttack(game, 5);
             screen = game.RunUntil(s => s.Contains("Home"), 1500);
-            System.Console.WriteLine(screen);
             Assert.Contains("PveBattleResult", screen);
             Assert.Contains("Star3", screen);
-            Assert.Equal(3, account.PveStars[1]);
-            Assert.Equal(2, account.PveCur);
+            Assert.Equal(3, account.PveStars[2]);
+            Assert.Equal(3, account.PveCur);
             Assert.Equal(gold + 30, account.Resources["gold"]);
             Assert.Empty(account.Soldiers);
 
             game.Click(Panels + "PveBattleResult/Button/Win/Home");
-            screen = game.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("FightCommonUI"));
-            Assert.DoesNotContain("PveBattleResult", screen);
+            // back to the stage list it came from
+            screen = game.RunUntil(s => !s.Contains("PveBattleResult") && !s.Contains("FightCommonUI"));
+            Assert.Contains("PvePanel", screen);
         }
     }
 
@@ -156,18 +158,14 @@ public class JobsFightTests
                 device.Click(GameSession.InfoPanel + "/FightBtn");
                 device.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel"));
                 device.Click(Panels + "GalaxyPanel/GalaxyPanel/LogBtn");
-                screen = device.RunUntil(s => s.Contains("主基地被攻陷"));
-                System.Console.WriteLine(screen);
-                Assert.Contains("主基地被攻陷", screen);
+                Assert.Contains("主基地被攻陷", device.RunUntil(s => s.Contains("主基地被攻陷")));
                 device.Click(Panels + "GalaxyPanel/GalaxyPanel/FightLogPanel/Container/Grid/Item");
-                screen = device.RunUntil(s => s.Contains("LookBtn"));
-                System.Console.WriteLine(screen);
+                Assert.Contains("Num \"20/20\"", device.RunUntil(s => s.Contains("LookBtn")));
                 device.Click(Panels + "GalaxyLogPanel/GalaxyLogPanel/Container_1/LookBtn");
                 System.Collections.ICollection buildings = null;
                 device.RunUntil(s => (buildings = Playback(device, "playbackBuildings")).Count > 0, 300);
                 Assert.Equal(defender.Buildings.Count, buildings.Count);
                 Assert.Equal(20, Playback(device, "playbackSoldiers").Count);
-                System.Console.WriteLine(device.Screen());
             }
         }
     }
