@@ -1,60 +1,6 @@
-using System.Collections.Generic;
-using Sword;
-
 /// <summary>
-/// ChallengeTask 表: 任务引导所需的目标(类型、建筑、兵种、副本、界面路径)
+/// ChallengeTask 表: 任务引导所需的目标(类型、建筑、兵种、副本、界面路径), with the Mission columns
 /// </summary>
-public class ChallengeTaskInfo
+public class ChallengeTaskInfo : MissionTargetInfo<ChallengeTaskData>
 {
-    public static Dictionary<object, object> data = ChallengeTaskData.GetData();
-
-    static object Get(string id, string column)
-    {
-        return ((Dictionary<object, object>)data[id])[column];
-    }
-
-    public static BaseMissionGuide.MissionType GetMissionType(string id)
-    {
-        return (BaseMissionGuide.MissionType)Util.ToInt(Get(id, "type"));
-    }
-
-    public static string GetBuildingType(string id)
-    {
-        return Get(id, "buildingType").ToString();
-    }
-
-    public static int GetBuildAmount(string id)
-    {
-        return Util.ToInt(Get(id, "buildAmount"));
-    }
-
-    public static int GetBuildRequireLevel(string id)
-    {
-        return Util.ToInt(Get(id, "buildLevel"));
-    }
-
-    public static int GetFubenId(string id)
-    {
-        return Util.ToInt(Get(id, "fubenId"));
-    }
-
-    public static string GetSoldierType(string id)
-    {
-        return Get(id, "soldierType").ToString();
-    }
-
-    public static int GetSoldierRequireAmount(string id)
-    {
-        return Util.ToInt(Get(id, "soldierAmount"));
-    }
-
-    public static List<string> GetUiList(string id)
-    {
-        List<string> list = new List<string>();
-        foreach (object o in (object[])Get(id, "uiList"))
-        {
-            list.Add(o.ToString());
-        }
-        return list;
-    }
 }

@@ -2,13 +2,24 @@ using System.Collections.Generic;
 using Sword;
 
 /// <summary>
-/// Mission 表: 任务引导所需的目标(类型、建筑、兵种、副本、界面路径)
+/// Mission 表(ChallengeTask 表同列): 任务引导所需的目标(类型、建筑、兵种、副本、界面路径)
 /// </summary>
-public class MissionInfo
+public class MissionInfo : MissionTargetInfo<MissionData>
 {
-    public static Dictionary<object, object> data = MissionData.GetData();
+    public static int GetResearchRequireLevel(string id)
+    {
+        return Util.ToInt(Get(id, "researchLevel"));
+    }
+}
 
-    static object Get(string id, string column)
+/// <summary>
+/// The rows of a table with the Mission columns; TData is its XxxData table class.
+/// </summary>
+public class MissionTargetInfo<TData>
+{
+    public static Dictionary<object, object> data = (Dictionary<object, object>)typeof(TData).GetMethod("GetData").Invoke(null, null);
+
+    protected static object Get(string id, string column)
     {
         return ((Dictionary<object, object>)data[id])[column];
     }
@@ -56,10 +67,5 @@ public class MissionInfo
             list.Add(o.ToString());
         }
         return list;
-    }
-
-    public static int GetResearchRequireLevel(string id)
-    {
-        return Util.ToInt(Get(id, "researchLevel"));
     }
 }
