@@ -63,15 +63,16 @@ public sealed class GameSession : IDisposable
         return Settle();
     }
 
-    /// <summary>Runs frames until the screen stops changing (numbers that count up have arrived).</summary>
+    /// <summary>Runs frames until the screen stops changing for 30 frames (replies and numbers that count up have arrived).</summary>
     public string Settle()
     {
         string last = null;
+        int same = 0;
         return RunUntil(s =>
         {
-            bool same = s == last;
+            same = s == last ? same + 1 : 0;
             last = s;
-            return same;
+            return same == 3;
         });
     }
 

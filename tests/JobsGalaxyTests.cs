@@ -167,6 +167,11 @@ public class JobsGalaxyTests
             Assert.Equal(1, account.CgWatched);
             // the guide goes on with its first dialog
             Assert.Contains("DialogPanel", screen);
+            // a tap on the dialog ends it; the guide points at the main base
+            Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/DialogPanel(Clone)/BtnTouch"));
+            screen = game.RunUntil(s => !s.Contains("BtnTouch"));
+            Assert.DoesNotContain("BtnTouch", screen);
+            Assert.Contains("点击主基地", screen);
         }
     }
 }

@@ -191,6 +191,7 @@ public class JobsSocialTests
             bobby.Click(Chat + "/CloseBtn");
             bobby.Settle();
             OpenAlliance(bobby, member, "btn10");
+            bobby.RunUntil(s => s.Contains("Alliance Item 0"));
             Assert.Null(bobby.Label(Alliance + "/MidPart/Alliance Info/Name"));
             Assert.Equal("Starfleet", bobby.Label(Alliance + "/MidPart/Alliance List/List/Alliance Item 0/Name"));
         }

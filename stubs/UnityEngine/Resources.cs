@@ -162,13 +162,26 @@ namespace UnityEngine
 					return c.Invoke(args.ToArray());
 				}
 			}
+			if (v.ValueKind == JsonValueKind.Object && t.IsClass && !typeof(Object).IsAssignableFrom(t))
+			{
+				// A plain class the editor would serialise, built by the constructor whose parameter names
+				// are the object's keys (an EventDelegate of a target and a methodName, say).
+				foreach (ConstructorInfo c in t.GetConstructors())
+				{
+					ParameterInfo[] ps = c.GetParameters();
+					JsonElement x;
+					if (ps.Length == 0 || Array.Exists(ps, q => !v.TryGetProperty(q.Name, out x))) continue;
+					return c.Invoke(Array.ConvertAll(ps, q => Convert(v.GetProperty(q.Name), q.ParameterType, owner, root)));
+				}
+			}
 			return v.Deserialize(t, jsonOptions);
 		}
 
-		// A child path below the component's object (or below the prefab's root); else an asset of that path.
+		// A child path below the component's object (or below the prefab's root, "/" being the root itself);
+		// else an asset of that path.
 		static Object Reference(string path, Type t, GameObject owner, GameObject root)
 		{
-			Transform tr = path == "" || path == "." ? owner.transform : owner.transform.Find(path) ?? root.transform.Find(path);
+			Transform tr = path == "" || path == "." ? owner.transform : path == "/" ? root.transform : owner.transform.Find(path) ?? root.transform.Find(path);
 			if (tr != null)
 			{
 				if (t.IsAssignableFrom(typeof(GameObject))) return tr.go;
