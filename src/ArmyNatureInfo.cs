@@ -45,7 +45,7 @@ public class ArmyNatureInfo
 
     public static string GetIcon(string id)
     {
-        return GetString(id, "icon");
+        return data.ContainsKey(id) ? GetString(id, "icon") : string.Empty;
     }
 
     public static string GetDes(string id)
