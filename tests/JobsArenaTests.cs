@@ -6,13 +6,6 @@ using Xunit;
 public class JobsArenaTests
 {
     const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
-    const string FightUI = Panels + "FightCommonUI/";
-
-    static void Troops(Account account, int marines)
-    {
-        for (int i = 0; i < marines; i++)
-            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Name + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
-    }
 
     // HUD fight square → the arena lists the player ranked above → a fight against him → the result
     // with the rank gained; the server's ladder swaps the two.
@@ -25,7 +18,7 @@ public class JobsArenaTests
             defender.Buildings.RemoveAll(b => b.Type != "b1001");
             Account player = game.Server.CreateAccount("climber", "secret");
             player.Buildings.Add(new Building { Uid = player.Uid + "_2", Type = "b1010", Level = 1, X = 30, Y = 20 });
-            Troops(player, 20);
+            JobsFightTests.Troops(player, 20);
             game.LoginToCity("climber");
             game.RunUntil(s => s.Contains("\"20/20\""));
 
@@ -39,13 +32,7 @@ public class JobsArenaTests
             game.Click(opponent + "search");
             screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
             Assert.Contains("username \"champion\"", screen);
-            game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
-            for (int i = 0; i < 20; i++)
-            {
-                game.Click("/Scene/LandingArea");
-                game.RunUntil(s => false, 10);
-            }
-            game.Click(FightUI + "soldierlist/autoai");
+            JobsFightTests.DeployAndAttack(game, 20);
             screen = game.RunUntil(s => s.Contains("ArenaResult") && s.Contains("return"), 1500);
             Assert.EndsWith("上升到第[00FF00]1[-]名", game.Label(Panels + "ArenaResult/wintip/tip"));
             Assert.Equal(new[] { player, defender }, new[] { game.Server.ArenaRank(0), game.Server.ArenaRank(1) });
@@ -67,7 +54,7 @@ public class JobsArenaTests
         using (GameSession game = new GameSession())
         {
             Account player = game.Server.CreateAccount("defender", "secret");
-            Troops(player, 5);
+            JobsFightTests.Troops(player, 5);
             game.LoginToCity("defender");
             game.RunUntil(s => s.Contains("EvpBtn"));
 

@@ -9,7 +9,7 @@ public class JobsFightTests
     const string FightUI = Panels + "FightCommonUI/";
 
     // Deploys every soldier of the first slot on the landing area and starts the attack.
-    static void DeployAndAttack(GameSession game, int soldiers)
+    internal static void DeployAndAttack(GameSession game, int soldiers)
     {
         game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
         for (int i = 0; i < soldiers; i++)
@@ -69,7 +69,7 @@ public class JobsFightTests
         }
     }
 
-    static void Troops(Account account, int marines)
+    internal static void Troops(Account account, int marines)
     {
         for (int i = 0; i < marines; i++)
             account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Name + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
