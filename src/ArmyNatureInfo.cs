@@ -5,36 +5,8 @@ using Sword;
 /// <summary>
 /// 兵种静态数据(ArmyNature 表, 行 id 为 兵种_等级, 如 s001_01)
 /// </summary>
-public class ArmyNatureInfo
+public class ArmyNatureInfo : TableRowInfo<ArmyNatureData>
 {
-    public static Dictionary<object, object> data = ArmyNatureData.GetData();
-
-    static object Get(string id, string column)
-    {
-        return ((Dictionary<object, object>)data[id])[column];
-    }
-
-    public static int GetInt(string id, string column)
-    {
-        return Util.ToInt(Get(id, column));
-    }
-
-    public static float GetFloat(string id, string column)
-    {
-        return Util.ToFloat(Get(id, column));
-    }
-
-    public static string GetString(string id, string column)
-    {
-        return Get(id, column).ToString();
-    }
-
-    public static Vector3 GetVector3(string id, string column)
-    {
-        object[] v = (object[])Get(id, column);
-        return new Vector3(Util.ToFloat(v[0]), Util.ToFloat(v[1]), Util.ToFloat(v[2]));
-    }
-
     /// <summary>
     /// 不是兵种(如建筑类型)时返回空串
     /// </summary>

@@ -5,36 +5,8 @@ using Sword;
 /// <summary>
 /// 建筑战斗数据, 与城建数据同在 Build 表(行 id 为 类型_等级)
 /// </summary>
-public class FightBuildingDataInfo
+public class FightBuildingDataInfo : TableRowInfo<BuildData>
 {
-    public static Dictionary<object, object> data = BuildData.GetData();
-
-    static object Get(string id, string column)
-    {
-        return ((Dictionary<object, object>)data[id])[column];
-    }
-
-    public static int GetInt(string id, string column)
-    {
-        return Util.ToInt(Get(id, column));
-    }
-
-    public static float GetFloat(string id, string column)
-    {
-        return Util.ToFloat(Get(id, column));
-    }
-
-    public static string GetString(string id, string column)
-    {
-        return Get(id, column).ToString();
-    }
-
-    public static Vector3 GetVector3(string id, string column)
-    {
-        object[] v = (object[])Get(id, column);
-        return new Vector3(Util.ToFloat(v[0]), Util.ToFloat(v[1]), Util.ToFloat(v[2]));
-    }
-
     static List<Vector3> GetVector3List(string id, string column)
     {
         List<Vector3> list = new List<Vector3>();

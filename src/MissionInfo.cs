@@ -15,15 +15,8 @@ public class MissionInfo : MissionTargetInfo<MissionData>
 /// <summary>
 /// The rows of a table with the Mission columns; TData is its XxxData table class.
 /// </summary>
-public class MissionTargetInfo<TData>
+public class MissionTargetInfo<TData> : TableRowInfo<TData>
 {
-    public static Dictionary<object, object> data = (Dictionary<object, object>)typeof(TData).GetMethod("GetData").Invoke(null, null);
-
-    protected static object Get(string id, string column)
-    {
-        return ((Dictionary<object, object>)data[id])[column];
-    }
-
     public static BaseMissionGuide.MissionType GetMissionType(string id)
     {
         return (BaseMissionGuide.MissionType)Util.ToInt(Get(id, "type"));
