@@ -508,6 +508,7 @@ partial class AllianceVanguardMgr : MonoBehaviour
     IEnumerator ActiveExecuteStep2()
     {
         Ui.Close();
+        InitGuidePanel();
         HideOtherModule();
         Sword.Singleton<Sword.ViewMgr>.Instance.Close(Sword.ViewMgr.Old.MainInfo_JustClose);
         GuideUtil.Clear();

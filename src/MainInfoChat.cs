@@ -7,7 +7,7 @@ public class MainInfoChat : MonoBehaviour
 {
     public void ShowChat(string chat)
     {
-        UILabel label = GetComponentInChildren<UILabel>();
+        UILabel label = GetComponentInChildren<UILabel>(true);
         if (label != null)
             label.text = chat;
     }

@@ -38,7 +38,7 @@ public class MainInfoLaba : MonoBehaviour
         }
         laba message = queue[0];
         queue.RemoveAt(0);
-        UILabel label = GetComponentInChildren<UILabel>();
+        UILabel label = GetComponentInChildren<UILabel>(true);
         if (label != null)
             label.text = message.str;
         hideTime = Time.time + message.inte;

@@ -87,6 +87,37 @@ public class JobsSocialTests
             bobby.Click(Chat + "/ClassesBtns/LabaBtn");
             bobby.RunUntil(s => s.Contains("loud news"));
             Assert.Contains("loud news", bobby.Label(Chat + "/ContentLists/LabaScrollParent/Content/RichTextItem0/Label"));
+
+            // the sender's HUD shows both lines once chat is closed
+            alice.Click(Chat + "/CloseBtn");
+            alice.Settle();
+            Assert.Contains("loud news", alice.Label(GameSession.InfoPanel + "/ChatBtn/Label"));
+            Assert.Equal("alice：loud news", alice.Label(GameSession.InfoPanel + "/Laba/Label"));
+        }
+    }
+
+    [Fact]
+    public void JobsSocialCustomerServiceQuestionIsAnsweredByMail()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("alice");
+            game.Click(GameSession.InfoPanel + "/Btn3");
+            game.Settle();
+            game.Click(Email + "/ClassesBtns/ContactBtn");
+            game.Click(Email + "/CenterPanel/Feedback/Reply");
+            Assert.Contains("内容不能为空", game.Settle());
+            game.Type(Email + "/CenterPanel/Feedback/Content", "cannot build");
+            game.Click(Email + "/CenterPanel/Feedback/Reply");
+            game.Settle();
+            Assert.Equal("游戏问题", (string)game.Server.FindAccount("alice").Questions[0][0]);
+
+            game.Click(Email + "/ClassesBtns/InboxBtn");
+            game.Settle();
+            game.Click(Email + "/CenterPanel/EmailInbox/ScrollParent/1");
+            game.Settle();
+            Assert.Equal("客服回复", game.Label(Email + "/CenterPanel/EmailRead/Title"));
+            Assert.Contains("[00ff00]cannot build[-]", game.Label(Email + "/CenterPanel/EmailRead/Content"));
         }
     }
 

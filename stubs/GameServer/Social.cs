@@ -12,6 +12,15 @@ namespace GameServerStandIn
         public List<Dictionary<string, object>> Mails = new List<Dictionary<string, object>> { WelcomeMail() };
         /// <summary>Defence reports: id, uid, name, time, win, jungong, soldiers [[army id, amount], ...], read.</summary>
         public List<Dictionary<string, object>> Reports = new List<Dictionary<string, object>>();
+        /// <summary>Questions to customer service: type, text, time.</summary>
+        public List<object[]> Questions = new List<object[]>();
+        /// <summary>The alliance vanguard event: 1 active, 2 once a trial was fought, 3 once the first supply was taken.</summary>
+        public int VanguardStatus = 1;
+        /// <summary>The three trials, 1 when won.</summary>
+        public int[] VanguardTrials = new int[3];
+        /// <summary>The day (yyyy-MM-dd) the supply was last taken, and whether the first-rank reward was.</summary>
+        public string VanguardSupplyDay = "";
+        public bool VanguardFirstPicked;
         /// <summary>Sends a message to this account's client while it is connected (set at login).</summary>
         public Action<object[]> Push;
         public int AllianceId = -1;
@@ -62,6 +71,7 @@ namespace GameServerStandIn
                 account.LastLogin = Now();
                 if (AllianceOf(account) != null)
                     replies.Add(UserAllianceInfo(account));
+                replies.Add(VanguardInfo(account));
             };
             // a delivered report counts as read from then on
             handlers[1050] = (account, data, replies) =>
@@ -90,6 +100,30 @@ namespace GameServerStandIn
                 }
                 replies.Add(new object[] { 2007, changed });
             };
+            // a question to customer service [type, text] is kept and answered by a mail of type 1, told by the counts (1007)
+            handlers[1021] = (account, data, replies) =>
+            {
+                long now = Now();
+                account.Questions.Add(new object[] { data[0].GetString(), data[1].GetString(), now });
+                account.Mails.Add(new Dictionary<string, object>
+                {
+                    { "mailKey", "question" + account.Questions.Count }, { "type", 1 }, { "status", 0 }, { "isAttach", false },
+                    { "create_time", now }, { "expire_time", now + 30 * 24 * 3600 },
+                    { "title", data[0].GetString() },
+                    { "details", new Dictionary<string, object> { { "question", data[1].GetString() }, { "answer", "您的问题已收到，我们会尽快处理。" } } },
+                    { "resource", new Dictionary<string, object>() }, { "accessory", new Dictionary<string, object>() },
+                });
+                replies.Add(new object[] { 1007, new object[]
+                {
+                    account.Mails.FindAll(m => Convert.ToInt32(m["status"]) == 0).Count,
+                    account.Reports.FindAll(r => !(bool)r["read"]).Count,
+                    account.Mails.Count,
+                } });
+            };
+
+            // the alliance vanguard event: its state (1051) as the city opens, after each trial and each reward
+            handlers[1057] = (account, data, replies) => PickVanguardReward(account, false, replies);
+            handlers[1058] = (account, data, replies) => PickVanguardReward(account, true, replies);
 
             // chat: 2003 [channel, words] → 2003 [result]; each listener of the channel gets 2004 [channel, line]
             handlers[2003] = (account, data, replies) =>
@@ -500,6 +534,51 @@ namespace GameServerStandIn
             if (withMembers)
                 record["members"] = alliance.Members.ConvertAll(uid => (object)MemberRow(AccountByUid(uid), alliance.Titles[uid]));
             return record;
+        }
+
+        static readonly Dictionary<string, long> VanguardSupply = new Dictionary<string, long> { { "cash", 1000 }, { "mine", 1000 } };
+        static readonly Dictionary<string, long> VanguardFirstReward = new Dictionary<string, long> { { "gold", 50 } };
+
+        static bool VanguardTrialsWon(Account account)
+        {
+            return Array.TrueForAll(account.VanguardTrials, t => t == 1);
+        }
+
+        /// <summary>1051 [{status, shilian, new_junxian.., now_junxian..}]: the rewards can be taken once the three trials are won, the supply once a day.</summary>
+        object[] VanguardInfo(Account account)
+        {
+            bool won = VanguardTrialsWon(account);
+            return new object[] { 1051, new object[] { new Dictionary<string, object>
+            {
+                { "status", account.VanguardStatus }, { "shilian", account.VanguardTrials },
+                { "new_junxian", 1 }, { "new_junxian_reward_status", won && !account.VanguardFirstPicked ? 1 : 0 },
+                { "new_junxian_reward_desc", new object[] { new object[] { "金币 x50", "gold" } } },
+                { "now_junxian", 1 }, { "now_junxian_reward_status", won && account.VanguardSupplyDay != DateTime.Now.ToString("yyyy-MM-dd") ? 1 : 0 },
+                { "now_junxian_reward_desc", new object[] { new object[] { "资金 x1000, 矿石 x1000", "cash" } } },
+            } } };
+        }
+
+        /// <summary>1057 the day's supply, 1058 the first-rank reward: the resources (2007), then the new state (1051).</summary>
+        void PickVanguardReward(Account account, bool first, List<object[]> replies)
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            if (!VanguardTrialsWon(account) || (first ? account.VanguardFirstPicked : account.VanguardSupplyDay == today))
+                return;
+            if (first)
+                account.VanguardFirstPicked = true;
+            else
+            {
+                account.VanguardSupplyDay = today;
+                account.VanguardStatus = 3;
+            }
+            Dictionary<string, object> changed = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, long> resource in first ? VanguardFirstReward : VanguardSupply)
+            {
+                account.Resources[resource.Key] += resource.Value;
+                changed[resource.Key] = account.Resources[resource.Key];
+            }
+            replies.Add(new object[] { 2007, changed });
+            replies.Add(VanguardInfo(account));
         }
     }
 
