@@ -16,6 +16,7 @@ public class LoginEventData
                 R("2", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
                 R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
                 R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
+                R("18", "掠夺资源有奖励", "完成三个试炼，加入联邦先遣军，掠夺资源领取军需补给。", "act_alliance", "act_alliance_bg", 1),
                 R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1));
         }
         return data;

@@ -91,6 +91,8 @@ namespace GameServerStandIn
                 {
                     replies.Add(new object[] { 6, PvpResult(account, battle) });
                     DefenceReport(account, battle);
+                    if (battle.Kind == "shilian")
+                        replies.Add(EndVanguardTrial(account, battle));
                 }
             };
         }

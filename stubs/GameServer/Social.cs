@@ -558,6 +558,14 @@ namespace GameServerStandIn
             } } };
         }
 
+        /// <summary>A trial won counts once its fight ends (the result is a raid's).</summary>
+        object[] EndVanguardTrial(Account account, Battle battle)
+        {
+            if (battle.Win)
+                account.VanguardTrials[battle.Fuben - 1] = 1;
+            return VanguardInfo(account);
+        }
+
         /// <summary>1057 the day's supply, 1058 the first-rank reward: the resources (2007), then the new state (1051).</summary>
         void PickVanguardReward(Account account, bool first, List<object[]> replies)
         {
