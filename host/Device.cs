@@ -9,7 +9,7 @@ namespace Host
         /// <summary>
         /// A tap on the object at PATH: NGUI's camera hovers it, sends OnPress (down, up), raises its onClick and sends OnClick. An
         /// object outside ALL_UI with no OnClick of its own is in the 3D scene: the tap falls through the
-        /// UI (NGUI hovers the main camera) and FingerGestures reports it at the object's screen point.
+        /// UI (NGUI hovers the main camera and raises its onClick with it) and FingerGestures reports it at the object's screen point.
         /// </summary>
         public static bool Click(string path)
         {
@@ -48,6 +48,8 @@ namespace Host
             tap.Fingers.Add(new FingerGestures.Finger { Index = 0, Position = point });
             UICamera.hoveredObject = camera.gameObject;
             fingers.SendMessage("OnTap", tap, SendMessageOptions.DontRequireReceiver);
+            if (UICamera.onClick != null)
+                UICamera.onClick(camera.gameObject);
             return true;
         }
 
