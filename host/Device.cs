@@ -1,4 +1,4 @@
-// Does the device's part: a typed tap or text reaches the game as NGUI's camera would pass it.
+// Does the device's part: a typed tap, drag, key or text reaches the game as NGUI's camera and FingerGestures would pass it.
 using System.Text;
 using UnityEngine;
 
@@ -50,6 +50,40 @@ namespace Host
             fingers.SendMessage("OnTap", tap, SendMessageOptions.DontRequireReceiver);
             if (UICamera.onClick != null)
                 UICamera.onClick(camera.gameObject);
+            return true;
+        }
+
+        /// <summary>
+        /// A one-finger drag from the 3D object at PATH by (dx, dz) world units: the touch falls through the UI
+        /// (NGUI hovers the main camera) and FingerGestures reports the drag's start, move and end.
+        /// </summary>
+        public static bool Drag(string path, float dx, float dz)
+        {
+            GameObject go = GameObject.Find(path);
+            Camera camera = Camera.main;
+            FingerManager fingers = (FingerManager)Object.FindObjectOfType(typeof(FingerManager));
+            if (go == null || !go.activeInHierarchy || camera == null || fingers == null)
+                return false;
+            Vector2 from = camera.WorldToScreenPoint(go.transform.position);
+            Vector2 to = camera.WorldToScreenPoint(go.transform.position + new Vector3(dx, 0f, dz));
+            UICamera.hoveredObject = camera.gameObject;
+            foreach (ContinuousGesturePhase phase in new[] { ContinuousGesturePhase.Started, ContinuousGesturePhase.Updated, ContinuousGesturePhase.Ended })
+            {
+                Vector2 point = phase == ContinuousGesturePhase.Started ? from : to;
+                DragGesture drag = new DragGesture { Phase = phase, Position = point, DeltaMove = point - from };
+                drag.Fingers.Add(new FingerGestures.Finger { Index = 0, Position = point });
+                fingers.SendMessage("OnDrag", drag, SendMessageOptions.DontRequireReceiver);
+            }
+            return true;
+        }
+
+        /// <summary>A press of the key named as Unity's KeyCode names it (e.g. Escape, the back key), read in the next frame.</summary>
+        public static bool Key(string name)
+        {
+            KeyCode key;
+            if (!System.Enum.TryParse(name, out key))
+                return false;
+            Input.SetKey(key, true);
             return true;
         }
 

@@ -1,5 +1,6 @@
 // The start: builds the boot scene, then runs frames and reads the device commands on standard input
-// (click PATH, type PATH TEXT, screen, frames N, quit). With --log the game logs as a developer build does.
+// (click PATH, type PATH TEXT, drag PATH DX DZ, key NAME, screen, frames N, quit). With --log the game logs as a
+// developer build does. The process ends when the game quits (Application.Quit).
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -16,6 +17,7 @@ namespace Host
             if (Array.IndexOf(args, "--log") >= 0)
                 ShowGameLog();
             BootScene.Build();
+            Application.quitting += () => Environment.Exit(0);
             BlockingCollection<string> commands = new BlockingCollection<string>();
             new Thread(() =>
             {
@@ -53,18 +55,22 @@ namespace Host
                 Console.WriteLine("task done: " + task);
         }
 
-        /// <summary>Runs one command; false on quit.</summary>
+        /// <summary>
+        /// Runs one command; false on quit. A path may hold spaces: click takes the rest of the line, drag the
+        /// words before its two numbers, type a path in double quotes ("PATH" TEXT).
+        /// </summary>
         static bool Run(string command)
         {
-            string[] parts = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0)
                 return true;
+            string rest = parts.Length > 1 ? parts[1].Trim() : "";
             switch (parts[0])
             {
                 case "quit":
                     return false;
                 case "frames":
-                    for (int i = int.Parse(parts[1]); i > 0; i--)
+                    for (int i = int.Parse(rest); i > 0; i--)
                     {
                         Frame();
                         Thread.Sleep(FrameMilliseconds);
@@ -74,15 +80,27 @@ namespace Host
                     Console.Write(Device.Screen());
                     break;
                 case "click":
-                    if (!Device.Click(parts[1]))
-                        Console.WriteLine("no active object at " + parts[1]);
+                    if (!Device.Click(rest))
+                        Console.WriteLine("no active object at " + rest);
                     break;
                 case "type":
-                    if (!Device.Type(parts[1], parts.Length > 2 ? parts[2] : ""))
-                        Console.WriteLine("no UIInput at " + parts[1]);
+                    int end = rest.StartsWith("\"") ? rest.IndexOf('"', 1) : rest.IndexOf(' ');
+                    string path = end < 0 ? rest.Trim('"') : rest.Substring(0, end).Trim('"');
+                    if (!Device.Type(path, end < 0 ? "" : rest.Substring(end + 1).Trim()))
+                        Console.WriteLine("no UIInput at " + path);
+                    break;
+                case "drag":
+                    string[] words = rest.Split(' ');
+                    string dragged = string.Join(" ", words, 0, Math.Max(words.Length - 2, 0));
+                    if (words.Length < 3 || !Device.Drag(dragged, float.Parse(words[words.Length - 2]), float.Parse(words[words.Length - 1])))
+                        Console.WriteLine("no active object in the scene at " + dragged);
+                    break;
+                case "key":
+                    if (!Device.Key(rest))
+                        Console.WriteLine("no key " + rest);
                     break;
                 default:
-                    Console.WriteLine("commands: click PATH | type PATH TEXT | screen | frames N | quit");
+                    Console.WriteLine("commands: click PATH | type PATH TEXT | drag PATH DX DZ | key NAME | screen | frames N | quit");
                     break;
             }
             return true;

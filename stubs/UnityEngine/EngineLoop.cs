@@ -8,11 +8,12 @@ namespace UnityEngine
 	{
 		public const float FrameLength = 1f / 30f;
 
-		// One frame: Start (for behaviours not started yet), FixedUpdate steps, Update, Invokes, coroutines,
+		// One frame: the messages the Java side sent (UnitySendMessage), Start (for behaviours not started yet), FixedUpdate steps, Update, Invokes, coroutines,
 		// LateUpdate, end-of-frame coroutines, the destroys that are due, then a quit if one was asked for.
 		public static void RunFrame()
 		{
 			Time.Advance();
+			Activity.SendMessages();
 			MonoBehaviour[] all = Scene.behaviours.ToArray();
 			foreach (MonoBehaviour b in all)
 				if (!b.started && Runs(b, false))
