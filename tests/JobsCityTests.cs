@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using GameServerStandIn;
 using Xunit;
 
@@ -128,56 +126,34 @@ public class JobsCityTests
 
             game.Click(City + depot.Uid);
             game.Settle();
-            Drag(game, City + depot.Uid, 10, 0);
+            game.Call("Host", "Host.Device", "Drag", City + depot.Uid, 10f, 0f);
             game.Settle();
             // a tap elsewhere puts the building down where it was dragged
             game.Click(City + account.Buildings[0].Uid);
             game.Settle();
             Assert.Equal(20, depot.X);
             Assert.Equal(45, depot.Y);
+
+            // dragged onto the main base, it goes back to its place
+            string place = Position(game, City + depot.Uid);
+            game.Click(City + depot.Uid);
+            game.Settle();
+            game.Call("Host", "Host.Device", "Drag", City + depot.Uid, 0f, -25f);
+            game.Settle();
+            Assert.NotEqual(place, Position(game, City + depot.Uid));
+            game.Click(City + account.Buildings[2].Uid);
+            game.Settle();
+            Assert.Equal(place, Position(game, City + depot.Uid));
+            Assert.Equal(20, depot.X);
+            Assert.Equal(45, depot.Y);
         }
     }
 
-    /// <summary>
-    /// A one-finger drag of the 3D object at the path by (dx, dz) world units, reported to FingerManager
-    /// as FingerGestures would (host/ passes taps only).
-    /// </summary>
-    static void Drag(GameSession game, string path, float dx, float dz)
+    static string Position(GameSession game, string path)
     {
         object go = game.Call("UnityEngine", "UnityEngine.GameObject", "Find", path);
-        object camera = game.Call("UnityEngine", "UnityEngine.Camera", "get_main");
-        Type fingerManager = game.Call("Game", "CityBuildingCtrl", "get_Instance").GetType().Assembly.GetType("FingerManager");
-        object fingers = game.Call("UnityEngine", "UnityEngine.Object", "FindObjectOfType", fingerManager);
-        Type drag = fingerManager.GetMethod("OnDrag", BindingFlags.NonPublic | BindingFlags.Instance).GetParameters()[0].ParameterType;
-        object position = Get(Get(go, "transform"), "position");
-        Type vector3 = position.GetType();
-        MethodInfo toScreen = camera.GetType().GetMethod("WorldToScreenPoint");
-        object from = toScreen.Invoke(camera, new[] { position });
-        object to = toScreen.Invoke(camera, new[] { vector3.GetMethod("op_Addition").Invoke(null, new[] { position, Activator.CreateInstance(vector3, dx, 0f, dz) }) });
-        drag.Assembly.GetType("UICamera").GetField("hoveredObject").SetValue(null, Get(camera, "gameObject"));
-        string[] phases = { "Started", "Updated", "Ended" };
-        for (int i = 0; i < phases.Length; i++)
-        {
-            object point = ToVector2(i == 0 ? from : to, drag.GetField("Position").FieldType);
-            object gesture = Activator.CreateInstance(drag);
-            drag.GetField("Phase").SetValue(gesture, Enum.Parse(drag.GetField("Phase").FieldType, phases[i]));
-            drag.GetField("Position").SetValue(gesture, point);
-            object finger = Activator.CreateInstance(drag.GetField("Fingers").FieldType.GetGenericArguments()[0]);
-            finger.GetType().GetField("Position").SetValue(finger, point);
-            ((IList)drag.GetField("Fingers").GetValue(gesture)).Add(finger);
-            fingers.GetType().GetMethod("SendMessage", new[] { typeof(string), typeof(object) }).Invoke(fingers, new[] { "OnDrag", gesture });
-        }
-    }
-
-    static object Get(object target, string property)
-    {
-        return target.GetType().GetProperty(property).GetValue(target);
-    }
-
-    static object ToVector2(object vector3, Type vector2)
-    {
-        Type t = vector3.GetType();
-        return Activator.CreateInstance(vector2, t.GetField("x").GetValue(vector3), t.GetField("y").GetValue(vector3));
+        object tr = go.GetType().GetProperty("transform").GetValue(go);
+        return tr.GetType().GetProperty("position").GetValue(tr).ToString();
     }
 
     [Fact]
