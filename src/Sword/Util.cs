@@ -81,14 +81,14 @@ namespace Sword
         }
 
         /// <summary>
-        /// The hierarchy path of tr, e.g. "Root/Panel/Button".
+        /// The hierarchy path of tr, e.g. "/Root/Panel/Button".
         /// </summary>
         public static string GetGOPath(Transform tr)
         {
-            string path = tr.name;
+            string path = "/" + tr.name;
             for (Transform p = tr.parent; p != null; p = p.parent)
             {
-                path = p.name + "/" + path;
+                path = "/" + p.name + path;
             }
             return path;
         }

@@ -65,8 +65,8 @@ namespace GameServerStandIn
         public int Uid;
         public string Token;
         public string LoginKey;
-        public int CgWatched = 1;
-        public string GuideStep = "0";
+        public int CgWatched;
+        public string GuideStep = "10001";
         public Dictionary<string, long> Resources = new Dictionary<string, long>
         {
             { "cash", 5000 }, { "mine", 5000 }, { "dark", 0 }, { "gold", 500 }, { "exp", 0 },
