@@ -474,8 +474,25 @@ public class BaseMissionGuide
 		return true;
 	}
 	
+	/// <summary>
+	/// 主基地2级前，任务按钮(Btn7)上显示新手指引框，框只建一次。
+	/// </summary>
 	public static void ShowNewbieGuideFrame()
 	{
+		if (!IsHomeLevelLessThanTwo())
+		{
+			return;
+		}
+
+		if (newbieFrame == null)
+		{
+			newbieFrame = UIManager.InstantiateToParent("UI/Common/NewbieGuideFrame", UIMainInfo.PATH_MISSION_HINT, "NewbieGuideFrame");
+		}
+
+		if (newbieFrame != null)
+		{
+			newbieFrame.gameObject.SetActive(true);
+		}
 	}
 
 	public static void HideNewbieGuideFrame()

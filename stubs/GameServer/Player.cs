@@ -379,10 +379,11 @@ namespace GameServerStandIn
             return account.TaskCount;
         }
 
-        /// <summary>TaskModel.TaskStatus: 1 doing, 2 finished (reward to take).</summary>
+        /// <summary>TaskModel.TaskStatus: 0 not started, 1 doing, 2 finished (reward to take).</summary>
         static int TaskStatus(Account account, int id)
         {
-            return TaskProgress(account, id) >= (int)TaskList[id][2] ? 2 : 1;
+            int progress = TaskProgress(account, id);
+            return progress >= (int)TaskList[id][2] ? 2 : progress > 0 ? 1 : 0;
         }
 
         static object[] TaskInfoData(Account account)
