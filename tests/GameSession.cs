@@ -19,6 +19,8 @@ public sealed class GameSession : IDisposable
     public const string LoginControl = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/Login/LoginPanel/LoginControl";
     public const string BeginGame = "/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/ServerListPanel/Default/BeginGameBtn";
     public const string InfoPanel = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/InfoPanel";
+    public const string NameConfirm = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/ChangeNamePanel/ChangeNamePanel(Clone)/btn_confirm";
+    public const string DialogTouch = "/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/DialogPanel(Clone)/BtnTouch";
 
     public readonly GameServer Server;
     readonly AssemblyLoadContext game = new GameLoad();
@@ -50,8 +52,8 @@ public sealed class GameSession : IDisposable
             Directory.Delete(persistent, true);
     }
 
-    /// <summary>Logs in with a new account and runs until the city's HUD shows.</summary>
-    public string LoginToCity(string name, string password = "secret")
+    /// <summary>Logs in (a new account sees the story first) and runs until the city's HUD shows.</summary>
+    public string Login(string name, string password = "secret")
     {
         RunUntil(s => s.Contains("LoginBt"));
         Type(LoginControl + "/Name", name);
@@ -60,6 +62,23 @@ public sealed class GameSession : IDisposable
         RunUntil(s => s.Contains("BeginGameBtn"));
         Click(BeginGame);
         RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+        return Settle();
+    }
+
+    /// <summary>Logs in; a new account takes the offered name and taps what each newbie guide step points at, then closes the shop it ends in.</summary>
+    public string LoginToCity(string name, string password = "secret")
+    {
+        if (!Login(name, password).Contains("btn_confirm"))
+            return Settle();
+        Click(NameConfirm);
+        RunUntil(s => s.Contains("点击主基地"));
+        Click(DialogTouch);
+        Click("/ScriptContainer/CityBuildingCtrl/" + Server.FindAccount(name).Buildings.Find(b => b.Type == "b1001").Uid);
+        RunUntil(s => s.Contains("点击建造按钮"));
+        Click(DialogTouch);
+        Click(InfoPanel + "/CreateBtn");
+        RunUntil(s => s.Contains("BuildingShopPanel"));
+        Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/BuildingShopPanel/RightPart/CloseBtn");
         return Settle();
     }
 
