@@ -65,7 +65,7 @@ public sealed class GameSession : IDisposable
         return Settle();
     }
 
-    /// <summary>Logs in; a new account takes the offered name and taps what each newbie guide step points at, then closes the shop it ends in.</summary>
+    /// <summary>Logs in; a new account takes the offered name and taps what each newbie guide step points at, then closes the shop it ends in and taps the ground.</summary>
     public string LoginToCity(string name, string password = "secret")
     {
         if (!Login(name, password).Contains("btn_confirm"))
@@ -73,12 +73,16 @@ public sealed class GameSession : IDisposable
         Click(NameConfirm);
         RunUntil(s => s.Contains("点击主基地"));
         Click(DialogTouch);
+        RunUntil(s => !s.Contains("BtnTouch"));
         Click("/ScriptContainer/CityBuildingCtrl/" + Server.FindAccount(name).Buildings.Find(b => b.Type == "b1001").Uid);
         RunUntil(s => s.Contains("点击建造按钮"));
         Click(DialogTouch);
+        RunUntil(s => !s.Contains("BtnTouch"));
         Click(InfoPanel + "/CreateBtn");
         RunUntil(s => s.Contains("BuildingShopPanel"));
         Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/BuildingShopPanel/RightPart/CloseBtn");
+        Settle();
+        Click("/StaticShow/MainScene");
         return Settle();
     }
 

@@ -26,6 +26,7 @@ public class JobsGuideTests
             Assert.Equal("10001", account.GuideStep);
 
             game.Click(GameSession.DialogTouch);
+            game.RunUntil(s => !s.Contains("BtnTouch"));
             game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Buildings[0].Uid);
             game.RunUntil(s => s.Contains("点击建造按钮"));
             Assert.Equal("10002", account.GuideStep);
@@ -37,6 +38,7 @@ public class JobsGuideTests
                 Assert.Contains("点击建造按钮", screen);
                 Assert.DoesNotContain("ChangeNamePanel", screen);
                 again.Click(GameSession.DialogTouch);
+                again.RunUntil(s => !s.Contains("BtnTouch"));
                 again.Click(GameSession.InfoPanel + "/CreateBtn");
                 screen = again.RunUntil(s => s.Contains("BuildingShopPanel"));
                 Assert.Equal("10501", account.GuideStep);
