@@ -61,7 +61,7 @@ public class CompletedImmediately : MonoBehaviour
         target = go.GetComponent<BuildingBase>();
         int remain = target.RemainTime;
         int gold = UtilMath.ConvertBuildTimeToGold(target.UpgradeStartTime, remain, target.UpgradeDuration);
-        transform.Find("Name").GetComponent<UILabel>().text = string.Format("{0}({1}级)正在建造，建造队列已满", BuildingInfo.GetName(UtilString.GetIdFromTypeLevel(type, level)), level);
+        transform.Find("Name").GetComponent<UILabel>().text = string.Format("{0}({1}级)正在建造，建造队列已满", BuildingInfo.GetName(target.ID), level);
         transform.Find("Time").GetComponent<UILabel>().text = UtilMath.FormatCdTime(remain);
         transform.Find("Gold").GetComponent<UILabel>().text = UtilString.FormatGreen(gold.ToString());
     }

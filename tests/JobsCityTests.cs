@@ -46,6 +46,37 @@ public class JobsCityTests
     }
 
     [Fact]
+    public void JobsCityBuildWhileTheQueueIsFull()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("waiter");
+            Order(game, "ArmyBtn", "s2003");
+            Order(game, "ResBtn", "s1001");
+            Assert.Equal("武器库(0级)正在建造，建造队列已满", game.Label(Stretch + "/CompletedImmediately/Name"));
+
+            game.Click(Stretch + "/CompletedImmediately/SureBtn");
+            game.Settle();
+            Account account = game.Server.FindAccount("waiter");
+            Assert.Equal(1, account.Buildings.Find(b => b.Type == "b1010").Level);
+            Assert.Equal(0, account.Buildings.Find(b => b.Type == "b1022").Level);
+            Assert.EndsWith("秒", game.Label(Hud3D + "b1022_01/CountDown/Label"));
+        }
+    }
+
+    /// <summary>Orders the shop's item from the tab and puts it where it is offered.</summary>
+    static void Order(GameSession game, string tab, string item)
+    {
+        game.Click(GameSession.InfoPanel + "/CreateBtn");
+        game.Click(Shop + "/LeftPart/" + tab);
+        game.Settle();
+        game.Click(Shop + "/MidPart/ContentLists/ScrollParent/" + item);
+        game.Settle();
+        game.Click(Stretch + "/BuildingHud/Create");
+        game.Settle();
+    }
+
+    [Fact]
     public void JobsCityUpgradeCancelAndFinishNow()
     {
         using (GameSession game = new GameSession())
