@@ -83,13 +83,13 @@ public class BuildingMenuData
                 R("b1021_01", R("btn02", "btn01", "btn27")),
                 R("b1021_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b1021_06", R("btn02", "btn17", "btn04")),
-                R("b3004_01", R("btn02", "btn01", "btn18", "btn27")),
+                R("b3004_01", R("btn02", "btn18", "btn27")),
                 R("b3004_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b3004_06", R("btn02", "btn17", "btn04")),
                 R("b3005_01", R("btn02", "btn01", "btn18", "btn27")),
                 R("b3005_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b3005_06", R("btn02", "btn17", "btn04")),
-                R("b3006_01", R("btn02", "btn01", "btn18", "btn27")),
+                R("b3006_01", R("btn02", "btn18", "btn27")),
                 R("b3006_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b3006_06", R("btn02", "btn17", "btn04")));
         }

@@ -57,6 +57,8 @@ public class BuildingSpeedUp
         rootTr.Find("Title").GetComponent<UILabel>().text = BuildingInfo.GetName(building.ID);
         rootTr.Find("Info").GetComponent<UILabel>().text = string.Empty;
         UIEventManager.RegisterClickEvent(PANEL_PATH + "/CloseBtn", OnCloseBtnClicked);
+        // a bought item shows at once (the bag tells of it as it tells QueueItemComp)
+        GlobalDispatcher.Instance.AddListener(BagModel.NotifyUpdateProps, OnPropsUpdated);
         UpdateSpeedUpProp();
         TcpRpc.Call(RpcDispatch.RPC_SERVER_BUILDING_SPEED_UP_USED, new List<object> { buildingUid });
     }
@@ -83,6 +85,11 @@ public class BuildingSpeedUp
             itemTr.Find("UseBtn/Label").GetComponent<UILabel>().text = info.num > 0 ? "使用" : "购买";
             UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(itemTr.Find("UseBtn")), OnUseBtnClicked, ids[i]);
         }
+    }
+
+    static void OnPropsUpdated(int name, object id)
+    {
+        UpdateSpeedUpProp();
     }
 
     static void OnUseBtnClicked(object args)

@@ -64,6 +64,38 @@ public class JobsCityTests
         }
     }
 
+    [Fact]
+    public void JobsCitySpeedUpWithAnItem()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("hasty", "secret");
+            Building depot = new Building { Uid = account.Uid + "_8", Type = "b1010", Level = 0, X = 10, Y = 45 };
+            account.Buildings.Add(depot);
+            account.Works[depot.Uid] = new[] { DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 300L };
+            game.LoginToCity("hasty");
+            const string Item = Stretch + "/BuildingSpeedUpPanel/Grid/10601001";
+
+            game.Click(City + depot.Uid);
+            game.Settle();
+            game.Click(Menu + "/btn29/Main");
+            game.Settle();
+            game.Click(Item + "/UseBtn");
+            game.Settle();
+            game.Click(Sure);
+            game.Settle();
+            Assert.Equal("x1", game.Label(Item + "/Num"));
+            Assert.Equal("使用", game.Label(Item + "/UseBtn/Label"));
+
+            game.Click(Item + "/UseBtn");
+            game.Settle();
+            Assert.Equal(1, depot.Level);
+            Assert.Equal("已完成", game.Label(Stretch + "/BuildingSpeedUpPanel/Info"));
+            Assert.Null(game.Label(Hud3D + "b1010_01/CountDown/Label"));
+            Assert.Equal("0/1", game.Label(GameSession.InfoPanel + "/BuildingQueue"));
+        }
+    }
+
     /// <summary>Orders the shop's item from the tab and puts it where it is offered.</summary>
     static void Order(GameSession game, string tab, string item)
     {

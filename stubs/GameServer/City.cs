@@ -206,6 +206,16 @@ namespace GameServerStandIn
             replies.Add(new object[] { 1003, BuildingReply(account, b) });
         }
 
+        /// <summary>A work that speed-up items have shortened to its end is finished; [uid, fields] for 1003.</summary>
+        static object[] SpedUp(Account account, string uid)
+        {
+            Building b = account.FindBuilding(uid);
+            long[] work = account.Works[uid];
+            if (Now() >= work[0] + work[1])
+                FinishWork(account, b);
+            return BuildingReply(account, b);
+        }
+
         static void FinishWork(Account account, Building b)
         {
             account.Works.Remove(b.Uid);

@@ -144,6 +144,7 @@ namespace GameServerStandIn
                 {
                     work[1] -= (long)(int)item[4] * num;
                     replies.Add(new object[] { 1066, new object[] { uid, Math.Max(0, work[0] + work[1] - Now()) } });
+                    replies.Add(new object[] { 1003, SpedUp(account, uid) });
                 }
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 2313, new object[] { 1, id, num } });
