@@ -60,6 +60,7 @@ public class JobsFightTests
             Assert.Equal(3, account.PveStars[2]);
             Assert.Equal(3, account.PveCur);
             Assert.Equal(gold + 30, account.Resources["gold"]);
+            Assert.Equal(100, account.Resources["exp"]); // stage 2's first win: role level 2
             Assert.Empty(account.Soldiers);
 
             game.Click(Panels + "PveBattleResult/Button/Win/Home");

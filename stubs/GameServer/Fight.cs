@@ -41,6 +41,9 @@ namespace GameServerStandIn
         const int FubenCount = 10;
         /// <summary>Level 1 hp of the building types a PvE base has (the client's Build table).</summary>
         static readonly Dictionary<string, long> BuildingHp = new Dictionary<string, long> { { "b1001", 2000 }, { "b1022", 400 } };
+        /// <summary>The role level each stage asks (the client's FubenMap player_lv_limit) and the exp to reach each level (its Exp table).</summary>
+        static readonly int[] StageLevel = { 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5 };
+        static readonly int[] LevelExp = { 0, 0, 100, 300, 600, 1000, 1500 };
         int nextBattle = 1;
 
         void RegisterFight()
@@ -86,6 +89,7 @@ namespace GameServerStandIn
                 {
                     replies.Add(new object[] { 7, PveResult(account, battle) });
                     replies.Add(new object[] { 2001, DungeonData(account) });
+                    replies.Add(new object[] { 1001, UserData(account) });
                 }
                 else
                 {
@@ -240,7 +244,14 @@ namespace GameServerStandIn
         {
             int old;
             account.PveStars.TryGetValue(battle.Fuben, out old);
-            int gold = 0;
+            int gold = 0, exp = 0;
+            if (battle.Win && old == 0)
+            {
+                // a stage's first win gives one level's exp at the level the stage asks
+                int level = StageLevel[battle.Fuben];
+                exp = LevelExp[level + 1] - LevelExp[level];
+                account.Resources["exp"] += exp;
+            }
             if (battle.Win && battle.Stars > old)
             {
                 account.PveStars[battle.Fuben] = battle.Stars;
@@ -248,7 +259,7 @@ namespace GameServerStandIn
                 gold = 10 * (battle.Stars - old);
                 account.Resources["gold"] += gold;
             }
-            return new object[] { Used(battle), battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, 0, "" };
+            return new object[] { Used(battle), battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, exp, "" };
         }
     }
 }
