@@ -108,6 +108,55 @@ public class JobsCityTests
         game.Settle();
     }
 
+    // exp is earned by winning a PvE stage (the fight tests' path); the commander reaches level 2 and the main base upgrades
+    [Fact]
+    public void JobsCityUpgradeTheMainBaseAfterAWin()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("climber", "secret");
+            account.TaskId = 2;
+            account.PveStars[1] = 3;
+            account.PveCur = 2;
+            account.Buildings.Add(new Building { Uid = account.Uid + "_8", Type = "b1011", Level = 1, X = 30, Y = 20 });
+            JobsFightTests.Troops(account, 5);
+            game.LoginToCity("climber");
+            game.RunUntil(s => s.Contains("\"5/20\""));
+            string home = account.Buildings[0].Uid;
+            game.Click(City + account.Uid + "_8");
+            game.RunUntil(s => s.Contains("btn31\n"));
+            game.Click(Menu + "/btn31/Main");
+            game.RunUntil(s => s.Contains("star_root"));
+            game.Click(Stretch + "/SciencePanel/ScienceView(Clone)/star_root/star1");
+            game.RunUntil(s => s.Contains("PvePanel"));
+            game.Click(Stretch + "/PvePanel/PvePanel/content/1");
+            game.RunUntil(s => false, 10);
+            game.Click(Stretch + "/PvePanel/PvePanel/content/1");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            JobsFightTests.DeployAndAttack(game, 5);
+            game.RunUntil(s => s.Contains("Home"), 1500);
+            game.Click(Stretch + "/PveBattleResult/Button/Win/Home");
+            game.RunUntil(s => !s.Contains("FightCommonUI") && s.Contains("PvePanel"));
+            game.Click(Stretch + "/PvePanel/PvePanel/CloseBtn");
+            game.RunUntil(s => s.Contains("btn_close"));
+            game.Click(Stretch + "/SciencePanel/ScienceView(Clone)/btn_close");
+            game.RunUntil(s => s.Contains("BackBtn"));
+            game.Click(Stretch + "/GalaxyPanel/GalaxyPanel/BackBtn");
+            game.RunUntil(s => s.Contains("CreateBtn"));
+            Assert.Equal(100, account.Resources["exp"]);
+
+            game.Click(City + home);
+            game.Settle();
+            game.Click(Menu + "/btn01/Main");
+            game.Settle();
+            Assert.Equal("[FFFFFF]指挥官2级[-]", game.Label(Upgrade + "/Infos/Mode1/UpgradeCondition/Value"));
+            game.Click(Upgrade + "/InfoValues/Upgrade/UpgradeBtn");
+            game.Settle();
+            Assert.True(account.Works.ContainsKey(home));
+            Assert.Equal("1/1", game.Label(GameSession.InfoPanel + "/BuildingQueue"));
+        }
+    }
+
     [Fact]
     public void JobsCityUpgradeCancelAndFinishNow()
     {
