@@ -69,7 +69,17 @@ public class SundriesManager : MonoBehaviour
         return removings.Count;
     }
 
-    public static void CreateOneSundries(SundryInfo info) { }
+    /// <summary>
+    /// Puts one pile (Building/Sundries) where the info says, its countdown shown while removal runs.
+    /// </summary>
+    public static void CreateOneSundries(SundryInfo info) {
+        GameObject go = AssetManager.Clone(AssetManager.GetAsset(PATH_SUNDRIES + "Sundries.prefab", true));
+        go.name = info.sid;
+        Sundries sund = go.GetComponent<Sundries>();
+        sund.MyInfo = info;
+        sund.CountDown.gameObject.SetActive(info.state > 0);
+        sundries.Add(sund);
+    }
 
     /// <summary>
     /// Throws if the id is unknown, since the lookup returns null.

@@ -121,6 +121,11 @@ public class UIManager : MonoBehaviour
 		{
 			rootPath = "/NoticeUIRoot";
 		}
+
+		if( path.Contains("3dUiRoot"))
+		{
+			rootPath = "/3dUiRoot";
+		}
 		return rootPath;
 	}
 	

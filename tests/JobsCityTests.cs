@@ -96,6 +96,32 @@ public class JobsCityTests
         }
     }
 
+    [Fact]
+    public void JobsCityClearDebris()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("sweeper");
+            const string Pile = Hud3D + "SundriesRoot/d1";
+            const string Remove = Stretch + "/SundriesMenu/Btn_Remove/Btn_3_Remove";
+            game.Click(Pile);
+            game.Settle();
+            Assert.Equal("陨石", game.Label(Stretch + "/SundriesMenu/Name"));
+
+            game.Click(Remove);
+            game.Settle();
+            Account account = game.Server.FindAccount("sweeper");
+            Assert.Equal(4900, account.Resources["mine"]);
+            Assert.Equal("取消移除", game.Label(Remove + "/Label"));
+            Assert.StartsWith("剩余", game.Label(Pile + "/CountDown/Label"));
+
+            game.RunUntil(s => !s.Contains("d1\n"), 3000);
+            game.Settle();
+            Assert.False(account.Debris.ContainsKey("d1"));
+            Assert.Equal("505", game.Label(GameSession.InfoPanel + "/UserRes/Gold/Num"));
+        }
+    }
+
     /// <summary>Orders the shop's item from the tab and puts it where it is offered.</summary>
     static void Order(GameSession game, string tab, string item)
     {

@@ -1,5 +1,5 @@
 // Stand-in of the game server's city jobs: build, upgrade (cancel, finish with gold, free finish,
-// speed-up panel), move and collect. Replies are built from the account's buildings and resources; costs,
+// speed-up panel), move, collect and debris removal. Replies are built from the account's buildings and resources; costs,
 // times and production follow the game's Build table in its plainest form (see CostOf/Produce).
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,11 @@ namespace GameServerStandIn
         /// <summary>Building uid -> when its resources were last collected.</summary>
         public Dictionary<string, long> LastCollect = new Dictionary<string, long>();
         public int BuildingNo = 1;
+        /// <summary>Debris piles of a new city: id -> [type, x, z, removal start (0 = idle)].</summary>
+        public Dictionary<string, long[]> Debris = new Dictionary<string, long[]>
+        {
+            { "d1", new long[] { 1, 40, 5, 0 } }, { "d2", new long[] { 2, 48, 28, 0 } }, { "d3", new long[] { 3, 2, 30, 0 } },
+        };
 
         public Building FindBuilding(string uid)
         {
@@ -54,6 +59,12 @@ namespace GameServerStandIn
         };
         const int ProduceInterval = 60;
 
+        /// <summary>Debris of type T (the client's Sundries table) costs 100T gas ("mine"), takes 10T seconds to remove and gives 5T gold.</summary>
+        static long[] DebrisCost(long[] pile)
+        {
+            return new[] { 100 * pile[0], 10 * pile[0], 5 * pile[0] };
+        }
+
         void RegisterCity()
         {
             // the city's data: user data and every building with its timings
@@ -61,6 +72,37 @@ namespace GameServerStandIn
             {
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 1067, account.Buildings.ConvertAll(b => (object)BuildingReply(account, b)) });
+                Dictionary<string, object> debris = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, long[]> pile in account.Debris)
+                    debris[pile.Key] = DebrisReply(pile.Value);
+                replies.Add(new object[] { 1057, new object[] { debris } });
+            };
+            // debris: start removing [id] (pays its cost), stop [id], done [id] once its time is up (removed, reward given)
+            handlers[1072] = (account, data, replies) =>
+            {
+                if (!account.Debris.TryGetValue(data[0].GetString(), out long[] pile) || pile[3] > 0 || account.Resources["mine"] < DebrisCost(pile)[0])
+                    return;
+                account.Resources["mine"] -= DebrisCost(pile)[0];
+                pile[3] = Now();
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1058, new object[] { data[0].GetString(), DebrisReply(pile) } });
+            };
+            handlers[1073] = (account, data, replies) =>
+            {
+                if (!account.Debris.TryGetValue(data[0].GetString(), out long[] pile))
+                    return;
+                pile[3] = 0;
+                replies.Add(new object[] { 1058, new object[] { data[0].GetString(), DebrisReply(pile) } });
+            };
+            handlers[1074] = (account, data, replies) =>
+            {
+                string id = data[0].GetString();
+                if (!account.Debris.TryGetValue(id, out long[] pile) || pile[3] == 0 || Now() < pile[3] + DebrisCost(pile)[1])
+                    return;
+                account.Debris.Remove(id);
+                account.Resources["gold"] += DebrisCost(pile)[2];
+                replies.Add(new object[] { 1001, UserData(account) });
+                replies.Add(new object[] { 1059, new object[] { id } });
             };
             // create: [[type, x, y, gold], ...]; paying gold covers the missing resources
             handlers[1004] = (account, data, replies) =>
@@ -230,6 +272,17 @@ namespace GameServerStandIn
             if (!account.LastCollect.TryGetValue(b.Uid, out long at))
                 account.LastCollect[b.Uid] = at = Now();
             return at;
+        }
+
+        /// <summary>A pile's fields as SundriesManager reads them.</summary>
+        static Dictionary<string, object> DebrisReply(long[] pile)
+        {
+            long[] cost = DebrisCost(pile);
+            return new Dictionary<string, object>
+            {
+                { "type", pile[0].ToString() }, { "status", pile[3] }, { "cost_time", cost[1] },
+                { "cost_resource", new Dictionary<string, object> { { "mine", cost[0] } } }, { "coordinate", new[] { pile[1], pile[2] } },
+            };
         }
 
         /// <summary>[uid, fields] as the client's 1003/1067 handlers read them.</summary>
