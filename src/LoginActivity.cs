@@ -339,8 +339,7 @@ public class LoginActivity : MonoBehaviour
         foreach (var item in activityBeans.Values)
         {
             LoginActivityBean bean = (LoginActivityBean)item;
-            // Top list needs both top and show set; the normal list below filters only on show, so
-            // top items appear in both lists.
+            // Top list needs both top and show set; the normal list below takes the shown others.
             if (bean.top == 0)
             {
                 continue;
@@ -366,7 +365,7 @@ public class LoginActivity : MonoBehaviour
         foreach (var item in activityBeans.Values)
         {
             LoginActivityBean bean = (LoginActivityBean)item;
-            if (bean.show == 0)
+            if (bean.show == 0 || bean.top != 0)
             {
                 continue;
             }

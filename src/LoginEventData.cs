@@ -14,6 +14,8 @@ public class LoginEventData
         {
             data = Table(new[] { "id", "name", "desc", "icon", "image", "show" },
                 R("2", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
+                R("4", "黄金罗盘", "转动罗盘赢取奖励，每天首次免费。", "act_compass", "act_compass_bg", 1),
+                R("6", "额外罗盘", "活动期间罗盘抽奖额外赠送超级大奖。", "act_compass", "act_compass_bg", 0),
                 R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
                 R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
                 R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1));

@@ -122,6 +122,28 @@ public class JobsCityTests
         }
     }
 
+    [Fact]
+    public void JobsCityGoldenCompassDraw()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("lucky");
+            const string Compass = Stretch + "/GoldenCompassPanel";
+            game.Click(GameSession.InfoPanel + "/Btn4");
+            game.Settle();
+            game.Click(Stretch + "/LoginActivityPanel/Top/Activity/4");
+            game.Settle();
+            Assert.Equal("免费", game.Label(Compass + "/BuyCost"));
+
+            game.Click(Compass + "/BuyBt");
+            string screen = game.RunUntil(s => s.Contains("获得"));
+            Account account = game.Server.FindAccount("lucky");
+            Assert.Single(account.CompassLast);
+            Assert.Contains("获得", screen);
+            Assert.Equal("20", game.Label(Compass + "/BuyCost"));
+        }
+    }
+
     /// <summary>Orders the shop's item from the tab and puts it where it is offered.</summary>
     static void Order(GameSession game, string tab, string item)
     {

@@ -67,6 +67,7 @@ namespace GameServerStandIn
 
         void RegisterCity()
         {
+            RegisterCompass();
             // the city's data: user data and every building with its timings
             handlers[1001] = (account, data, replies) =>
             {

@@ -286,6 +286,7 @@ namespace GameServerStandIn
                 { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", 0 } }) },
                 { "14", ActivityFields(2, new Dictionary<string, object>()) },
                 { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
+                { "4", TopActivity(4, CompassData(account)) }, { "6", TopActivity(3, new Dictionary<string, object>()) },
             } };
         }
 
