@@ -144,6 +144,7 @@ namespace GameServerStandIn
                 {
                     work[1] -= (long)(int)item[4] * num;
                     replies.Add(new object[] { 1066, new object[] { uid, Math.Max(0, work[0] + work[1] - Now()) } });
+                    replies.Add(new object[] { 1003, SpedUp(account, uid) });
                 }
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 2313, new object[] { 1, id, num } });
@@ -285,6 +286,7 @@ namespace GameServerStandIn
                 { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", 0 } }) },
                 { "14", ActivityFields(2, new Dictionary<string, object>()) },
                 { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
+                { "4", TopActivity(4, CompassData(account)) }, { "6", TopActivity(3, new Dictionary<string, object>()) },
             } };
         }
 
