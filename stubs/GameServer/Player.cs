@@ -144,6 +144,7 @@ namespace GameServerStandIn
                 {
                     work[1] -= (long)(int)item[4] * num;
                     replies.Add(new object[] { 1066, new object[] { uid, Math.Max(0, work[0] + work[1] - Now()) } });
+                    replies.Add(new object[] { 1003, SpedUp(account, uid) });
                 }
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 2313, new object[] { 1, id, num } });
@@ -286,6 +287,7 @@ namespace GameServerStandIn
                 { "14", ActivityFields(2, new Dictionary<string, object>()) },
                 { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
                 { "18", ActivityFields(4, new Dictionary<string, object>()) },
+                { "4", TopActivity(4, CompassData(account)) }, { "6", TopActivity(3, new Dictionary<string, object>()) },
             } };
         }
 
@@ -380,10 +382,11 @@ namespace GameServerStandIn
             return account.TaskCount;
         }
 
-        /// <summary>TaskModel.TaskStatus: 1 doing, 2 finished (reward to take).</summary>
+        /// <summary>TaskModel.TaskStatus: 0 not started, 1 doing, 2 finished (reward to take).</summary>
         static int TaskStatus(Account account, int id)
         {
-            return TaskProgress(account, id) >= (int)TaskList[id][2] ? 2 : 1;
+            int progress = TaskProgress(account, id);
+            return progress >= (int)TaskList[id][2] ? 2 : progress > 0 ? 1 : 0;
         }
 
         static object[] TaskInfoData(Account account)
