@@ -31,6 +31,8 @@ public class LoginRewardData
                 R("24", "军费x240", R(0, 0, 240, 0), R(), R(), R(), R(), 0, 0, 0, 0, R("ShopIcon"), R("junfei")),
                 R("25", "军费x250", R(0, 0, 250, 0), R(), R(), R(), R(), 0, 0, 0, 0, R("ShopIcon"), R("junfei")),
                 R("31", "陆战队员x10", R(), R(), new object[] { R("s001", 1, 10) }, R(), R(), 0, 0, 0, 0, R("ShopIcon"), R("marine")),
+                R("41", "8小时保护", R(), R(), R(), R(), R(), 0, 0, 0, 0, R("ShopIcon"), R("baohu")),
+                R("42", "建造加速5分钟", R(), R(), R(), R(), R(), 300, 0, 0, 0, R("ShopIcon"), R("jiasu")),
                 R("32", "武器与兵书", R(), R(), R(), new object[] { R("w3", 1) }, new object[] { R("p0001", 1) }, 0, 0, 0, 0, R("ShopIcon", "ShopIcon"), R("w3", "p0001")));
         }
         return data;

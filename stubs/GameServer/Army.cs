@@ -109,6 +109,7 @@ namespace GameServerStandIn
                 queue.Start += UnitSeconds(account, type);
                 int level = account.UnitLevels[type], hp = Units[type].hp;
                 account.Soldiers.Add(new Soldier { Id = account.Uid + "_s" + ++account.SoldierNo, Type = type, Level = level, Hp = hp + hp * (level - 1) / 5 });
+                CountTrained(account);
                 queue.Lots[0][1] = (int)queue.Lots[0][1] - 1;
                 if ((int)queue.Lots[0][1] <= 0)
                     queue.Lots.RemoveAt(0);

@@ -391,10 +391,13 @@ namespace GameServerStandIn
         {
             List<object[]> replies = new List<object[]>();
             Handler handler;
+            string task = JsonSerializer.Serialize(TaskInfoData(account));
+            Dictionary<string, object> achievements = AchievementData(account);
             if (handlers.TryGetValue(id, out handler))
                 handler(account, data, replies);
             else
                 Console.WriteLine("tcp: request {0} has no handler here", id);
+            SendTaskChanges(account, task, achievements, replies);
             return replies;
         }
 

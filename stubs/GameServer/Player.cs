@@ -4,6 +4,7 @@
 // state and the server's own catalogue below.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
 
@@ -14,6 +15,8 @@ namespace GameServerStandIn
         /// <summary>Main task the player is on (0 = all done) and its counter for counted tasks.</summary>
         public int TaskId = 1;
         public int TaskCount;
+        /// <summary>Soldiers trained in all (achievement 2).</summary>
+        public int SoldiersTrained;
         /// <summary>Achievement id -> claimed.</summary>
         public HashSet<string> AchievementsClaimed = new HashSet<string>();
         /// <summary>Bag: item id -> number held.</summary>
@@ -26,13 +29,15 @@ namespace GameServerStandIn
         /// <summary>Dates signed in on, and activation codes already used.</summary>
         public HashSet<DateTime> SignedDates = new HashSet<DateTime>();
         public HashSet<string> CodesUsed = new HashSet<string>();
+        /// <summary>First day of the sign-in streak whose gift was taken.</summary>
+        public DateTime StreakClaimed;
     }
 
     public partial class GameServer
     {
         /// <summary>Notices every player gets after login (title, content).</summary>
         public readonly List<KeyValuePair<string, string>> Notices = new List<KeyValuePair<string, string>>();
-        /// <summary>Activation (CDK) codes the server accepts, each worth that much gold once per player.</summary>
+        /// <summary>Activation (CDK) codes the server accepts (ActivationCodes.txt), each worth that much gold once per player.</summary>
         public readonly Dictionary<string, int> ActivationCodes = new Dictionary<string, int>();
 
         // Main tasks: id -> type (1 build, 2 upgrade, other counted), building type, need, reward cash, mine, gold.
@@ -43,12 +48,12 @@ namespace GameServerStandIn
             { 3, new object[] { 6, "", 10, 500, 500, 10 } },
         };
 
-        // Achievements: id -> building type whose level counts (or "" = not tracked here), need, reward cash, mine, gold.
+        // Achievements: id -> building type whose level counts ("train" soldiers trained, "win" fights won), need, reward cash, mine, gold.
         static readonly Dictionary<string, object[]> AchievementList = new Dictionary<string, object[]>
         {
             { "1", new object[] { "b1001", 2, 500, 0, 0 } },
-            { "2", new object[] { "", 100, 0, 3300, 0 } },
-            { "3", new object[] { "", 10, 0, 0, 210 } },
+            { "2", new object[] { "train", 100, 0, 3300, 0 } },
+            { "3", new object[] { "win", 10, 0, 0, 210 } },
         };
 
         // Bag items: id -> gold price, resource given on use, amount, shield seconds, seconds taken off a building's work.
@@ -82,6 +87,13 @@ namespace GameServerStandIn
 
         void RegisterPlayer()
         {
+            // activation codes, one "CODE=gold" a line, from ActivationCodes.txt beside the program
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ActivationCodes.txt")))
+            {
+                string[] code = line.Split('=');
+                if (code.Length == 2)
+                    ActivationCodes[code[0].Trim()] = int.Parse(code[1]);
+            }
             // main task: [notice task, shown task, rewards to take]
             handlers[3001] = (account, data, replies) => replies.Add(new object[] { 3001, TaskInfoData(account) });
             handlers[3002] = (account, data, replies) =>
@@ -232,6 +244,20 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 1026, ActivityList(account) });
             };
+            // sign-in streak gift (3 days running, once a streak): one of the rewards drawn, shown with the others
+            // [[reward id], [other id, other id]]
+            handlers[1056] = (account, data, replies) =>
+            {
+                DateTime first;
+                if (StreakStatus(account, out first) != 1)
+                    return;
+                account.StreakClaimed = first;
+                List<string> ids = StreakRewards.Keys.OrderBy(k => random.Next()).ToList();
+                GainResource(account, StreakRewards[ids[0]].Key, StreakRewards[ids[0]].Value);
+                replies.Add(new object[] { 1050, new object[] { new object[] { int.Parse(ids[0]) }, new object[] { int.Parse(ids[1]), int.Parse(ids[2]) } } });
+                replies.Add(new object[] { 2007, ResourceData(account) });
+                replies.Add(new object[] { 1026, ActivityList(account) });
+            };
             // activation code: [{msg}]
             handlers[1048] = (account, data, replies) =>
             {
@@ -277,15 +303,37 @@ namespace GameServerStandIn
             Dictionary<string, object> days = new Dictionary<string, object>();
             for (int day = 1; day <= 31; day++)
                 days[day.ToString()] = day <= DateTime.DaysInMonth(today.Year, today.Month) && account.SignedDates.Contains(new DateTime(today.Year, today.Month, day)) ? 1 : 0;
-            int run = 0;
-            for (DateTime d = account.SignedDates.Contains(today) ? today : today.AddDays(-1); account.SignedDates.Contains(d); d = d.AddDays(-1))
-                run++;
+            DateTime first;
+            int status = StreakStatus(account, out first);
+            int run = (int)(today - first).TotalDays + (account.SignedDates.Contains(today) ? 1 : 0);
             return new object[] { new Dictionary<string, object>
             {
-                { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", 0 } }) },
+                { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", status } }) },
                 { "14", ActivityFields(2, new Dictionary<string, object>()) },
                 { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
             } };
+        }
+
+        // LoginReward rows the streak gift is drawn from: resource and amount
+        static readonly Dictionary<string, KeyValuePair<string, int>> StreakRewards = new Dictionary<string, KeyValuePair<string, int>>
+        {
+            { "3", new KeyValuePair<string, int>("cash", 1500) },
+            { "13", new KeyValuePair<string, int>("mine", 3900) },
+            { "23", new KeyValuePair<string, int>("gold", 230) },
+        };
+
+        /// <summary>The sign-in streak up to today (or yesterday) and its first day: 0 under 3 days, 1 gift to take, 2 taken.</summary>
+        static int StreakStatus(Account account, out DateTime first)
+        {
+            first = account.SignedDates.Contains(DateTime.Today) ? DateTime.Today : DateTime.Today.AddDays(-1);
+            int run = 0;
+            while (account.SignedDates.Contains(first))
+            {
+                run++;
+                first = first.AddDays(-1);
+            }
+            first = first.AddDays(1);
+            return run < 3 ? 0 : account.StreakClaimed == first ? 2 : 1;
         }
 
         static Dictionary<string, object> ActivityFields(int sort, Dictionary<string, object> data)
@@ -404,11 +452,35 @@ namespace GameServerStandIn
             foreach (KeyValuePair<string, object[]> a in AchievementList)
             {
                 int need = (int)a.Value[1];
-                int progress = (string)a.Value[0] == "" ? 0 : Math.Min(HighestLevel(account, (string)a.Value[0]), need);
+                string kind = (string)a.Value[0];
+                int progress = Math.Min(kind == "train" ? account.SoldiersTrained : kind == "win" ? account.Battles.Count(b => b.Win) : HighestLevel(account, kind), need);
                 int status = account.AchievementsClaimed.Contains(a.Key) ? 2 : progress >= need ? 1 : 0;
                 all[a.Key] = new object[] { status, progress, need };
             }
             return all;
+        }
+
+        /// <summary>A soldier trained counts for the training task (type 6) and achievement 2.</summary>
+        static void CountTrained(Account account)
+        {
+            account.SoldiersTrained++;
+            if (account.TaskId != 0 && (int)TaskList[account.TaskId][0] == 6)
+                account.TaskCount++;
+        }
+
+        /// <summary>After a request: the task (3001) and the achievements (1060) it changed are sent along.</summary>
+        static void SendTaskChanges(Account account, string task, Dictionary<string, object> achievements, List<object[]> replies)
+        {
+            if (JsonSerializer.Serialize(TaskInfoData(account)) != task && !replies.Any(r => (int)r[0] == 3001))
+                replies.Add(new object[] { 3001, TaskInfoData(account) });
+            Dictionary<string, object> changed = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object> a in AchievementData(account))
+            {
+                if (JsonSerializer.Serialize(a.Value) != JsonSerializer.Serialize(achievements[a.Key]))
+                    changed[a.Key] = a.Value;
+            }
+            if (changed.Count > 0 && !replies.Any(r => (int)r[0] == 1060))
+                replies.Add(new object[] { 1060, changed });
         }
 
         static Dictionary<string, object> BagData(Account account)
