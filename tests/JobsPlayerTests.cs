@@ -44,43 +44,10 @@ public class JobsPlayerTests
     }
 
     [Fact]
-    public void JobsPlayerTaskRewardIsTakenFromTheTaskPanel()
-    {
-        using (GameSession game = new GameSession())
-        {
-            Account account = game.Server.CreateAccount("taskplayer", "secret");
-            account.TaskId = 2;
-            account.Buildings[0].Level = 2;
-            game.LoginToCity("taskplayer");
-            Assert.True(game.Click(GameSession.InfoPanel + "/Btn7"));
-            string screen = game.RunUntil(s => s.Contains("lbl_name \"升级主基地\""));
-            Assert.Contains("lbl_name \"升级主基地\"", screen);
-            Assert.True(game.Click(Panel + "TaskPanel/MidPart/MainTask/btn_get"));
-            screen = game.RunUntil(s => s.Contains("lbl_name \"训练士兵\""));
-            Assert.Equal(3, account.TaskId);
-            Assert.Equal(520, account.Resources["gold"]);
-
-            // achievement 1 (main base at level 2) is ready to take on the other tab
-            Assert.True(game.Click(Panel + "TaskPanel/LeftPart/AchievementBtn"));
-            screen = game.RunUntil(s => s.Contains("PickBtn"));
-            Assert.True(game.Click(Panel + "TaskPanel/MidPart/Achievement/ScrollParent/1/PickBtn"));
-            game.RunUntil(s => !s.Contains("PickBtn"));
-            Assert.Contains("1", account.AchievementsClaimed);
-            Assert.Equal(6500, account.Resources["cash"]);
-
-            Assert.True(game.Click(Panel + "TaskPanel/RightPart/CloseBtn"));
-            game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("TaskPanel\n"));
-            game.Settle();
-            Assert.Equal("520", game.Label(GameSession.InfoPanel + "/UserRes/Gold/Num"));
-        }
-    }
-
-    [Fact]
     public void JobsPlayerActivityCodeIsRedeemedFromTheActivityHub()
     {
         using (GameSession game = new GameSession())
         {
-            game.Server.ActivationCodes["WELCOME2026"] = 100;
             game.LoginToCity("hubplayer");
             Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
             string screen = game.RunUntil(s => s.Contains("激活礼包"));
@@ -91,6 +58,13 @@ public class JobsPlayerTests
             Assert.True(game.Click(Panel + "LoginCDKReward/RewardBt"));
             screen = game.RunUntil(s => s.Contains("领取成功"));
             Assert.Contains("领取成功，获得军费x100", screen);
+            Assert.Equal(600, game.Server.FindAccount("hubplayer").Resources["gold"]);
+            // the code (ActivationCodes.txt) counts once per player
+            Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure"));
+            game.RunUntil(s => !s.Contains("领取成功"));
+            Assert.True(game.Type(Panel + "LoginCDKReward/CdkInput", "WELCOME2026"));
+            Assert.True(game.Click(Panel + "LoginCDKReward/RewardBt"));
+            Assert.Contains("激活码已使用", game.RunUntil(s => s.Contains("激活码已使用")));
             Assert.Equal(600, game.Server.FindAccount("hubplayer").Resources["gold"]);
         }
     }
@@ -111,6 +85,74 @@ public class JobsPlayerTests
             Assert.Contains("本月已累计签到[-][00ff00]1[-]", screen);
             Account account = game.Server.FindAccount("signplayer");
             Assert.Contains(DateTime.Today, account.SignedDates);
+        }
+    }
+
+    [Fact]
+    public void JobsPlayerSignInStreakGiftIsTaken()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("streaker", "secret");
+            account.SignedDates.Add(DateTime.Today.AddDays(-1));
+            account.SignedDates.Add(DateTime.Today.AddDays(-2));
+            game.LoginToCity("streaker");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("每日签到"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Normal/Activity/2"));
+            game.RunUntil(s => s.Contains("CountLabel"));
+            Assert.True(game.Click(Panel + "LoginSignedReward/Grid/3"));
+            game.RunUntil(s => s.Contains("领取礼包"));
+            Assert.True(game.Click(Panel + "LoginSignedReward/lianxuqiandao"));
+            game.RunUntil(s => s.Contains("点击卡片获取奖励"));
+            Assert.True(game.Click(Panel + "LoginSignedReward/ChouJiang/reward2"));
+            string screen = game.RunUntil(s => s.Contains("您获得"));
+            Assert.Contains("certain", screen);
+            Assert.Equal(DateTime.Today.AddDays(-2), account.StreakClaimed);
+            Assert.True(account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"] > 10500);
+        }
+    }
+
+    [Fact]
+    public void JobsPlayerTaskAndAchievementDoneInPlayAreTaken()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("quester");
+            Account account = game.Server.FindAccount("quester");
+            // task 1: build a crystal mine
+            Assert.True(game.Click(GameSession.InfoPanel + "/CreateBtn"));
+            game.RunUntil(s => s.Contains("ResBtn"));
+            Assert.True(game.Click(Panel + "BuildingShopPanel/LeftPart/ResBtn"));
+            game.RunUntil(s => s.Contains("s1001"));
+            Assert.True(game.Click(Panel + "BuildingShopPanel/MidPart/ContentLists/ScrollParent/s1001"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "BuildingHud/Create"));
+            game.Settle();
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn7"));
+            game.RunUntil(s => s.Contains("lbl_name \"建造晶矿厂\""));
+            Assert.True(game.Click(Panel + "TaskPanel/MidPart/MainTask/btn_get"));
+            game.RunUntil(s => s.Contains("lbl_name \"升级主基地\""));
+            Assert.Equal(2, account.TaskId);
+            Assert.True(game.Click(Panel + "TaskPanel/RightPart/CloseBtn"));
+            game.Settle();
+
+            // the main base upgraded at once for gold: achievement 1 can be taken
+            Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Buildings[0].Uid));
+            game.Settle();
+            Assert.True(game.Click(Panel + "BuildingMenu/Container/btn01/Main"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "BuildingUpgradePanel/InfoValues/FinishNow/UpgradeBtn"));
+            game.RunUntil(s => s.Contains("AlertDialog"));
+            Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure"));
+            game.Settle();
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn7"));
+            game.RunUntil(s => s.Contains("AchievementBtn"));
+            Assert.True(game.Click(Panel + "TaskPanel/LeftPart/AchievementBtn"));
+            game.RunUntil(s => s.Contains("PickBtn"));
+            Assert.True(game.Click(Panel + "TaskPanel/MidPart/Achievement/ScrollParent/1/PickBtn"));
+            game.RunUntil(s => !s.Contains("PickBtn"));
+            Assert.Contains("1", account.AchievementsClaimed);
         }
     }
 

@@ -234,12 +234,12 @@ namespace GameServerStandIn
             // seven-day event status [running, rewards to take]: this server runs no seven-day event
             handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
             handlers[1045] = (account, data, replies) => replies.Add(new object[] { 1026, ActivityList(account) });
-            // daily sign-in: today's item of the month's calendar into the bag, then the activities again
+            // daily sign-in: the next item of the month's calendar (one per day signed) into the bag, then the activities again
             handlers[1039] = (account, data, replies) =>
             {
                 if (!account.SignedDates.Add(DateTime.Today))
                     return;
-                string[] item = SignCalendar[DateTime.Today.Day - 1].Split('x');
+                string[] item = SignCalendar[account.SignedDates.Count(d => d.Year == DateTime.Today.Year && d.Month == DateTime.Today.Month) - 1].Split('x');
                 AddItem(account, item[0], int.Parse(item[1]));
                 replies.Add(new object[] { 2311, new object[] { BagData(account) } });
                 replies.Add(new object[] { 1026, ActivityList(account) });
