@@ -157,6 +157,33 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerVipLevelFromPointsAndItsGiftIsBought()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("vipper", "secret");
+            account.VipPoints = 120;
+            game.LoginToCity("vipper");
+            Assert.True(game.Click(GameSession.InfoPanel + "/UserInfo/VipBtn"));
+            string vip = Panel + "VipMainPanel/";
+            string screen = game.RunUntil(s => s.Contains("lbl_cur_point"));
+            Assert.Equal("VIP1", game.Label(vip + "VipPrivilegeView(Clone)/lbl_level"));
+            Assert.Equal("还需积分:380", game.Label(vip + "VipPrivilegeView(Clone)/lbl_next_point"));
+            Assert.True(game.Click(vip + "VipMainView(Clone)/tab_gift"));
+            game.RunUntil(s => s.Contains("grid_item"));
+            Assert.True(game.Click(vip + "VipGiftView(Clone)/scroll_item/grid_item/0/btn"));
+            game.RunUntil(s => s.Contains("btn_touch"));
+            Assert.True(game.Click(Panel + "VipPreviewPanel/VipPreviewView(Clone)/btn_touch"));
+            game.RunUntil(s => s.Contains("AlertDialog"));
+            Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure"));
+            screen = game.RunUntil(s => s.Contains("购买礼包成功"));
+            Assert.Contains("购买礼包成功", screen);
+            Assert.Equal(470, account.Resources["gold"]);
+            Assert.Equal(7, account.Items["1001"]);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

@@ -61,6 +61,8 @@ namespace GameServerStandIn
             {
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 1067, account.Buildings.ConvertAll(b => (object)BuildingReply(account, b)) });
+                replies.Add(new object[] { 2401, VipInfo(account) });
+                replies.Add(new object[] { 2403, VipGifts(account) });
             };
             // create: [[type, x, y, gold], ...]; paying gold covers the missing resources
             handlers[1004] = (account, data, replies) =>

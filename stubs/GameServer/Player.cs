@@ -24,6 +24,11 @@ namespace GameServerStandIn
         public int BagGrids = 50;
         public long ProtectUntil;
         public int VipPoints;
+        /// <summary>VIP active from VipStart for VipSeconds (time cards); gift levels bought; day the daily VIP items were taken.</summary>
+        public long VipStart;
+        public long VipSeconds;
+        public HashSet<int> VipGiftsBought = new HashSet<int>();
+        public DateTime VipItemsTaken;
         /// <summary>Real-money orders made: good id each; none is ever paid here.</summary>
         public List<string> UnpaidOrders = new List<string>();
         /// <summary>Dates signed in on, and activation codes already used.</summary>
@@ -84,6 +89,15 @@ namespace GameServerStandIn
             { "c401", new object[] { 5, "", 0, 0, "1003" } },
             { "c501", new object[] { 30, "vip", 100, 0, "" } },
         };
+
+        // VIP levels: points needed, gift price in gold, gift items, daily items (level 0 has none)
+        static readonly int[] VipScores = { 0, 100, 500, 1500 };
+        static readonly int[] VipGiftPrices = { 0, 30, 60, 120 };
+        static readonly string[][] VipGiftItems = { new string[0], new[] { "1001x5", "1005x1" }, new[] { "1001x10", "1005x1" }, new[] { "1001x15", "1005x1" } };
+        static readonly string[] VipDailyItems = { "", "1003x1", "1003x2", "1003x3" };
+        // gift packs the client's gift view lists (vipGift_1 ... vipGift_12)
+        const int VipGiftCount = 12;
+        const string VipTimeCard = "1006";
 
         void RegisterPlayer()
         {
@@ -195,7 +209,10 @@ namespace GameServerStandIn
                     return;
                 }
                 if ((string)good[1] == "vip")
+                {
                     account.VipPoints += (int)good[2] * num;
+                    replies.Add(new object[] { 2401, VipInfo(account) });
+                }
                 else
                     GainResource(account, (string)good[1], (int)good[2] * num);
                 AddShield(account, (int)good[3] * num, replies);
@@ -258,6 +275,58 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2007, ResourceData(account) });
                 replies.Add(new object[] { 1026, ActivityList(account) });
             };
+            // VIP: use a time card [item id], gift packs [{vipGift_n: 1 bought}], buy a pack [id, gold], daily items
+            handlers[2402] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                int held;
+                bool ok = id == VipTimeCard && VipLevel(account) > 0 && account.Items.TryGetValue(id, out held);
+                if (ok)
+                {
+                    TakeItem(account, id, 1);
+                    if (account.VipStart + account.VipSeconds < Now())
+                    {
+                        account.VipStart = Now();
+                        account.VipSeconds = 0;
+                    }
+                    account.VipSeconds += 86400;
+                    replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                    replies.Add(new object[] { 2401, VipInfo(account) });
+                }
+                replies.Add(new object[] { 2402, new object[] { ok ? 1 : 0 } });
+            };
+            handlers[2403] = (account, data, replies) => replies.Add(new object[] { 2403, VipGifts(account) });
+            handlers[2404] = (account, data, replies) =>
+            {
+                string id = PlayerArg(data, 0);
+                int level;
+                bool ok = id.StartsWith("vipGift_") && int.TryParse(id.Substring(8), out level) && level < VipScores.Length && level <= VipLevel(account)
+                    && !account.VipGiftsBought.Contains(level) && PayGold(account, VipGiftPrices[level]);
+                if (ok)
+                {
+                    level = int.Parse(id.Substring(8));
+                    account.VipGiftsBought.Add(level);
+                    foreach (string item in VipGiftItems[level])
+                        AddItem(account, item.Split('x')[0], int.Parse(item.Split('x')[1]));
+                    replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                }
+                replies.Add(new object[] { 2404, new object[] { ok ? 1 : 0, id } });
+            };
+            handlers[2405] = (account, data, replies) =>
+            {
+                int level = VipLevel(account);
+                bool ok = level > 0 && account.VipStart + account.VipSeconds > Now() && account.VipItemsTaken != DateTime.Today;
+                if (ok)
+                {
+                    account.VipItemsTaken = DateTime.Today;
+                    AddItem(account, VipDailyItems[level].Split('x')[0], int.Parse(VipDailyItems[level].Split('x')[1]));
+                    replies.Add(new object[] { 2311, new object[] { BagData(account) } });
+                    replies.Add(new object[] { 2401, VipInfo(account) });
+                }
+                replies.Add(new object[] { 2405, new object[] { ok ? 1 : 0 } });
+            };
+
             // activation code: [{msg}]
             handlers[1048] = (account, data, replies) =>
             {
@@ -458,6 +527,34 @@ namespace GameServerStandIn
                 all[a.Key] = new object[] { status, progress, need };
             }
             return all;
+        }
+
+        /// <summary>The VIP level the points reach.</summary>
+        static int VipLevel(Account account)
+        {
+            int level = 0;
+            while (level + 1 < VipScores.Length && account.VipPoints >= VipScores[level + 1])
+                level++;
+            return level;
+        }
+
+        /// <summary>VIP info (2401): [{vip_score, level, activated_info [[start, seconds, level]], is_props_gained}].</summary>
+        static object[] VipInfo(Account account)
+        {
+            object[] active = account.VipSeconds > 0 ? new object[] { new object[] { account.VipStart, account.VipSeconds, VipLevel(account) } } : new object[0];
+            return new object[] { new Dictionary<string, object>
+            {
+                { "vip_score", account.VipPoints }, { "level", VipLevel(account) }, { "activated_info", active },
+                { "is_props_gained", account.VipItemsTaken == DateTime.Today ? 1 : 0 },
+            } };
+        }
+
+        static object[] VipGifts(Account account)
+        {
+            Dictionary<string, object> gifts = new Dictionary<string, object>();
+            for (int level = 1; level <= VipGiftCount; level++)
+                gifts["vipGift_" + level] = account.VipGiftsBought.Contains(level) ? 1 : 0;
+            return new object[] { gifts };
         }
 
         /// <summary>A soldier trained counts for the training task (type 6) and achievement 2.</summary>
