@@ -38,6 +38,8 @@ public class AudioData
                 R("m167", "ui/m167.ogg"),
                 R("m168", "ui/m168.ogg"),
                 R("m186", "ui/m186.ogg"),
+                R("m188", "ui/m188.ogg"),
+                R("m189", "ui/m189.ogg"),
                 R("m201", "fight/gun.ogg"),
                 R("m202", "fight/laser.ogg"),
                 R("m203", "fight/missile.ogg"),

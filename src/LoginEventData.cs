@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using static ConfigMgr;
 
 /// <summary>
-/// LoginEvent 表: 活动
+/// LoginEvent 表: 活动; show 0 的活动不在活动列表中(从活动面板的按钮打开)
 /// </summary>
 public class LoginEventData
 {
@@ -13,9 +13,14 @@ public class LoginEventData
         if (data == null)
         {
             data = Table(new[] { "id", "name", "desc", "icon", "image", "show" },
+                R("1", "登入有礼", "每天登录抽取一次奖励。", "act_lottery", "act_lottery_bg", 1),
                 R("2", "每日签到", "每天登录领取奖励。", "act_sign", "act_sign_bg", 1),
+                R("4", "黄金罗盘", "转动罗盘赢取奖励。", "act_compass", "act_compass_bg", 0),
+                R("6", "超级罗盘", "活动期间罗盘额外奖励。", "act_compass", "act_compass_bg", 0),
                 R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
                 R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
+                R("17", "研究武器", "研究武器提升战力。", "act_weapon", "act_weapon_bg", 0),
+                R("18", "联盟先锋", "联盟先锋活动。", "act_alliance", "act_alliance_bg", 0),
                 R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1));
         }
         return data;

@@ -199,6 +199,7 @@ public class LoginReward : MonoBehaviour
         if (!loginLock && Notice.CanOpen() && NewbieGuide.NewbieGuideGetName.IsOver)
         {
             OnCloseOpenNotice();
+            AlertDialog.ShowDialog(Sword.Login.OnWelcomeSure, null, "提示", "欢迎回来，指挥官！", new string[] { "确定" }, AlertDialog.Style.Welcome);
         }
     }
 

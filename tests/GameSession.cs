@@ -50,7 +50,7 @@ public sealed class GameSession : IDisposable
             Directory.Delete(persistent, true);
     }
 
-    /// <summary>Logs in with a new account and runs until the city's HUD shows.</summary>
+    /// <summary>Logs in with a new account and runs until the city's HUD shows (the login lottery left for later).</summary>
     public string LoginToCity(string name, string password = "secret")
     {
         RunUntil(s => s.Contains("LoginBt"));
@@ -60,6 +60,12 @@ public sealed class GameSession : IDisposable
         RunUntil(s => s.Contains("BeginGameBtn"));
         Click(BeginGame);
         RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+        if (!Settle().Contains("欢迎回来"))
+            return Screen();
+        // the day's welcome opens the login lottery; the player leaves it for later
+        Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure");
+        RunUntil(s => s.Contains("RewardBt"));
+        Click("/ALL_UI/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward/CloseBt");
         return Settle();
     }
 

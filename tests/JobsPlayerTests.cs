@@ -184,6 +184,27 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerLoginLotteryIsDrawnFromTheActivityHub()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("lucky");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("登入有礼"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Normal/Activity/1"));
+            string lottery = "/ALL_UI/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward/";
+            game.RunUntil(s => s.Contains("RewardBt"));
+            Assert.True(game.Click(lottery + "RewardBt"));
+            game.RunUntil(s => s.Contains("GetItBt"));
+            Assert.True(game.Click(lottery + "BaoCang/GetItBt"));
+            game.RunUntil(s => !s.Contains("GetItBt"));
+            Account account = game.Server.FindAccount("lucky");
+            Assert.Equal(DateTime.Today, account.LotteryTaken);
+            Assert.True(account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"] > 10500);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

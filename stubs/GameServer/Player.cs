@@ -29,6 +29,17 @@ namespace GameServerStandIn
         public long VipSeconds;
         public HashSet<int> VipGiftsBought = new HashSet<int>();
         public DateTime VipItemsTaken;
+        /// <summary>Gold charged with real money (never: no order is paid), month card end and day picked.</summary>
+        public int Charged;
+        public long MonthCardUntil;
+        public DateTime MonthCardPicked;
+        /// <summary>Login lottery: day drawn, reward drawn, day taken.</summary>
+        public DateTime LotteryDrawn;
+        public string LotteryReward = "0";
+        public DateTime LotteryTaken;
+        /// <summary>Golden compass: free draws left, rewards of the last draw.</summary>
+        public int CompassFree = 1;
+        public List<object> CompassRewards = new List<object>();
         /// <summary>Real-money orders made: good id each; none is ever paid here.</summary>
         public List<string> UnpaidOrders = new List<string>();
         /// <summary>Dates signed in on, and activation codes already used.</summary>
@@ -232,24 +243,53 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 1049, new object[] { 1, account.Uid + "_" + account.UnpaidOrders.Count, id, new Dictionary<string, object>() } });
             };
 
-            // first charge (1 = not charged yet), month card (not bought), charge rewards: nothing paid
-            handlers[2060] = (account, data, replies) => replies.Add(new object[] { 2050, 1 });
+            // first charge (1 = not charged yet), month card [status, seconds left, days left], charge rewards
+            // [seconds left, gold charged, {reward id: status}]: from what the account has paid (nothing is ever paid)
+            handlers[2060] = (account, data, replies) => replies.Add(new object[] { 2050, account.Charged == 0 ? 1 : 0 });
             handlers[2061] = (account, data, replies) => replies.Add(new object[] { 2051, FirstChargeReward });
             handlers[2070] = (account, data, replies) =>
             {
                 replies.Add(new object[] { 2060, 1 });
-                replies.Add(new object[] { 2061, new object[] { 0, 0, 0 } });
+                replies.Add(new object[] { 2061, MonthCardData(account) });
             };
-            handlers[2071] = (account, data, replies) => replies.Add(new object[] { 2061, new object[] { 0, 0, 0 } });
+            handlers[2071] = (account, data, replies) =>
+            {
+                if ((int)MonthCardData(account)[0] == 1)
+                {
+                    account.MonthCardPicked = DateTime.Today;
+                    GainResource(account, "gold", MonthCardGold);
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                }
+                replies.Add(new object[] { 2061, MonthCardData(account) });
+            };
             handlers[2080] = (account, data, replies) =>
             {
                 replies.Add(new object[] { 2070, 1 });
                 replies.Add(new object[] { 2071, new object[0] });
-                replies.Add(new object[] { 2072, new object[] { 0, 0, new Dictionary<string, object>() } });
+                replies.Add(new object[] { 2072, new object[] { 0, account.Charged, new Dictionary<string, object>() } });
             };
 
             // seven-day event status [running, rewards to take]: this server runs no seven-day event
             handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
+            // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
+            handlers[1042] = (account, data, replies) =>
+            {
+                if (account.LotteryDrawn == DateTime.Today)
+                    return;
+                account.LotteryDrawn = DateTime.Today;
+                account.LotteryReward = LotteryRewards.Keys.ElementAt(random.Next(LotteryRewards.Count));
+                replies.Add(new object[] { 1025, new object[] { 1, LotteryData(account) } });
+            };
+            handlers[1043] = (account, data, replies) =>
+            {
+                if (account.LotteryDrawn != DateTime.Today || account.LotteryTaken == DateTime.Today)
+                    return;
+                account.LotteryTaken = DateTime.Today;
+                GainResource(account, LotteryRewards[account.LotteryReward].Key, LotteryRewards[account.LotteryReward].Value);
+                replies.Add(new object[] { 2007, ResourceData(account) });
+                replies.Add(new object[] { 2055, new object[] { int.Parse(account.LotteryReward) } });
+                replies.Add(new object[] { 1025, new object[] { 1, LotteryData(account) } });
+            };
             handlers[1045] = (account, data, replies) => replies.Add(new object[] { 1026, ActivityList(account) });
             // daily sign-in: the next item of the month's calendar (one per day signed) into the bag, then the activities again
             handlers[1039] = (account, data, replies) =>
@@ -365,8 +405,24 @@ namespace GameServerStandIn
         static readonly string[] SignCalendar = ("1001x1 1002x1 1003x1 1004x1 1005x1 1006x1 1001x2 1002x2 1003x2 1004x2 1005x2 1006x2 1001x2 1002x3 1003x3 "
             + "1004x3 1005x3 1006x3 1001x3 1002x3 1003x4 1004x4 1005x4 1006x4 1001x4 1002x4 1003x4 1004x5 1005x5 1006x5 1001x5").Split(' ');
 
-        /// <summary>[{activity id: fields}]: daily sign-in (2) with this month's signed days, month card (14), activation codes (19).</summary>
+        /// <summary>[{activity id: fields}]: every activity the client has a view for, each with the state its view reads.</summary>
         static object[] ActivityList(Account account)
+        {
+            return new object[] { new Dictionary<string, object>
+            {
+                { "1", ActivityFields(1, LotteryData(account)) },
+                { "2", ActivityFields(2, SignData(account)) },
+                { "4", ActivityFields(3, new Dictionary<string, object> { { "cost", CompassCost }, { "ten_cost", CompassTenCost }, { "free_cnt", account.CompassFree }, { "rewards", account.CompassRewards } }) },
+                { "6", ActivityFields(4, new Dictionary<string, object>()) },
+                { "14", ActivityFields(5, new Dictionary<string, object>()) },
+                { "17", ActivityFields(6, new Dictionary<string, object>()) },
+                { "18", ActivityFields(7, new Dictionary<string, object>()) },
+                { "19", ActivityFields(8, new Dictionary<string, object> { { "status", 0 } }) },
+            } };
+        }
+
+        /// <summary>Daily sign-in: this month's signed days and the streak.</summary>
+        static Dictionary<string, object> SignData(Account account)
         {
             DateTime today = DateTime.Today;
             Dictionary<string, object> days = new Dictionary<string, object>();
@@ -375,13 +431,37 @@ namespace GameServerStandIn
             DateTime first;
             int status = StreakStatus(account, out first);
             int run = (int)(today - first).TotalDays + (account.SignedDates.Contains(today) ? 1 : 0);
-            return new object[] { new Dictionary<string, object>
-            {
-                { "2", ActivityFields(1, new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", status } }) },
-                { "14", ActivityFields(2, new Dictionary<string, object>()) },
-                { "19", ActivityFields(3, new Dictionary<string, object> { { "status", 0 } }) },
-            } };
+            return new Dictionary<string, object> { { "sign_day", days }, { "continue_sign_cnt", run }, { "continue_sign_reward_status", status } };
         }
+
+        /// <summary>Login lottery: status 0 draw left (cnt 1), 1 drawn, 2 taken; the reward drawn.</summary>
+        static Dictionary<string, object> LotteryData(Account account)
+        {
+            int status = account.LotteryTaken == DateTime.Today ? 2 : account.LotteryDrawn == DateTime.Today ? 1 : 0;
+            return new Dictionary<string, object> { { "status", status }, { "cnt", status == 0 ? 1 : 0 }, { "reward_id", account.LotteryReward } };
+        }
+
+        /// <summary>Month card [status 0 to buy / 1 to pick / 2 picked, seconds left, days left].</summary>
+        static object[] MonthCardData(Account account)
+        {
+            long left = account.MonthCardUntil - Now();
+            if (left <= 0)
+                return new object[] { 0, 0, 0 };
+            return new object[] { account.MonthCardPicked == DateTime.Today ? 2 : 1, left, (int)((left + 86399) / 86400) };
+        }
+
+        // LoginReward rows the login lottery draws from (those of LoginDailyLottery): resource and amount
+        static readonly Dictionary<string, KeyValuePair<string, int>> LotteryRewards = new Dictionary<string, KeyValuePair<string, int>>
+        {
+            { "1", new KeyValuePair<string, int>("cash", 500) }, { "2", new KeyValuePair<string, int>("cash", 1000) },
+            { "3", new KeyValuePair<string, int>("cash", 1500) }, { "4", new KeyValuePair<string, int>("cash", 2000) },
+            { "11", new KeyValuePair<string, int>("mine", 3300) }, { "12", new KeyValuePair<string, int>("mine", 3600) },
+            { "21", new KeyValuePair<string, int>("gold", 210) }, { "22", new KeyValuePair<string, int>("gold", 220) },
+        };
+        // Golden compass draw prices; gold a month card gives each day
+        const int CompassCost = 10;
+        const int CompassTenCost = 90;
+        const int MonthCardGold = 100;
 
         // LoginReward rows the streak gift is drawn from: resource and amount
         static readonly Dictionary<string, KeyValuePair<string, int>> StreakRewards = new Dictionary<string, KeyValuePair<string, int>>
