@@ -13,8 +13,8 @@ public class TotalPayRewardData
         if (data == null)
         {
             data = Table(new[] { "id", "gold", "itemList" },
-                R("1", 60, new object[] { R("1001", 5) }),
-                R("2", 300, R(R("1003", 5), R("1005", 1))));
+                R("1", 60, new object[] { R("whitecard", "x1"), R("Mineral", "5000") }),
+                R("2", 300, new object[] { R("greencard", "x1"), R("Mineral", "10000"), R("Gas", "10000") }));
         }
         return data;
     }

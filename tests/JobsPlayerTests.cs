@@ -184,7 +184,7 @@ public class JobsPlayerTests
     }
 
     [Fact]
-    public void JobsPlayerLoginLotteryIsDrawnFromTheActivityHub()
+    public void JobsPlayerActivitiesLotteryIsDrawnAndChargeRewardsShowNothingPaid()
     {
         using (GameSession game = new GameSession())
         {
@@ -201,6 +201,15 @@ public class JobsPlayerTests
             Account account = game.Server.FindAccount("lucky");
             Assert.Equal(DateTime.Today, account.LotteryTaken);
             Assert.True(account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"] > 10500);
+
+            // the charge rewards show what was charged (nothing: no order is ever paid)
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("ChargeRewardsBtn"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/WelfareCenter/ChargeRewardsBtn"));
+            game.RunUntil(s => s.Contains("累计充值: "));
+            Assert.Equal("累计充值: [FF0000]0[-]军费", game.Label(Panel + "ChargeRewardsPanel/ChargeCount/Count"));
+            Assert.True(game.Click(Panel + "ChargeRewardsPanel/ContentLists/ScrollParent/1/PickBtn"));
+            Assert.Contains("充值数额不够", game.RunUntil(s => s.Contains("充值数额不够")));
         }
     }
 

@@ -31,6 +31,7 @@ namespace GameServerStandIn
         public DateTime VipItemsTaken;
         /// <summary>Gold charged with real money (never: no order is paid), month card end and day picked.</summary>
         public int Charged;
+        public HashSet<int> ChargeTiersTaken = new HashSet<int>();
         public long MonthCardUntil;
         public DateTime MonthCardPicked;
         /// <summary>Login lottery: day drawn, reward drawn, day taken.</summary>
@@ -266,7 +267,10 @@ namespace GameServerStandIn
             {
                 replies.Add(new object[] { 2070, 1 });
                 replies.Add(new object[] { 2071, new object[0] });
-                replies.Add(new object[] { 2072, new object[] { 0, account.Charged, new Dictionary<string, object>() } });
+                Dictionary<string, object> tiers = new Dictionary<string, object>();
+                for (int tier = 1; tier <= ChargeTiers.Length; tier++)
+                    tiers[tier.ToString()] = account.ChargeTiersTaken.Contains(tier) ? 2 : account.Charged >= ChargeTiers[tier - 1] ? 1 : 0;
+                replies.Add(new object[] { 2072, new object[] { -1, account.Charged, tiers } });
             };
 
             // seven-day event status [running, rewards to take]: this server runs no seven-day event
@@ -414,6 +418,7 @@ namespace GameServerStandIn
                 { "2", ActivityFields(2, SignData(account)) },
                 { "4", ActivityFields(3, new Dictionary<string, object> { { "cost", CompassCost }, { "ten_cost", CompassTenCost }, { "free_cnt", account.CompassFree }, { "rewards", account.CompassRewards } }) },
                 { "6", ActivityFields(4, new Dictionary<string, object>()) },
+                { "13", ActivityFields(9, new Dictionary<string, object>()) },
                 { "14", ActivityFields(5, new Dictionary<string, object>()) },
                 { "17", ActivityFields(6, new Dictionary<string, object>()) },
                 { "18", ActivityFields(7, new Dictionary<string, object>()) },
@@ -462,6 +467,8 @@ namespace GameServerStandIn
         const int CompassCost = 10;
         const int CompassTenCost = 90;
         const int MonthCardGold = 100;
+        // Charge reward tiers: gold charged needed (TotalPayReward)
+        static readonly int[] ChargeTiers = { 60, 300 };
 
         // LoginReward rows the streak gift is drawn from: resource and amount
         static readonly Dictionary<string, KeyValuePair<string, int>> StreakRewards = new Dictionary<string, KeyValuePair<string, int>>
