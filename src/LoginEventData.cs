@@ -18,6 +18,7 @@ public class LoginEventData
                 R("4", "黄金罗盘", "转动罗盘赢取奖励。", "act_compass", "act_compass_bg", 0),
                 R("6", "超级罗盘", "活动期间罗盘额外奖励。", "act_compass", "act_compass_bg", 0),
                 R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
+                R("12", "星际基金", "购买基金，主基地升级返还军费。", "act_fund", "act_fund_bg", 0),
                 R("13", "累积充值", "累计充值领取奖励。", "act_charge", "act_charge_bg", 0),
                 R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
                 R("17", "研究武器", "研究武器提升战力。", "act_weapon", "act_weapon_bg", 0),

@@ -184,7 +184,7 @@ public class JobsPlayerTests
     }
 
     [Fact]
-    public void JobsPlayerActivitiesLotteryIsDrawnAndChargeRewardsShowNothingPaid()
+    public void JobsPlayerActivitiesShowTheAccountsState()
     {
         using (GameSession game = new GameSession())
         {
@@ -210,6 +210,16 @@ public class JobsPlayerTests
             Assert.Equal("累计充值: [FF0000]0[-]军费", game.Label(Panel + "ChargeRewardsPanel/ChargeCount/Count"));
             Assert.True(game.Click(Panel + "ChargeRewardsPanel/ContentLists/ScrollParent/1/PickBtn"));
             Assert.Contains("充值数额不够", game.RunUntil(s => s.Contains("充值数额不够")));
+            Assert.True(game.Click(Panel + "ChargeRewardsPanel/CloseBtn"));
+            game.Settle();
+
+            // the starcraft fund is bought with gold from VIP 2
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("WelfareCenter"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/WelfareCenter/ChargeBtn"));
+            game.RunUntil(s => s.Contains("Fund \"200\""));
+            Assert.True(game.Click(Panel + "StarcraftFundPanel/Buttons/PurchaseFund"));
+            Assert.Contains("需达到VIP等级2才能购买[-]", game.RunUntil(s => s.Contains("需达到VIP等级2才能购买[-]")));
         }
     }
 

@@ -32,6 +32,9 @@ namespace GameServerStandIn
         /// <summary>Gold charged with real money (never: no order is paid), month card end and day picked.</summary>
         public int Charged;
         public HashSet<int> ChargeTiersTaken = new HashSet<int>();
+        /// <summary>Starcraft fund bought (with gold), fund tiers taken.</summary>
+        public bool FundBought;
+        public HashSet<int> FundTaken = new HashSet<int>();
         public long MonthCardUntil;
         public DateTime MonthCardPicked;
         /// <summary>Login lottery: day drawn, reward drawn, day taken.</summary>
@@ -273,6 +276,30 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2072, new object[] { -1, account.Charged, tiers } });
             };
 
+            // starcraft fund: info {buy 0 VIP too low / 1 can buy / 2 bought, vip, status {id: [0 / 1 to take / 2 taken, gold, base level]}},
+            // buy it with gold, take a tier
+            handlers[2106] = (account, data, replies) => replies.Add(new object[] { 2100, FundData(account) });
+            handlers[2105] = (account, data, replies) =>
+            {
+                if (!account.FundBought && VipLevel(account) >= FundVip && PayGold(account, FundPrice))
+                {
+                    account.FundBought = true;
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                }
+                replies.Add(new object[] { 2100, FundData(account) });
+            };
+            handlers[2107] = (account, data, replies) =>
+            {
+                int id = PlayerArgInt(data, 0);
+                if (id >= 1 && id <= FundTiers.Length && FundStatus(account, id) == 1)
+                {
+                    account.FundTaken.Add(id);
+                    GainResource(account, "gold", FundTiers[id - 1][1]);
+                    replies.Add(new object[] { 2007, ResourceData(account) });
+                }
+                replies.Add(new object[] { 2100, FundData(account) });
+            };
+
             // seven-day event status [running, rewards to take]: this server runs no seven-day event
             handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
             // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
@@ -419,6 +446,7 @@ namespace GameServerStandIn
                 { "4", ActivityFields(3, new Dictionary<string, object> { { "cost", CompassCost }, { "ten_cost", CompassTenCost }, { "free_cnt", account.CompassFree }, { "rewards", account.CompassRewards } }) },
                 { "6", ActivityFields(4, new Dictionary<string, object>()) },
                 { "13", ActivityFields(9, new Dictionary<string, object>()) },
+                { "12", ActivityFields(10, new Dictionary<string, object>()) },
                 { "14", ActivityFields(5, new Dictionary<string, object>()) },
                 { "17", ActivityFields(6, new Dictionary<string, object>()) },
                 { "18", ActivityFields(7, new Dictionary<string, object>()) },
@@ -446,6 +474,21 @@ namespace GameServerStandIn
             return new Dictionary<string, object> { { "status", status }, { "cnt", status == 0 ? 1 : 0 }, { "reward_id", account.LotteryReward } };
         }
 
+        /// <summary>A fund tier: 0 main base too low (or fund not bought), 1 to take, 2 taken.</summary>
+        static int FundStatus(Account account, int id)
+        {
+            return account.FundTaken.Contains(id) ? 2 : account.FundBought && HighestLevel(account, "b1001") >= FundTiers[id - 1][0] ? 1 : 0;
+        }
+
+        static Dictionary<string, object> FundData(Account account)
+        {
+            Dictionary<string, object> status = new Dictionary<string, object>();
+            for (int id = 1; id <= FundTiers.Length; id++)
+                status[id.ToString()] = new object[] { FundStatus(account, id), FundTiers[id - 1][1], FundTiers[id - 1][0] };
+            int buy = account.FundBought ? 2 : VipLevel(account) >= FundVip ? 1 : 0;
+            return new Dictionary<string, object> { { "buy", buy }, { "vip", FundVip }, { "status", status } };
+        }
+
         /// <summary>Month card [status 0 to buy / 1 to pick / 2 picked, seconds left, days left].</summary>
         static object[] MonthCardData(Account account)
         {
@@ -467,6 +510,10 @@ namespace GameServerStandIn
         const int CompassCost = 10;
         const int CompassTenCost = 90;
         const int MonthCardGold = 100;
+        // Starcraft fund: VIP level and gold to buy it; tiers of main base level -> gold given back
+        const int FundVip = 2;
+        const int FundPrice = 500;
+        static readonly int[][] FundTiers = { new[] { 2, 200 }, new[] { 3, 300 }, new[] { 4, 500 } };
         // Charge reward tiers: gold charged needed (TotalPayReward)
         static readonly int[] ChargeTiers = { 60, 300 };
 
