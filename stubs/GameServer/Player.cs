@@ -1,7 +1,7 @@
 // Stand-in of the game server's player jobs: main tasks and achievements, bag (get, use, buy), cash shop
-// (gold only; real-money orders are recorded and stay unpaid), first charge / month card / charge rewards
-// status, activities (daily sign-in, activation codes), notices. Replies are built from the account's
-// state and the server's own catalogue below.
+// (gold only; real-money orders are recorded and stay unpaid), VIP, first charge / month card / charge rewards
+// status, starcraft fund, activities (login lottery, daily sign-in and its streak, activation codes), notices.
+// Replies are built from the account's state and the server's own catalogue below.
 using System;
 using System.Collections.Generic;
 using System.IO;
