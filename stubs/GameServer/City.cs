@@ -73,6 +73,8 @@ namespace GameServerStandIn
             {
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 1067, account.Buildings.ConvertAll(b => (object)BuildingReply(account, b)) });
+                replies.Add(new object[] { 2401, VipInfo(account) });
+                replies.Add(new object[] { 2403, VipGifts(account) });
                 Dictionary<string, object> debris = new Dictionary<string, object>();
                 foreach (KeyValuePair<string, long[]> pile in account.Debris)
                     debris[pile.Key] = DebrisReply(pile.Value);
