@@ -728,6 +728,7 @@ public class BuildingMenu
     {
         AudioManager.PlayFirstLevelBtnAudio();
 		Singleton<ViewMgr>.Instance.Close(ViewMgr.Old.MainInfo);
+		Singleton<ViewMgr>.Instance.Open<ArmyWarehousePanel>();
 		Close ();
 		
     }

@@ -753,7 +753,7 @@ public class MainInfo
 	public static void OnOrdnanceBtnClicked(UIEventSender evtsender)
 	{
 		AudioManager.PlayFirstLevelBtnAudio();
-		Singleton<ViewMgr>.Instance.Open(ViewMgr.Old.SoldierInfoCtrl, new object[0]);
+		Singleton<ViewMgr>.Instance.Open(ViewMgr.Old.SoldierInfoCtrl, UtilString.GetIdFromTypeLevel("s001", Mathf.Max(1, Singleton<UserData>.Instance.GetSoldierLevel("s001"))), new SoldierInfoCtrl.CloseCallBack(args => Singleton<ViewMgr>.Instance.Open(ViewMgr.Old.MainInfo_JustOpen)), null);
 	}
 
 	public static void SetChatBtnActive(bool active)

@@ -121,7 +121,7 @@ public class TroopItem : MonoBehaviour
             return;
         }
         TroopReview.JustUnActive();
-        CityBuildingCtrl.RandomSelectOneBuilding(buildName);
+        TrainArmyCtrl.ToOpenBuildingUid = CityBuildingCtrl.RandomSelectOneBuilding(buildName).UID;
         Singleton<ViewMgr>.Instance.Open(ViewMgr.Old.TrainArmyCtrl);
     }
 

@@ -60,6 +60,8 @@ public class ArmyController : Singleton<ArmyController> ,IController
 			Dictionary<string , object> number= soldierData["soldier_amount_map"] as 
 				Dictionary<string , object>;
 			Dictionary<string , object> fightInfo = soldierData["soldier_fight_info"] as Dictionary<string , object>;
+			Singleton<UserData>.Instance.InitUnlockSoldierMap(dic);
+			Singleton<UserData>.Instance.InitArmyMap(number);
 			foreach(KeyValuePair<string,object> item in dic){
 				string name=item.Key;
 				int level=Convert.ToInt32(item.Value);
