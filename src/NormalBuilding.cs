@@ -136,6 +136,11 @@ public class NormalBuilding : BuildingBase
 
     public void DoneResearch()
     {
+        if (ArmyResearchCtrl.Instance && ArmyResearchCtrl.Instance.CurrentProcessingItem)
+        {
+            ArmyResearchCtrl.Instance.DoneResearch();
+        }
+
         this.CountDown.gameObject.SetActive(false);
         BuildingMenu.Refresh();
     }

@@ -76,6 +76,21 @@ namespace GameServerStandIn
             return true;
         }
 
+        /// <summary>Gold that buys the resources a cost lacks (the client's price, UtilMath.GetGoldByRes): what it
+        /// offers when the player takes the exchange.</summary>
+        static int ResGold(Account account, int[] cost)
+        {
+            double[] rate = { 0.9, 1.125, 0, 1.5 };
+            int gold = 0;
+            for (int i = 0; i < cost.Length; i++)
+            {
+                long lack = Math.Max(0, cost[i] - account.Resources[UnitCostKeys[i]]);
+                if (lack > 0)
+                    gold += (int)Math.Ceiling(rate[i] * Math.Pow(cost[i], 0.75) * lack / cost[i]);
+            }
+            return gold;
+        }
+
         static void Refund(Account account, int[] cost)
         {
             for (int i = 0; i < cost.Length; i++)
@@ -171,8 +186,9 @@ namespace GameServerStandIn
             {
                 string uid = data[0].GetString(), type = data[1].GetString();
                 int count = data[2].GetInt32();
-                if (account.FindBuilding(uid) != null && Units.ContainsKey(type) && account.UnitLevels[type] > 0 && count > 0
-                    && Charge(account, Times(Units[type].cost, count * account.UnitLevels[type]), 0, replies))
+                int[] cost = Units.ContainsKey(type) ? Times(Units[type].cost, count * account.UnitLevels[type]) : null;
+                if (account.FindBuilding(uid) != null && cost != null && account.UnitLevels[type] > 0 && count > 0
+                    && Charge(account, cost, ResGold(account, cost), replies))
                 {
                     Advance(account);
                     if (!account.Training.TryGetValue(uid, out TrainQueue queue))
@@ -325,17 +341,19 @@ namespace GameServerStandIn
         {
             Building b = account.FindBuilding(uid);
             if (b != null)
-            {
-                object[] building = BuildingReply(account, b);
-                if (account.Research.TryGetValue(uid, out var r))
-                    ((Dictionary<string, object>)building[1])["bld_tech_research_info"] = new Dictionary<string, object>
-                    {
-                        { "research_target", r.type }, { "research_start_tm", r.start }, { "research_need_tm", r.seconds },
-                    };
-                replies.Add(new object[] { 1003, building });
-            }
+                replies.Add(new object[] { 1003, BuildingReply(account, b) });
             replies.Add(new object[] { 1001, UserData(account) });
             replies.Add(ArmyReply(account));
+        }
+
+        /// <summary>A building's research under way, with the building's fields (in every building reply).</summary>
+        static void ResearchInfo(Account account, Building b, Dictionary<string, object> fields)
+        {
+            if (account.Research.TryGetValue(b.Uid, out var r))
+                fields["bld_tech_research_info"] = new Dictionary<string, object>
+                {
+                    { "research_target", r.type }, { "research_start_tm", r.start }, { "research_need_tm", r.seconds },
+                };
         }
 
         /// <summary>Gold that buys off the seconds left of a task that takes total seconds (the client's price).</summary>

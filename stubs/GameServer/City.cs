@@ -235,6 +235,7 @@ namespace GameServerStandIn
                 fields["bld_upgd_start_tm"] = work[0];
                 fields["bld_upgd_need_tm"] = work[1];
             }
+            ResearchInfo(account, b, fields);
             return new object[] { b.Uid, fields };
         }
     }
