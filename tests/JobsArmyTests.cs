@@ -170,4 +170,117 @@ public class JobsArmyTests
             Assert.Equal(492, account.Resources["gold"]);
         }
     }
+
+    /// <summary>The HUD's button bar, then its button of that name.</summary>
+    static void Bar(GameSession game, string button)
+    {
+        game.Click(GameSession.InfoPanel + "/MainCtrlBtn");
+        game.RunUntil(s => game.Click(GameSession.InfoPanel + "/Horizontal/" + button), 100);
+    }
+
+    const string Review = Panels + "TroopReviewPanel/SoldierList/ScrollParent/TroopItem0/";
+
+    [Fact]
+    public void TheTroopOverviewTrainsAtTheBarracksAndGoldBuysTheMissingCash()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("drill", "secret");
+            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m0", Type = "s001", Level = 1, Hp = 60, Slot = 1 });
+            account.Resources["cash"] = 120;
+            game.LoginToCity("drill");
+            Bar(game, "Btn8");
+            game.RunUntil(s => s.Contains("TroopItem0"));
+            game.Click(Review + "Item0/TrainBtn");
+            game.RunUntil(s => s.Contains("AddSoldierItem0"));
+            Assert.Equal("兵营", game.Label(Panels + "TrainPanel/Title/Name"));
+            game.Click(Panels + "TrainPanel/SoldierList/AddSoldierItem0");
+            game.Click(Panels + "TrainPanel/SoldierList/AddSoldierItem0");
+            game.RunUntil(s => account.Resources["cash"] == 20);
+            Assert.Equal(2, (int)account.Training.Values.Single().Lots.Single()[1]);
+
+            // the barracks' own train panel: 30 cash short of a marine, gold offered for it
+            game.Click(Panels + "TrainPanel/CloseBtn");
+            BuildingMenu(game, "drill", "b1007", "btn05");
+            game.RunUntil(s => s.Contains("ArmyTrainPanel"));
+            game.Click(Train + "Grid/Item");
+            const string Exchange = Panels + "ArmyResToGoldConfirmPanel/ArmyResToGoldConfirmPanel/";
+            game.RunUntil(s => s.Contains("BuyBtn"));
+            Assert.Contains("水晶:30", game.Label(Exchange + "TitleLabel"));
+            game.Click(Exchange + "BuyBtn");
+            game.RunUntil(s => game.Label(Train + "CurTrain/TrainList/Item/Num") == "3");
+            Assert.Equal(0, account.Resources["cash"]);
+            Assert.Equal(489, account.Resources["gold"]);
+        }
+    }
+
+    [Fact]
+    public void TheInstituteUnlocksFirebatsAndTheBarracksUpgradesMarines()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("scholar", "secret");
+            account.Buildings.Find(b => b.Type == "b1007").Level = 2;
+            game.LoginToCity("scholar");
+            BuildingMenu(game, "scholar", "b1014", "btn07");
+            const string Research = Panels + "ArmyResearchPanel/";
+            game.RunUntil(s => s.Contains("ArmyResearchPanel"));
+            game.Click(Research + "LeftContent/Content/Lists/s002/ActionButton/ResearchBtn");
+            game.RunUntil(s => s.Contains("CurResearchItem"));
+            Assert.Equal("喷火兵解锁", game.Label(Research + "CurResearchItem/name"));
+            FinishWithGold(game, Research + "CurResearchItem/ActionButton/FinishBtn", "NoCurResearch");
+            Assert.Equal(1, account.UnitLevels["s002"]);
+
+            game.Click(Research + "CloseBtn");
+            BuildingMenu(game, "scholar", "b1007", "btn08");
+            const string Upgrade = Panels + "ArmyUpGradePanel/ArmyUpGradePanel/";
+            game.RunUntil(s => s.Contains("ArmyUpGradePanel"));
+            game.Click(Upgrade + "Grid/Item");
+            game.RunUntil(s => s.Contains("shengji_Button"));
+            const string Confirm = Panels + "ArmyUpGradeConfirmPanel/ArmyUpGradeConfirmPanel/";
+            Assert.Equal("[84d8f7]将陆战队员研究至2级", game.Label(Confirm + "Title/SoldierName"));
+            game.Click(Confirm + "shengji_Button");
+            game.RunUntil(s => s.Contains("CurResearchItem"));
+            FinishWithGold(game, Upgrade + "CurResearchItem/ActionButton/FinishBtn", "请选择研究兵种");
+            Assert.Equal("[0ffffd]Lv[-] 2", game.Label(Upgrade + "Grid/Item/dengji/Label"));
+            Assert.Equal(2, account.UnitLevels["s001"]);
+            Assert.Equal(4640, account.Resources["cash"]);
+        }
+    }
+
+    [Fact]
+    public void TheTroopOverviewCountsTheArmyAndOpensTheSoldierInfo()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("muster", "secret");
+            account.UnitLevels["s002"] = 1;
+            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m0", Type = "s001", Level = 1, Hp = 60, Slot = 1 });
+            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m1", Type = "s001", Level = 1, Hp = 60 });
+            account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "f0", Type = "s002", Level = 1, Hp = 90, Slot = 1 });
+            game.LoginToCity("muster");
+            Bar(game, "Btn8");
+            game.RunUntil(s => s.Contains("Item1"));
+            Assert.Equal("4/20", game.Label(Panels + "TroopReviewPanel/Population/Num"));
+            Assert.Equal("喷火兵", game.Label(Review + "Item1/Title/Name")); // the firebat stands at the rally point
+
+            game.Click(Review + "Item0/Soldier");
+            game.RunUntil(s => s.Contains("SoldierInfoPanel"));
+            Assert.Equal("陆战队员", game.Label(Panels + "SoldierInfoPanel/Title/SoldierName"));
+            game.Click(Panels + "SoldierInfoPanel/CloseBtn");
+            game.RunUntil(s => s.Contains("TroopReviewPanel") && !s.Contains("SoldierInfoPanel"));
+            game.Click(Panels + "TroopReviewPanel/CloseBtn");
+            game.RunUntil(s => !s.Contains("TroopReviewPanel"));
+
+            Bar(game, "Btn3");
+            game.RunUntil(s => s.Contains("SoldierInfoPanel"));
+            Assert.Equal("1", game.Label(Panels + "SoldierInfoPanel/Title/Level"));
+            game.Click(Panels + "SoldierInfoPanel/CloseBtn");
+            game.RunUntil(s => !s.Contains("SoldierInfoPanel"));
+
+            BuildingMenu(game, "muster", "b1007", "btn33");
+            game.RunUntil(s => s.Contains("ArmyWarehousePanel"));
+            Assert.Equal("x2", game.Label(Panels + "ArmyWarehousePanel/ArmyWarehousePanel/binglichangku/shibing/danwei/Item/Label_shuliang"));
+        }
+    }
 }
