@@ -199,6 +199,22 @@ public class TrainArmyCtrl : MonoBehaviour
         {
             Singleton<RallyController>.Instance.SetRallyData(trainTeam, threadAmount);
         }
+        // 每个兵营的训练队列 (the server lists only the queues that are not empty)
+        Dictionary<string, object> queue = (Dictionary<string, object>)recvdatadic["queue"];
+        foreach (string type in buildingTypes)
+        {
+            foreach (BuildingBase building in CityBuildingCtrl.GetBuildingsByType(type))
+            {
+                if (queue.ContainsKey(building.UID))
+                {
+                    ((MilitaryBuilding)building).InitTrainData(queue[building.UID]);
+                }
+                else
+                {
+                    ((MilitaryBuilding)building).trainList.Clear();
+                }
+            }
+        }
         GlobalDispatcher.Instance.Dispatch(GlobalNotifyName.VIEW_NOTIFY_REFRESH, null);
     }
 
