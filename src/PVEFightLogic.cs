@@ -75,7 +75,7 @@ public class PVEFightLogic : FightLogic
         int ct = 0;
 
         System.Collections.ArrayList defendersInfo = DeployMap2ArrayList(defDict);
-        PveBattleResult.BattleResultBean brb = new PveBattleResult.BattleResultBean(isWin, gold_amount, get_star_amount, total_hp_score, ct, max_combo, weapon_amount, power, exp, defendersInfo, prize_guid);
+        PveBattleResult.BattleResultBean brb = new PveBattleResult.BattleResultBean(isWin, get_star_amount, gold_amount, total_hp_score, ct, max_combo, weapon_amount, power, exp, defendersInfo, prize_guid);
 
         PveBattleResult.ShowResult(brb);
 

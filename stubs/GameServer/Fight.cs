@@ -41,6 +41,9 @@ namespace GameServerStandIn
         const int FubenCount = 10;
         /// <summary>Level 1 hp of the building types a PvE base has (the client's Build table).</summary>
         static readonly Dictionary<string, long> BuildingHp = new Dictionary<string, long> { { "b1001", 2000 }, { "b1022", 400 } };
+        /// <summary>Each stage's reward items (the client's FubenMap rewardId; science rewards come from the chapter's planet).</summary>
+        static readonly string[] StageReward = { "", "1001", "1001", "1001", "1001", "", "1001", "1001", "1001", "1001", "" };
+        static readonly int[] StageRewardNum = { 0, 200, 400, 600, 800, 0, 1200, 1400, 1600, 1800, 0 };
         /// <summary>The role level each stage asks (the client's FubenMap player_lv_limit) and the exp to reach each level (its Exp table).</summary>
         static readonly int[] StageLevel = { 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5 };
         static readonly int[] LevelExp = { 0, 0, 100, 300, 600, 1000, 1500 };
@@ -74,9 +77,15 @@ namespace GameServerStandIn
             };
             handlers[6] = (account, data, replies) =>
             {
-                if (account.Fight != null)
-                    foreach (JsonElement e in data.EnumerateArray())
-                        FightEvent(account.Fight, e);
+                if (account.Fight == null)
+                    return;
+                foreach (JsonElement e in data.EnumerateArray())
+                    FightEvent(account.Fight, e);
+                // the live destroy rate and stars (18), and the loot so far (19)
+                Score(account.Fight);
+                replies.Add(new object[] { 18, new object[] { account.Fight.Percent, account.Fight.Stars } });
+                long[] loot = Loot(account.Fight);
+                replies.Add(new object[] { 19, new object[] { loot[0], loot[1], 0 } });
             };
             handlers[7] = (account, data, replies) =>
             {
@@ -152,9 +161,17 @@ namespace GameServerStandIn
                 battle.Buildings[b.Uid] = new long[] { BuildingHp.TryGetValue(b.Type, out long hp) ? hp * b.Level : 1000, 0 };
                 buildings.Add(new Dictionary<string, object> { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
             }
+            // the troops placed at the home rally point defend, in rows of four before the HQ
+            List<object> soldiers = new List<object>();
+            Building hq = defender.Buildings[0];
+            foreach (Soldier s in defender.Soldiers.Where(s => s.Star == null && s.Slot > 0))
+            {
+                int n = soldiers.Count;
+                soldiers.Add(new Dictionary<string, object> { { "id", s.Id }, { "type", s.Type }, { "hp", s.Hp }, { "level", s.Level }, { "pos", new[] { hq.X - 2 + n % 4, hq.Y - 3 - n / 4 } } });
+            }
             return new Dictionary<string, object>
             {
-                { "soldierList", new List<object>() }, { "buildingList", buildings },
+                { "soldierList", soldiers }, { "buildingList", buildings },
                 { "cash", defender.Resources["cash"] }, { "maxCash", 100000 }, { "mine", defender.Resources["mine"] }, { "maxMine", 100000 },
                 { "dark", defender.Resources["dark"] }, { "name", defender.Name }, { "level", HomeLevel(defender) }, { "population", 0 },
             };
@@ -167,18 +184,24 @@ namespace GameServerStandIn
         object[] PvpResult(Account account, Battle battle)
         {
             Account defender = accounts.Values.FirstOrDefault(a => a.Name == battle.Defender);
-            long cash = 0, mine = 0;
+            long[] loot = Loot(battle);
+            long cash = loot[0], mine = loot[1];
             if (defender != null)
             {
-                cash = defender.Resources["cash"] * battle.Percent / 500;
-                mine = defender.Resources["mine"] * battle.Percent / 500;
                 defender.Resources["cash"] -= cash;
                 defender.Resources["mine"] -= mine;
             }
             account.Resources["cash"] += cash;
             account.Resources["mine"] += mine;
             battle.Loot = new[] { cash, mine };
-            return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Stars * 10, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
+            return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Percent, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
+        }
+
+        /// <summary>A raid takes a fifth of the defender's crystal and gas per share destroyed.</summary>
+        long[] Loot(Battle battle)
+        {
+            Account defender = battle.Kind != "pvp" ? null : accounts.Values.FirstOrDefault(a => a.Name == battle.Defender);
+            return defender == null ? new long[2] : new[] { defender.Resources["cash"] * battle.Percent / 500, defender.Resources["mine"] * battle.Percent / 500 };
         }
 
         static Dictionary<string, object> Used(Battle battle)
@@ -210,14 +233,19 @@ namespace GameServerStandIn
         /// <summary>Stars: half the buildings down, the HQ down (or none there), all down.</summary>
         void EndBattle(Account account, Battle battle)
         {
-            int down = battle.Buildings.Count(b => b.Value[1] >= b.Value[0]);
-            bool hq = !battle.Types.ContainsValue("b1001") || battle.Buildings.Any(b => b.Value[1] >= b.Value[0] && battle.Types[b.Key] == "b1001");
-            battle.Percent = battle.Types.Count == 0 ? 0 : down * 100 / battle.Types.Count;
-            battle.Stars = (battle.Percent >= 50 ? 1 : 0) + (hq ? 1 : 0) + (battle.Percent == 100 ? 1 : 0);
+            Score(battle);
             battle.Win = battle.Stars > 0;
             account.Battles.Add(battle);
             // the soldiers deployed are spent (the result lists them as consumed)
             account.Soldiers.RemoveAll(x => battle.Deployed.Contains(x.Id));
+        }
+
+        static void Score(Battle battle)
+        {
+            int down = battle.Buildings.Count(b => b.Value[1] >= b.Value[0]);
+            bool hq = !battle.Types.ContainsValue("b1001") || battle.Buildings.Any(b => b.Value[1] >= b.Value[0] && battle.Types[b.Key] == "b1001");
+            battle.Percent = battle.Types.Count == 0 ? 0 : down * 100 / battle.Types.Count;
+            battle.Stars = (battle.Percent >= 50 ? 1 : 0) + (hq ? 1 : 0) + (battle.Percent == 100 ? 1 : 0);
         }
 
         /// <summary>The defender's report (mail reports tab) and galaxy log entry (its replay), both under the battle id.</summary>
@@ -232,12 +260,13 @@ namespace GameServerStandIn
                 { "id", battle.Id }, { "uid", attacker.Uid.ToString() }, { "name", attacker.Name }, { "time", battle.Time }, { "win", !battle.Win },
                 { "jungong", -battle.Stars * 10 }, { "soldiers", used.Select(u => new object[] { u.Key, u.Value }).ToList() }, { "read", false },
             });
-            defender.GalaxyLogs.Add(new Dictionary<string, object>
-            {
-                { "logId", battle.Id }, { "starId", battle.Star }, { "timestamp", battle.Time }, { "logType", battle.Win ? 1 : 2 },
-                { "enemyId", attacker.Uid.ToString() }, { "enemyName", attacker.Name }, { "enemyLevel", HomeLevel(attacker) },
-                { "enemyLost", used.Select(u => new object[] { u.Key, u.Value, u.Value }).ToList() }, { "myResourceLost", battle.Loot },
-            });
+            if (battle.Star != null)
+                defender.GalaxyLogs.Add(new Dictionary<string, object>
+                {
+                    { "logId", battle.Id }, { "starId", battle.Star }, { "timestamp", battle.Time }, { "logType", battle.Win ? 1 : 2 },
+                    { "enemyId", attacker.Uid.ToString() }, { "enemyName", attacker.Name }, { "enemyLevel", HomeLevel(attacker) },
+                    { "enemyLost", used.Select(u => new object[] { u.Key, u.Value, u.Value }).ToList() }, { "myResourceLost", battle.Loot },
+                });
         }
 
         object[] PveResult(Account account, Battle battle)
@@ -258,8 +287,12 @@ namespace GameServerStandIn
                 account.PveCur = Math.Max(account.PveCur, Math.Min(battle.Fuben + 1, FubenCount));
                 gold = 10 * (battle.Stars - old);
                 account.Resources["gold"] += gold;
+                // the result lists the stage's items once it is three-starred
+                if (battle.Stars == 3 && StageReward[battle.Fuben] != "")
+                    AddItem(account, StageReward[battle.Fuben], StageRewardNum[battle.Fuben]);
             }
-            return new object[] { Used(battle), battle.Percent, 0, battle.Win ? 1 : 0, battle.Stars, gold, 0, 0, exp, "" };
+            // PVEFightLogic.EndFight: used, crystal, gas, win, stars, destroyed %, this stage, next stage, soldiers left, prize
+            return new object[] { Used(battle), 0, 0, battle.Win ? 1 : 0, battle.Stars, battle.Percent, battle.Fuben, Math.Min(battle.Fuben + 1, FubenCount), account.Soldiers.Count > 0 ? 1 : 0, "" };
         }
     }
 }
