@@ -21,10 +21,10 @@ public class FightCommonUI : ComCacheObject
         supportsoldier_cancel,
         autoai,
         soldierbtnclick,
-        exitbattle,
         exit,
         checkresult,
         over,
+        exitbattle = reutrnhome,
     }
     public delegate void ButtonFlagDelegate(ButtonFlag flag);
     #region controller variable
