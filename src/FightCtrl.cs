@@ -263,7 +263,15 @@ public class FightCtrl : MonoBehaviour
 
         // The scene switch is expected to create the instance and run Start, which sets the
         // gesture.
-        Sword.Singleton<SceneManager>.Instance.GoToScene(SceneType.Fight);
+        // A fight after a fight (next target, fight again) stays in the fight scene, so the scene is entered anew.
+        if (Sword.Singleton<SceneManager>.Instance.CurrentType == SceneType.Fight)
+        {
+            Sword.Singleton<SceneFight>.Instance.Init();
+        }
+        else
+        {
+            Sword.Singleton<SceneManager>.Instance.GoToScene(SceneType.Fight);
+        }
 
         // instance listen Start create
         return instance;

@@ -220,6 +220,9 @@ namespace UnityEngine
 				c.wait = y;
 				c.frame = Time.frameCount;
 				if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+				// As in Unity, waiting coroutines resume in the order they yielded (a nested one, which yields first, before its caller).
+				coroutines.Remove(c);
+				coroutines.Add(c);
 				return;
 			}
 		}
