@@ -60,10 +60,10 @@ public class EmailBattleReport
             SetText(item, "Result", win ? "[00FF00]防守成功[-]" : "[FF0000]防守失败[-]");
             SetText(item, "Time", UtilMath.FormatColourCdTime((int)(UtilMath.UnixTimeStempNow() - Convert.ToInt32(report["time"])), "[00ff00]"));
             SetText(item, "JunGong", report["jungong"].ToString());
+            gridHelper.AddItem(item.gameObject);
             Transform revengeBtn = item.Find("RevengeBtn");
             if (revengeBtn != null)
                 UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(revengeBtn), OnRevengeClick, report["uid"].ToString());
-            gridHelper.AddItem(item.gameObject);
         }
         gridHelper.Reposition();
         Email.SetNoItemInfo("没有战报", Reports.Count == 0);

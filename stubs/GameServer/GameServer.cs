@@ -108,6 +108,7 @@ namespace GameServerStandIn
             RegisterArmy();
             RegisterFight();
             RegisterArena();
+            RegisterRaid();
             RegisterHud();
         }
 
