@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServerStandIn;
 using Xunit;
 
@@ -21,7 +22,8 @@ public class JobsFightTests
     }
 
     // City → the science station's Science button → chapter 1's planet (not three-starred) → PvePanel →
-    // its second stage (the first, cleared, has story dialogs) → deploy and attack → the result screen → home; the server keeps the stars and opens the next stage.
+    // its second stage (the first, cleared, has story dialogs) → deploy and attack → the result screen; its exp lifts the
+    // role to level 2, which stage 3 asks: Next → stage 3 → its result with stars and items → home; the server keeps the stars and opens the next stage.
     [Fact]
     public void APveStageIsFoughtFromTheScienceStationToItsResultAndBack()
     {
@@ -32,11 +34,11 @@ public class JobsFightTests
             account.PveStars[1] = 3;
             account.PveCur = 2;
             account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 20; i++)
                 account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m" + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
             long gold = account.Resources["gold"];
             game.LoginToCity("pvefighter");
-            game.RunUntil(s => s.Contains("\"5/20\"")); // the troops have arrived
+            game.RunUntil(s => s.Contains("\"20/20\"")); // the troops have arrived
 
             Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2"));
             game.RunUntil(s => s.Contains("btn31\n"));
@@ -49,24 +51,75 @@ public class JobsFightTests
             game.Click(stage);
             game.RunUntil(s => false, 10);
             game.Click(stage);
-            screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
             Assert.Contains("username \"pvefighter\"", screen);
             Assert.Contains("username \"pve2\"", screen);
 
             DeployAndAttack(game, 5);
             screen = game.RunUntil(s => s.Contains("Home"), 1500);
+            Assert.Contains("Count \"x400\"", screen);
             Assert.Contains("PveBattleResult", screen);
             Assert.Contains("Star3", screen);
             Assert.Equal(3, account.PveStars[2]);
             Assert.Equal(3, account.PveCur);
             Assert.Equal(gold + 30, account.Resources["gold"]);
             Assert.Equal(100, account.Resources["exp"]); // stage 2's first win: role level 2
-            Assert.Empty(account.Soldiers);
+            Assert.Equal(15, account.Soldiers.Count);
 
             game.Click(Panels + "PveBattleResult/Button/Win/Home");
             // back to the stage list it came from
             screen = game.RunUntil(s => !s.Contains("PveBattleResult") && !s.Contains("FightCommonUI"));
             Assert.Contains("PvePanel", screen);
+
+            stage = Panels + "PvePanel/PvePanel/content/2";
+            game.Click(stage);
+            game.RunUntil(s => false, 10);
+            game.Click(stage);
+            game.RunUntil(s => s.Contains("username \"pve3\"") && s.Contains("[b]15"));
+            DeployAndAttack(game, 15);
+            screen = game.RunUntil(s => s.Contains("Home"), 3000);
+            Assert.Contains("Star3", screen);
+            Assert.Contains("Count \"x600\"", screen);
+            Assert.Equal(2 + 400 + 600, account.Items["1001"]); // stage 2's and stage 3's items
+        }
+    }
+
+    // Stage 2 → five marines deployed → the destroy rate shows the first mine down → retreat ("撤退", then again to confirm)
+    // ends the fight with its result → fight again starts the stage anew.
+    [Fact]
+    public void TheDestroyRateRisesAndARetreatEndsTheFight()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("retreater", "secret");
+            account.TaskId = 2;
+            account.PveStars[1] = 3;
+            account.PveCur = 2;
+            account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
+            Troops(account, 5);
+            game.LoginToCity("retreater");
+            game.RunUntil(s => s.Contains("\"5/20\""));
+            game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2");
+            game.RunUntil(s => s.Contains("btn31\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn31/Main");
+            game.RunUntil(s => s.Contains("star_root"));
+            game.Click(Panels + "SciencePanel/ScienceView(Clone)/star_root/star1");
+            game.RunUntil(s => s.Contains("PvePanel"));
+            game.Click(Panels + "PvePanel/PvePanel/content/1");
+            game.RunUntil(s => false, 10);
+            game.Click(Panels + "PvePanel/PvePanel/content/1");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+
+            DeployAndAttack(game, 5);
+            game.RunUntil(s => s.Contains("cuihuidu_1 \"50\""), 1500);
+            game.Click(FightUI + "returnbutton");
+            game.Click(FightUI + "returnbutton");
+            string screen = game.RunUntil(s => s.Contains("PveBattleResult") && s.Contains("Home"));
+            Assert.Contains("Star1", screen);
+            Assert.Equal(50, account.Battles.Single().Percent); // ended by the retreat, one mine standing
+
+            game.Click(Panels + "PveBattleResult/Button/Win/FightAgain");
+            Assert.Contains("username \"pve2\"", game.RunUntil(s => s.Contains("username \"pve2\"") && !s.Contains("PveBattleResult"), 1500));
         }
     }
 
@@ -112,6 +165,43 @@ public class JobsFightTests
 
             game.Click(Panels + "PvpBattleResult/Button/Win/Home");
             Assert.DoesNotContain("PvpBattleResult", game.RunUntil(s => !s.Contains("PvpBattleResult") && !s.Contains("FightCommonUI")));
+        }
+    }
+
+    // The HQ's "search opponent" → the players' list → a player's fight button → his base, with the troops of his rally point →
+    // the result's stars → on his device the report's revenge button starts the raid back.
+    [Fact]
+    public void SearchOpponentFindsATargetAndTheRaidedPlayerTakesRevengeFromHisMail()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("holder", "secret");
+            defender.Buildings.RemoveAll(b => b.Type != "b1001");
+            Troops(defender, 2);
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            Troops(raider, 20);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
+            game.RunUntil(s => s.Contains("btn24\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn24/Main");
+            game.RunUntil(s => s.Contains("Name \"holder\""));
+            game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+            string screen = game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
+            Assert.Equal(2, ((System.Collections.ICollection)game.Call("Game", "SoldierUtil", "GetSoldiersByType", "s001")).Count); // his two defend
+
+            DeployAndAttack(game, 20);
+            screen = game.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500);
+            Assert.Contains("Star3", screen);
+
+            using (GameSession device = new GameSession(game.Server))
+            {
+                device.LoginToCity("holder");
+                device.Click(Panels + "BattleReportInfoPanel/Right/DetailBt");
+                device.RunUntil(s => s.Contains("RevengeBtn"));
+                device.Click(Panels + "Email/CenterPanel/EmailReport/ScrollParent/1/RevengeBtn");
+                Assert.Contains("username \"raider\"", device.RunUntil(s => s.Contains("username \"raider\"")));
+            }
         }
     }
 
@@ -167,6 +257,19 @@ public class JobsFightTests
                 device.RunUntil(s => (buildings = Playback(device, "playbackBuildings")).Count > 0, 300);
                 Assert.Equal(defender.Buildings.Count, buildings.Count);
                 Assert.Equal(20, Playback(device, "playbackSoldiers").Count);
+            }
+            // the log entry's revenge button raids the raider's base
+            using (GameSession device = new GameSession(game.Server))
+            {
+                device.LoginToCity("holder");
+                device.Click(GameSession.InfoPanel + "/FightBtn");
+                device.RunUntil(s => s.Contains("GalaxyPanel") && !s.Contains("LoadingPanel"));
+                device.Click(Panels + "GalaxyPanel/GalaxyPanel/LogBtn");
+                device.RunUntil(s => s.Contains("主基地被攻陷"));
+                device.Click(Panels + "GalaxyPanel/GalaxyPanel/FightLogPanel/Container/Grid/Item");
+                device.RunUntil(s => s.Contains("RevengeBtn"));
+                device.Click(Panels + "GalaxyLogPanel/GalaxyLogPanel/Container_1/RevengeBtn");
+                Assert.Contains("username \"raider\"", device.RunUntil(s => s.Contains("username \"raider\"")));
             }
         }
     }
