@@ -141,7 +141,7 @@ public class ExerciseLogic : FightLogic
 
     protected override void UIBtnClickCb(FightCommonUI.ButtonFlag flag)
     {
-        if (flag == FightCommonUI.ButtonFlag.exit)
+        if (flag == FightCommonUI.ButtonFlag.reutrnhome)
         {
             FightCtrl.StaticExitFight();
         }

@@ -100,11 +100,11 @@ public class FightCtrl : MonoBehaviour
             return;
         }
 
-        // InitInstance returns the static instance after the scene switch; if the scene does not
-        // create it synchronously this is null and fc.Init fails.
-        FightCtrl fc = FightCtrl.InitInstance();
+        // The exercise reads the city's buildings and soldiers, which the scene switch clears, so
+        // it is set up before InitInstance.
         ExerciseLogic el = new ExerciseLogic();
         el.Init(null, null);
+        FightCtrl fc = FightCtrl.InitInstance();
         fc.Init(el);
     }
 

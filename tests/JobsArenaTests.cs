@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServerStandIn;
 using Xunit;
 
@@ -34,7 +35,7 @@ public class JobsArenaTests
             Assert.Contains("username \"champion\"", screen);
             JobsFightTests.DeployAndAttack(game, 20);
             screen = game.RunUntil(s => s.Contains("ArenaResult") && s.Contains("return"), 1500);
-            Assert.EndsWith("上升到第[00FF00]1[-]名", game.Label(Panels + "ArenaResult/wintip/tip"));
+            Assert.Equal("从第[00FF00]2[-]上升到第[00FF00]1[-]名", game.Label(Panels + "ArenaResult/wintip/tip"));
             Assert.Equal(new[] { player, defender }, new[] { game.Server.ArenaRank(0), game.Server.ArenaRank(1) });
             Assert.Equal(4, player.ArenaFightsLeft);
 
@@ -43,6 +44,13 @@ public class JobsArenaTests
             game.RunUntil(s => s.Contains("arena_myrank") && !s.Contains("FightCommonUI") && !s.Contains("loading"), 1500);
             Assert.Equal("1", game.Label(Panels + "Arena/arena_myrank/userdata/rank"));
             Assert.Equal("4", game.Label(Panels + "Arena/arena_myrank/userdata/lefttime"));
+
+            // the ranking tab lists each player once; the battle-report tab tells of the fight
+            game.Click(Panels + "Arena/bg/Btn/paihangbang");
+            screen = game.RunUntil(s => s.Contains("name \"champion\""));
+            Assert.Equal(new[] { "climber", "champion" }, System.Text.RegularExpressions.Regex.Matches(screen, "name \"(\\w+)\"").Select(m => m.Groups[1].Value));
+            game.Click(Panels + "Arena/bg/Btn/zhanbao");
+            Assert.Contains("挑战成功", game.RunUntil(s => s.Contains("挑战成功")));
         }
     }
 

@@ -13,6 +13,8 @@ namespace GameServerStandIn
         public int ArenaWonCnt;
         public int ArenaAttackWon;
         public int ArenaAttackLose;
+        /// <summary>The arena fights he fought or was challenged in, newest first (the battle-report tab's rows).</summary>
+        public readonly List<object[]> ArenaReports = new List<object[]>();
         /// <summary>Next EVP stage to fight, repairs bought, best stage cleared.</summary>
         public int EvpStage = 1;
         public int EvpBuyFix;
@@ -50,6 +52,13 @@ namespace GameServerStandIn
                 int start = Math.Max(1, data[0].GetInt32());
                 replies.Add(new object[] { 1017, new object[] { new object[] { arenaLadder.Skip(start - 1).Take(8).Select(ArenaRow).ToList() }, start } });
             };
+            // 1032 [start] → 1020 eight battle reports from start; 2063 → 2063 the arena runs, no reward settled yet
+            handlers[1032] = (account, data, replies) =>
+            {
+                int start = Math.Max(1, data[0].GetInt32());
+                replies.Add(new object[] { 1020, new object[] { new object[] { account.ArenaReports.Skip(start - 1).Take(8).ToList() }, start } });
+            };
+            handlers[2063] = (account, data, replies) => replies.Add(new object[] { 2063, new object[] { new Dictionary<string, object> { { "duringEvent", 1 }, { "reward", new Dictionary<string, object>() } } } });
             // 8 [opponent uid] → 8 [battle id, attacker, defender base, type, attack power, defence power]
             handlers[8] = (account, data, replies) =>
             {
@@ -103,6 +112,22 @@ namespace GameServerStandIn
                 Battle battle = NewBattle(account, "evp", account.Name);
                 battle.Fuben = stage;
                 replies.Add(new object[] { 12, new object[] { stage, EvpWave(stage), BaseDefense(account, battle) } });
+            };
+            // 15 repairs the base in an event fight for (repairs bought + 1) * 100 gold → 14 ["success"] (or "fail"), 1001
+            handlers[15] = (account, data, replies) =>
+            {
+                long cost = (account.EvpBuyFix + 1) * 100;
+                if (account.Fight == null || account.Fight.Kind != "evp" || account.Resources["gold"] < cost)
+                {
+                    replies.Add(new object[] { 14, new object[] { "fail" } });
+                    return;
+                }
+                account.Resources["gold"] -= cost;
+                account.EvpBuyFix++;
+                foreach (long[] hp in account.Fight.Buildings.Values)
+                    hp[1] = 0;
+                replies.Add(new object[] { 14, new object[] { "success" } });
+                replies.Add(new object[] { 1001, UserData(account) });
             };
             // 16 the player leaves the event fight: lost
             handlers[16] = (account, data, replies) => account.Fight = null;
@@ -161,7 +186,7 @@ namespace GameServerStandIn
             return new object[] { held ? 1 : 0, standing };
         }
 
-        /// <summary>9: win, destroyed share, my rank, enemy name, enemy's old rank, type, rank gained, stars, star gold.</summary>
+        /// <summary>9: win, destroyed share, my rank, enemy name, my old rank (the result shows it as the rank risen from), type, rank gained, stars, star gold.</summary>
         object[] ArenaResult(Account account, Battle battle)
         {
             Account defender = accounts.Values.First(a => a.Name == battle.Defender);
@@ -173,8 +198,8 @@ namespace GameServerStandIn
                 account.ArenaWonCnt++;
                 if (his < mine)
                 {
-                    arenaLadder[his] = account;
-                    arenaLadder[mine] = defender;
+                    ladder[his] = account;
+                    ladder[mine] = defender;
                     gained = mine - his;
                 }
             }
@@ -183,7 +208,10 @@ namespace GameServerStandIn
                 account.ArenaAttackLose++;
                 account.ArenaWonCnt = 0;
             }
-            return new object[] { battle.Win ? 1 : 0, battle.Percent, arenaLadder.IndexOf(account) + 1, defender.Name, his + 1, "arena", gained, battle.Stars, 0 };
+            // a report row: attacker uid, the viewer's rank now, attacker name, defender uid, rank challenged, defender name, win, battle, ranks moved
+            foreach (Account viewer in new[] { account, defender })
+                viewer.ArenaReports.Insert(0, new object[] { account.Uid.ToString(), arenaLadder.IndexOf(viewer) + 1, account.Name, defender.Uid.ToString(), his + 1, defender.Name, battle.Win ? 1 : 0, battle.Id, gained });
+            return new object[] { battle.Win ? 1 : 0, battle.Percent, arenaLadder.IndexOf(account) + 1, defender.Name, mine + 1, "arena", gained, battle.Stars, 0 };
         }
     }
 }
