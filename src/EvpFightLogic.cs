@@ -17,6 +17,8 @@ public class EvpFightLogic : FightLogic
     protected void OnPrepareEnd()
     {
         stage = FightStage.started;
+        // As LogicDefense.StartBattle: units act once the fight has started.
+        FightModel.Instance.unitState = UnitState.StateStart;
         endPrepareTime = Time.realtimeSinceStartup;
         IntoEvpFighting();
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using static ConfigMgr;
 
 /// <summary>
-/// EvpStrategy 表: 每项 [x, y, 兵种, 等级, [出兵点 x, y, z, w]]
+/// EvpStrategy 表: 每项 [x, y, 兵种id(类型_等级), 等级, [出兵点 x, y, z, w]]
 /// </summary>
 public class EvpStrategyData
 {
@@ -13,9 +13,9 @@ public class EvpStrategyData
         if (data == null)
         {
             data = Table(new[] { "id", "strategy" },
-                R("1", R(R(0, 35, "s001", 1, R(0, 35, 0, 0)), R(70, 35, "s002", 1, R(70, 35, 0, 0)))),
-                R("2", R(R(0, 35, "s001", 2, R(0, 35, 0, 0)), R(70, 35, "s002", 2, R(70, 35, 0, 0)))),
-                R("3", R(R(0, 35, "s001", 3, R(0, 35, 0, 0)), R(70, 35, "s002", 3, R(70, 35, 0, 0)))));
+                R("1", R(R(0, 35, "s001_01", 1, R(0, 35, 0, 0)), R(70, 35, "s002_01", 1, R(70, 35, 0, 0)))),
+                R("2", R(R(0, 35, "s001_02", 2, R(0, 35, 0, 0)), R(70, 35, "s002_02", 2, R(70, 35, 0, 0)))),
+                R("3", R(R(0, 35, "s001_03", 3, R(0, 35, 0, 0)), R(70, 35, "s002_03", 3, R(70, 35, 0, 0)))));
         }
         return data;
     }

@@ -29,4 +29,34 @@ public class JobsFightMoreTests
             Assert.DoesNotContain("FightCommonUI", screen);
         }
     }
+
+    // HUD EVP → stage 1 → play: the wave moves on the base; a repair is bought for 100 gold; the stage
+    // ends with its result and the next stage opens.
+    [Fact]
+    public void AnEvpWaveAttacksAndTheStageEndsWithItsResult()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account player = game.Server.CreateAccount("holdout", "secret");
+            long gold = player.Resources["gold"];
+            game.LoginToCity("holdout");
+            game.RunUntil(s => s.Contains("EvpBtn"));
+            game.Click(GameSession.InfoPanel + "/EvpBtn");
+            game.RunUntil(s => s.Contains("StartBtn"));
+            game.Click(Panels + "EvpPanel/StartBtn");
+            game.RunUntil(s => s.Contains("PlayBtn"));
+            game.Click(Panels + "EvpWait/PlayBtn");
+            game.RunUntil(s => s.Contains("RepairBtn"));
+            game.Click(Panels + "EvpFighting/RepairBtn");
+            game.RunUntil(s => s.Contains("BtSure"));
+            game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure");
+            game.RunUntil(s => player.EvpBuyFix == 1);
+            Assert.Equal(gold - 100, player.Resources["gold"]);
+
+            Assert.Contains("第1关 防守成功", game.RunUntil(s => s.Contains("EvpEndWin"), 3000));
+            Assert.Equal(2, player.EvpStage);
+            game.Click(Panels + "EvpEndWin/HomeBtn");
+            Assert.Contains("InfoPanel", game.RunUntil(s => s.Contains("EvpBtn") && !s.Contains("LoadingPanel")));
+        }
+    }
 }

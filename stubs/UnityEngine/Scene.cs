@@ -220,6 +220,10 @@ namespace UnityEngine
 				c.wait = y;
 				c.frame = Time.frameCount;
 				if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+				// As in Unity, coroutines resume in the order they yielded: one started from another
+				// yields first and so resumes before it.
+				coroutines.Remove(c);
+				coroutines.Add(c);
 				return;
 			}
 		}
