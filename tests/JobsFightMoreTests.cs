@@ -59,4 +59,40 @@ public class JobsFightMoreTests
             Assert.Contains("InfoPanel", game.RunUntil(s => s.Contains("EvpBtn") && !s.Contains("LoadingPanel")));
         }
     }
+
+    // Chat → more → FightBtn → OK: the invite reaches another player's world chat; his 挑战 fights the
+    // inviter's base to its result.
+    [Fact]
+    public void AChallengeFromChatIsFoughtOnTheInvitersBase()
+    {
+        const string Chat = Panels + "Chat/Middle/";
+        using (GameSession inviter = new GameSession())
+        using (GameSession rival = new GameSession(inviter.Server))
+        {
+            inviter.Server.CreateAccount("inviter", "secret").Buildings.RemoveAll(b => b.Type != "b1001");
+            Account challenger = inviter.Server.CreateAccount("rival", "secret");
+            JobsFightTests.Troops(challenger, 10);
+            inviter.LoginToCity("inviter");
+            rival.LoginToCity("rival");
+            rival.RunUntil(s => s.Contains("\"10/20\""));
+            rival.Click(GameSession.InfoPanel + "/ChatBtn");
+            rival.Settle();
+            inviter.Click(GameSession.InfoPanel + "/ChatBtn");
+            inviter.Settle();
+            inviter.Click(Chat + "inputkuang/more");
+            inviter.Click(Chat + "inputkuang/more/SubMenu/Btn/FightBtn");
+            inviter.RunUntil(s => s.Contains("BtSure"));
+            inviter.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure");
+            inviter.Settle();
+
+            rival.RunUntil(s => s.Contains("RichtextBtnTwo0"));
+            rival.Click(Chat + "ContentLists/WorldScrollParent/Content/RichTextItem0/RichtextBtnTwo0");
+            Assert.Contains("username \"inviter\"", rival.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]10")));
+            JobsFightTests.DeployAndAttack(rival, 10);
+            string screen = rival.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500);
+            Assert.Contains("Count \"x10\"", screen);
+            Assert.Equal("challenge", challenger.Battles[0].Kind);
+        }
+    }
 }
+

@@ -80,6 +80,13 @@ namespace GameServerStandIn
                     replies.Add(new object[] { 13, EvpResult(account, battle) });
                     return;
                 }
+                if (battle != null && battle.Kind == "challenge")
+                {
+                    account.Fight = null;
+                    EndBattle(account, battle);
+                    replies.Add(new object[] { 11, new object[] { Used(battle), battle.Win ? 1 : 0, battle.Stars } });
+                    return;
+                }
                 if (battle == null || battle.Kind != "arena")
                 {
                     end(account, data, replies);
@@ -88,6 +95,30 @@ namespace GameServerStandIn
                 account.Fight = null;
                 EndBattle(account, battle);
                 replies.Add(new object[] { 9, ArenaResult(account, battle) });
+            };
+
+            // challenge: 1061 puts the invite on the world channel (2036, type 2) for 10 gold; 13 [uid] fights that
+            // player's base → 10 [battle id, attacker, defender base, type]; its end (7) → 11 [soldiers used, win, stars]
+            handlers[1061] = (account, data, replies) =>
+            {
+                if (!PayGold(account, ChatPrice, replies))
+                    return;
+                Dictionary<string, object> line = ChatLine(account);
+                line["type"] = 2;
+                line["data"] = new object[] { account.Uid.ToString() };
+                PushTo(ChatListeners(account, 0), new object[] { 2036, new object[] { 0, line } });
+            };
+            handlers[13] = (account, data, replies) =>
+            {
+                Account defender = accounts.Values.FirstOrDefault(a => a.Uid.ToString() == data.GetString());
+                if (defender == null || defender == account)
+                    return;
+                Battle battle = NewBattle(account, "challenge", defender.Name);
+                // the landing areas come with the base (the client adds its own only to PvP and arena fights), as the client's Login table has them
+                Dictionary<string, object> defence = BaseDefense(defender, battle);
+                defence["login"] = new[] { new Dictionary<string, object> { { "x", 2 }, { "z", 40 }, { "w", 4 }, { "h", 70 }, { "type", 0 } },
+                    new Dictionary<string, object> { { "x", 40 }, { "z", 2 }, { "w", 70 }, { "h", 4 }, { "type", 2 } } };
+                replies.Add(new object[] { 10, new object[] { battle.Id, AttackData(account, battle), defence, "challenge" } });
             };
 
             // 1052 → 1065 the event's times, 1043 [next stage, repairs bought]; 1053 → 1044 ranking; 1054 resets
