@@ -284,7 +284,9 @@ public class ReplayManager : MonoBehaviour
 					rs.State = ReplayState.Idle;
 				}
 			}
-			playing = null;
+			// 放完回到进入录像前的场景
+			ClearPlayback();
+			Singleton<SceneManager>.Instance.PopScene();
 		}
 	}
 

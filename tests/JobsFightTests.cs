@@ -166,6 +166,9 @@ public class JobsFightTests
                 device.RunUntil(s => (buildings = Playback(device, "playbackBuildings")).Count > 0, 300);
                 Assert.Equal(defender.Buildings.Count, buildings.Count);
                 Assert.Equal(20, Playback(device, "playbackSoldiers").Count);
+                // the clip played out, the galaxy it was started from is back
+                Assert.Contains("LogBtn", device.RunUntil(s => s.Contains("LogBtn"), 3000));
+                Assert.Empty(Playback(device, "playbackBuildings"));
             }
         }
     }
