@@ -14,6 +14,7 @@ public class JobsSocialTests
     const string ReportInfo = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/BattleReportInfoPanel";
     const string Ground = "/StaticShow/BuildArea";
     const string Chat = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/Chat/Middle";
+    const string Vanguard = "/ALL_UI/NoticeUIRoot/Camera/Stretch/StretchPanel/AllianceVanguard";
 
     [Fact]
     public void JobsSocialMailReportAndWelcomeAttachment()
@@ -119,6 +120,59 @@ public class JobsSocialTests
             Assert.Equal("客服回复", game.Label(Email + "/CenterPanel/EmailRead/Title"));
             Assert.Contains("[00ff00]cannot build[-]", game.Label(Email + "/CenterPanel/EmailRead/Content"));
         }
+    }
+
+    // The activity hub's vanguard event (main base level 2): each trial's list → a player → (the first: the donated squad's
+    // dialog) → the trial's fight, won → home; with the three won, the day's supply is taken.
+    [Fact]
+    public void JobsSocialVanguardTrialsAreFoughtAndTheSupplyTaken()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Server.CreateAccount("target", "secret").Buildings.RemoveAll(b => b.Type != "b1001");
+            Account alice = game.Server.CreateAccount("alice", "secret");
+            alice.Buildings.Find(b => b.Type == "b1001").Level = 2;
+            JobsFightTests.Troops(alice, 30);
+            game.LoginToCity("alice");
+            for (int trial = 1; trial <= 3; trial++)
+            {
+                OpenVanguard(game);
+                game.Click(Vanguard + "/TestPanel/Test" + trial + "/Btn");
+                game.RunUntil(s => s.Contains("Name \"target\""));
+                game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+                if (trial == 1)
+                {
+                    game.RunUntil(s => s.Contains("战斗精英"), 600);
+                    game.Click("/ALL_UI/NoticeUIRoot/Camera/Stretch/StretchPanel/AllianceVanguardGuide/Dialog/Next");
+                }
+                game.RunUntil(s => s.Contains("username \"target\""));
+                JobsFightTests.DeployAndAttack(game, 10);
+                game.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500);
+                Assert.Equal(1, alice.VanguardTrials[trial - 1]);
+                game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpBattleResult/Button/Win/Home");
+                game.RunUntil(s => s.Contains("BackBtn"));
+                game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/GalaxyPanel/GalaxyPanel/BackBtn");
+                game.RunUntil(s => s.Contains("PvpFightChoose"));
+                game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpFightChoose/Middle/CloseBtn");
+                game.Settle();
+            }
+
+            long cash = alice.Resources["cash"];
+            OpenVanguard(game);
+            game.Click(Vanguard + "/VanguardPanel/Tabs/Tab2");
+            game.Click(Vanguard + "/VanguardPanel/SubPages/SubPage2/BtnToday");
+            game.Settle();
+            Assert.Equal(cash + 1000, alice.Resources["cash"]);
+            Assert.Equal(3, alice.VanguardStatus);
+        }
+    }
+
+    static void OpenVanguard(GameSession game)
+    {
+        game.Click(GameSession.InfoPanel + "/Btn4");
+        game.RunUntil(s => s.Contains("LoginActivityPanel"));
+        game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/LoginActivityPanel/Normal/Activity/18");
+        game.Settle();
     }
 
     /// <summary>A player who registered earlier (the account verify makes the account).</summary>

@@ -51,8 +51,13 @@ namespace GameServerStandIn
 
         void RegisterFight()
         {
-            // help soldiers come from an alliance; none here: no soldiers, no times left
-            handlers[2040] = (account, data, replies) => replies.Add(new object[] { 1038, 0 });
+            // help soldiers come from an alliance; none here: no soldiers, no times left. Asked as the city opens,
+            // after the vanguard event's manager is made: the event's state (1051) goes with it.
+            handlers[2040] = (account, data, replies) =>
+            {
+                replies.Add(new object[] { 1038, 0 });
+                replies.Add(VanguardInfo(account));
+            };
             handlers[11] = (account, data, replies) => replies.Add(new object[] { 1037, new object[] { new object[0], 0, 0, 0 } });
             handlers[20] = (account, data, replies) => { };
             handlers[4] = (account, data, replies) =>

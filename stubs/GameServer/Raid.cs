@@ -22,7 +22,12 @@ namespace GameServerStandIn
             // 5 uid (19: revenge, 18: [trial, uid]) → the raid on that player
             handlers[5] = (account, data, replies) => Raid(account, FindUid(data.GetString()), replies);
             handlers[19] = handlers[5];
-            handlers[18] = (account, data, replies) => Raid(account, FindUid(data[1].GetString()), replies);
+            handlers[18] = (account, data, replies) =>
+            {
+                Raid(account, FindUid(data[1].GetString()), replies);
+                if (account.Fight != null)
+                    StartVanguardTrial(account, account.Fight, data[0].GetInt32());
+            };
             // 17 1: the fee of a random search (15); 17 0: pay it and raid the next player
             handlers[17] = (account, data, replies) =>
             {

@@ -71,7 +71,6 @@ namespace GameServerStandIn
                 account.LastLogin = Now();
                 if (AllianceOf(account) != null)
                     replies.Add(UserAllianceInfo(account));
-                replies.Add(VanguardInfo(account));
             };
             // a delivered report counts as read from then on
             handlers[1050] = (account, data, replies) =>
@@ -121,7 +120,7 @@ namespace GameServerStandIn
                 } });
             };
 
-            // the alliance vanguard event: its state (1051) as the city opens, after each trial and each reward
+            // the alliance vanguard event's rewards; its state (1051) goes as the city opens (with 2040), after each trial and each reward
             handlers[1057] = (account, data, replies) => PickVanguardReward(account, false, replies);
             handlers[1058] = (account, data, replies) => PickVanguardReward(account, true, replies);
 
@@ -556,6 +555,14 @@ namespace GameServerStandIn
                 { "now_junxian", 1 }, { "now_junxian_reward_status", won && account.VanguardSupplyDay != DateTime.Now.ToString("yyyy-MM-dd") ? 1 : 0 },
                 { "now_junxian_reward_desc", new object[] { new object[] { "资金 x1000, 矿石 x1000", "cash" } } },
             } } };
+        }
+
+        /// <summary>A trial is a raid on a player of the trial's list; fighting one marks the event begun (status 2).</summary>
+        static void StartVanguardTrial(Account account, Battle battle, int trial)
+        {
+            battle.Kind = "shilian";
+            battle.Fuben = trial;
+            account.VanguardStatus = Math.Max(account.VanguardStatus, 2);
         }
 
         /// <summary>A trial won counts once its fight ends (the result is a raid's).</summary>
