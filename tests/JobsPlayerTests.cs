@@ -224,6 +224,38 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSevenDaysEventGivesTheDaysReward()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("weekly");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("七日活动"));
+            // the top row brings the tapped activity to its middle, a second tap opens it
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.RunUntil(s => s.Contains("每日签到1次"));
+            Assert.Equal("0/1", game.Label(Panel + "SevenDaysPanel/Tasks/Items/Item 1/Progress/Label"));
+            Assert.True(game.Click(Panel + "SevenDaysPanel/Tasks/Items/Item 1/Go"));
+            game.RunUntil(s => s.Contains("CountLabel"));
+            Assert.True(game.Click(Panel + "LoginSignedReward/Grid/1"));
+            game.RunUntil(s => s.Contains("[00ff00]1[-]"));
+            // closing the sign-in goes back to the activity panel
+            Assert.True(game.Click(Panel + "LoginSignedReward/CloseBt"));
+            game.RunUntil(s => s.Contains("七日活动"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.RunUntil(s => s.Contains("\"1/1\"") && !s.Contains("\"0/1\""));
+            long gold = game.Server.FindAccount("weekly").Resources["gold"];
+            Assert.True(game.Click(Panel + "SevenDaysPanel/Pick"));
+            game.RunUntil(s => s.Contains("已 领"));
+            Assert.Equal(gold + 50, game.Server.FindAccount("weekly").Resources["gold"]);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

@@ -393,11 +393,13 @@ namespace GameServerStandIn
             Handler handler;
             string task = JsonSerializer.Serialize(TaskInfoData(account));
             Dictionary<string, object> achievements = AchievementData(account);
+            int[] sevenDays = SevenDaysProgress(account);
             if (handlers.TryGetValue(id, out handler))
                 handler(account, data, replies);
             else
                 Console.WriteLine("tcp: request {0} has no handler here", id);
             SendTaskChanges(account, task, achievements, replies);
+            SendSevenDaysChanges(account, sevenDays, replies);
             return replies;
         }
 

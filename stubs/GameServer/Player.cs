@@ -298,8 +298,7 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2100, FundData(account) });
             };
 
-            // seven-day event status [running, rewards to take]: this server runs no seven-day event
-            handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
+            RegisterSevenDays();
             // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
             handlers[1042] = (account, data, replies) =>
             {
@@ -443,6 +442,7 @@ namespace GameServerStandIn
                 { "2", ActivityFields(2, SignData(account)) },
                 { "4", TopActivity(3, CompassData(account)) },
                 { "6", TopActivity(4, new Dictionary<string, object>()) },
+                { "10", TopActivity(2, new Dictionary<string, object>()) },
                 { "13", ActivityFields(9, new Dictionary<string, object>()) },
                 { "12", ActivityFields(10, new Dictionary<string, object>()) },
                 { "14", ActivityFields(5, new Dictionary<string, object>()) },
