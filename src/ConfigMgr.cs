@@ -19,7 +19,7 @@ public class ConfigMgr
         "GalaxyStarPos", "galaxy_gift_box", "LoginEvent", "LoginReward", "LoginDailySign", "LoginDailyLottery",
         "ArenaReward", "Goods", "ShoplistAndroidInvert", "TotalPayReward", "StrengthGuide", "Sundries", "RadarSize",
         "WeaponScore", "UniversSuperSoldier", "Tips", "Audio", "Effect", "Hit", "TeachFightStep", "TeachPLine",
-        "TeachFightGuide", "TeachFightSoldier"
+        "TeachFightGuide", "TeachFightSoldier", "Discount"
     };
 
     public static string[] GetConfigNames()

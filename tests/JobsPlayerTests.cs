@@ -256,6 +256,30 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerDiscountSalePackIsBoughtAtTheDrawnDiscount()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("bargain");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("DiscountSaleBtn"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/DaliyActivities/DiscountSaleBtn"));
+            game.RunUntil(s => s.Contains("DrawBtn"));
+            // the first tap starts the roll, the second stops it on the discount drawn
+            Assert.True(game.Click(Panel + "DiscountSalePanel/DrawDiscount/DrawBtn"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "DiscountSalePanel/DrawDiscount/DrawBtn"));
+            game.RunUntil(s => s.Contains("NowPrice"));
+            Account account = game.Server.FindAccount("bargain");
+            Assert.Equal((account.SaleOff * 10).ToString(), game.Label(Panel + "DiscountSalePanel/BuyGoods/Marks/NowPrice"));
+            long gold = account.Resources["gold"];
+            Assert.True(game.Click(Panel + "DiscountSalePanel/BuyGoods/BuyBtn"));
+            game.RunUntil(s => s.Contains("\"1/10\""));
+            Assert.Equal(gold - account.SaleOff * 10, account.Resources["gold"]);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

@@ -299,6 +299,7 @@ namespace GameServerStandIn
             };
 
             RegisterSevenDays();
+            RegisterDiscountSale();
             // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
             handlers[1042] = (account, data, replies) =>
             {
@@ -441,6 +442,7 @@ namespace GameServerStandIn
                 { "1", ActivityFields(1, LotteryData(account)) },
                 { "2", ActivityFields(2, SignData(account)) },
                 { "4", TopActivity(3, CompassData(account)) },
+                { "5", ActivityFields(11, SaleData(account, 0)) },
                 { "6", TopActivity(4, new Dictionary<string, object>()) },
                 { "10", TopActivity(2, new Dictionary<string, object>()) },
                 { "13", ActivityFields(9, new Dictionary<string, object>()) },
