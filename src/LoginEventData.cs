@@ -24,7 +24,8 @@ public class LoginEventData
                 R("14", "月卡", "购买月卡每日领取军费。", "act_month", "act_month_bg", 1),
                 R("17", "研究武器", "研究武器提升战力。", "act_weapon", "act_weapon_bg", 0),
                 R("18", "掠夺资源有奖励", "完成三个试炼，加入联邦先遣军，掠夺资源领取军需补给。", "act_alliance", "act_alliance_bg", 1),
-                R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1));
+                R("19", "激活礼包", "输入激活码领取礼包。", "act_cdk", "act_cdk_bg", 1),
+                R("24", "单日消耗", "每天使用军费达到额度即可翻牌领取大奖。", "act_consume", "act_consume_bg", 1));
         }
         return data;
     }

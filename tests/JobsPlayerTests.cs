@@ -280,6 +280,31 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSingleDayConsumeRoundGivesThreeCards()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("spender", "secret");
+            account.GoldUsedDay = DateTime.Today;
+            account.GoldUsed = 100;
+            game.LoginToCity("spender");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("单日消耗"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            Assert.Equal("100/30000", game.Label(Panel + "SingleDayConsume/TotalCount"));
+            long before = account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"];
+            foreach (string card in new[] { "Card_0", "Card_4", "Card_8" })
+                Assert.True(game.Click(Panel + "SingleDayConsume/Cards/" + card));
+            Assert.Contains("恭喜您获得", game.RunUntil(s => s.Contains("LastReward")));
+            Assert.Equal(1, account.ConsumeRounds);
+            Assert.True(account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"] > before);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

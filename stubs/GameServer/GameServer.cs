@@ -394,12 +394,14 @@ namespace GameServerStandIn
             string task = JsonSerializer.Serialize(TaskInfoData(account));
             Dictionary<string, object> achievements = AchievementData(account);
             int[] sevenDays = SevenDaysProgress(account);
+            long gold = account.Resources["gold"];
             if (handlers.TryGetValue(id, out handler))
                 handler(account, data, replies);
             else
                 Console.WriteLine("tcp: request {0} has no handler here", id);
             SendTaskChanges(account, task, achievements, replies);
             SendSevenDaysChanges(account, sevenDays, replies);
+            CountGoldUsed(account, gold, replies);
             return replies;
         }
 
