@@ -18,6 +18,7 @@ public class LoginEventData
                 R("4", "黄金罗盘", "转动罗盘赢取奖励，每天首次免费。", "act_compass", "act_compass_bg", 1),
                 R("5", "物资打折", "抽取折扣，每天购买打折礼包，买满十天领取大奖。", "act_discount", "act_discount_bg", 0),
                 R("6", "额外罗盘", "活动期间罗盘抽奖额外赠送超级大奖。", "act_compass", "act_compass_bg", 0),
+                R("7", "超级兵", "研发收集超级兵碎片，集齐九张训练超级兵。", "act_soldier", "act_soldier_bg", 1),
                 R("10", "七日活动", "连续七天登录领取大奖。", "act_seven", "act_seven_bg", 1),
                 R("12", "星际基金", "购买基金，主基地升级返还军费。", "act_fund", "act_fund_bg", 0),
                 R("13", "累积充值", "累计充值领取奖励。", "act_charge", "act_charge_bg", 0),

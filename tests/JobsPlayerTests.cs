@@ -305,6 +305,31 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSuperSoldierIsTrainedFromItsCards()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("collector", "secret");
+            account.SuperCards = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1 };
+            game.LoginToCity("collector");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("超级兵"));
+            // two taps bring it to the top row's middle, the third opens it
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/7"));
+                game.Settle();
+            }
+            int soldiers = account.Soldiers.Count;
+            Assert.True(game.Click(Panel + "UniversSuperSoldier/TrainBtn"));
+            game.Settle();
+            Assert.Equal(soldiers + 1, account.Soldiers.Count);
+            Assert.Equal("s007", account.Soldiers[soldiers].Type);
+            Assert.All(account.SuperCards, n => Assert.Equal(0, n));
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

@@ -301,6 +301,7 @@ namespace GameServerStandIn
             RegisterSevenDays();
             RegisterDiscountSale();
             RegisterConsume();
+            RegisterSuperSoldier();
             // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
             handlers[1042] = (account, data, replies) =>
             {
@@ -445,6 +446,7 @@ namespace GameServerStandIn
                 { "4", TopActivity(3, CompassData(account)) },
                 { "5", ActivityFields(11, SaleData(account, 0)) },
                 { "6", TopActivity(4, new Dictionary<string, object>()) },
+                { "7", TopActivity(1, SuperData(account)) },
                 { "10", TopActivity(2, new Dictionary<string, object>()) },
                 { "24", TopActivity(12, ConsumeData(account)) },
                 { "13", ActivityFields(9, new Dictionary<string, object>()) },
