@@ -224,6 +224,112 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSevenDaysEventGivesTheDaysReward()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("weekly");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("七日活动"));
+            // the top row brings the tapped activity to its middle, a second tap opens it
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.RunUntil(s => s.Contains("每日签到1次"));
+            Assert.Equal("0/1", game.Label(Panel + "SevenDaysPanel/Tasks/Items/Item 1/Progress/Label"));
+            Assert.True(game.Click(Panel + "SevenDaysPanel/Tasks/Items/Item 1/Go"));
+            game.RunUntil(s => s.Contains("CountLabel"));
+            Assert.True(game.Click(Panel + "LoginSignedReward/Grid/1"));
+            game.RunUntil(s => s.Contains("[00ff00]1[-]"));
+            // closing the sign-in goes back to the activity panel
+            Assert.True(game.Click(Panel + "LoginSignedReward/CloseBt"));
+            game.RunUntil(s => s.Contains("七日活动"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/10"));
+            game.RunUntil(s => s.Contains("\"1/1\"") && !s.Contains("\"0/1\""));
+            long gold = game.Server.FindAccount("weekly").Resources["gold"];
+            Assert.True(game.Click(Panel + "SevenDaysPanel/Pick"));
+            game.RunUntil(s => s.Contains("已 领"));
+            Assert.Equal(gold + 50, game.Server.FindAccount("weekly").Resources["gold"]);
+        }
+    }
+
+    [Fact]
+    public void JobsPlayerDiscountSalePackIsBoughtAtTheDrawnDiscount()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("bargain");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("DiscountSaleBtn"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/DaliyActivities/DiscountSaleBtn"));
+            game.RunUntil(s => s.Contains("DrawBtn"));
+            // the first tap starts the roll, the second stops it on the discount drawn
+            Assert.True(game.Click(Panel + "DiscountSalePanel/DrawDiscount/DrawBtn"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "DiscountSalePanel/DrawDiscount/DrawBtn"));
+            game.RunUntil(s => s.Contains("NowPrice"));
+            Account account = game.Server.FindAccount("bargain");
+            Assert.Equal((account.SaleOff * 10).ToString(), game.Label(Panel + "DiscountSalePanel/BuyGoods/Marks/NowPrice"));
+            long gold = account.Resources["gold"];
+            Assert.True(game.Click(Panel + "DiscountSalePanel/BuyGoods/BuyBtn"));
+            game.RunUntil(s => s.Contains("\"1/10\""));
+            Assert.Equal(gold - account.SaleOff * 10, account.Resources["gold"]);
+        }
+    }
+
+    [Fact]
+    public void JobsPlayerSingleDayConsumeRoundGivesThreeCards()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("spender", "secret");
+            account.GoldUsedDay = DateTime.Today;
+            account.GoldUsed = 100;
+            game.LoginToCity("spender");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("单日消耗"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            Assert.Equal("100/30000", game.Label(Panel + "SingleDayConsume/TotalCount"));
+            long before = account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"];
+            foreach (string card in new[] { "Card_0", "Card_4", "Card_8" })
+                Assert.True(game.Click(Panel + "SingleDayConsume/Cards/" + card));
+            Assert.Contains("恭喜您获得", game.RunUntil(s => s.Contains("LastReward")));
+            Assert.Equal(1, account.ConsumeRounds);
+            Assert.True(account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"] > before);
+        }
+    }
+
+    [Fact]
+    public void JobsPlayerSuperSoldierIsTrainedFromItsCards()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("collector", "secret");
+            account.SuperCards = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1 };
+            game.LoginToCity("collector");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("超级兵"));
+            // two taps bring it to the top row's middle, the third opens it
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/7"));
+                game.Settle();
+            }
+            int soldiers = account.Soldiers.Count;
+            Assert.True(game.Click(Panel + "UniversSuperSoldier/TrainBtn"));
+            game.Settle();
+            Assert.Equal(soldiers + 1, account.Soldiers.Count);
+            Assert.Equal("s007", account.Soldiers[soldiers].Type);
+            Assert.All(account.SuperCards, n => Assert.Equal(0, n));
+        }
+    }
+
+    [Fact]
     public void JobsPlayerMonthCardOrderStaysUnpaid()
     {
         using (GameSession game = new GameSession())

@@ -298,8 +298,10 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 2100, FundData(account) });
             };
 
-            // seven-day event status [running, rewards to take]: this server runs no seven-day event
-            handlers[2050] = (account, data, replies) => replies.Add(new object[] { 2037, new object[] { 0, 0 } });
+            RegisterSevenDays();
+            RegisterDiscountSale();
+            RegisterConsume();
+            RegisterSuperSoldier();
             // login lottery: draw today's reward (1042), then take it (1043): the activity's new state [1, data]
             handlers[1042] = (account, data, replies) =>
             {
@@ -442,7 +444,11 @@ namespace GameServerStandIn
                 { "1", ActivityFields(1, LotteryData(account)) },
                 { "2", ActivityFields(2, SignData(account)) },
                 { "4", TopActivity(3, CompassData(account)) },
+                { "5", ActivityFields(11, SaleData(account, 0)) },
                 { "6", TopActivity(4, new Dictionary<string, object>()) },
+                { "7", TopActivity(1, SuperData(account)) },
+                { "10", TopActivity(2, new Dictionary<string, object>()) },
+                { "24", TopActivity(12, ConsumeData(account)) },
                 { "13", ActivityFields(9, new Dictionary<string, object>()) },
                 { "12", ActivityFields(10, new Dictionary<string, object>()) },
                 { "14", ActivityFields(5, new Dictionary<string, object>()) },
