@@ -59,6 +59,10 @@ public class AccountInformation : MonoBehaviour
         {
             UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(changenamerandon.transform), changenamerandon_callback);
         }
+        if (changedark)
+        {
+            UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(changedark.transform), changedark_callback);
+        }
 
         if (btn_markInfo != null)
             UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(btn_markInfo.transform), markInfoCallBack);

@@ -194,6 +194,9 @@ public class UIMainInfo
     /// Mapped to OnFightBtnClicked in clickEventTable.
     /// </summary>
     public const string PATH_MAIN_FIGHT_BTN = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/InfoPanel/FightBtn";
+
+    public const string NAME_MAIN_STRATEGY_BTN = "StrategyBtn";
+    public const string PATH_MAIN_STRATEGY_BTN = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/InfoPanel/StrategyBtn";//主界面中的攻略按钮
     
 
 
@@ -224,5 +227,6 @@ public class UIMainInfo
         {PATH_MAIN_STRENGTH_GUIDE_BTN,new UIStaticEvent.EventHandler(MainInfo.OnStrengthGuideClicked)},
         {PATH_MAIN_FARMER_INFO,new UIStaticEvent.EventHandler(MainInfo.OnFarmerBtnClicked)},
         {PATH_MAIN_ORDNANCE_BTN,new UIStaticEvent.EventHandler(MainInfo.OnOrdnanceBtnClicked)},
+        {PATH_MAIN_STRATEGY_BTN,new UIStaticEvent.EventHandler(MainInfo.OnStrategyBtnClicked)},
     };
 }

@@ -108,6 +108,7 @@ public class JobsFightTests
             Assert.Contains("Num \"1000\"", screen); // a fifth of his 5000 crystal
             Assert.Equal(new Account().Resources["cash"] * 4 / 5, defender.Resources["cash"]);
             Assert.Equal(cash + new Account().Resources["cash"] / 5, raider.Resources["cash"]);
+            Assert.Equal(30, raider.Resources["jungong"]); // merit: ten a star
 
             game.Click(Panels + "PvpBattleResult/Button/Win/Home");
             Assert.DoesNotContain("PvpBattleResult", game.RunUntil(s => !s.Contains("PvpBattleResult") && !s.Contains("FightCommonUI")));

@@ -20,14 +20,30 @@ public class JobsHudTests
     {
         using (GameSession game = new GameSession())
         {
-            game.Server.CreateAccount("general", "secret").Resources["jungong"] = 500;
+            Account general = game.Server.CreateAccount("general", "secret");
+            general.Resources["jungong"] = 500;
+            general.Nickname = "Patton";
             game.LoginToCity("private");
             OpenBar(game, "Btn5");
             string list = Panels + "RankingPanel/MidPart/MilitaryList/";
-            Assert.Equal("general", game.Label(list + "ScrollParent/0/Label1"));
+            Assert.Equal("Patton", game.Label(list + "ScrollParent/0/Label1"));
             Assert.Equal("500", game.Label(list + "ScrollParent/0/Label3"));
             Assert.Equal("private", game.Label(list + "ScrollParent/1/Label1"));
             Assert.Equal("2", game.Label(list + "SelfInfo/Labels/Rank"));
+        }
+    }
+
+    // HUD strategy button → the strategy panel; its close button closes it.
+    [Fact]
+    public void TheStrategyButtonOpensTheStrategyPanel()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("reader");
+            game.Click(GameSession.InfoPanel + "/StrategyBtn");
+            Assert.Contains("ScrollCamera", game.Settle());
+            game.Click(Panels + "StrategyPanel/CloseBtn");
+            Assert.DoesNotContain("StrategyPanel", game.Settle());
         }
     }
 

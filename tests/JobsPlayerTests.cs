@@ -180,11 +180,20 @@ public class JobsPlayerTests
             string screen = game.RunUntil(s => s.Contains("AccountInformation"));
             Assert.True(game.Click(Panel + "AccountInformation/changename"));
             game.RunUntil(s => s.Contains("nicknameinput"));
+            // a random name is offered in the input before confirming
+            Assert.True(game.Click(Panel + "NickName/changenamerandon"));
+            game.RunUntil(s => s.Contains("Label \"指挥官"));
             Assert.True(game.Type(Panel + "NickName/nicknameinput", "StarAdmiral"));
             Assert.True(game.Click(Panel + "NickName/yes"));
             screen = game.RunUntil(s => s.Contains("nickname \"StarAdmiral\""));
             Assert.Contains("nickname \"StarAdmiral\"", screen);
             Assert.Equal("StarAdmiral", game.Server.FindAccount("nameplayer").Nickname);
+            // the next military rank and the dark matter exchange open from the profile
+            Assert.True(game.Click(Panel + "AccountInformation/nextlevel"));
+            game.RunUntil(s => s.Contains("nextrank"));
+            Assert.Equal("下士", game.Label(Panel + "Rank/bg2/nextrank"));
+            Assert.True(game.Click(Panel + "AccountInformation/changedark"));
+            Assert.DoesNotContain("nextrank", game.RunUntil(s => s.Contains("ChangeDark")));
 
             // the military rank opens from the profile's rank mark
             Assert.True(game.Click(Panel + "AccountInformation/MarkInfo"));

@@ -174,6 +174,7 @@ namespace GameServerStandIn
             account.Resources["cash"] += cash;
             account.Resources["mine"] += mine;
             battle.Loot = new[] { cash, mine };
+            account.Resources["jungong"] = Jungong(account) + battle.Stars * 10;
             return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Stars * 10, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
         }
 

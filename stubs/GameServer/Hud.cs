@@ -23,7 +23,7 @@ namespace GameServerStandIn
                 List<Account> ranked = accounts.Values.OrderByDescending(Jungong).ThenBy(a => a.Uid).ToList();
                 List<object> rows = ranked.Skip(start - 1).Take(data[1].GetInt32() - start + 1).Select(a => (object)new object[]
                 {
-                    a.Uid.ToString(), a.Name, Jungong(a), a.AllianceId >= 0 ? a.AllianceId.ToString() : "", "", new object[0],
+                    a.Uid.ToString(), ShownName(a), Jungong(a), a.AllianceId >= 0 ? a.AllianceId.ToString() : "", "", new object[0],
                 }).ToList();
                 replies.Add(new object[] { 1021, new object[] { new object[] { Jungong(account), ranked.IndexOf(account) + 1, rows, start, ranked.Count } } });
             };
