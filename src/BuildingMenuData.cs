@@ -46,7 +46,7 @@ public class BuildingMenuData
                 R("b1012_01", R("btn02", "btn01", "btn22", "btn33", "btn27")),
                 R("b1012_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b1012_06", R("btn02", "btn17", "btn04")),
-                R("b1010_01", R("btn02", "btn01", "btn32", "btn27")),
+                R("b1010_01", R("btn02", "btn01", "btn26", "btn32", "btn27")),
                 R("b1010_05", R("btn02", "btn03", "btn04", "btn29")),
                 R("b1010_06", R("btn02", "btn17", "btn04")),
                 R("b1011_01", R("btn02", "btn01", "btn31", "btn27")),

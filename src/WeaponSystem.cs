@@ -17,13 +17,13 @@ public class WeaponSystem
     private static Dictionary<string, string> sortQueryRows;
 
     /// <summary>
-    /// Opening requires at least one building of type "b4010" to exist.
+    /// Opening requires at least one building of type BuildingConsts.ARMORY ("b1010") to exist.
     /// </summary>
     public static bool IsCanOpen
     {
         get
         {
-            return Sword.Singleton<Sword.BuildingModel>.Instance.GetBuildingByType("b4010").Count != 0;
+            return Sword.Singleton<Sword.BuildingModel>.Instance.GetBuildingByType(BuildingConsts.ARMORY).Count != 0;
         }
     }
 

@@ -109,6 +109,7 @@ namespace GameServerStandIn
             RegisterFight();
             RegisterArena();
             RegisterHud();
+            RegisterWeapons();
         }
 
         public void Start()
