@@ -26,8 +26,8 @@ public class SpaceStarInfo
             return;
 
         string viewPath;
-        int nStarNameID = DataManager.GetTable<TableWeapon>().GetCell<int>(star.id, "name");
-        string type = DataManager.GetTable<TableWeapon>().GetCell<string>(star.id, "type");
+        int nStarNameID = DataManager.GetTable<TableSpace>().GetCell<int>(star.id, "name");
+        string type = DataManager.GetTable<TableSpace>().GetCell<string>(star.id, "type");
         string nameColumn = "MineName";
         string icon = string.Empty;
         // Any type other than "cash" or "mine" falls back to the dark-matter name column and icon.

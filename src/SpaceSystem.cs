@@ -37,11 +37,9 @@ public static class SpaceSystem
 		spaceEntry.name = "SpaceEntry";
 		spaceEntry.transform.parent = GameObject.Find("/StaticShow").transform;
 		spaceEntry.transform.localPosition = new Vector3(-14.8f, 0.0f, -11.1f);
+		spaceEntry.AddComponent<UIEventSender>();
 		
 		canReqFight = true;
-		
-		// The entry object is created hidden and must be activated elsewhere to appear.
-		spaceEntry.SetActive(false);
     }
 	
 	public static void Clear()

@@ -95,6 +95,7 @@ namespace Sword
                 EvpCtrl.Init();
                 PvpFightChoose.Init();
                 SundriesManager.Init();
+                SpaceSystem.Init();
             });
 
             //执行游戏进入City时执行的方法

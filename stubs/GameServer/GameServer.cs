@@ -110,6 +110,7 @@ namespace GameServerStandIn
             RegisterArena();
             RegisterHud();
             RegisterWeapons();
+            RegisterSpace();
         }
 
         public void Start()

@@ -1,0 +1,50 @@
+using System;
+using GameServerStandIn;
+using Xunit;
+
+// The space map from the city's gate: a mine-war fight occupies a star, and its hourly collection pays.
+[Collection("Engine")]
+public class JobsSpaceTests
+{
+    const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
+    const string Space = Panels + "SpacePanel/";
+
+    static string OpenStar(GameSession game, int star)
+    {
+        game.Click("/StaticShow/SpaceEntry");
+        game.RunUntil(s => s.Contains("star_" + star + "\n"));
+        game.Click(Space + "Stars/star_" + star + "/StarBtn");
+        return game.RunUntil(s => s.Contains("StarInfo"));
+    }
+
+    // Gate → star 3 (free, dark matter) → attack → the fight won → the star is held → an hour on, its collection pays.
+    [Fact]
+    public void AStarIsTakenInTheMineWarAndItsCollectionPays()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("miner", "secret");
+            JobsFightTests.Troops(account, 3);
+            game.LoginToCity("miner");
+            game.RunUntil(s => s.Contains("\"3/20\""));
+            Assert.Contains("虚空星(未被占领)", OpenStar(game, 3));
+            game.Click(Space + "StarInfo/Attack");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]3"));
+            JobsFightTests.DeployAndAttack(game, 3);
+            Assert.Contains("PvpBattleResult", game.RunUntil(s => s.Contains("Home"), 1500));
+            Assert.Equal(account.Uid, game.Server.SpaceStars[3].Owner);
+            Assert.Equal(9, account.TransmitPoints);
+
+            game.Server.SpaceStars[3].CollectTime -= 3600; // an hour passes
+            game.Click(Panels + "PvpBattleResult/Button/Win/Home");
+            game.RunUntil(s => s.Contains("BackBtn"));
+            game.Click(Panels + "GalaxyPanel/GalaxyPanel/BackBtn");
+            game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+            Assert.Contains("资源可以收集", OpenStar(game, 3));
+            long dark = account.Resources["dark"];
+            game.Click(Space + "StarInfo/Collect");
+            game.RunUntil(s => s.Contains("正在生产资源"));
+            Assert.Equal(dark + 180, account.Resources["dark"]);
+        }
+    }
+}
