@@ -91,7 +91,9 @@ namespace GameServerStandIn
                 long now = Now();
                 if (!SpaceStars.TryGetValue(id, out star) || star.Owner != account.Uid || now - star.CollectTime < CollectInterval)
                     return;
-                account.Resources[star.Type] += star.Productivity * 36 * Math.Min(now - star.CollectTime, 6 * 3600) / 3600;
+                // the client shows a cash star as gas (the account's "mine") and a mine star as crystal ("cash")
+                string resource = star.Type == "cash" ? "mine" : star.Type == "mine" ? "cash" : star.Type;
+                account.Resources[resource] += star.Productivity * 36 * Math.Min(now - star.CollectTime, 6 * 3600) / 3600;
                 star.CollectTime = now;
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 2092, new object[] { id, SpaceStarData(star) } });
