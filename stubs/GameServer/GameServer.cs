@@ -110,6 +110,8 @@ namespace GameServerStandIn
             RegisterArena();
             RegisterRaid();
             RegisterHud();
+            RegisterWeapons();
+            RegisterSpace();
         }
 
         public void Start()
