@@ -371,6 +371,7 @@ partial class AllianceVanguardMgr : MonoBehaviour
 
     private void TestThreeFinishExecute1()
     {
+        InitGuidePanel();
         GuideUi.Hide(false);
         Ui.OnRewardPage(null);
         GuideUtil.PutGuideOnUi(Ui.PickToday);

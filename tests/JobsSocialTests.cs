@@ -152,8 +152,12 @@ public class JobsSocialTests
                 game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpBattleResult/Button/Win/Home");
                 game.RunUntil(s => s.Contains("BackBtn"));
                 game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/GalaxyPanel/GalaxyPanel/BackBtn");
-                game.RunUntil(s => s.Contains("PvpFightChoose"));
-                game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpFightChoose/Middle/CloseBtn");
+                // after the first (the donation cleared the list's trial mode) the raid list opens again
+                if (trial == 1)
+                {
+                    game.RunUntil(s => s.Contains("PvpFightChoose"));
+                    Assert.True(game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/PvpFightChoose/Middle/CloseBtn"));
+                }
                 game.Settle();
             }
 
