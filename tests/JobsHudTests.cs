@@ -28,7 +28,7 @@ public class JobsHudTests
             string list = Panels + "RankingPanel/MidPart/MilitaryList/";
             Assert.Equal("Patton", game.Label(list + "ScrollParent/0/Label1"));
             Assert.Equal("500", game.Label(list + "ScrollParent/0/Label3"));
-            Assert.Equal("private", game.Label(list + "ScrollParent/1/Label1"));
+            Assert.Equal(game.Server.FindAccount("private").Nickname, game.Label(list + "ScrollParent/1/Label1")); // the name the guide gave him
             Assert.Equal("2", game.Label(list + "SelfInfo/Labels/Rank"));
         }
     }
