@@ -187,7 +187,7 @@ public class JobsSocialTests
     }
 
     /// <summary>A player who registered earlier and has since built an alliance center and gathered minerals.</summary>
-    static Account Veteran(GameServer server, string name)
+    internal static Account Veteran(GameServer server, string name)
     {
         Account account = Register(server, name);
         account.Buildings.Add(new Building { Uid = account.Uid + "_20", Type = "b1020", Level = 1, X = 30, Y = 30 });
@@ -283,7 +283,7 @@ public class JobsSocialTests
     }
 
     /// <summary>Taps the player's alliance center, then the menu's alliance button (btn09 create, btn10 list, btn11 alliance).</summary>
-    static void OpenAlliance(GameSession game, Account account, string button)
+    internal static void OpenAlliance(GameSession game, Account account, string button)
     {
         game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_20");
         game.RunUntil(s => s.Contains(button));

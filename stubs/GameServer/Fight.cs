@@ -12,6 +12,9 @@ namespace GameServerStandIn
     {
         public Battle Fight;
         public List<Battle> Battles = new List<Battle>();
+        /// <summary>Help soldiers asked on HelpDay.</summary>
+        public DateTime HelpDay;
+        public int HelpUsed;
     }
 
     /// <summary>A fight while it runs and, once ended, its report.</summary>
@@ -51,14 +54,29 @@ namespace GameServerStandIn
 
         void RegisterFight()
         {
-            // help soldiers come from an alliance; none here: no soldiers, no times left. Asked as the city opens,
-            // after the vanguard event's manager is made: the event's state (1051) goes with it.
+            // help soldiers: the times left today. Asked as the city opens, after the vanguard event's manager
+            // is made: the event's state (1051) goes with it.
             handlers[2040] = (account, data, replies) =>
             {
-                replies.Add(new object[] { 1038, 0 });
+                replies.Add(new object[] { 1038, HelpTimesLeft(account) });
                 replies.Add(VanguardInfo(account));
             };
-            handlers[11] = (account, data, replies) => replies.Add(new object[] { 1037, new object[] { new object[0], 0, 0, 0 } });
+            // in a fight: the soldiers at home of the player's alliance members, one time of the day's (no fee)
+            handlers[11] = (account, data, replies) =>
+            {
+                Alliance alliance = AllianceOf(account);
+                List<object> soldiers = new List<object>();
+                if (account.Fight != null && alliance != null && HelpTimesLeft(account) > 0)
+                    foreach (Soldier s in MembersOf(alliance).Where(m => m != account).SelectMany(m => m.Soldiers).Where(s => s.Star == null))
+                    {
+                        account.Fight.SoldierTypes[s.Id] = s.Type;
+                        soldiers.Add(new Dictionary<string, object> { { "id", s.Id }, { "type", s.Type }, { "hp", s.Hp }, { "level", s.Level } });
+                    }
+                if (soldiers.Count > 0)
+                    account.HelpUsed++;
+                int left = HelpTimesLeft(account);
+                replies.Add(new object[] { 1037, new object[] { soldiers, 0, left, left } });
+            };
             handlers[20] = (account, data, replies) => { };
             handlers[4] = (account, data, replies) =>
             {
@@ -113,6 +131,18 @@ namespace GameServerStandIn
                         replies.Add(EndVanguardTrial(account, battle));
                 }
             };
+        }
+
+        const int HelpTimesPerDay = 3;
+
+        static int HelpTimesLeft(Account account)
+        {
+            if (account.HelpDay != DateTime.Today)
+            {
+                account.HelpDay = DateTime.Today;
+                account.HelpUsed = 0;
+            }
+            return HelpTimesPerDay - account.HelpUsed;
         }
 
         Battle NewBattle(Account account, string kind, string defender)
