@@ -161,14 +161,26 @@ public class JobsPlayerTests
     {
         using (GameSession game = new GameSession())
         {
-            Account account = game.Server.CreateAccount("vipper", "secret");
-            account.VipPoints = 120;
             game.LoginToCity("vipper");
+            Account account = game.Server.FindAccount("vipper");
+            // VIP points are bought for gold under the cash shop's VIP tab
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("ResourceSupplyBtn"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/WelfareCenter/ResourceSupplyBtn"));
+            game.RunUntil(s => s.Contains("VIPBtn"));
+            Assert.True(game.Click(Panel + "CashShopPanel/MidPart/VIPBtn"));
+            game.RunUntil(s => s.Contains("c501"));
+            Assert.True(game.Click(Panel + "CashShopPanel/MidPart/ContentLists/ScrollParent/c501/Front/GetBtn"));
+            game.RunUntil(s => s.Contains("AlertDialog"));
+            Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure"));
+            game.RunUntil(s => s.Contains("购买成功"));
+            Assert.True(game.Click(Panel + "CashShopPanel/MidPart/CloseBtn"));
+            game.Settle();
             Assert.True(game.Click(GameSession.InfoPanel + "/UserInfo/VipBtn"));
             string vip = Panel + "VipMainPanel/";
             string screen = game.RunUntil(s => s.Contains("lbl_cur_point"));
             Assert.Equal("VIP1", game.Label(vip + "VipPrivilegeView(Clone)/lbl_level"));
-            Assert.Equal("还需积分:380", game.Label(vip + "VipPrivilegeView(Clone)/lbl_next_point"));
+            Assert.Equal("还需积分:400", game.Label(vip + "VipPrivilegeView(Clone)/lbl_next_point"));
             Assert.True(game.Click(vip + "VipMainView(Clone)/tab_gift"));
             game.RunUntil(s => s.Contains("grid_item"));
             Assert.True(game.Click(vip + "VipGiftView(Clone)/scroll_item/grid_item/0/btn"));
@@ -178,7 +190,7 @@ public class JobsPlayerTests
             Assert.True(game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure"));
             screen = game.RunUntil(s => s.Contains("购买礼包成功"));
             Assert.Contains("购买礼包成功", screen);
-            Assert.Equal(470, account.Resources["gold"]);
+            Assert.Equal(440, account.Resources["gold"]);
             Assert.Equal(7, account.Items["1001"]);
         }
     }
