@@ -762,6 +762,8 @@ public class FightCtrl : MonoBehaviour
 
     public static void IntoPve(int level)
     {
+        // 结算界面读 CurDungeon 的奖励, 下一关/重新战斗也要换成这一关
+        Singleton<DungeonModel>.Instance.CurDungeon = new DungeonItemInfo { Id = level };
         if (instance != null)
         {
             instance.StartCoroutine(instance.IntoPveFight(level));

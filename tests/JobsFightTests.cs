@@ -66,21 +66,18 @@ public class JobsFightTests
             Assert.Equal(100, account.Resources["exp"]); // stage 2's first win: role level 2
             Assert.Equal(15, account.Soldiers.Count);
 
-            game.Click(Panels + "PveBattleResult/Button/Win/Home");
-            // back to the stage list it came from
-            screen = game.RunUntil(s => !s.Contains("PveBattleResult") && !s.Contains("FightCommonUI"));
-            Assert.Contains("PvePanel", screen);
-
-            stage = Panels + "PvePanel/PvePanel/content/2";
-            game.Click(stage);
-            game.RunUntil(s => false, 10);
-            game.Click(stage);
+            game.Click(Panels + "PveBattleResult/Button/Win/Next");
             game.RunUntil(s => s.Contains("username \"pve3\"") && s.Contains("[b]15"));
             DeployAndAttack(game, 15);
             screen = game.RunUntil(s => s.Contains("Home"), 3000);
             Assert.Contains("Star3", screen);
-            Assert.Contains("Count \"x600\"", screen);
+            Assert.Contains("Count \"x600\"", screen); // stage 3's items, not stage 2's
             Assert.Equal(2 + 400 + 600, account.Items["1001"]); // stage 2's and stage 3's items
+
+            game.Click(Panels + "PveBattleResult/Button/Win/Home");
+            // back to the stage list it came from
+            screen = game.RunUntil(s => !s.Contains("PveBattleResult") && !s.Contains("FightCommonUI"));
+            Assert.Contains("PvePanel", screen);
         }
     }
 
@@ -120,6 +117,48 @@ public class JobsFightTests
 
             game.Click(Panels + "PveBattleResult/Button/Win/FightAgain");
             Assert.Contains("username \"pve2\"", game.RunUntil(s => s.Contains("username \"pve2\"") && !s.Contains("PveBattleResult"), 1500));
+        }
+    }
+
+    // Stage 2 retreated at once → the result's FightChoose → the chapter view (10 of its 15 stars) → the 10-star chest → its reward
+    // taken once: the crystal given, the button turned "已领取"; a second tap gives nothing more.
+    [Fact]
+    public void TheChapterRewardIsTakenOnceFromTheChapterView()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("chapter", "secret");
+            account.TaskId = 2;
+            account.PveStars[1] = account.PveStars[3] = account.PveStars[4] = 3;
+            account.PveStars[2] = 1;
+            account.PveCur = 5;
+            account.Buildings.Add(new Building { Uid = account.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
+            game.LoginToCity("chapter");
+            game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2");
+            game.RunUntil(s => s.Contains("btn31\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn31/Main");
+            game.RunUntil(s => s.Contains("star_root"));
+            game.Click(Panels + "SciencePanel/ScienceView(Clone)/star_root/star1");
+            game.RunUntil(s => s.Contains("PvePanel"));
+            game.Click(Panels + "PvePanel/PvePanel/content/1");
+            game.RunUntil(s => false, 10);
+            game.Click(Panels + "PvePanel/PvePanel/content/1");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("username \"pve2\""));
+            game.Click(FightUI + "returnbutton");
+            game.Click(FightUI + "returnbutton");
+            game.RunUntil(s => s.Contains("PveBattleResult") && s.Contains("Home"));
+            // both the won and the lost result offer the chapter view
+            Assert.True(game.Click(Panels + "PveBattleResult/Button/Lost/FightChoose") || game.Click(Panels + "PveBattleResult/Button/Win/FightChoose"));
+            Assert.Contains("curstar \"10/15\"", game.RunUntil(s => s.Contains("curstar \"10/15\"")));
+
+            long cash = account.Resources["cash"];
+            game.Click(Panels + "FightChoose/main/fb/star/gift10star");
+            game.RunUntil(s => s.Contains("Label \"领取\""));
+            game.Click(Panels + "FightChoose/reward/GetBtn");
+            Assert.Contains("获得水晶500", game.RunUntil(s => s.Contains("Label \"已领取\"")));
+            game.Click(Panels + "FightChoose/reward/GetBtn");
+            game.RunUntil(s => false, 30);
+            Assert.Equal(cash + 500, account.Resources["cash"]);
         }
     }
 

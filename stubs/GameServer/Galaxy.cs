@@ -12,6 +12,8 @@ namespace GameServerStandIn
         /// <summary>The last PvE dungeon opened to the player, and the stars won per dungeon.</summary>
         public int PveCur = 1;
         public Dictionary<int, int> PveStars = new Dictionary<int, int>();
+        /// <summary>Chapter rewards taken: "chapter_gift" (gift 0, 1, 2 at 10, 20, 30 stars).</summary>
+        public HashSet<string> PveRewards = new HashSet<string>();
         public List<string> GiftBoxes = new List<string> { "1", "2", "3" };
         /// <summary>PvP star id → the player who defends it there.</summary>
         public Dictionary<string, PvpStar> PvpStars = new Dictionary<string, PvpStar>();
@@ -34,6 +36,8 @@ namespace GameServerStandIn
     {
         /// <summary>PvE chapters and their dungeon ids, as the client's FubenMap table numbers them.</summary>
         static readonly int[][] Chapters = { new[] { 1, 2, 3, 4, 5 }, new[] { 6, 7, 8, 9, 10 } };
+        /// <summary>Each chapter's rewards at 10, 20 and 30 stars: LoginReward rows (the client's FubenChapter rewardIdList).</summary>
+        static readonly string[][] ChapterRewards = { new[] { "1", "2", "3" }, new[] { "3", "4", "12" } };
         /// <summary>Galaxy centre (b1011) level n opens the PvP stars of the first n+1 ids here.</summary>
         static readonly string[] PvpStarIds = { "7", "8", "9", "10" };
         const int PvpFightPeriod = 14400;
@@ -41,6 +45,18 @@ namespace GameServerStandIn
         void RegisterGalaxy()
         {
             handlers[2001] = (account, data, replies) => replies.Add(new object[] { 2001, DungeonData(account) });
+            // a chapter's reward: [chapter, gift], once, when the chapter has its stars
+            handlers[2002] = (account, data, replies) =>
+            {
+                int chapter = data[0].GetInt32(), gift = data[1].GetInt32();
+                if (chapter < 1 || chapter > Chapters.Length || gift < 0 || gift > 2 || (int)ChapterRewardState(account, chapter - 1)[gift] != 1)
+                    return;
+                account.PveRewards.Add(chapter + "_" + gift);
+                string row = ChapterRewards[chapter - 1][gift];
+                GainResource(account, LotteryRewards[row].Key, LotteryRewards[row].Value);
+                replies.Add(new object[] { 2002, new Dictionary<string, object> { { chapter.ToString(), ChapterRewardState(account, chapter - 1) }, { "reward", row } } });
+                replies.Add(new object[] { 2007, ResourceData(account) });
+            };
             handlers[2210] = (account, data, replies) => replies.Add(new object[] { 2210, PveList(account) });
             handlers[2203] = (account, data, replies) => replies.Add(new object[] { 2203, account.GiftBoxes.ConvertAll(b => (object)b) });
             handlers[2204] = (account, data, replies) =>
@@ -178,8 +194,8 @@ namespace GameServerStandIn
             for (int c = 0; c < Chapters.Length; c++)
             {
                 int[] dungeons = Chapters[c];
-                int cur = Math.Max(0, Math.Min(account.PveCur, dungeons[dungeons.Length - 1]) - dungeons[0] + 1);
-                chapters[(c + 1).ToString()] = new Dictionary<string, object> { { "cur", cur }, { "max", dungeons.Length }, { "reward", new List<object>() } };
+                // the stars won in the chapter of all it holds (FightChoose's star bar), its rewards' states
+                chapters[(c + 1).ToString()] = new Dictionary<string, object> { { "cur", ChapterStars(account, c) }, { "max", 3 * dungeons.Length }, { "reward", ChapterRewardState(account, c) } };
             }
             Dictionary<string, object> stars = new Dictionary<string, object>();
             foreach (KeyValuePair<int, int> star in account.PveStars)
@@ -193,6 +209,23 @@ namespace GameServerStandIn
                 { "cur", account.PveCur }, { "max", Chapters[Chapters.Length - 1][Chapters[Chapters.Length - 1].Length - 1] },
                 { "chapter", chapters }, { "star", stars }, { "first", first },
             };
+        }
+
+        static int ChapterStars(Account account, int c)
+        {
+            int stars = 0;
+            foreach (int id in Chapters[c])
+                stars += account.PveStars.TryGetValue(id, out int star) ? star : 0;
+            return stars;
+        }
+
+        /// <summary>Each reward of chapter c (0-based): 0 too few stars, 1 to take, 2 taken.</summary>
+        static List<object> ChapterRewardState(Account account, int c)
+        {
+            List<object> state = new List<object>();
+            for (int gift = 0; gift < 3; gift++)
+                state.Add(account.PveRewards.Contains((c + 1) + "_" + gift) ? 2 : ChapterStars(account, c) >= 10 * (gift + 1) ? 1 : 0);
+            return state;
         }
 
         /// <summary>The PvE stars of the chapters the player has cleared, with the sciences researched there.</summary>
