@@ -234,8 +234,8 @@ public class WeaponArm : WeaponSubSystem
     }
 
     /// <summary>
-    /// The serverIDs of every armed weapon in the current tab are gathered. An empty tab returns
-    /// early.
+    /// The serverIDs of every armed weapon in the current tab are gathered and each is taken off.
+    /// An empty tab returns early.
     /// </summary>
     private void OnClickTakeOffAll(object param)
     {
@@ -248,6 +248,7 @@ public class WeaponArm : WeaponSubSystem
         foreach (var wpn in weapons.Values)
         {
             sumIDList.Add(wpn.serverID);
+            WeaponRpc.C2SRequestTakeOffWeapon(wpn.serverID, wpn.pos);
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in of the game server's armoury (WeaponSystem): the weapon shop, the player's weapons and their
-// strengthening. Replies are built from the account's state and the request.
+// Stand-in of the game server's armoury (WeaponSystem): the weapon shop, the player's weapons, their
+// strengthening, arming (slots by use type), taking off and breaking down. Replies are built from the account's state and the request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace GameServerStandIn
         public long WeaponMoney = 500;
         public long ArmsExp = 200;
         public long BuildExp = 200;
-        /// <summary>Server id → [weapon type ("w1"), level].</summary>
+        /// <summary>Server id → [weapon type ("w1"), level, slot armed in (0: in the warehouse)].</summary>
         public Dictionary<string, object[]> Weapons = new Dictionary<string, object[]>();
         /// <summary>The shop's goods [weapon id, bought (0/1), price] and when its refresh cooldown ends.</summary>
         public List<object[]> WeaponShop;
@@ -41,13 +41,15 @@ namespace GameServerStandIn
             return new Dictionary<string, object>
             {
                 { "max_unused_weapon", 20 }, { "arms_exp", account.ArmsExp }, { "build_exp", account.BuildExp },
-                { "unused", account.Weapons.ToDictionary(w => w.Key, w => (object)Weapon(w.Value)) }, { "used", new Dictionary<string, object>() },
+                { "unused", account.Weapons.Where(w => (int)w.Value[2] == 0).ToDictionary(w => w.Key, w => (object)Weapon(w.Value)) },
+                { "used", account.Weapons.Where(w => (int)w.Value[2] != 0).GroupBy(w => WeaponType[(string)w.Value[0]].ToString())
+                    .ToDictionary(g => g.Key, g => (object)g.ToDictionary(w => w.Key, w => (object)Weapon(w.Value))) },
             };
         }
 
         static Dictionary<string, object> Weapon(object[] weapon)
         {
-            return new Dictionary<string, object> { { "id", weapon[0] }, { "level", weapon[1] }, { "exp", 0 } };
+            return new Dictionary<string, object> { { "id", weapon[0] }, { "level", weapon[1] }, { "exp", 0 }, { "pos", weapon[2] } };
         }
 
         void RegisterWeapons()
@@ -87,7 +89,7 @@ namespace GameServerStandIn
                 account.WeaponMoney = Math.Max(0, account.WeaponMoney - (int)goods[2]);
                 goods[1] = 1;
                 string serverId = account.Uid + "_w" + account.NextWeapon++;
-                account.Weapons[serverId] = new object[] { id.Substring(0, 2), int.Parse(id.Substring(3)) };
+                account.Weapons[serverId] = new object[] { id.Substring(0, 2), int.Parse(id.Substring(3)), 0 };
                 replies.Add(new object[] { 2303, new object[] { 1, id } });
                 replies.Add(new object[] { 2310, new object[] { new Dictionary<string, object>
                     { { "add_unused", new Dictionary<string, object> { { serverId, Weapon(account.Weapons[serverId]) } } } } } });
@@ -104,6 +106,61 @@ namespace GameServerStandIn
                     account.WeaponShopCd = DateTime.Now;
                 }
                 replies.Add(new object[] { 2304, new object[] { paid ? 1 : 0 } });
+            };
+            // 2306 [server id, slot] → 2306 [{status, add_used [use type, server id, slot], sub_used [the slot's former weapon]}]
+            handlers[2306] = (account, data, replies) =>
+            {
+                string serverId = data[0].GetString();
+                int pos = data[1].GetInt32();
+                Dictionary<string, object> result = new Dictionary<string, object> { { "status", 0 } };
+                object[] weapon;
+                if (account.Weapons.TryGetValue(serverId, out weapon) && (int)weapon[2] == 0 && pos > 0)
+                {
+                    int useType = WeaponType[(string)weapon[0]];
+                    KeyValuePair<string, object[]> old = account.Weapons.FirstOrDefault(w => (int)w.Value[2] == pos && WeaponType[(string)w.Value[0]] == useType);
+                    if (old.Value != null)
+                    {
+                        old.Value[2] = 0;
+                        result["sub_used"] = new object[] { old.Key };
+                    }
+                    weapon[2] = pos;
+                    result["status"] = 1;
+                    result["add_used"] = new object[] { useType, serverId, pos };
+                }
+                replies.Add(new object[] { 2306, new object[] { result } });
+            };
+            // 2307 [server id, slot] → 2307 [{status, sub_used [use type, server id, slot]}]: back to the warehouse
+            handlers[2307] = (account, data, replies) =>
+            {
+                string serverId = data[0].GetString();
+                object[] weapon;
+                bool done = account.Weapons.TryGetValue(serverId, out weapon) && (int)weapon[2] != 0;
+                Dictionary<string, object> result = new Dictionary<string, object> { { "status", done ? 1 : 0 } };
+                if (done)
+                {
+                    result["sub_used"] = new object[] { WeaponType[(string)weapon[0]], serverId, weapon[2] };
+                    weapon[2] = 0;
+                }
+                replies.Add(new object[] { 2307, new object[] { result } });
+            };
+            // 2308 [[server ids]] → 2308 [{status, arms_exp, build_exp, sub_unused [server ids]}]: each weapon gives back the
+            // points its level needs (the Weapon table's needExp), building weapons to build_exp
+            handlers[2308] = (account, data, replies) =>
+            {
+                List<string> ids = data[0].EnumerateArray().Select(e => e.GetString()).Where(account.Weapons.ContainsKey).Distinct().ToList();
+                foreach (string id in ids)
+                {
+                    object[] weapon = account.Weapons[id];
+                    if (WeaponType[(string)weapon[0]] == 4)
+                        account.BuildExp += WeaponNeedExp[(int)weapon[1]];
+                    else
+                        account.ArmsExp += WeaponNeedExp[(int)weapon[1]];
+                    account.Weapons.Remove(id);
+                }
+                replies.Add(new object[] { 2308, new object[] { new Dictionary<string, object>
+                {
+                    { "status", ids.Count > 0 ? 1 : 0 }, { "arms_exp", account.ArmsExp }, { "build_exp", account.BuildExp }, { "sub_unused", ids },
+                } } });
             };
             // 2309 [server id] → 2309 [{status, strength, arms_exp, build_exp}]: a level up for the points its next level needs
             handlers[2309] = (account, data, replies) =>
