@@ -124,6 +124,11 @@ public class ExerciseLogic : FightLogic
         fbc.SetTimeVisible(false);
         fbc.HideYuanBingBtn();
     }
+    // Practice has no preparation: the fight starts as it opens, so the heartbeat checks its result.
+    public override void StartFight()
+    {
+        stage = FightStage.started;
+    }
     public override void InitFightSync()
     {
         // Practice runs locally, so the sync object is a DumbSync rather than one that talks to a

@@ -101,9 +101,10 @@ public class FightCtrl : MonoBehaviour
         }
 
         // The exercise reads the city's buildings and soldiers, which the scene switch clears, so
-        // it is set up before InitInstance.
+        // it is set up before InitInstance; it lands on the own base as a raid does (the Login table).
         ExerciseLogic el = new ExerciseLogic();
-        el.Init(null, null);
+        fightType = FightType.PvpFight;
+        el.Init(null, new Dictionary<string, object> { { "login", Singleton<ConfigManager>.Instance.GetLoginConfig().GetData() } });
         FightCtrl fc = FightCtrl.InitInstance();
         fc.Init(el);
     }

@@ -7,13 +7,15 @@ public class JobsFightMoreTests
 {
     const string Panels = "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/";
 
-    // HQ → Exercise: the player's own base and army (read before the city is cleared) → "退出战斗" → the city.
+    // HQ → Exercise: the player's own base and army (read before the city is cleared) → troops land
+    // on the raid's landing area and raze the base (its inner buildings) → the city.
     [Fact]
-    public void AnExerciseOpensOnTheOwnBaseAndLeavesForTheCity()
+    public void AnExerciseIsFoughtOnTheOwnBaseToItsEndAndBackToTheCity()
     {
         using (GameSession game = new GameSession())
         {
             Account player = game.Server.CreateAccount("trainee", "secret");
+            player.Buildings.RemoveAll(b => b.Type == "b1007" || b.Type == "b1014");
             JobsFightTests.Troops(player, 5);
             game.LoginToCity("trainee");
             game.RunUntil(s => s.Contains("\"5/20\""));
@@ -22,16 +24,14 @@ public class JobsFightMoreTests
             game.Click(Panels + "BuildingMenu/Container/btn23/Main");
             string screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5") && !s.Contains("LoadingPanel"));
             Assert.Contains("退出战斗", screen);
-
-            game.Click(Panels + "FightCommonUI/returnbutton");
-            game.Click(Panels + "FightCommonUI/returnbutton");
-            screen = game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+            JobsFightTests.DeployAndAttack(game, 5);
+            screen = game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"), 3000);
             Assert.DoesNotContain("FightCommonUI", screen);
         }
     }
 
     // HUD EVP → stage 1 → play: the wave moves on the base; a repair is bought for 100 gold; the stage
-    // ends with its result and the next stage opens.
+    // ends with its result; its Next opens the next stage's window.
     [Fact]
     public void AnEvpWaveAttacksAndTheStageEndsWithItsResult()
     {
@@ -55,8 +55,8 @@ public class JobsFightMoreTests
 
             Assert.Contains("第1关 防守成功", game.RunUntil(s => s.Contains("EvpEndWin"), 3000));
             Assert.Equal(2, player.EvpStage);
-            game.Click(Panels + "EvpEndWin/HomeBtn");
-            Assert.Contains("InfoPanel", game.RunUntil(s => s.Contains("EvpBtn") && !s.Contains("LoadingPanel")));
+            game.Click(Panels + "EvpEndWin/NextBtn");
+            Assert.Contains("Title \"第2关\"", game.RunUntil(s => s.Contains("EvpWait") && !s.Contains("LoadingPanel")));
         }
     }
 
