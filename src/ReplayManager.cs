@@ -68,6 +68,7 @@ public class ReplayManager : MonoBehaviour
 
 	private static ReplayManager instance = null;
 	private static ReplayClip1 record = null;
+	private static FightLogic recordLogic = null;
 	private static Dictionary<int, BuildingClip> recordBuildings = new Dictionary<int, BuildingClip>();
 	private static Dictionary<int, SoldierClip> recordSoldiers = new Dictionary<int, SoldierClip>();
 	private static float recordStartTime;
@@ -88,11 +89,12 @@ public class ReplayManager : MonoBehaviour
 
 	public static void StartRecord()
 	{
-		if (IsStarted || FightCtrl.instance == null || FightCtrl.instance.fightLogic == null)
+		// A record left by a fight that ended with no result (an exercise) gives way to the new fight's.
+		if (FightCtrl.instance == null || FightCtrl.instance.fightLogic == null || (IsStarted && recordLogic == FightCtrl.instance.fightLogic))
 		{
 			return;
 		}
-		FightLogic logic = FightCtrl.instance.fightLogic;
+		FightLogic logic = recordLogic = FightCtrl.instance.fightLogic;
 		record = new ReplayClip1();
 		record.BattleId = logic.battleId;
 		recordBuildings.Clear();
