@@ -197,6 +197,10 @@ public class ReplayManager : MonoBehaviour
 		{
 			UtilLog.LogWarning("replay upload failed: " + www.error);
 		}
+		else
+		{
+			PvpBattleResult.OnReplayUploadDone();
+		}
 	}
 
 	#endregion

@@ -278,6 +278,41 @@ public class JobsFightTests
         }
     }
 
+    // Once the raid's clip is uploaded its result offers 分享战况: the share puts it on the world chat, whose 观看录像
+    // plays it on the raided player's device, and his city comes back at its end.
+    [Fact]
+    public void ARaidsSharedReplayPlaysFromTheWorldChatBackToTheCity()
+    {
+        using (GameSession game = new GameSession())
+        using (GameSession device = new GameSession(game.Server))
+        {
+            game.Server.CreateAccount("holder", "secret").Buildings.RemoveAll(b => b.Type != "b1001");
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            Troops(raider, 10);
+            device.LoginToCity("holder");
+            device.Click(GameSession.InfoPanel + "/ChatBtn");
+            device.Settle();
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"10/20\""));
+            game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
+            game.RunUntil(s => s.Contains("btn24\n"));
+            game.Click(Panels + "BuildingMenu/Container/btn24/Main");
+            game.RunUntil(s => s.Contains("Name \"holder\""));
+            game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]10"));
+            DeployAndAttack(game, 10);
+            game.RunUntil(s => s.Contains("分享战况"), 1500);
+            game.Click(Panels + "PvpBattleResult/Button/Win/Share");
+
+            Assert.Contains("进攻了holder", device.RunUntil(s => s.Contains("观看录像")));
+            device.Click(Panels + "Chat/Middle/ContentLists/WorldScrollParent/Content/RichTextItem0/RichtextBtnFour0");
+            device.RunUntil(s => Playback(device, "playbackBuildings").Count > 0, 300);
+            Assert.DoesNotContain("InfoPanel", device.Settle());
+            device.RunUntil(s => s.Contains("InfoPanel"), 3000);
+            Assert.Empty(Playback(device, "playbackBuildings"));
+        }
+    }
+
     /// <summary>The replay's units (ReplayManager's static tables, on its module object).</summary>
     static System.Collections.ICollection Playback(GameSession game, string table)
     {

@@ -22,6 +22,17 @@ namespace GameServerStandIn
             // 5 uid (19: revenge, 18: [trial, uid]) → the raid on that player
             handlers[5] = (account, data, replies) => Raid(account, FindUid(data.GetString()), replies);
             handlers[19] = handlers[5];
+            // 1080 battle id: the raid's replay shared on the world channel (2036, type 4: [battle id, text])
+            handlers[1080] = (account, data, replies) =>
+            {
+                Battle battle = account.Battles.FirstOrDefault(b => b.Id == data[0].GetString());
+                if (battle == null)
+                    return;
+                Dictionary<string, object> line = ChatLine(account);
+                line["type"] = 4;
+                line["data"] = new object[] { battle.Id, "进攻了" + battle.Defender + "，" + battle.Stars + "星" };
+                PushTo(ChatListeners(account, 0), new object[] { 2036, new object[] { 0, line } });
+            };
             handlers[18] = (account, data, replies) =>
             {
                 Raid(account, FindUid(data[1].GetString()), replies);
