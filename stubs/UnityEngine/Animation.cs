@@ -51,22 +51,28 @@ namespace UnityEngine
 
 		/// <summary>
 		/// What a clip does to the hierarchy, given by the prefab since the clip itself (art) is not here:
-		/// "clip:child/path:1" shows that child when the clip plays, ":0" hides it.
+		/// "clip:child/path:1" shows that child when the clip plays, ":0" hides it. A bool parameter's
+		/// transition is named "param=1" or "param=0" in place of the clip.
 		/// </summary>
 		public string[] clipActivations;
 
 		public void Play(string stateName)
 		{
 			state = stateName;
+			Apply(stateName);
+		}
+
+		void Apply(string clip)
+		{
 			if (clipActivations == null) return;
 			foreach (string entry in clipActivations)
 			{
 				string[] part = entry.Split(':');
-				Transform child = part[0] == stateName ? transform.Find(part[1]) : null;
+				Transform child = part[0] == clip ? transform.Find(part[1]) : null;
 				if (child != null) child.gameObject.SetActive(part[2] == "1");
 			}
 		}
-		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetBool(string name, bool value) { parameters[name] = value; Apply(name + (value ? "=1" : "=0")); }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 	}
 }
