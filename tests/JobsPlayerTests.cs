@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameServerStandIn;
 using Xunit;
 
@@ -101,7 +102,9 @@ public class JobsPlayerTests
             game.RunUntil(s => s.Contains("每日签到"));
             Assert.True(game.Click(Panel + "LoginActivityPanel/Normal/Activity/2"));
             game.RunUntil(s => s.Contains("CountLabel"));
-            Assert.True(game.Click(Panel + "LoginSignedReward/Grid/3"));
+            // the day to sign is the one after this month's signed days (the seeded ones may fall in the last month)
+            int next = 1 + account.SignedDates.Count(d => d.Month == DateTime.Today.Month);
+            Assert.True(game.Click(Panel + "LoginSignedReward/Grid/" + next));
             game.RunUntil(s => s.Contains("领取礼包"));
             Assert.True(game.Click(Panel + "LoginSignedReward/lianxuqiandao"));
             game.RunUntil(s => s.Contains("点击卡片获取奖励"));
