@@ -222,11 +222,7 @@ public class JobsFightTests
             Troops(raider, 20);
             game.LoginToCity("raider");
             game.RunUntil(s => s.Contains("\"20/20\""));
-            game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
-            game.RunUntil(s => s.Contains("btn24\n"));
-            game.Click(Panels + "BuildingMenu/Container/btn24/Main");
-            game.RunUntil(s => s.Contains("Name \"holder\""));
-            game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+            SearchOpponentAndFightHolder(game, raider);
             string screen = game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
             Assert.Equal(2, ((System.Collections.ICollection)game.Call("Game", "SoldierUtil", "GetSoldiersByType", "s001")).Count); // his two defend
 
@@ -333,11 +329,7 @@ public class JobsFightTests
             device.Settle();
             game.LoginToCity("raider");
             game.RunUntil(s => s.Contains("\"10/20\""));
-            game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
-            game.RunUntil(s => s.Contains("btn24\n"));
-            game.Click(Panels + "BuildingMenu/Container/btn24/Main");
-            game.RunUntil(s => s.Contains("Name \"holder\""));
-            game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+            SearchOpponentAndFightHolder(game, raider);
             game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]10"));
             DeployAndAttack(game, 10);
             game.RunUntil(s => s.Contains("分享战况"), 1500);
@@ -350,6 +342,16 @@ public class JobsFightTests
             device.RunUntil(s => s.Contains("InfoPanel"), 3000);
             Assert.Empty(Playback(device, "playbackBuildings"));
         }
+    }
+
+    /// <summary>The raider's HQ → 搜索对手 (btn24) → the found player "holder" → his FightBtn.</summary>
+    static void SearchOpponentAndFightHolder(GameSession game, Account raider)
+    {
+        game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
+        game.RunUntil(s => s.Contains("btn24\n"));
+        game.Click(Panels + "BuildingMenu/Container/btn24/Main");
+        game.RunUntil(s => s.Contains("Name \"holder\""));
+        game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
     }
 
     /// <summary>The replay's units (ReplayManager's static tables, on its module object).</summary>

@@ -1,5 +1,6 @@
 // Stand-in of the game server's armoury (WeaponSystem): the weapon shop, the player's weapons, their
-// strengthening, arming (slots by use type), taking off and breaking down. Replies are built from the account's state and the request.
+// strengthening, arming (slots by use type), taking off and breaking down. Replies are built from the
+// account's state and the request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
