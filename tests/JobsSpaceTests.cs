@@ -47,4 +47,26 @@ public class JobsSpaceTests
             Assert.Equal(dark + 180, account.Resources["dark"]);
         }
     }
+
+    // Gate → star 3, held by another player → attack → his base: all 20 marines land on a player's base's strips → the star is taken.
+    [Fact]
+    public void AStarHeldByAnotherPlayerIsFoughtOnHisBase()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account holder = game.Server.CreateAccount("holder", "secret");
+            holder.Buildings.RemoveAll(b => b.Type != "b1001");
+            game.Server.SpaceStars[3].Owner = holder.Uid;
+            Account account = game.Server.CreateAccount("miner", "secret");
+            JobsFightTests.Troops(account, 20);
+            game.LoginToCity("miner");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            OpenStar(game, 3);
+            game.Click(Space + "StarInfo/Attack");
+            Assert.Contains("username \"holder\"", game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20")));
+            JobsFightTests.DeployAndAttack(game, 20);
+            Assert.Contains("Count \"x20\"", game.RunUntil(s => s.Contains("Home"), 1500));
+            Assert.Equal(account.Uid, game.Server.SpaceStars[3].Owner);
+        }
+    }
 }

@@ -116,8 +116,7 @@ namespace GameServerStandIn
                 Battle battle = NewBattle(account, "challenge", defender.Name);
                 // the landing areas come with the base (the client adds its own only to PvP and arena fights), as the client's Login table has them
                 Dictionary<string, object> defence = BaseDefense(defender, battle);
-                defence["login"] = new[] { new Dictionary<string, object> { { "x", 2 }, { "z", 40 }, { "w", 4 }, { "h", 70 }, { "type", 0 } },
-                    new Dictionary<string, object> { { "x", 40 }, { "z", 2 }, { "w", 70 }, { "h", 4 }, { "type", 2 } } };
+                defence["login"] = BaseLanding;
                 replies.Add(new object[] { 10, new object[] { battle.Id, AttackData(account, battle), defence, "challenge" } });
             };
 

@@ -35,6 +35,12 @@ namespace GameServerStandIn
             new Dictionary<string, object> { { "x", 40 }, { "z", 40 }, { "w", 70 }, { "h", 8 }, { "type", 2 } },
             new Dictionary<string, object> { { "x", 40 }, { "z", 48 }, { "w", 8 }, { "h", 62 }, { "type", 2 } },
         };
+        /// <summary>Where the attacker lands on a player's base (a PvP fight's, as the client's Login table has them).</summary>
+        static readonly object[] BaseLanding =
+        {
+            new Dictionary<string, object> { { "x", 2 }, { "z", 40 }, { "w", 4 }, { "h", 70 }, { "type", 0 } },
+            new Dictionary<string, object> { { "x", 40 }, { "z", 2 }, { "w", 70 }, { "h", 4 }, { "type", 2 } },
+        };
         /// <summary>Star id → star, as the client's Space table lists them (productivity × 36 an hour).</summary>
         public readonly Dictionary<int, SpaceStar> SpaceStars = new[] { "cash", "mine", "dark", "cash", "mine", "dark" }
             .Select((type, i) => new { Id = i + 1, Star = new SpaceStar { Type = type, Productivity = type == "dark" ? 5 : 50 } })
@@ -125,7 +131,7 @@ namespace GameServerStandIn
                 battle.Fuben = 1;
                 Dictionary<string, object> defence = holder != null ? BaseDefense(holder, battle) : PveDefense(battle);
                 defence["name"] = battle.Defender;
-                defence["login"] = SpaceLanding;
+                defence["login"] = holder != null ? BaseLanding : SpaceLanding;
                 replies.Add(new object[] { 16, holder != null ? new object[] { id, AttackData(account, battle), defence, battle.Id, 0, 0 } : new object[] { id, AttackData(account, battle), defence } });
             };
             // the fight's end (7) of a mine war → 17 [soldiers used, win, dead, buildings down, distance, duration or buildings down]; a win takes the star
