@@ -1063,9 +1063,10 @@ public class RpcDispatch : MonoBehaviour
     /// <param name="rpcData"></param>
     public static void RpcClientPvpNext(System.Object rpcData)
     {
-        // Despite the summary, this forwards to FightChooseCtrl.DealRandomPlayer, not to a fight
-        // start.
+        // Despite the summary, this forwards the next target's fee to FightChooseCtrl.DealRandomPlayer
+        // and to the open PvpFightChoose panel's random tab, not to a fight start.
         FightChooseCtrl.DealRandomPlayer(rpcData);
+        PvpFightChoose.Deal(rpcData);
     }
 
     /// <summary>

@@ -208,8 +208,9 @@ public class JobsFightTests
         }
     }
 
-    // The HQ's "search opponent" → the players' list → a player's fight button → his base, with the troops of his rally point →
-    // the result's stars → on his device the report's revenge button starts the raid back.
+    // The HQ's "search opponent" → the players' list → a player's fight button → his base; "next" (100 crystal) brings
+    // another player, then him again, with the troops of his rally point → the result's stars → on his device the
+    // report's revenge button starts the raid back.
     [Fact]
     public void SearchOpponentFindsATargetAndTheRaidedPlayerTakesRevengeFromHisMail()
     {
@@ -218,12 +219,21 @@ public class JobsFightTests
             Account defender = game.Server.CreateAccount("holder", "secret");
             defender.Buildings.RemoveAll(b => b.Type != "b1001");
             Troops(defender, 2);
+            game.Server.CreateAccount("other", "secret");
             Account raider = game.Server.CreateAccount("raider", "secret");
             Troops(raider, 20);
+            long cash = raider.Resources["cash"];
             game.LoginToCity("raider");
             game.RunUntil(s => s.Contains("\"20/20\""));
             SearchOpponentAndFightHolder(game, raider);
-            string screen = game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
+            game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
+            foreach (string next in new[] { "other", "holder" })
+            {
+                game.Click(FightUI + "changetarget");
+                Assert.Contains("username \"" + next + "\"", game.RunUntil(s => s.Contains("username \"" + next + "\"") && s.Contains("[b]20") && !s.Contains("LoadingPanel")));
+            }
+            Assert.Equal(cash - 200, raider.Resources["cash"]);
+            string screen = game.Settle();
             Assert.Equal(2, ((System.Collections.ICollection)game.Call("Game", "SoldierUtil", "GetSoldiersByType", "s001")).Count); // his two defend
 
             DeployAndAttack(game, 20);
@@ -344,14 +354,20 @@ public class JobsFightTests
         }
     }
 
-    /// <summary>The raider's HQ → 搜索对手 (btn24) → the found player "holder" → his FightBtn.</summary>
+    /// <summary>The raider's HQ → 搜索对手 (btn24) → the 随机搜索 tab shows the search fee → the list's found player "holder" → his FightBtn.</summary>
     static void SearchOpponentAndFightHolder(GameSession game, Account raider)
     {
+        const string Choose = Panels + "PvpFightChoose/Middle/";
         game.Click("/ScriptContainer/CityBuildingCtrl/" + raider.Buildings[0].Uid);
         game.RunUntil(s => s.Contains("btn24\n"));
         game.Click(Panels + "BuildingMenu/Container/btn24/Main");
         game.RunUntil(s => s.Contains("Name \"holder\""));
-        game.Click(Panels + "PvpFightChoose/Middle/Main/Content2/player1/FightBtn");
+        game.Click(Choose + "RandomPlayerBtn");
+        game.RunUntil(s => game.Label(Choose + "Random/FightBtn/Num") == "100");
+        Assert.Equal("100", game.Label(Choose + "Random/FightBtn/Num"));
+        game.Click(Choose + "AllPlayerBtn");
+        game.RunUntil(s => s.Contains("Name \"holder\""));
+        game.Click(Choose + "Main/Content2/player1/FightBtn");
     }
 
     /// <summary>The replay's units (ReplayManager's static tables, on its module object).</summary>

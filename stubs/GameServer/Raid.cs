@@ -39,7 +39,7 @@ namespace GameServerStandIn
                 if (account.Fight != null)
                     StartVanguardTrial(account, account.Fight, data[0].GetInt32());
             };
-            // 17 1: the fee of a random search (15); 17 0: pay it and raid the next player
+            // 17 1: the fee of a random search (15); 17 0: pay it and raid the next player (another than the one raided now, if there is one)
             handlers[17] = (account, data, replies) =>
             {
                 if (data.GetInt32() == 1)
@@ -48,6 +48,8 @@ namespace GameServerStandIn
                     return;
                 }
                 List<Account> others = Targets(account);
+                if (account.Fight != null && others.Count > 1)
+                    others.RemoveAll(a => a.Name == account.Fight.Defender);
                 long fee = 100 * HomeLevel(account);
                 if (others.Count == 0 || account.Resources["cash"] < fee)
                     return;
