@@ -45,6 +45,17 @@ public class JobsArenaTests
             Assert.Equal("1", game.Label(Panels + "Arena/arena_myrank/userdata/rank"));
             Assert.Equal("4", game.Label(Panels + "Arena/arena_myrank/userdata/lefttime"));
 
+            // the reward tab: the reward settled for rank 1 at HQ level 1 (the ArenaReward table), taken once
+            const string Reward = Panels + "Arena/arena_reward/content/";
+            game.Click(Panels + "Arena/bg/Btn/reward");
+            game.RunUntil(s => s.Contains("getreward"));
+            Assert.Equal(new[] { "1", "3", "2", "1", "0", "领取奖励" }, new[] { "myrank", "jing", "gas", "gold", "dark", "getreward/label" }.Select(l => game.Label(Reward + l)));
+            long cash = player.Resources["cash"], gold = player.Resources["gold"];
+            game.Click(Reward + "getreward");
+            game.RunUntil(s => s.Contains("领取成功"));
+            Assert.Equal("已领取", game.Label(Reward + "getreward/label"));
+            Assert.Equal(new[] { cash + 3, gold + 1 }, new[] { player.Resources["cash"], player.Resources["gold"] });
+
             // the ranking tab lists each player once; the battle-report tab tells of the fight
             game.Click(Panels + "Arena/bg/Btn/paihangbang");
             screen = game.RunUntil(s => s.Contains("name \"champion\""));

@@ -13,6 +13,8 @@ namespace GameServerStandIn
         public int ArenaWonCnt;
         public int ArenaAttackWon;
         public int ArenaAttackLose;
+        /// <summary>The day the arena reward was last taken.</summary>
+        public DateTime ArenaRewardTaken;
         /// <summary>The arena fights he fought or was challenged in, newest first (the battle-report tab's rows).</summary>
         public readonly List<object[]> ArenaReports = new List<object[]>();
         /// <summary>Next EVP stage to fight, repairs bought, best stage cleared.</summary>
@@ -52,13 +54,29 @@ namespace GameServerStandIn
                 int start = Math.Max(1, data[0].GetInt32());
                 replies.Add(new object[] { 1017, new object[] { new object[] { arenaLadder.Skip(start - 1).Take(8).Select(ArenaRow).ToList() }, start } });
             };
-            // 1032 [start] → 1020 eight battle reports from start; 2063 → 2063 the arena runs, no reward settled yet
+            // 1032 [start] → 1020 eight battle reports from start; 2063 → 2063 the arena runs, the reward settled for the rank held
             handlers[1032] = (account, data, replies) =>
             {
                 int start = Math.Max(1, data[0].GetInt32());
                 replies.Add(new object[] { 1020, new object[] { new object[] { account.ArenaReports.Skip(start - 1).Take(8).ToList() }, start } });
             };
-            handlers[2063] = (account, data, replies) => replies.Add(new object[] { 2063, new object[] { new Dictionary<string, object> { { "duringEvent", 1 }, { "reward", new Dictionary<string, object>() } } } });
+            handlers[2063] = (account, data, replies) => replies.Add(new object[] { 2063, new object[] { new Dictionary<string, object> { { "duringEvent", 1 }, { "reward", ArenaReward(account) } } } });
+            // 2064 takes that reward, once a day → 2064 [1] and the resources (1001), or [0]
+            handlers[2064] = (account, data, replies) =>
+            {
+                int[] reward = SettledReward(account);
+                if (reward == null || account.ArenaRewardTaken == DateTime.Today)
+                {
+                    replies.Add(new object[] { 2064, new object[] { 0 } });
+                    return;
+                }
+                account.ArenaRewardTaken = DateTime.Today;
+                string[] resources = { "cash", "mine", "gold", "dark" };
+                for (int i = 0; i < resources.Length; i++)
+                    account.Resources[resources[i]] += reward[i];
+                replies.Add(new object[] { 2064, new object[] { 1 } });
+                replies.Add(new object[] { 1001, UserData(account) });
+            };
             // 8 [opponent uid] → 8 [battle id, attacker, defender base, type, attack power, defence power]
             handlers[8] = (account, data, replies) =>
             {
@@ -177,6 +195,35 @@ namespace GameServerStandIn
                 { "nowRank", arenaLadder.Take(3).Select(ArenaRow).ToList() }, { "fightRank", opponents },
                 { "wonCnt", account.ArenaWonCnt }, { "myRank", rank }, { "leftFightCnt", account.ArenaFightsLeft },
                 { "fightDataSaveStatus", 1 }, { "fightDataSaveTime", 0 },
+            };
+        }
+
+        /// <summary>The rewards of ranks 1-3 at HQ levels 1-3: cash, mine, gold, dark (the client's ArenaReward table).</summary>
+        static readonly int[][][] ArenaRewards =
+        {
+            new[] { new[] { 3, 2, 1, 0 }, new[] { 6, 4, 2, 1 }, new[] { 9, 6, 3, 1 } },
+            new[] { new[] { 2, 2, 1, 0 }, new[] { 4, 4, 2, 1 }, new[] { 6, 6, 3, 1 } },
+            new[] { new[] { 1, 2, 1, 0 }, new[] { 2, 4, 2, 1 }, new[] { 3, 6, 3, 1 } },
+        };
+
+        /// <summary>The reward for the rank held at the HQ's level, or null where the table has none.</summary>
+        int[] SettledReward(Account account)
+        {
+            int rank = arenaLadder.IndexOf(account) + 1, level = HomeLevel(account);
+            return rank <= ArenaRewards.Length && level <= ArenaRewards[0].Length ? ArenaRewards[rank - 1][level - 1] : null;
+        }
+
+        /// <summary>2063's reward: status (0 to take, 1 taken today), settled rank, deadline (today's end), cash/mine/gold/dark; empty when none.</summary>
+        Dictionary<string, object> ArenaReward(Account account)
+        {
+            int[] reward = SettledReward(account);
+            if (reward == null)
+                return new Dictionary<string, object>();
+            return new Dictionary<string, object>
+            {
+                { "status", account.ArenaRewardTaken == DateTime.Today ? 1 : 0 }, { "settleRank", arenaLadder.IndexOf(account) + 1 },
+                { "deadline", new DateTimeOffset(DateTime.Today.AddDays(1)).ToUnixTimeSeconds() },
+                { "reward", new Dictionary<string, object> { { "cash", reward[0] }, { "mine", reward[1] }, { "gold", reward[2] }, { "dark", reward[3] } } },
             };
         }
 
