@@ -8,7 +8,7 @@ namespace Host
     {
         /// <summary>
         /// A tap on the object at PATH: NGUI's camera hovers it, sends OnPress (down, up), raises its onClick and sends OnClick. An
-        /// object outside ALL_UI with no OnClick of its own is in the 3D scene: the tap falls through the
+        /// object outside ALL_UI that is a city building or has no OnClick of its own is in the 3D scene: the tap falls through the
         /// UI (NGUI hovers the main camera and raises its onClick with it) and FingerGestures reports it at the object's screen point.
         /// </summary>
         public static bool Click(string path)
@@ -16,7 +16,7 @@ namespace Host
             GameObject go = GameObject.Find(path);
             if (go == null || !go.activeInHierarchy)
                 return false;
-            if (!path.TrimStart('/').StartsWith("ALL_UI/") && !HasOnClick(go))
+            if (!path.TrimStart('/').StartsWith("ALL_UI/") && (go.GetComponent<BuildingBase>() != null || !HasOnClick(go)))
                 return Tap(go);
             UICamera.hoveredObject = go;
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

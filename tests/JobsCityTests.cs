@@ -333,6 +333,11 @@ public class JobsCityTests
             Assert.Contains("+500", screen);
             Assert.Equal(1500, account.Resources["cash"]);
             Assert.Equal("1500", game.Label(GameSession.InfoPanel + "/UserRes/Mineral/Num"));
+
+            // with nothing left to collect, a tap selects the mine
+            game.Click(City + mill);
+            game.Settle();
+            Assert.Equal("晶矿厂 Lv 1", game.Label(Menu + "/Name"));
         }
     }
 }
