@@ -116,6 +116,9 @@ public class JobsCityTests
             game.RunUntil(s => !s.Contains("d1\n"), 3000);
             game.Settle();
             Assert.False(account.Debris.ContainsKey("d1"));
+            // the cleared pile's menu has closed
+            Assert.Null(game.Label(Stretch + "/SundriesMenu/Name"));
+            Assert.Null(game.Label(Remove + "/Label"));
             Assert.Equal("505", game.Label(GameSession.InfoPanel + "/UserRes/Gold/Num"));
         }
     }

@@ -19,6 +19,9 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
+		/// <summary>What a clip shows or hides, as the Animator's clipActivations say.</summary>
+		public string[] clipActivations;
+
 		// A state named by the caller is made on first use, with an empty clip of that name.
 		public AnimationState this[string name]
 		{
@@ -39,7 +42,7 @@ namespace UnityEngine
 		public bool isPlaying { get { return false; } }
 
 		public bool Play() { return false; }
-		public bool Play(string animation) { return false; }
+		public bool Play(string animation) { Animator.Apply(transform, clipActivations, animation); return false; }
 		public void CrossFade(string animation) { }
 		public void Stop() { }
 	}
@@ -59,20 +62,20 @@ namespace UnityEngine
 		public void Play(string stateName)
 		{
 			state = stateName;
-			Apply(stateName);
+			Apply(transform, clipActivations, stateName);
 		}
 
-		void Apply(string clip)
+		internal static void Apply(Transform root, string[] clipActivations, string clip)
 		{
 			if (clipActivations == null) return;
 			foreach (string entry in clipActivations)
 			{
 				string[] part = entry.Split(':');
-				Transform child = part[0] == clip ? transform.Find(part[1]) : null;
+				Transform child = part[0] == clip ? root.Find(part[1]) : null;
 				if (child != null) child.gameObject.SetActive(part[2] == "1");
 			}
 		}
-		public void SetBool(string name, bool value) { parameters[name] = value; Apply(name + (value ? "=1" : "=0")); }
+		public void SetBool(string name, bool value) { parameters[name] = value; Apply(transform, clipActivations, name + (value ? "=1" : "=0")); }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 	}
 }
