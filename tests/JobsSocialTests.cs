@@ -108,10 +108,13 @@ public class JobsSocialTests
             game.Click(Email + "/ClassesBtns/ContactBtn");
             game.Click(Email + "/CenterPanel/Feedback/Reply");
             Assert.Contains("内容不能为空", game.Settle());
+            game.Click(Email + "/CenterPanel/Feedback/MailType");
+            Assert.Equal("充值问题", game.Label(Email + "/CenterPanel/Feedback/Drop-down List/1"));
+            game.Click(Email + "/CenterPanel/Feedback/Drop-down List/1");
             game.Type(Email + "/CenterPanel/Feedback/Content", "cannot build");
             game.Click(Email + "/CenterPanel/Feedback/Reply");
             game.Settle();
-            Assert.Equal("游戏问题", (string)game.Server.FindAccount("alice").Questions[0][0]);
+            Assert.Equal("充值问题", (string)game.Server.FindAccount("alice").Questions[0][0]);
 
             game.Click(Email + "/ClassesBtns/InboxBtn");
             game.Settle();

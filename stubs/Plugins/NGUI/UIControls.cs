@@ -293,6 +293,27 @@ public class UIPopupList : MonoBehaviour
 			current = before;
 		}
 	}
+
+	GameObject mChild;
+
+	/// <summary>A tap opens the items beside the list ("Drop-down List", a label per item named by its index), a
+	/// second tap closes them; a tap on an item chooses it.</summary>
+	void OnClick()
+	{
+		if (mChild != null) { Close(); return; }
+		mChild = new GameObject("Drop-down List");
+		mChild.transform.parent = transform.parent;
+		for (int i = 0; i < items.Count; i++)
+		{
+			string item = items[i];
+			GameObject go = new GameObject(i.ToString());
+			go.transform.parent = mChild.transform;
+			go.AddComponent<UILabel>().text = item;
+			UIEventListener.Get(go).onClick = delegate { value = item; Close(); };
+		}
+	}
+
+	void Close() { Destroy(mChild); mChild = null; }
 }
 
 /// <summary>Keeps the added paragraphs and shows them on textLabel, one a line.</summary>
