@@ -116,6 +116,9 @@ public class JobsCityTests
             game.RunUntil(s => !s.Contains("d1\n"), 3000);
             game.Settle();
             Assert.False(account.Debris.ContainsKey("d1"));
+            // the cleared pile's menu has closed
+            Assert.Null(game.Label(Stretch + "/SundriesMenu/Name"));
+            Assert.Null(game.Label(Remove + "/Label"));
             Assert.Equal("505", game.Label(GameSession.InfoPanel + "/UserRes/Gold/Num"));
         }
     }
@@ -333,6 +336,11 @@ public class JobsCityTests
             Assert.Contains("+500", screen);
             Assert.Equal(1500, account.Resources["cash"]);
             Assert.Equal("1500", game.Label(GameSession.InfoPanel + "/UserRes/Mineral/Num"));
+
+            // with nothing left to collect, a tap selects the mine
+            game.Click(City + mill);
+            game.Settle();
+            Assert.Equal("晶矿厂 Lv 1", game.Label(Menu + "/Name"));
         }
     }
 }
