@@ -406,7 +406,7 @@ public class CityBuildingCtrl : MonoBehaviour
     public static List<BuildingBase> GetBuildingsByType(string buildingType)
     {
         List<BuildingBase> buildings = null;
-        if (Instance.TypedBuildings != null)
+        if (Instance != null && Instance.TypedBuildings != null)
         {
             Instance.TypedBuildings.TryGetValue(buildingType, out buildings);
         }

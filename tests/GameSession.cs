@@ -46,6 +46,8 @@ public sealed class GameSession : IDisposable
 
     public void Dispose()
     {
+        if (error != null)
+            Console.SetError(error);
         if (ownsServer)
             Server.Stop();
         if (Directory.Exists(persistent))
@@ -90,6 +92,21 @@ public sealed class GameSession : IDisposable
         Settle();
         Click("/StaticShow/MainScene");
         return Settle();
+    }
+
+    TextWriter error;
+
+    /// <summary>Turns on the game's own log (as host's --log does) and gathers what goes to the error stream (errors, caught exceptions) until the session ends.</summary>
+    public StringWriter GameLog()
+    {
+        Assembly assembly = game.LoadFromAssemblyName(new AssemblyName("Game"));
+        Type setting = assembly.GetType("Sword.GameStarterSetting", true);
+        object instance = assembly.GetType("Sword.Singleton`1", true).MakeGenericType(setting).GetProperty("Instance").GetValue(null);
+        setting.GetField("IsShowLog").SetValue(instance, true);
+        StringWriter log = new StringWriter();
+        error = error ?? Console.Error;
+        Console.SetError(log);
+        return log;
     }
 
     /// <summary>Runs frames until the screen stops changing for 30 frames (replies and numbers that count up have arrived).</summary>

@@ -10,6 +10,7 @@ public class JobsGuideTests
     {
         using (GameSession game = new GameSession())
         {
+            System.IO.StringWriter log = game.GameLog();
             game.RunUntil(s => s.Contains("LoginBt"));
             game.Type(GameSession.LoginControl + "/Name", "newbie");
             game.Type(GameSession.LoginControl + "/Password", "secret");
@@ -24,6 +25,8 @@ public class JobsGuideTests
             Account account = game.Server.FindAccount("newbie");
             Assert.Equal(offered, account.Nickname);
             Assert.Equal("10001", account.GuideStep);
+            // the army's reply (1004), asked during the story before the city exists, is taken without a fault
+            Assert.DoesNotContain("Exception", log.ToString());
 
             game.Click(GameSession.DialogTouch);
             game.RunUntil(s => !s.Contains("BtnTouch"));
@@ -44,12 +47,15 @@ public class JobsGuideTests
                 Assert.Equal("10501", account.GuideStep);
                 Assert.DoesNotContain("点击", screen);
             }
-            // the guide done, the city opens with no guide step
+            // the guide done, the city opens with no guide step; the profile shows the name chosen in the guide
             using (GameSession done = new GameSession(game.Server))
             {
                 string screen = done.Login("newbie");
                 Assert.DoesNotContain("DialogPanel", screen);
                 Assert.DoesNotContain("点击", screen);
+                done.Click(GameSession.InfoPanel + "/PlayerInfoBtn");
+                done.RunUntil(s => s.Contains("AccountInformation"));
+                Assert.Equal(offered, done.Label("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/AccountInformation/nickname"));
             }
         }
     }

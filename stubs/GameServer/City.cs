@@ -73,6 +73,7 @@ namespace GameServerStandIn
             {
                 replies.Add(new object[] { 1001, UserData(account) });
                 replies.Add(new object[] { 1067, account.Buildings.ConvertAll(b => (object)BuildingReply(account, b)) });
+                replies.Add(new object[] { 1008, new object[] { new Dictionary<string, object> { { "nickname", account.Nickname } } } });
                 replies.Add(new object[] { 2401, VipInfo(account) });
                 replies.Add(new object[] { 2403, VipGifts(account) });
                 Dictionary<string, object> debris = new Dictionary<string, object>();
