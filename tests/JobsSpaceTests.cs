@@ -28,6 +28,7 @@ public class JobsSpaceTests
             game.LoginToCity("miner");
             game.RunUntil(s => s.Contains("\"3/20\""));
             Assert.Contains("虚空星(未被占领)", OpenStar(game, 3));
+            System.IO.StringWriter log = game.GameLog();
             game.Click(Space + "StarInfo/Attack");
             game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]3"));
             JobsFightTests.DeployAndAttack(game, 3);
@@ -41,6 +42,8 @@ public class JobsSpaceTests
             game.Click(Panels + "GalaxyPanel/GalaxyPanel/BackBtn");
             game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
             Assert.Contains("资源可以收集", OpenStar(game, 3));
+            // the fight's end and the way back (galaxy, city) answer nothing the closed space panel or the absent city can't take
+            Assert.DoesNotContain("Exception", log.ToString());
             long dark = account.Resources["dark"];
             game.Click(Space + "StarInfo/Collect");
             game.RunUntil(s => s.Contains("正在生产资源"));

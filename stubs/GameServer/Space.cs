@@ -149,8 +149,8 @@ namespace GameServerStandIn
                     star.OwnerName = ShownName(account);
                     star.CollectTime = Now();
                 }
+                // no star update (2092) here: the space panel is closed in a fight and asks for every star (2090) as it opens
                 replies.Add(new object[] { 17, new object[] { Used(battle), battle.Win ? 1 : 0, battle.Deployed.Count, down, 0, held ? down : Now() - battle.Time } });
-                replies.Add(new object[] { 2092, new object[] { int.Parse(battle.Star), SpaceStarData(star) } });
             };
         }
     }
