@@ -109,6 +109,15 @@ public sealed class GameSession : IDisposable
         return log;
     }
 
+    /// <summary>The player closes the app (as a phone ends it): its connection to the server closes; the session is used no more.</summary>
+    public void CloseApp()
+    {
+        Assembly assembly = game.LoadFromAssemblyName(new AssemblyName("Game"));
+        object net = assembly.GetType("Sword.SingletonComUpdate`1", true).MakeGenericType(assembly.GetType("Net", true)).GetProperty("Instance").GetValue(null);
+        object client = net.GetType().GetField("net", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(net);
+        ((Socket)client.GetType().GetField("sock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client)).Close();
+    }
+
     /// <summary>Runs frames until the screen stops changing for 30 frames (replies and numbers that count up have arrived).</summary>
     public string Settle()
     {

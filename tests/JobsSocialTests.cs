@@ -62,6 +62,7 @@ public class JobsSocialTests
     public void JobsSocialChatWorldAndLoudspeakerReachAnotherPlayer()
     {
         using (GameSession alice = new GameSession())
+        using (GameSession leaving = new GameSession(alice.Server))
         using (GameSession bobby = new GameSession(alice.Server))
         {
             alice.LoginToCity("alice");
@@ -203,6 +204,7 @@ public class JobsSocialTests
     public void JobsSocialAllianceCreateRequestApproveCheckinKick()
     {
         using (GameSession alice = new GameSession())
+        using (GameSession leaving = new GameSession(alice.Server))
         using (GameSession bobby = new GameSession(alice.Server))
         {
             Account president = Veteran(alice.Server, "alice");
@@ -221,15 +223,18 @@ public class JobsSocialTests
             Assert.Equal(100000 - 80000, president.Resources["cash"]);
 
             // another player finds it in the list and asks to join; the president approves
-            bobby.LoginToCity("bobby");
-            OpenAlliance(bobby, member, "btn10");
-            bobby.Type(Alliance + "/MidPart/Alliance List/Search/Search Name", "fleet");
-            bobby.Click(Alliance + "/MidPart/Alliance List/Search/Search Name/SearchBtn");
-            bobby.Settle();
-            Assert.Equal("Starfleet", bobby.Label(Alliance + "/MidPart/Alliance List/List/Alliance Item 0/Name"));
-            bobby.Click(Alliance + "/MidPart/Alliance List/List/Alliance Item 0");
-            bobby.Click(Alliance + "/MidPart/Alliance List Info/Infos/ApplyBtn");
-            bobby.Settle();
+            leaving.LoginToCity("bobby");
+            OpenAlliance(leaving, member, "btn10");
+            leaving.Type(Alliance + "/MidPart/Alliance List/Search/Search Name", "fleet");
+            leaving.Click(Alliance + "/MidPart/Alliance List/Search/Search Name/SearchBtn");
+            leaving.Settle();
+            Assert.Equal("Starfleet", leaving.Label(Alliance + "/MidPart/Alliance List/List/Alliance Item 0/Name"));
+            leaving.Click(Alliance + "/MidPart/Alliance List/List/Alliance Item 0");
+            leaving.Click(Alliance + "/MidPart/Alliance List Info/Infos/ApplyBtn");
+            leaving.Settle();
+            // he leaves the game before the answer: the president's member list shows him offline
+            leaving.CloseApp();
+            alice.RunUntil(s => member.Push == null);
             alice.Click(Alliance + "/LeftPart/RequestBtn");
             alice.RunUntil(s => s.Contains("Alliance Request Item 0"));
             Assert.Equal("bobby", alice.Label(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/Name"));
@@ -237,10 +242,10 @@ public class JobsSocialTests
             alice.Click(Alliance + "/LeftPart/InfoBtn");
             alice.RunUntil(s => s.Contains("Alliance Member Item 1"));
             Assert.Equal(president.AllianceId, member.AllianceId);
+            Assert.Equal("[666666]离线不足半小时[-]", alice.Label(Alliance + "/MidPart/Member List/List/Alliance Member Item 1/Offline"));
 
-            // the new member reopens the alliance center, sees his alliance and checks in
-            bobby.Settle();
-            bobby.Click(Alliance + "/RightPart/CloseBtn");
+            // the new member comes back, opens the alliance center, sees his alliance and checks in
+            bobby.LoginToCity("bobby");
             OpenAlliance(bobby, member, "btn11");
             Assert.Equal("2/50", bobby.Label(Alliance + "/MidPart/Alliance Info/Members"));
             bobby.Click(Alliance + "/LeftPart/EventBtn");

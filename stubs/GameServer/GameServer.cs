@@ -334,6 +334,7 @@ namespace GameServerStandIn
         void Session(TcpClient client)
         {
             Account account = null;
+            Action<object[]> push = null;
             using (client)
             {
                 NetworkStream stream = client.GetStream();
@@ -356,7 +357,7 @@ namespace GameServerStandIn
                                 account = FindByLoginKey(data[0].GetString());
                             replies = account == null ? new List<object[]>() : Handle(account, id, data);
                             if (id == 1 && account != null)
-                                account.Push = reply => { lock (stream) Send(stream, reply); };
+                                account.Push = push = reply => { lock (stream) Send(stream, reply); };
                         }
                         lock (stream)
                             foreach (object[] reply in replies)
@@ -367,6 +368,10 @@ namespace GameServerStandIn
                 {
                     Console.WriteLine("tcp session ended: " + e.Message);
                 }
+                // the player is offline once his session ends (unless he has logged in again on another)
+                lock (gate)
+                    if (account != null && account.Push == push)
+                        account.Push = null;
             }
         }
 
