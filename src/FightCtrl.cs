@@ -817,10 +817,10 @@ public class FightCtrl : MonoBehaviour
         Frame++;
 
         // The heartbeat still runs in the end stage and while paused; the checks below only skip
-        // work after it, and none follows yet.
+        // work after it, and none follows yet. An exercise's heartbeat can end and exit the fight.
         fightLogic.HeartBeatTemplate();
         
-        if (fightLogic.stage == FightStage.end)
+        if (fightLogic == null || fightLogic.stage == FightStage.end)
         {
             return;
         }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using GameServerStandIn;
 using Xunit;
 
@@ -24,9 +26,14 @@ public class JobsFightMoreTests
             game.Click(Panels + "BuildingMenu/Container/btn23/Main");
             string screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5") && !s.Contains("LoadingPanel"));
             Assert.Contains("退出战斗", screen);
+            TextWriter error = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
             JobsFightTests.DeployAndAttack(game, 5);
             screen = game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"), 3000);
+            Console.SetError(error);
             Assert.DoesNotContain("FightCommonUI", screen);
+            Assert.DoesNotContain("Exception", log.ToString()); // the fight ended by itself (its heartbeat's check)
         }
     }
 
