@@ -210,6 +210,7 @@ public class AllianceDataStore
             return;
         }
         Alliance.Members.RemoveAll(m => m.Id == id);
+        AllianceCtrl.UpdateAllianceInfo(Alliance);
         if (AllianceCtrl.MainPanel != null)
             AllianceCtrl.MainPanel.DeleteMember(id);
     }
@@ -247,6 +248,7 @@ public class AllianceDataStore
             return;
         AllianceMember member = AllianceMember.FromJson((List<object>)list[1]);
         Alliance.Members.Add(member);
+        AllianceCtrl.UpdateAllianceInfo(Alliance);
         if (AllianceCtrl.MainPanel != null)
             AllianceCtrl.MainPanel.AddMember(member);
     }

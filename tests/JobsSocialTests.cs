@@ -237,6 +237,7 @@ public class JobsSocialTests
             alice.Click(Alliance + "/LeftPart/InfoBtn");
             alice.RunUntil(s => s.Contains("Alliance Member Item 1"));
             Assert.Equal(president.AllianceId, member.AllianceId);
+            Assert.Equal("2/50", alice.Label(Alliance + "/MidPart/Alliance Info/Members"));
 
             // the new member reopens the alliance center, sees his alliance and checks in
             bobby.Settle();
@@ -277,6 +278,7 @@ public class JobsSocialTests
             alice.Click(AlertDialog + "/Main/Content/BtSure");
             alice.RunUntil(s => !s.Contains("Alliance Member Item 1"));
             Assert.Equal(-1, member.AllianceId);
+            Assert.Equal("1/50", alice.Label(Alliance + "/MidPart/Alliance Info/Members"));
             bobby.Click(Chat + "/CloseBtn");
             bobby.Settle();
             OpenAlliance(bobby, member, "btn10");
