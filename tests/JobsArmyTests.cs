@@ -87,6 +87,8 @@ public class JobsArmyTests
         }
     }
 
+    // Trained marines take their place at the rally point (the city shows them: the troop overview
+    // counts them); cleared, they leave it; one is placed again.
     [Fact]
     public void MarinesTakeTheirPlaceAtTheRallyPointAndLeaveItWhenCleared()
     {
@@ -97,20 +99,26 @@ public class JobsArmyTests
             FinishWithGold(game, Train + "CurTrain/FinishBtn", "请选择训练兵种");
             game.Click(Train + "CloseBtn");
             game.RunUntil(s => s.Contains("InfoPanel"));
+            Bar(game, "Btn8");
+            game.RunUntil(s => s.Contains("TroopItem0"));
+            Assert.Equal("2", game.Label(Review + "Item0/Got/Num"));
+            game.Click(Panels + "TroopReviewPanel/CloseBtn");
+            game.RunUntil(s => !s.Contains("TroopReviewPanel"));
             BuildingMenu(game, "marshal", "b3004", "btn18");
             const string Rally = Panels + "RallyPanel/RallyPanel(Clone)/";
             game.RunUntil(s => s.Contains("RallyPanel"));
-            Assert.Equal("2", game.Label(Rally + "spr_list2/0/num"));
+            Assert.Equal("2", game.Label(Rally + "spr_list1/0/num"));
+            Assert.Equal("0", game.Label(Rally + "spr_list2/0/num"));
+
+            game.Click(Rally + "btn_clear");
+            game.RunUntil(s => game.Label(Rally + "spr_list2/0/num") == "2");
+            Account account = game.Server.FindAccount("marshal");
+            Assert.All(account.Soldiers, x => Assert.Equal(0, x.Slot));
 
             game.Click(Rally + "spr_list2/0");
             game.RunUntil(s => game.Label(Rally + "spr_list1/0/num") == "1");
             Assert.Equal("1", game.Label(Rally + "spr_list2/0/num"));
-            Account account = game.Server.FindAccount("marshal");
             Assert.Single(account.Soldiers, x => x.Slot == 1);
-
-            game.Click(Rally + "btn_clear");
-            game.RunUntil(s => game.Label(Rally + "spr_list2/0/num") == "2");
-            Assert.All(account.Soldiers, x => Assert.Equal(0, x.Slot));
         }
     }
 

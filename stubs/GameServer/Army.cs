@@ -122,8 +122,10 @@ namespace GameServerStandIn
                 if (!all && Now() < queue.Start + UnitSeconds(account, type))
                     break;
                 queue.Start += UnitSeconds(account, type);
-                int level = account.UnitLevels[type], hp = Units[type].hp;
-                account.Soldiers.Add(new Soldier { Id = account.Uid + "_s" + ++account.SoldierNo, Type = type, Level = level, Hp = hp + hp * (level - 1) / 5 });
+                int level = account.UnitLevels[type], hp = Units[type].hp, cell = FreeCell(account, null, 1);
+                // a new unit takes its place at the home rally point (slot 1) while it has a free cell
+                account.Soldiers.Add(new Soldier { Id = account.Uid + "_s" + ++account.SoldierNo, Type = type, Level = level, Hp = hp + hp * (level - 1) / 5,
+                    Slot = cell <= 16 ? 1 : 0, Pos = cell <= 16 ? new[] { cell } : new int[0] });
                 CountTrained(account);
                 queue.Lots[0][1] = (int)queue.Lots[0][1] - 1;
                 if ((int)queue.Lots[0][1] <= 0)
