@@ -62,7 +62,6 @@ public class JobsSocialTests
     public void JobsSocialChatWorldAndLoudspeakerReachAnotherPlayer()
     {
         using (GameSession alice = new GameSession())
-        using (GameSession leaving = new GameSession(alice.Server))
         using (GameSession bobby = new GameSession(alice.Server))
         {
             alice.LoginToCity("alice");
@@ -246,6 +245,7 @@ public class JobsSocialTests
             alice.RunUntil(s => s.Contains("Alliance Member Item 1"));
             Assert.Equal(president.AllianceId, member.AllianceId);
             Assert.Equal("[666666]离线不足半小时[-]", alice.Label(Alliance + "/MidPart/Member List/List/Alliance Member Item 1/Offline"));
+            Assert.Equal("2/50", alice.Label(Alliance + "/MidPart/Alliance Info/Members"));
 
             // the new member comes back, opens the alliance center, sees his alliance and checks in
             bobby.LoginToCity("bobby");
@@ -285,6 +285,7 @@ public class JobsSocialTests
             alice.Click(AlertDialog + "/Main/Content/BtSure");
             alice.RunUntil(s => !s.Contains("Alliance Member Item 1"));
             Assert.Equal(-1, member.AllianceId);
+            Assert.Equal("1/50", alice.Label(Alliance + "/MidPart/Alliance Info/Members"));
             bobby.Click(Chat + "/CloseBtn");
             bobby.Settle();
             OpenAlliance(bobby, member, "btn10");
