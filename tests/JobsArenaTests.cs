@@ -48,7 +48,7 @@ public class JobsArenaTests
             // the ranking tab lists each player once; the battle-report tab tells of the fight
             game.Click(Panels + "Arena/bg/Btn/paihangbang");
             screen = game.RunUntil(s => s.Contains("name \"champion\""));
-            Assert.Equal(new[] { "climber", "champion" }, System.Text.RegularExpressions.Regex.Matches(screen, "\\sname \"(\\w+)\"").Select(m => m.Groups[1].Value));
+            Assert.Equal(new[] { player.Nickname, "champion" }, System.Text.RegularExpressions.Regex.Matches(screen, "\\sname \"(\\w+)\"").Select(m => m.Groups[1].Value));
             game.Click(Panels + "Arena/bg/Btn/zhanbao");
             Assert.Contains("挑战成功", game.RunUntil(s => s.Contains("挑战成功")));
         }

@@ -87,7 +87,7 @@ public class JobsFightMoreTests
 
             rival.RunUntil(s => s.Contains("RichtextBtnTwo0"));
             rival.Click(Chat + "ContentLists/WorldScrollParent/Content/RichTextItem0/RichtextBtnTwo0");
-            Assert.Contains("username \"inviter\"", rival.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]10")));
+            Assert.Contains("username \"" + inviter.Server.FindAccount("inviter").Nickname + "\"", rival.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]10")));
             JobsFightTests.DeployAndAttack(rival, 10);
             string screen = rival.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500);
             Assert.Contains("Count \"x10\"", screen);

@@ -52,7 +52,7 @@ public class JobsFightTests
             game.RunUntil(s => false, 10);
             game.Click(stage);
             screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
-            Assert.Contains("username \"pvefighter\"", screen);
+            Assert.Contains("username \"" + account.Nickname + "\"", screen); // the name chosen at login
             Assert.Contains("username \"pve2\"", screen);
 
             DeployAndAttack(game, 5);
@@ -236,7 +236,7 @@ public class JobsFightTests
                 device.Click(Panels + "BattleReportInfoPanel/Right/DetailBt");
                 device.RunUntil(s => s.Contains("RevengeBtn"));
                 device.Click(Panels + "Email/CenterPanel/EmailReport/ScrollParent/1/RevengeBtn");
-                Assert.Contains("username \"raider\"", device.RunUntil(s => s.Contains("username \"raider\"")));
+                Assert.Contains("username \"" + raider.Nickname + "\"", device.RunUntil(s => s.Contains("username \"" + raider.Nickname + "\"")));
             }
         }
     }
@@ -277,7 +277,7 @@ public class JobsFightTests
                 Assert.Equal("x20", device.Label(reportInfo + "Center/Grid/BattleReportInfoItem/Count"));
                 device.Click(reportInfo + "DetailBt");
                 string screen = device.Settle();
-                Assert.Contains("Name \"raider\"", screen);
+                Assert.Contains("Name \"" + raider.Nickname + "\"", screen);
                 Assert.Contains("Result \"[FF0000]防守失败[-]\"", screen);
                 device.Click(Panels + "Email/CloseBtn");
                 device.Settle();
@@ -308,7 +308,7 @@ public class JobsFightTests
                 device.Click(Panels + "GalaxyPanel/GalaxyPanel/FightLogPanel/Container/Grid/Item");
                 device.RunUntil(s => s.Contains("RevengeBtn"));
                 device.Click(Panels + "GalaxyLogPanel/GalaxyLogPanel/Container_1/RevengeBtn");
-                Assert.Contains("username \"raider\"", device.RunUntil(s => s.Contains("username \"raider\"")));
+                Assert.Contains("username \"" + raider.Nickname + "\"", device.RunUntil(s => s.Contains("username \"" + raider.Nickname + "\"")));
             }
         }
     }

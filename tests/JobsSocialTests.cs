@@ -75,7 +75,7 @@ public class JobsSocialTests
             alice.Settle();
             Assert.Contains("【您】", alice.Label(Chat + "/ContentLists/WorldScrollParent/Content/RichTextItem0/Label"));
             bobby.RunUntil(s => s.Contains("hello bobby"));
-            Assert.Contains("alice[-] [FFD200]：[-][51A3FF]hello bobby", bobby.Label(Chat + "/ContentLists/WorldScrollParent/Content/RichTextItem0/Label"));
+            Assert.Contains(alice.Server.FindAccount("alice").Nickname + "[-] [FFD200]：[-][51A3FF]hello bobby", bobby.Label(Chat + "/ContentLists/WorldScrollParent/Content/RichTextItem0/Label"));
 
             // the loudspeaker costs 10 gold, after the player confirms
             alice.Click(Chat + "/ClassesBtns/LabaBtn");
@@ -93,7 +93,7 @@ public class JobsSocialTests
             alice.Click(Chat + "/CloseBtn");
             alice.Settle();
             Assert.Contains("loud news", alice.Label(GameSession.InfoPanel + "/ChatBtn/Label"));
-            Assert.Equal("alice：loud news", alice.Label(GameSession.InfoPanel + "/Laba/Label"));
+            Assert.Equal(alice.Server.FindAccount("alice").Nickname + "：loud news", alice.Label(GameSession.InfoPanel + "/Laba/Label"));
         }
     }
 
@@ -265,7 +265,7 @@ public class JobsSocialTests
             bobby.Click(Chat + "/inputkuang/SubmitBtn");
             bobby.Settle();
             alice.RunUntil(s => s.Contains("reporting in"));
-            Assert.Contains("bobby", alice.Label(Chat + "/ContentLists/LianmengScrollParent/Content/RichTextItem0/Label"));
+            Assert.Contains(alice.Server.FindAccount("bobby").Nickname, alice.Label(Chat + "/ContentLists/LianmengScrollParent/Content/RichTextItem0/Label")); // the name chosen
             alice.Click(Chat + "/CloseBtn");
             alice.Settle();
             OpenAlliance(alice, president, "btn11");

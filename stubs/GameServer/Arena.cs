@@ -184,7 +184,7 @@ namespace GameServerStandIn
         /// <summary>A ladder row: uid, 2 unused, name, win streak, attack power, defence power, rank.</summary>
         object ArenaRow(Account a)
         {
-            return new object[] { a.Uid.ToString(), 0, 0, a.Name, a.ArenaWonCnt, AttackPower(a), DefencePower(a), arenaLadder.IndexOf(a) + 1 };
+            return new object[] { a.Uid.ToString(), 0, 0, ShownName(a), a.ArenaWonCnt, AttackPower(a), DefencePower(a), arenaLadder.IndexOf(a) + 1 };
         }
 
         static int AttackPower(Account a)

@@ -164,7 +164,7 @@ namespace GameServerStandIn
             return new Dictionary<string, object>
             {
                 { "soldierList", soldiers }, { "cash", account.Resources["cash"] }, { "maxCash", 100000 },
-                { "mine", account.Resources["mine"] }, { "maxMine", 100000 }, { "dark", account.Resources["dark"] }, { "name", account.Name },
+                { "mine", account.Resources["mine"] }, { "maxMine", 100000 }, { "dark", account.Resources["dark"] }, { "name", ShownName(account) },
                 { "population", 20 * HomeLevel(account) }, { "level", HomeLevel(account) },
             };
         }
@@ -210,7 +210,7 @@ namespace GameServerStandIn
             {
                 { "soldierList", soldiers }, { "buildingList", buildings },
                 { "cash", defender.Resources["cash"] }, { "maxCash", 100000 }, { "mine", defender.Resources["mine"] }, { "maxMine", 100000 },
-                { "dark", defender.Resources["dark"] }, { "name", defender.Name }, { "level", HomeLevel(defender) }, { "population", 0 },
+                { "dark", defender.Resources["dark"] }, { "name", ShownName(defender) }, { "level", HomeLevel(defender) }, { "population", 0 },
             };
         }
 
@@ -295,7 +295,7 @@ namespace GameServerStandIn
             Dictionary<string, object> used = Used(battle);
             defender.Reports.Add(new Dictionary<string, object>
             {
-                { "id", battle.Id }, { "uid", attacker.Uid.ToString() }, { "name", attacker.Name }, { "time", battle.Time }, { "win", !battle.Win },
+                { "id", battle.Id }, { "uid", attacker.Uid.ToString() }, { "name", ShownName(attacker) }, { "time", battle.Time }, { "win", !battle.Win },
                 { "jungong", -battle.Stars * 10 }, { "soldiers", used.Select(u => new object[] { u.Key, u.Value }).ToList() }, { "read", false },
             });
             if (battle.Star != null)

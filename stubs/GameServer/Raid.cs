@@ -71,7 +71,7 @@ namespace GameServerStandIn
         {
             Dictionary<string, object> list = new Dictionary<string, object>();
             foreach (Account a in Targets(account).Take(10))
-                list[a.Uid.ToString()] = new object[] { new Dictionary<string, object>(), Jungong(a), DefencePower(a), a.Name };
+                list[a.Uid.ToString()] = new object[] { new Dictionary<string, object>(), Jungong(a), DefencePower(a), ShownName(a) };
             return list;
         }
 

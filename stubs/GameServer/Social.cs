@@ -175,7 +175,7 @@ namespace GameServerStandIn
         {
             return new Dictionary<string, object>
             {
-                { "uid", sender.Uid.ToString() }, { "nickname", sender.Name }, { "time", DateTime.Now.ToString("HH:mm") }, { "vip", 0 },
+                { "uid", sender.Uid.ToString() }, { "nickname", ShownName(sender) }, { "time", DateTime.Now.ToString("HH:mm") }, { "vip", 0 },
             };
         }
 
