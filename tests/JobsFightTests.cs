@@ -113,6 +113,7 @@ public class JobsFightTests
             game.Click(FightUI + "returnbutton");
             string screen = game.RunUntil(s => s.Contains("PveBattleResult") && s.Contains("Home"));
             Assert.Contains("Star1", screen);
+            Assert.DoesNotContain("Star2", screen); // half destroyed: one star
             Assert.Equal(50, account.Battles.Single().Percent); // ended by the retreat, one mine standing
 
             game.Click(Panels + "PveBattleResult/Button/Win/FightAgain");
@@ -168,15 +169,16 @@ public class JobsFightTests
             account.Soldiers.Add(new GameServerStandIn.Soldier { Id = account.Name + i, Type = "s001", Level = 1, Hp = 60, Slot = 1 });
     }
 
-    // Galaxy → a PvP star held by another player → his base (its buildings from his account) →
-    // the PvP result with loot taken from his stock → home.
+    // Galaxy → a PvP star held by another player → his base (its buildings from his account), both sides under the names
+    // they chose → the rate counts each building fallen (hp from the Build table) → a retreat at half destroyed → the PvP
+    // result with one star, its merit, and loot taken from his stock → home.
     [Fact]
     public void APvpStarIsRaidedAndTheLootComesFromTheDefendersStock()
     {
         using (GameSession game = new GameSession())
         {
             Account defender = game.Server.CreateAccount("holder", "secret");
-            defender.Buildings.RemoveAll(b => b.Type != "b1001"); // a new base: its HQ
+            defender.Nickname = "Holdfast"; // his base as new: four buildings (HQ, barracks, b1014, b3004)
             Account raider = game.Server.CreateAccount("raider", "secret");
             raider.Buildings.Add(new Building { Uid = raider.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
             Troops(raider, 20);
@@ -192,16 +194,24 @@ public class JobsFightTests
             game.RunUntil(s => false, 60);
             game.Click("/Scene/Galaxy/starts/7");
             string screen = game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
-            Assert.Contains("username \"holder\"", screen);
+            Assert.Contains("username \"Holdfast\"", screen);
+            Assert.Contains("username \"" + raider.Nickname + "\"", screen);
 
-            DeployAndAttack(game, 20);
+            DeployAndAttack(game, 10);
+            game.RunUntil(s => s.Contains("cuihuidu_1 \"50\""), 1500); // two of his four buildings down
+            game.Click(FightUI + "returnbutton");
+            game.Click(FightUI + "returnbutton");
             screen = game.RunUntil(s => s.Contains("Home"), 1500);
             Assert.Contains("PvpBattleResult", screen);
-            Assert.Contains("Count \"x20\"", screen);
-            Assert.Contains("Num \"1000\"", screen); // a fifth of his 5000 crystal
-            Assert.Equal(new Account().Resources["cash"] * 4 / 5, defender.Resources["cash"]);
-            Assert.Equal(cash + new Account().Resources["cash"] / 5, raider.Resources["cash"]);
-            Assert.Equal(30, raider.Resources["jungong"]); // merit: ten a star
+            Assert.Contains("Count \"x10\"", screen);
+            Assert.Equal(50, raider.Battles.Single().Percent);
+            Assert.Contains("Star1", screen); // 50-79% destroyed: one star (PvpBattleResult.Star)
+            Assert.DoesNotContain("Star2", screen);
+            Assert.Equal("10", game.Label(Panels + "PvpBattleResult/Detail/Res/PropsList/_3Jungong/Jungong/Num")); // merit: ten a star
+            Assert.Contains("Num \"500\"", screen); // a tenth of his 5000 crystal at half destroyed
+            Assert.Equal(new Account().Resources["cash"] * 9 / 10, defender.Resources["cash"]);
+            Assert.Equal(cash + new Account().Resources["cash"] / 10, raider.Resources["cash"]);
+            Assert.Equal(10, raider.Resources["jungong"]);
 
             game.Click(Panels + "PvpBattleResult/Button/Win/Home");
             Assert.DoesNotContain("PvpBattleResult", game.RunUntil(s => !s.Contains("PvpBattleResult") && !s.Contains("FightCommonUI")));

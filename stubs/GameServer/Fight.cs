@@ -42,8 +42,20 @@ namespace GameServerStandIn
     public partial class GameServer
     {
         const int FubenCount = 10;
-        /// <summary>Level 1 hp of the building types a PvE base has (the client's Build table).</summary>
-        static readonly Dictionary<string, long> BuildingHp = new Dictionary<string, long> { { "b1001", 2000 }, { "b1022", 400 } };
+        /// <summary>Each building type's hp by level (the client's Build table, HP; level 0, being built, has no row).</summary>
+        static readonly Dictionary<string, long[]> BuildingHp = new Dictionary<string, long[]>
+        {
+            { "b1001", new long[] { 0, 2000, 3000, 4000 } }, { "b1022", new long[] { 0, 400, 600, 800 } },
+            { "b1002", new long[] { 0, 400, 600, 800 } }, { "b1023", new long[] { 0, 400, 600, 800 } }, { "b1003", new long[] { 0, 400, 600, 800 } },
+            { "b1004", new long[] { 0, 500, 700, 900 } }, { "b1005", new long[] { 0, 500, 700, 900 } }, { "b1006", new long[] { 0, 500, 700, 900 } },
+            { "b1007", new long[] { 0, 600, 800, 1000 } }, { "b1013", new long[] { 0, 600, 800, 1000 } },
+            { "b1012", new long[] { 0, 600, 800, 1000 } }, { "b1010", new long[] { 0, 500, 700, 900 } },
+            { "b1011", new long[] { 0, 500, 700, 900 } }, { "b1014", new long[] { 0, 500, 700, 900 } }, { "b1020", new long[] { 0, 500, 700, 900 } },
+            { "b1008", new long[] { 0, 500, 700, 900 } }, { "b1009", new long[] { 0, 800, 1000, 1200 } },
+            { "b1016", new long[] { 0, 500, 650, 800 } }, { "b1017", new long[] { 0, 450, 600, 750 } }, { "b1018", new long[] { 0, 550, 700, 850 } },
+            { "b1019", new long[] { 0, 600, 750, 900 } }, { "b1021", new long[] { 0, 600, 750, 900 } }, { "b3004", new long[] { 0, 300, 300, 300 } },
+            { "b3005", new long[] { 0, 300, 300, 300 } }, { "b3006", new long[] { 0, 300, 300, 300 } },
+        };
         /// <summary>Each stage's reward items (the client's FubenMap rewardId; science rewards come from the chapter's planet).</summary>
         static readonly string[] StageReward = { "", "1001", "1001", "1001", "1001", "", "1001", "1001", "1001", "1001", "" };
         static readonly int[] StageRewardNum = { 0, 200, 400, 600, 800, 0, 1200, 1400, 1600, 1800, 0 };
@@ -178,7 +190,7 @@ namespace GameServerStandIn
                 string id = "d" + i;
                 string type = i == 0 ? "b1001" : "b1022";
                 battle.Types[id] = type;
-                battle.Buildings[id] = new long[] { BuildingHp[type], 0 };
+                battle.Buildings[id] = new long[] { BuildingHp[type][1], 0 };
                 buildings.Add(new Dictionary<string, object> { { "id", id }, { "type", type }, { "level", 1 }, { "pos", i == 0 ? new[] { 32, 24 } : new[] { 30 + 4 * i, 14 } } });
             }
             return new Dictionary<string, object>
@@ -195,7 +207,7 @@ namespace GameServerStandIn
             foreach (Building b in defender.Buildings)
             {
                 battle.Types[b.Uid] = b.Type;
-                battle.Buildings[b.Uid] = new long[] { BuildingHp.TryGetValue(b.Type, out long hp) ? hp * b.Level : 1000, 0 };
+                battle.Buildings[b.Uid] = new long[] { BuildingHp[b.Type][b.Level], 0 };
                 buildings.Add(new Dictionary<string, object> { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
             }
             // the troops placed at the home rally point defend, in rows of four before the HQ
@@ -215,7 +227,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// 6 (PVPFightLogic.EndFight): soldiers spent, loot cash/mine/gold, win, stars, score, 3 unused, destroyed share,
+        /// 6 (PVPFightLogic.EndFight): soldiers spent, loot cash/mine/gold, win, merit (ten a star), destroyed %, 3 unused, destroyed share,
         /// fights done/left, can fight on, prizes, back home. The loot is a fifth of the defender's stock per share destroyed.
         /// </summary>
         object[] PvpResult(Account account, Battle battle)
@@ -231,8 +243,9 @@ namespace GameServerStandIn
             account.Resources["cash"] += cash;
             account.Resources["mine"] += mine;
             battle.Loot = new[] { cash, mine };
-            account.Resources["jungong"] = Jungong(account) + battle.Stars * 10;
-            return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, battle.Stars, battle.Percent, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
+            int merit = battle.Stars * 10;
+            account.Resources["jungong"] = Jungong(account) + merit;
+            return new object[] { Used(battle), cash, mine, 0, battle.Win ? 1 : 0, merit, battle.Percent, 0, 0, 0, battle.Percent / 100.0, 1, 0, false, new object[0], 0 };
         }
 
         /// <summary>A raid takes a fifth of the defender's crystal and gas per share destroyed.</summary>
@@ -268,7 +281,7 @@ namespace GameServerStandIn
                 hp[1] += e[2].GetInt64();
         }
 
-        /// <summary>Stars: half the buildings down, the HQ down (or none there), all down.</summary>
+        /// <summary>Stars as the client shows them for the share destroyed (PvpBattleResult.Star); a win takes one.</summary>
         void EndBattle(Account account, Battle battle)
         {
             Score(battle);
@@ -281,9 +294,8 @@ namespace GameServerStandIn
         static void Score(Battle battle)
         {
             int down = battle.Buildings.Count(b => b.Value[1] >= b.Value[0]);
-            bool hq = !battle.Types.ContainsValue("b1001") || battle.Buildings.Any(b => b.Value[1] >= b.Value[0] && battle.Types[b.Key] == "b1001");
             battle.Percent = battle.Types.Count == 0 ? 0 : down * 100 / battle.Types.Count;
-            battle.Stars = (battle.Percent >= 50 ? 1 : 0) + (hq ? 1 : 0) + (battle.Percent == 100 ? 1 : 0);
+            battle.Stars = battle.Percent < 50 ? 0 : battle.Percent < 80 ? 1 : battle.Percent < 100 ? 2 : 3;
         }
 
         /// <summary>The defender's report (mail reports tab) and galaxy log entry (its replay), both under the battle id.</summary>
