@@ -355,7 +355,7 @@ public class JobsFightTests
             game.RunUntil(s => s.Contains("分享战况"), 1500);
             game.Click(Panels + "PvpBattleResult/Button/Win/Share");
 
-            Assert.Contains("进攻了holder", device.RunUntil(s => s.Contains("观看录像")));
+            Assert.Contains("进攻了" + game.Server.FindAccount("holder").Nickname, device.RunUntil(s => s.Contains("观看录像")));
             device.Click(Panels + "Chat/Middle/ContentLists/WorldScrollParent/Content/RichTextItem0/RichtextBtnFour0");
             device.RunUntil(s => Playback(device, "playbackBuildings").Count > 0, 300);
             Assert.DoesNotContain("InfoPanel", device.Settle());

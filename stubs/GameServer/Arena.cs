@@ -145,7 +145,7 @@ namespace GameServerStandIn
                 replies.Add(new object[] { 1043, new object[] { account.EvpStage, account.EvpBuyFix } });
             };
             handlers[1053] = (account, data, replies) => replies.Add(new object[] { 1044, new object[] {
-                accounts.Values.Where(a => a.EvpStage > 1).OrderByDescending(a => a.EvpStage).Take(10).Select(a => new object[] { a.Name, a.EvpStage - 1 }).ToList() } });
+                accounts.Values.Where(a => a.EvpStage > 1).OrderByDescending(a => a.EvpStage).Take(10).Select(a => new object[] { ShownName(a), a.EvpStage - 1 }).ToList() } });
             handlers[1054] = (account, data, replies) =>
             {
                 account.EvpStage = 1;
@@ -287,8 +287,8 @@ namespace GameServerStandIn
             }
             // a report row: attacker uid, the viewer's rank now, attacker name, defender uid, rank challenged, defender name, win, battle, ranks moved
             foreach (Account viewer in new[] { account, defender })
-                viewer.ArenaReports.Insert(0, new object[] { account.Uid.ToString(), arenaLadder.IndexOf(viewer) + 1, account.Name, defender.Uid.ToString(), his + 1, defender.Name, battle.Win ? 1 : 0, battle.Id, gained });
-            return new object[] { battle.Win ? 1 : 0, battle.Percent, arenaLadder.IndexOf(account) + 1, defender.Name, mine + 1, "arena", gained, battle.Stars, 0 };
+                viewer.ArenaReports.Insert(0, new object[] { account.Uid.ToString(), arenaLadder.IndexOf(viewer) + 1, ShownName(account), defender.Uid.ToString(), his + 1, ShownName(defender), battle.Win ? 1 : 0, battle.Id, gained });
+            return new object[] { battle.Win ? 1 : 0, battle.Percent, arenaLadder.IndexOf(account) + 1, ShownName(defender), mine + 1, "arena", gained, battle.Stars, 0 };
         }
     }
 }

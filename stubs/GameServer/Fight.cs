@@ -314,7 +314,7 @@ namespace GameServerStandIn
                 defender.GalaxyLogs.Add(new Dictionary<string, object>
                 {
                     { "logId", battle.Id }, { "starId", battle.Star }, { "timestamp", battle.Time }, { "logType", battle.Win ? 1 : 2 },
-                    { "enemyId", attacker.Uid.ToString() }, { "enemyName", attacker.Name }, { "enemyLevel", HomeLevel(attacker) },
+                    { "enemyId", attacker.Uid.ToString() }, { "enemyName", ShownName(attacker) }, { "enemyLevel", HomeLevel(attacker) },
                     { "enemyLost", used.Select(u => new object[] { u.Key, u.Value, u.Value }).ToList() }, { "myResourceLost", battle.Loot },
                 });
         }

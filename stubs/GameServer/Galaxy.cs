@@ -84,7 +84,7 @@ namespace GameServerStandIn
                     if (account.PvpStars.ContainsKey(star) || others.Count == 0)
                         continue;
                     Account defender = others[account.PvpStars.Count % others.Count];
-                    account.PvpStars[star] = new PvpStar { DefenderUid = defender.Uid, DefenderName = defender.Name, DefenderLevel = HomeLevel(defender), Begin = Now() };
+                    account.PvpStars[star] = new PvpStar { DefenderUid = defender.Uid, DefenderName = ShownName(defender), DefenderLevel = HomeLevel(defender), Begin = Now() };
                     added.Add(PvpStarData(star, account.PvpStars[star]));
                 }
                 replies.Add(new object[] { 2207, added });
@@ -99,7 +99,7 @@ namespace GameServerStandIn
                 {
                     if (other != account && other.Uid != current.DefenderUid)
                     {
-                        account.PvpStars[star] = new PvpStar { DefenderUid = other.Uid, DefenderName = other.Name, DefenderLevel = HomeLevel(other), Begin = Now() };
+                        account.PvpStars[star] = new PvpStar { DefenderUid = other.Uid, DefenderName = ShownName(other), DefenderLevel = HomeLevel(other), Begin = Now() };
                         break;
                     }
                 }

@@ -30,7 +30,7 @@ namespace GameServerStandIn
                     return;
                 Dictionary<string, object> line = ChatLine(account);
                 line["type"] = 4;
-                line["data"] = new object[] { battle.Id, "进攻了" + battle.Defender + "，" + battle.Stars + "星" };
+                line["data"] = new object[] { battle.Id, "进攻了" + ShownName(accounts.Values.First(a => a.Name == battle.Defender)) + "，" + battle.Stars + "星" };
                 PushTo(ChatListeners(account, 0), new object[] { 2036, new object[] { 0, line } });
             };
             handlers[18] = (account, data, replies) =>
