@@ -120,8 +120,8 @@ public class JobsFightTests
         }
     }
 
-    // Stage 2 retreated at once → the result's FightChoose → the chapter view (10 of its 15 stars) → the 10-star chest → its reward
-    // taken once: the crystal given, the button turned "已领取"; a second tap gives nothing more.
+    // Stage 2 retreated at once → the result's FightChoose → the chapter view (10 of its 30 stars) → the 10-star chest → its reward
+    // taken once: the crystal given, the button turned "已领取"; a second tap gives nothing more; the right arrow → chapter 2's stages.
     [Fact]
     public void TheChapterRewardIsTakenOnceFromTheChapterView()
     {
@@ -149,7 +149,7 @@ public class JobsFightTests
             game.RunUntil(s => s.Contains("PveBattleResult") && s.Contains("Home"));
             // both the won and the lost result offer the chapter view
             Assert.True(game.Click(Panels + "PveBattleResult/Button/Lost/FightChoose") || game.Click(Panels + "PveBattleResult/Button/Win/FightChoose"));
-            Assert.Contains("curstar \"10/15\"", game.RunUntil(s => s.Contains("curstar \"10/15\"")));
+            Assert.Contains("curstar \"10/30\"", game.RunUntil(s => s.Contains("curstar \"10/30\"")));
 
             long cash = account.Resources["cash"];
             game.Click(Panels + "FightChoose/main/fb/star/gift10star");
@@ -159,6 +159,13 @@ public class JobsFightTests
             game.Click(Panels + "FightChoose/reward/GetBtn");
             game.RunUntil(s => false, 30);
             Assert.Equal(cash + 500, account.Resources["cash"]);
+
+            game.Click(Panels + "FightChoose/reward/close");
+            game.Click(Panels + "FightChoose/main/fb/right");
+            string screen = game.RunUntil(s => s.Contains("第二章") && s.Contains("curstar \"0/30\""));
+            Assert.Contains("curstar \"0/30\"", screen);
+            Assert.Contains("fubenname \"关卡11\"", screen);
+            Assert.Contains("fubenname \"关卡20\"", screen);
         }
     }
 

@@ -90,14 +90,13 @@ public class JobsGalaxyTests
     {
         using (GameSession game = new GameSession())
         {
-            // chapter 2 cleared with three stars, its first science researched to level 1
+            // chapters 1 and 2 cleared with three stars, no science researched
             Account account = Login(game, "galaxysci", a =>
             {
                 a.Buildings.Add(new Building { Uid = a.Uid + "_2", Type = "b1011", Level = 1, X = 30, Y = 20 });
-                a.PveCur = 11;
-                for (int i = 1; i <= 10; i++)
+                a.PveCur = 21;
+                for (int i = 1; i <= 20; i++)
                     a.PveStars[i] = 3;
-                a.Sciences["pve02_01"] = new long[] { 1, 0 };
             });
             // the satellite station's Science button: the planets, then planet 2's tree
             Assert.True(game.Click("/ScriptContainer/CityBuildingCtrl/" + account.Uid + "_2"));
@@ -109,20 +108,24 @@ public class JobsGalaxyTests
             game.Click(planets + "star2");
             string tree = Panels + "ScienceSkillPanel/ScienceSkillView(Clone)/science_plan_2(Clone)/";
             game.RunUntil(s => s.Contains("science_plan_2"));
-            Assert.Equal("1/3", game.Label(tree + "node1/science_preview_grid(Clone)/lbl_lvl"));
-            Assert.Equal("0/3", game.Label(tree + "node2/science_preview_grid(Clone)/lbl_lvl"));
+            Assert.Equal("0/3", game.Label(tree + "node1/science_preview_grid(Clone)/lbl_lvl"));
 
-            // its first science: level 1, upgraded to 2 for 400 mineral and gas
+            // its first science is open at level 0: upgraded to 1 for 200 mineral and gas, which opens the second
             game.Click(tree + "node1");
             game.RunUntil(s => s.Contains("btn_get"));
             string detail = Panels + "ScienceDetailPanel/ScienceDetailView(Clone)/";
-            Assert.Equal("LV.1", game.Label(detail + "top/lbl_cur_level"));
-            Assert.Equal("4%", game.Label(detail + "top/lbl_next_digit"));
+            Assert.Equal("LV.0", game.Label(detail + "top/lbl_cur_level"));
+            Assert.Equal("2%", game.Label(detail + "top/lbl_next_digit"));
             game.Click(detail + "to_hide/btn_get");
-            RunUntil(game, () => account.Sciences["pve02_01"][0] == 2);
-            Assert.Equal(2, account.Sciences["pve02_01"][0]);
-            Assert.Equal(5000 - 400, account.Resources["cash"]);
-            Assert.Equal(5000 - 400, account.Resources["mine"]);
+            RunUntil(game, () => account.Sciences.ContainsKey("pve02_01"));
+            Assert.Equal(1, account.Sciences["pve02_01"][0]);
+            Assert.Equal(5000 - 200, account.Resources["cash"]);
+            Assert.Equal(5000 - 200, account.Resources["mine"]);
+            game.Click(detail + "btn_close");
+            game.RunUntil(s => !s.Contains("ScienceDetailPanel"));
+            game.Click(tree + "node2");
+            game.RunUntil(s => s.Contains("ScienceDetailPanel"));
+            Assert.Equal("水晶产量", game.Label(detail + "top/lbl_title"));
         }
     }
 

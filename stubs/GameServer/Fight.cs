@@ -41,15 +41,15 @@ namespace GameServerStandIn
 
     public partial class GameServer
     {
-        const int FubenCount = 10;
+        const int FubenCount = 60;
         /// <summary>Level 1 hp of the building types a PvE base has (the client's Build table).</summary>
         static readonly Dictionary<string, long> BuildingHp = new Dictionary<string, long> { { "b1001", 2000 }, { "b1022", 400 } };
         /// <summary>Each stage's reward items (the client's FubenMap rewardId; science rewards come from the chapter's planet).</summary>
-        static readonly string[] StageReward = { "", "1001", "1001", "1001", "1001", "", "1001", "1001", "1001", "1001", "" };
-        static readonly int[] StageRewardNum = { 0, 200, 400, 600, 800, 0, 1200, 1400, 1600, 1800, 0 };
+        static readonly string[] StageReward = Enumerable.Range(0, FubenCount + 1).Select(n => n % 10 == 0 ? "" : "1001").ToArray();
+        static readonly int[] StageRewardNum = Enumerable.Range(0, FubenCount + 1).Select(n => n % 10 == 0 ? 0 : 200 * n).ToArray();
         /// <summary>The role level each stage asks (the client's FubenMap player_lv_limit) and the exp to reach each level (its Exp table).</summary>
-        static readonly int[] StageLevel = { 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5 };
-        static readonly int[] LevelExp = { 0, 0, 100, 300, 600, 1000, 1500 };
+        static readonly int[] StageLevel = Enumerable.Range(0, FubenCount + 1).Select(n => Math.Min((n + 1) / 2, 20)).ToArray();
+        static readonly int[] LevelExp = Enumerable.Range(0, 22).Select(l => l < 1 ? 0 : 50 * l * (l - 1)).ToArray();
         int nextBattle = 1;
 
         void RegisterFight()
@@ -169,11 +169,12 @@ namespace GameServerStandIn
             };
         }
 
-        /// <summary>A stage's base: one mine per stage in a row before the landing edge, and from stage 3 an HQ behind them.</summary>
+        /// <summary>A stage's base: one mine per stage of its chapter in a row before the landing edge, and from its stage 3 an HQ behind them.</summary>
         static Dictionary<string, object> PveDefense(Battle battle)
         {
             List<object> buildings = new List<object>();
-            for (int i = battle.Fuben < 3 ? 1 : 0; i <= battle.Fuben; i++)
+            int stage = (battle.Fuben - 1) % 10 + 1;
+            for (int i = stage < 3 ? 1 : 0; i <= stage; i++)
             {
                 string id = "d" + i;
                 string type = i == 0 ? "b1001" : "b1022";

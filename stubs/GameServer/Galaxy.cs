@@ -3,6 +3,7 @@
 // bases. Replies are built from the account's state and the request.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 
 namespace GameServerStandIn
@@ -35,9 +36,15 @@ namespace GameServerStandIn
     public partial class GameServer
     {
         /// <summary>PvE chapters and their dungeon ids, as the client's FubenMap table numbers them.</summary>
-        static readonly int[][] Chapters = { new[] { 1, 2, 3, 4, 5 }, new[] { 6, 7, 8, 9, 10 } };
+        static readonly int[][] Chapters = Enumerable.Range(0, 6).Select(c => Enumerable.Range(10 * c + 1, 10).ToArray()).ToArray();
         /// <summary>Each chapter's rewards at 10, 20 and 30 stars: LoginReward rows (the client's FubenChapter rewardIdList).</summary>
-        static readonly string[][] ChapterRewards = { new[] { "1", "2", "3" }, new[] { "3", "4", "12" } };
+        static readonly string[][] ChapterRewards =
+        {
+            new[] { "1", "2", "3" }, new[] { "3", "4", "12" }, new[] { "2", "11", "21" },
+            new[] { "3", "12", "22" }, new[] { "4", "11", "21" }, new[] { "4", "12", "22" },
+        };
+        /// <summary>The sciences of each chapter's planet (the client's GalaxyScience table: each one's level 1 opens the next).</summary>
+        static readonly int[] PlanetSciences = { 4, 4, 4, 3, 5, 4 };
         /// <summary>Galaxy centre (b1011) level n opens the PvP stars of the first n+1 ids here.</summary>
         static readonly string[] PvpStarIds = { "7", "8", "9", "10" };
         const int PvpFightPeriod = 14400;
@@ -228,21 +235,21 @@ namespace GameServerStandIn
             return state;
         }
 
-        /// <summary>The PvE stars of the chapters the player has cleared, with the sciences researched there.</summary>
+        /// <summary>The PvE stars of the chapters the player has cleared, with the sciences open there (level 0 until researched).</summary>
         static List<object> PveList(Account account)
         {
             List<object> list = new List<object>();
             for (int c = 0; c < Chapters.Length; c++)
             {
                 int[] dungeons = Chapters[c];
-                if (account.PveCur <= dungeons[dungeons.Length - 1])
+                if (!account.PveStars.ContainsKey(dungeons[dungeons.Length - 1]))
                     continue;
-                string plan = string.Format("pve{0:D2}", c + 1);
                 List<object> sciences = new List<object>();
-                foreach (KeyValuePair<string, long[]> science in account.Sciences)
+                for (int sci = 1; sci <= PlanetSciences[c]; sci++)
                 {
-                    if (science.Key.StartsWith(plan))
-                        sciences.Add(ScienceData(science.Key, science.Value));
+                    string id = string.Format("pve{0:D2}_{1:D2}", c + 1, sci);
+                    if (ScienceOpen(account, id))
+                        sciences.Add(ScienceData(id, account.Sciences.TryGetValue(id, out long[] state) ? state : new long[2]));
                 }
                 list.Add(new Dictionary<string, object>
                 {
@@ -253,14 +260,22 @@ namespace GameServerStandIn
             return list;
         }
 
+        /// <summary>A science ("pve01_02") is open once its chapter is three-starred and, past the first, the one before it has level 1.</summary>
+        static bool ScienceOpen(Account account, string id)
+        {
+            int c = int.Parse(id.Substring(3, 2)) - 1, sci = int.Parse(id.Substring(6, 2));
+            return c >= 0 && c < Chapters.Length && sci >= 1 && sci <= PlanetSciences[c] && ChapterStars(account, c) == 3 * Chapters[c].Length
+                && (sci == 1 || account.Sciences.TryGetValue(string.Format("pve{0:D2}_{1:D2}", c + 1, sci - 1), out long[] before) && before[0] >= 1);
+        }
+
         static Dictionary<string, object> ScienceData(string id, long[] state)
         {
             return new Dictionary<string, object> { { "scienceId", string.Format("{0}_{1:D2}", id, state[0]) }, { "finishTimestamp", state[1] }, { "showTimestamp", state[1] } };
         }
 
         /// <summary>
-        /// Starts the next level of a science (cfg id "pveNN_MM_LL"): level n costs 200·n mineral and
-        /// gas and takes 300·n s; with the flag 1 it ends at once.
+        /// Starts the next level (up to 3) of an open science (cfg id "pveNN_MM_LL"): level n costs 200·n mineral and
+        /// gas and takes 300·n s; with the flag 1 it ends at once. Level 1 also lists the science it opens.
         /// </summary>
         List<object> UpgradeScience(Account account, string cfgId, int immediately)
         {
@@ -270,7 +285,7 @@ namespace GameServerStandIn
             account.Sciences.TryGetValue(id, out state);
             if (immediately == 1 && state != null && state[0] == level)
                 state[1] = Now();
-            else if (state == null ? level == 1 : level == state[0] + 1 && state[1] <= Now())
+            else if (ScienceOpen(account, id) && level <= 3 && (state == null ? level == 1 : level == state[0] + 1 && state[1] <= Now()))
             {
                 if (account.Resources["cash"] < 200 * level || account.Resources["mine"] < 200 * level)
                     return new List<object>();
@@ -281,7 +296,11 @@ namespace GameServerStandIn
             }
             else
                 return new List<object>();
-            return new List<object> { ScienceData(id, state) };
+            List<object> reply = new List<object> { ScienceData(id, state) };
+            string next = string.Format("{0}{1:D2}", id.Substring(0, 6), int.Parse(id.Substring(6, 2)) + 1);
+            if (level == 1 && ScienceOpen(account, next) && !account.Sciences.ContainsKey(next))
+                reply.Add(ScienceData(next, new long[2]));
+            return reply;
         }
 
         List<object> PvpList(Account account)
