@@ -239,7 +239,7 @@ public class JobsSocialTests
             alice.RunUntil(s => member.Push == null);
             alice.Click(Alliance + "/LeftPart/RequestBtn");
             alice.RunUntil(s => s.Contains("Alliance Request Item 0"));
-            Assert.Equal("bobby", alice.Label(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/Name"));
+            Assert.Equal(member.Nickname, alice.Label(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/Name"));
             alice.Click(Alliance + "/MidPart/Request List/List/Alliance Request Item 0/ApproveBtn");
             alice.Click(Alliance + "/LeftPart/InfoBtn");
             alice.RunUntil(s => s.Contains("Alliance Member Item 1"));
@@ -256,7 +256,7 @@ public class JobsSocialTests
             bobby.Click(Alliance + "/MidPart/Checkin Panel/CheckinBtn");
             bobby.Settle();
             Assert.Equal("1", bobby.Label(Alliance + "/MidPart/Checkin Panel/Count"));
-            Assert.Equal("bobby", bobby.Label(Alliance + "/MidPart/Checkin Panel/Checkedin List/List/Alliance Checkin Item 0/Name"));
+            Assert.Equal(member.Nickname, bobby.Label(Alliance + "/MidPart/Checkin Panel/Checkedin List/List/Alliance Checkin Item 0/Name"));
 
             // the alliance channel reaches the other member
             // (a tap on the ground closes the alliance center's menu, which hides the chat button)

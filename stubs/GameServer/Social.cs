@@ -491,7 +491,7 @@ namespace GameServerStandIn
             replies.Add(new object[] { replyId, new object[] { 0, new Dictionary<string, object>
             {
                 { "count", alliance.Signed.Count }, { "signed", alliance.Signed.Contains(account.Uid) },
-                { "sign_reward", account.SignRewardPicked }, { "members", alliance.Signed.ConvertAll(uid => (object)AccountByUid(uid).Name) },
+                { "sign_reward", account.SignRewardPicked }, { "members", alliance.Signed.ConvertAll(uid => (object)ShownName(AccountByUid(uid))) },
             } } });
         }
 
@@ -508,14 +508,14 @@ namespace GameServerStandIn
         static object[] MemberRow(Account account, int title)
         {
             long offline = account.Push != null ? 0 : Math.Max(1, Now() - account.LastLogin);
-            return new object[] { account.Uid, account.Name, title, HomeLevel(account), 0, 0, offline };
+            return new object[] { account.Uid, ShownName(account), title, HomeLevel(account), 0, 0, offline };
         }
 
         static object[] RequestRow(Account account)
         {
             long jungong;
             account.Resources.TryGetValue("jungong", out jungong);
-            return new object[] { account.Uid, account.Name, HomeLevel(account), jungong };
+            return new object[] { account.Uid, ShownName(account), HomeLevel(account), jungong };
         }
 
         /// <summary>The alliance as the list (brief) and the main page (with members) read it; its rank is by member count.</summary>
