@@ -130,7 +130,8 @@ namespace GameServerStandIn
                 battle.Star = id.ToString();
                 battle.Fuben = 1;
                 Dictionary<string, object> defence = holder != null ? BaseDefense(holder, battle) : PveDefense(battle);
-                defence["name"] = holder != null ? ShownName(holder) : battle.Defender;
+                if (holder == null)
+                    defence["name"] = battle.Defender;
                 defence["login"] = holder != null ? BaseLanding : SpaceLanding;
                 replies.Add(new object[] { 16, holder != null ? new object[] { id, AttackData(account, battle), defence, battle.Id, 0, 0 } : new object[] { id, AttackData(account, battle), defence } });
             };
