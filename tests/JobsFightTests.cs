@@ -246,6 +246,7 @@ public class JobsFightTests
             game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
             foreach (string next in new[] { "other", "holder" })
             {
+                game.Settle(); // the fight's start has run its last step (a finger taps after it, not in the frame the loading screen closes)
                 game.Click(FightUI + "changetarget");
                 Assert.Contains("username \"" + next + "\"", game.RunUntil(s => s.Contains("username \"" + next + "\"") && s.Contains("[b]20") && !s.Contains("LoadingPanel")));
             }
