@@ -72,4 +72,32 @@ public class JobsSpaceTests
             Assert.Equal(account.Uid, game.Server.SpaceStars[3].Owner);
         }
     }
+
+    // Gate → star 1 (gas), held by another player for an hour → the mine war won: the result lists his uncollected output
+    // (its card's plunder) as gas, and the gas is paid.
+    [Fact]
+    public void AHeldStarsUncollectedOutputIsPlunderedAndPaid()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account holder = game.Server.CreateAccount("holder", "secret");
+            holder.Buildings.RemoveAll(b => b.Type != "b1001");
+            game.Server.SpaceStars[1].Owner = holder.Uid;
+            game.Server.SpaceStars[1].CollectTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;
+            Account account = game.Server.CreateAccount("miner", "secret");
+            JobsFightTests.Troops(account, 20);
+            long gas = account.Resources["mine"];
+            game.LoginToCity("miner");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            OpenStar(game, 1);
+            game.Click(Space + "StarInfo/Attack");
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
+            JobsFightTests.DeployAndAttack(game, 20);
+            Assert.Contains("Star3", game.RunUntil(s => s.Contains("Home"), 1500));
+            long plunder = long.Parse(game.Label(Panels + "PvpBattleResult/Detail/Res/PropsList/_1Gas/Gas/Num"));
+            Assert.InRange(plunder, 1800, 1900);
+            Assert.Equal(gas + plunder, account.Resources["mine"]);
+            Assert.Equal("0", game.Label(Panels + "PvpBattleResult/Detail/Res/PropsList/_0Crystal/Crystal/Num"));
+        }
+    }
 }

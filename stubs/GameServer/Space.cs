@@ -54,6 +54,12 @@ namespace GameServerStandIn
             };
         }
 
+        /// <summary>The account's resource a star yields: the client shows a cash star as gas ("mine") and a mine star as crystal ("cash").</summary>
+        static string StarResource(SpaceStar star)
+        {
+            return star.Type == "cash" ? "mine" : star.Type == "mine" ? "cash" : star.Type;
+        }
+
         static int StarArg(JsonElement data)
         {
             if (data.ValueKind == JsonValueKind.Array)
@@ -97,8 +103,7 @@ namespace GameServerStandIn
                 long now = Now();
                 if (!SpaceStars.TryGetValue(id, out star) || star.Owner != account.Uid || now - star.CollectTime < CollectInterval)
                     return;
-                // the client shows a cash star as gas (the account's "mine") and a mine star as crystal ("cash")
-                string resource = star.Type == "cash" ? "mine" : star.Type == "mine" ? "cash" : star.Type;
+                string resource = StarResource(star);
                 account.Resources[resource] += star.Productivity * 36 * Math.Min(now - star.CollectTime, 6 * 3600) / 3600;
                 star.CollectTime = now;
                 replies.Add(new object[] { 1001, UserData(account) });
@@ -135,7 +140,8 @@ namespace GameServerStandIn
                 defence["login"] = holder != null ? BaseLanding : SpaceLanding;
                 replies.Add(new object[] { 16, holder != null ? new object[] { id, AttackData(account, battle), defence, battle.Id, 0, 0 } : new object[] { id, AttackData(account, battle), defence } });
             };
-            // the fight's end (7) of a mine war → 17 [soldiers used, win, dead, buildings down, distance, duration or buildings down]; a win takes the star
+            // the fight's end (7) of a mine war → 17 [soldiers used, win, crystal, gas, dark matter, destroyed %]: a win takes the star
+            // and, from a holder, the output he has not collected (his star's card shows it as plunder)
             Handler endFight = handlers[7];
             handlers[7] = (account, data, replies) =>
             {
@@ -148,8 +154,9 @@ namespace GameServerStandIn
                 account.Fight = null;
                 EndBattle(account, battle);
                 SpaceStar star = SpaceStars[int.Parse(battle.Star)];
-                bool held = star.Owner > 0;
-                int down = battle.Buildings.Count(b => b.Value[1] >= b.Value[0]);
+                string resource = StarResource(star);
+                long plunder = battle.Win && star.Owner > 0 ? star.Productivity * 36 * (Now() - star.CollectTime) / 3600 : 0;
+                account.Resources[resource] += plunder;
                 if (battle.Win)
                 {
                     star.Owner = account.Uid;
@@ -157,7 +164,9 @@ namespace GameServerStandIn
                     star.CollectTime = Now();
                 }
                 // no star update (2092) here: the space panel is closed in a fight and asks for every star (2090) as it opens
-                replies.Add(new object[] { 17, new object[] { Used(battle), battle.Win ? 1 : 0, battle.Deployed.Count, down, 0, held ? down : Now() - battle.Time } });
+                replies.Add(new object[] { 17, new object[] { Used(battle), battle.Win ? 1 : 0, resource == "cash" ? plunder : 0, resource == "mine" ? plunder : 0,
+                    resource == "dark" ? plunder : 0, battle.Percent } });
+                replies.Add(new object[] { 1001, UserData(account) });
             };
         }
     }
