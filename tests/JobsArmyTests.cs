@@ -154,6 +154,33 @@ public class JobsArmyTests
         }
     }
 
+    // Galaxy → star 1 → 驻守 (its garrison shown) → back to the galaxy → city: the HUD and the troop overview show the home army again.
+    [Fact]
+    public void TheHomeArmyIsBackInTheCityAfterAStarsGarrison()
+    {
+        using (GameSession game = new GameSession())
+        {
+            JobsFightTests.Troops(game.Server.CreateAccount("keeper", "secret"), 4);
+            game.LoginToCity("keeper");
+            game.RunUntil(s => s.Contains("\"4/20\""));
+            game.Click(GameSession.InfoPanel + "/FightBtn");
+            game.RunUntil(s => game.Call("UnityEngine", "UnityEngine.GameObject", "Find", "/Scene/Galaxy/starts/1") != null);
+            game.RunUntil(s => false, 60); // the camera settles on the star
+            game.Click("/Scene/Galaxy/starts/1");
+            game.RunUntil(s => s.Contains("zhushou"));
+            game.Click(Panels + "GalaxyButtonPanel/GalaxyButtonPanel/zhushou");
+            game.RunUntil(s => s.Contains("GalaxyRallyPanel") && !s.Contains("LoadingPanel"));
+            game.Click(Panels + "GalaxyRallyPanel/GalaxyRallyPanel(Clone)/btn_return");
+            game.RunUntil(s => s.Contains("BackBtn"));
+            game.Click(Panels + "GalaxyPanel/GalaxyPanel/BackBtn");
+            game.RunUntil(s => s.Contains("InfoPanel") && !s.Contains("LoadingPanel"));
+            Assert.Equal("4/20", game.Label(GameSession.InfoPanel + "/new_renkou/Label"));
+            Bar(game, "Btn8");
+            game.RunUntil(s => s.Contains("TroopItem0"));
+            Assert.Equal("4", game.Label(Review + "Item0/Got/Num"));
+        }
+    }
+
     [Fact]
     public void UnlockingFirebatsAtTheInstituteAndFinishingWithGold()
     {

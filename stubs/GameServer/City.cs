@@ -68,7 +68,7 @@ namespace GameServerStandIn
         void RegisterCity()
         {
             RegisterCompass();
-            // the city's data: user data and every building with its timings
+            // the city's data: user data, every building with its timings and the home army (a star's garrison may have been shown last)
             handlers[1001] = (account, data, replies) =>
             {
                 replies.Add(new object[] { 1001, UserData(account) });
@@ -80,6 +80,7 @@ namespace GameServerStandIn
                 foreach (KeyValuePair<string, long[]> pile in account.Debris)
                     debris[pile.Key] = DebrisReply(pile.Value);
                 replies.Add(new object[] { 1057, new object[] { debris } });
+                replies.Add(ArmyReply(account));
             };
             // debris: start removing [id] (pays its cost), stop [id], done [id] once its time is up (removed, reward given)
             handlers[1072] = (account, data, replies) =>
