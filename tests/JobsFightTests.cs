@@ -177,8 +177,8 @@ public class JobsFightTests
     }
 
     // Galaxy → a PvP star held by another player → his base (its buildings from his account), both sides under the names
-    // they chose → the rate counts each building fallen (hp from the Build table) → a retreat at half destroyed → the PvP
-    // result with one star, its merit, and loot taken from his stock → home.
+    // they chose → landed inside, the rate counts each inner building fallen (hp from the Build table) → a retreat at two
+    // of three destroyed → the PvP result with one star, its merit, and loot taken from his stock → home.
     [Fact]
     public void APvpStarIsRaidedAndTheLootComesFromTheDefendersStock()
     {
@@ -205,23 +205,43 @@ public class JobsFightTests
             Assert.Contains("username \"" + raider.Nickname + "\"", screen);
 
             DeployAndAttack(game, 10);
-            game.RunUntil(s => s.Contains("cuihuidu_1 \"50\""), 1500); // two of his four buildings down
+            game.RunUntil(s => s.Contains("cuihuidu_1 \"66\""), 1500); // two of his three inner buildings down (b3004 stands outside)
             game.Click(FightUI + "returnbutton");
             game.Click(FightUI + "returnbutton");
             screen = game.RunUntil(s => s.Contains("Home"), 1500);
             Assert.Contains("PvpBattleResult", screen);
             Assert.Contains("Count \"x10\"", screen);
-            Assert.Equal(50, raider.Battles.Single().Percent);
+            Assert.Equal(66, raider.Battles.Single().Percent);
             Assert.Contains("Star1", screen); // 50-79% destroyed: one star (PvpBattleResult.Star)
             Assert.DoesNotContain("Star2", screen);
             Assert.Equal("10", game.Label(Panels + "PvpBattleResult/Detail/Res/PropsList/_3Jungong/Jungong/Num")); // merit: ten a star
-            Assert.Contains("Num \"500\"", screen); // a tenth of his 5000 crystal at half destroyed
-            Assert.Equal(new Account().Resources["cash"] * 9 / 10, defender.Resources["cash"]);
-            Assert.Equal(cash + new Account().Resources["cash"] / 10, raider.Resources["cash"]);
+            Assert.Contains("Num \"660\"", screen); // a fifth of his 5000 crystal per share destroyed
+            Assert.Equal(new Account().Resources["cash"] - 660, defender.Resources["cash"]);
+            Assert.Equal(cash + 660, raider.Resources["cash"]);
             Assert.Equal(10, raider.Resources["jungong"]);
 
             game.Click(Panels + "PvpBattleResult/Button/Win/Home");
             Assert.DoesNotContain("PvpBattleResult", game.RunUntil(s => !s.Contains("PvpBattleResult") && !s.Contains("FightCommonUI")));
+        }
+    }
+
+    // The HQ's "search opponent" → a new player's base → twenty marines land inside, where the client leaves out the outer
+    // city with its rally point: the inner city razed, the fight ends at 100% and three stars.
+    [Fact]
+    public void ARaidLandedInsideRazesTheInnerCityToThreeStars()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Server.CreateAccount("holder", "secret");
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            Troops(raider, 20);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            SearchOpponentAndFightHolder(game, raider);
+            game.RunUntil(s => s.Contains("username \"holder\"") && s.Contains("[b]20"));
+            DeployAndAttack(game, 20);
+            Assert.Contains("Star3", game.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500));
+            Assert.Equal(100, raider.Battles.Single().Percent);
         }
     }
 

@@ -30,6 +30,8 @@ namespace GameServerStandIn
         /// <summary>Defending building id → [hp, hp taken], from the client's synced events.</summary>
         public Dictionary<string, long[]> Buildings = new Dictionary<string, long[]>();
         public Dictionary<string, string> Types = new Dictionary<string, string>();
+        /// <summary>A player's building id → its cell [x, y]: the inner city at y 0..69, the outer at y -50..-11 (the client's Map).</summary>
+        public Dictionary<string, int[]> Cells = new Dictionary<string, int[]>();
         public HashSet<string> Deployed = new HashSet<string>();
         public Dictionary<string, string> SoldierTypes = new Dictionary<string, string>();
         public bool Win;
@@ -209,6 +211,7 @@ namespace GameServerStandIn
             {
                 battle.Types[b.Uid] = b.Type;
                 battle.Buildings[b.Uid] = new long[] { BuildingHp[b.Type][b.Level], 0 };
+                battle.Cells[b.Uid] = new[] { b.X, b.Y };
                 buildings.Add(new Dictionary<string, object> { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
             }
             // the troops placed at the home rally point defend, in rows of four before the HQ
@@ -267,7 +270,10 @@ namespace GameServerStandIn
             return used;
         }
 
-        /// <summary>The client's events (FightSync): 1 deploy [id], 5 undo deploy [id], 3 building hp taken [id, hp].</summary>
+        /// <summary>
+        /// The client's events (FightSync): 1 deploy [id], 5 undo deploy [id], 3 building hp taken [id, hp], 4 the side landed on
+        /// [0 inner, 1 outer, 2 all]: the client leaves out the other side's buildings, and so does the score.
+        /// </summary>
         static void FightEvent(Battle battle, JsonElement e)
         {
             int code = e[0].GetInt32();
@@ -280,6 +286,12 @@ namespace GameServerStandIn
 
             else if (code == 3 && battle.Buildings.TryGetValue(id, out hp))
                 hp[1] += e[2].GetInt64();
+            else if (code == 4 && e[1].GetInt32() < 2)
+                foreach (string other in battle.Cells.Where(c => c.Value[1] >= 0 != (e[1].GetInt32() == 0)).Select(c => c.Key))
+                {
+                    battle.Buildings.Remove(other);
+                    battle.Types.Remove(other);
+                }
         }
 
         /// <summary>Stars as the client shows them for the share destroyed (PvpBattleResult.Star); a win takes one.</summary>
