@@ -159,6 +159,31 @@ public class JobsPlayerTests
         }
     }
 
+    // The main base's upgrade ends while the task panel is open on its main-task tab: the task and the achievement it
+    // completes are counted on the tabs and, once the task is claimed and the panel closed, the achievement on the HUD's button.
+    [Fact]
+    public void JobsPlayerTaskBadgesCountWhatWaits()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("badger", "secret");
+            account.TaskId = 2;
+            account.Works[account.Buildings[0].Uid] = new[] { DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 45, 60L };
+            game.LoginToCity("badger");
+            System.IO.StringWriter log = game.GameLog();
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn7"));
+            game.RunUntil(s => s.Contains("lbl_name \"升级主基地\""));
+            game.RunUntil(s => game.Label(Panel + "TaskPanel/LeftPart/AchievementBtn/Count/TipCount(Clone)/Label") == "1", 1500);
+            Assert.Equal("1", game.Label(Panel + "TaskPanel/LeftPart/MainTaskBtn/Count/TipCount(Clone)/Label"));
+            Assert.True(game.Click(Panel + "TaskPanel/MidPart/MainTask/btn_get"));
+            game.RunUntil(s => account.TaskId == 3);
+            Assert.True(game.Click(Panel + "TaskPanel/RightPart/CloseBtn"));
+            game.RunUntil(s => s.Contains("Btn7"));
+            Assert.Equal("1", game.Label(GameSession.InfoPanel + "/Btn7/NewCount/Label"));
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+    }
+
     [Fact]
     public void JobsPlayerVipLevelFromPointsAndItsGiftIsBought()
     {
