@@ -133,9 +133,9 @@ namespace Sword
         #region  Notify Callback
         private static void NotifyUpdateAchieveList(int nameHash, object param)
         {
-            // Assumes the panel exists. The list is rebuilt only while it is visible, but the
-            // badge counts are always updated.
-            if (Instance.rootTr != null && Instance.rootTr.gameObject.activeInHierarchy)
+            // Assumes the panel exists. The list is rebuilt only while the achievement tab is
+            // visible, but the badge counts are always updated.
+            if (Instance.rootTr != null && Instance.achieveTr.gameObject.activeInHierarchy)
             {
                 Instance.UpdateAchieveList();
             }
