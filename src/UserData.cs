@@ -209,7 +209,10 @@ public class UserData : Singleton<UserData>
         set
         {
             leagueId = value;
-            CityBuildingCtrl.Instance.Alliance.UpdateState();
+            if (CityBuildingCtrl.Instance != null)
+            {
+                CityBuildingCtrl.Instance.Alliance.UpdateState();
+            }
         }
     }
 

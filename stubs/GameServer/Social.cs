@@ -57,7 +57,7 @@ namespace GameServerStandIn
         {
             // mailbox (1005), counts (1007: unread mails, unread reports, mails), defence reports (2035)
             handlers[1019] = (account, data, replies) => replies.Add(new object[] { 1005, account.Mails });
-            // the login's new-message request (null data, sent once the city is built) also tells the player his alliance (2028)
+            // the login's new-message request (null data, sent at login and again after each fight, in the city or the galaxy) also tells the player his alliance (2028)
             handlers[1023] = (account, data, replies) =>
             {
                 replies.Add(new object[] { 1007, new object[]
