@@ -10,6 +10,7 @@ namespace Host
         /// A tap on the object at PATH: NGUI's camera hovers it, sends OnPress (down, up), raises its onClick and sends OnClick. An
         /// object outside ALL_UI that is a city building or has no OnClick of its own is in the 3D scene: the tap falls through the
         /// UI (NGUI hovers the main camera and raises its onClick with it) and FingerGestures reports it at the object's screen point.
+        /// A UI object whose collider is switched off can't be hit: the tap reaches nothing.
         /// </summary>
         public static bool Click(string path)
         {
@@ -18,6 +19,9 @@ namespace Host
                 return false;
             if (!path.TrimStart('/').StartsWith("ALL_UI/") && (go.GetComponent<BuildingBase>() != null || !HasOnClick(go)))
                 return Tap(go);
+            Collider collider = go.GetComponent<Collider>();
+            if (collider != null && !collider.enabled)
+                return false;
             UICamera.hoveredObject = go;
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
