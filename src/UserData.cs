@@ -209,7 +209,7 @@ public class UserData : Singleton<UserData>
         set
         {
             leagueId = value;
-            if (CityBuildingCtrl.Instance != null)
+            if (CityBuildingCtrl.Instance != null && CityBuildingCtrl.Instance.Alliance != null)
             {
                 CityBuildingCtrl.Instance.Alliance.UpdateState();
             }

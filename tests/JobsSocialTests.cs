@@ -133,10 +133,22 @@ public class JobsSocialTests
         using (GameSession game = new GameSession())
         {
             game.Server.CreateAccount("target", "secret").Buildings.RemoveAll(b => b.Type != "b1001");
-            Account alice = game.Server.CreateAccount("alice", "secret");
+            Account alice = Veteran(game.Server, "alice");
             alice.Buildings.Find(b => b.Type == "b1001").Level = 2;
             JobsFightTests.Troops(alice, 30);
+            System.IO.StringWriter log = game.GameLog();
             game.LoginToCity("alice");
+            // an alliance member: each fight ends in the galaxy, where his alliance info (2028) comes with the login data
+            OpenAlliance(game, alice, "btn09");
+            game.Click(Alliance + "/MidPart/Alliance List/CreationBtn");
+            game.Type(Alliance + "/MidPart/Create Alliance/Inputs/Name", "Starfleet");
+            game.Type(Alliance + "/MidPart/Create Alliance/Inputs/QQ", "123456");
+            game.Type(Alliance + "/MidPart/Create Alliance/Inputs/JungongLimit", "0");
+            game.Click(Alliance + "/MidPart/Create Alliance/CreateBtn");
+            game.Settle();
+            game.Click(Alliance + "/RightPart/CloseBtn");
+            game.Click(Ground);
+            game.Settle();
             for (int trial = 1; trial <= 3; trial++)
             {
                 OpenVanguard(game);
@@ -171,6 +183,8 @@ public class JobsSocialTests
             game.Settle();
             Assert.Equal(cash + 1000, alice.Resources["cash"]);
             Assert.Equal(3, alice.VanguardStatus);
+            Assert.NotEqual(-1, alice.AllianceId);
+            Assert.DoesNotContain("Exception", log.ToString());
         }
     }
 
