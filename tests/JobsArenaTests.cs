@@ -55,6 +55,9 @@ public class JobsArenaTests
             game.RunUntil(s => s.Contains("领取成功"));
             Assert.Equal("已领取", game.Label(Reward + "getreward/label"));
             Assert.Equal(new[] { cash + 3, gold + 1 }, new[] { player.Resources["cash"], player.Resources["gold"] });
+            // tapped again: the claim switched its collider off, a finger reaches nothing
+            Assert.False(game.Click(Reward + "getreward"));
+            Assert.DoesNotContain("领取失败", game.Settle());
 
             // the ranking tab lists each player once; the battle-report tab tells of the fight
             game.Click(Panels + "Arena/bg/Btn/paihangbang");
