@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		public const float FrameLength = 1f / 30f;
 
-		// One frame: the messages the Java side sent (UnitySendMessage), Start (for behaviours not started yet), FixedUpdate steps, Update, Invokes, coroutines,
+		// One frame: the messages the Java side sent (UnitySendMessage), Start (for behaviours not started yet), FixedUpdate steps (each with its trigger messages), Update, Invokes, coroutines,
 		// LateUpdate, end-of-frame coroutines, the destroys that are due, then a quit if one was asked for.
 		public static void RunFrame()
 		{
@@ -26,6 +26,7 @@ namespace UnityEngine
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				foreach (MonoBehaviour b in Scene.behaviours.ToArray()) if (Runs(b, true)) Scene.Call(b, "FixedUpdate");
+				Physics.Simulate();
 				Time.inFixedStep = false;
 			}
 			foreach (MonoBehaviour b in Scene.behaviours.ToArray()) if (Runs(b, true)) Scene.Call(b, "Update");
