@@ -113,11 +113,11 @@ public enum TAttackType
 }
 
 /// <summary>
-/// AoeHelper.GetAffectedUnit的攻击类型: 0对地, 1对空, 2对地对空
+/// AoeHelper.GetAffectedUnit的攻击类型: 0对地(GROUND_AIR), 1对空
 /// </summary>
 public static class AttackRangeType
 {
-	public const int GROUND_AIR = 2;
+	public const int GROUND_AIR = 0;
 }
 
 namespace Sword
