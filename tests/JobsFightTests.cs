@@ -371,6 +371,32 @@ public class JobsFightTests
         }
     }
 
+    // A raid on a base with a plasma cannon by the landing area: its first shot at the marines in its range takes its
+    // full 25 from its target and half of that from the marines beside it; they all fall and the raid ends lost.
+    [Fact]
+    public void TheRaidedBasesCannonFiresOnTheRaidersInItsRangeWithSplash()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("holder", "secret");
+            defender.Buildings.RemoveAll(b => b.Type != "b1001");
+            defender.Buildings.Add(new Building { Uid = defender.Uid + "_5", Type = "b1018", Level = 1, X = 14, Y = 28 });
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            Troops(raider, 5);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"5/20\""));
+            SearchOpponentAndFightHolder(game, raider);
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            DeployAndAttack(game, 5);
+            int[] hp = null;
+            game.RunUntil(s => (hp = ((System.Collections.IEnumerable)game.Call("Game", "SoldierUtil", "GetSoldiersByType", "s001")).Cast<object>()
+                .Select(m => (int)m.GetType().GetProperty("Hp").GetValue(m)).ToArray()).Any(h => h < 60), 600);
+            Assert.Equal(1, hp.Count(h => h == 35));
+            Assert.Contains(48, hp);
+            Assert.Contains("Lost", game.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500));
+        }
+    }
+
     /// <summary>The raider's HQ → 搜索对手 (btn24) → the 随机搜索 tab shows the search fee → the list's found player "holder" → his FightBtn.</summary>
     static void SearchOpponentAndFightHolder(GameSession game, Account raider)
     {
