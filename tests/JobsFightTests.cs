@@ -371,6 +371,38 @@ public class JobsFightTests
         }
     }
 
+    // A raid on a base of an HQ and a crystal store: the marines' direct hits bring both down (100%); the merit
+    // won crosses a rank (下士 at 100): back in the city its tip shows the new rank, and OK closes it.
+    [Fact]
+    public void ARaidsHitsRazeTheHqAndAStoreAndTheMeritWonShowsTheRankTip()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("holder", "secret");
+            defender.Buildings.RemoveAll(b => b.Type != "b1001");
+            defender.Buildings.Add(new Building { Uid = defender.Uid + "_5", Type = "b1004", Level = 1, X = 15, Y = 33 });
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            raider.Resources["jungong"] = 90;
+            Troops(raider, 20);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"20/20\""));
+            SearchOpponentAndFightHolder(game, raider);
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]20"));
+            System.IO.StringWriter log = game.GameLog();
+            DeployAndAttack(game, 20);
+            game.RunUntil(s => s.Contains("PvpBattleResult") && s.Contains("Home"), 1500);
+            Assert.Equal(100, raider.Battles.Single().Percent);
+            Assert.DoesNotContain("Exception", log.ToString()); // each hit's resource drop shows (its effects' pools fill)
+            game.Click(Panels + "PvpBattleResult/Button/Win/Home");
+            game.RunUntil(s => s.Contains("BackBtn"));
+            game.Click(Panels + "GalaxyPanel/GalaxyPanel/BackBtn");
+            game.RunUntil(s => s.Contains("RankTip"));
+            Assert.Equal("[00FF00]下士", game.Label(Panels + "RankTip/level"));
+            game.Click(Panels + "RankTip/CertainBtn");
+            Assert.DoesNotContain("RankTip", game.Settle());
+        }
+    }
+
     /// <summary>The raider's HQ → 搜索对手 (btn24) → the 随机搜索 tab shows the search fee → the list's found player "holder" → his FightBtn.</summary>
     static void SearchOpponentAndFightHolder(GameSession game, Account raider)
     {
