@@ -72,4 +72,31 @@ public class JobsSpaceTests
             Assert.Equal(account.Uid, game.Server.SpaceStars[3].Owner);
         }
     }
+
+    // Gate with no transmit points left → the buy button: two cost 20 gold and are refused for want of it; one is bought for 10.
+    [Fact]
+    public void TransmitPointsAreBoughtForGold()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account account = game.Server.CreateAccount("buyer", "secret");
+            account.TransmitPoints = 0;
+            account.TransmitTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            account.Resources["gold"] = 15;
+            game.LoginToCity("buyer");
+            game.Click("/StaticShow/SpaceEntry");
+            game.RunUntil(s => s.Contains("BuyPoint"));
+            game.Click(Space + "BuyPoint");
+            game.RunUntil(s => s.Contains("BuyPanel"));
+            game.Click(Panels + "BuyPanel/Add");
+            Assert.Equal("需要 [00FF00]20[-] 军费", game.Label(Panels + "BuyPanel/Cost"));
+            game.Click(Panels + "BuyPanel/Confirm");
+            Assert.Contains("您的军费不足", game.RunUntil(s => s.Contains("您的军费不足")));
+            game.Click(Space + "BuyPoint");
+            game.RunUntil(s => s.Contains("BuyPanel"));
+            game.Click(Panels + "BuyPanel/Confirm");
+            game.RunUntil(s => account.TransmitPoints == 1);
+            Assert.Equal(5, account.Resources["gold"]);
+        }
+    }
 }
