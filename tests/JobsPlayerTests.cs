@@ -159,6 +159,25 @@ public class JobsPlayerTests
         }
     }
 
+    // The HUD's build queue → its VIP slot lists the VIP card → a tap on the card shows its name and text.
+    [Fact]
+    public void JobsPlayerTheQueuesVipSlotShowsItsItemsInfo()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.LoginToCity("queuer");
+            string queue = Panel + "BuildingQueuePanel/BuildingQueueView(Clone)/";
+            game.Click(GameSession.InfoPanel + "/BuildingQueue");
+            game.RunUntil(s => s.Contains("queue_vip3"));
+            game.Click(queue + "queue_vip3");
+            game.RunUntil(s => s.Contains("lbl_use"));
+            game.Click(queue + "scroll/grid_queue/0/item");
+            game.RunUntil(s => s.Contains("ItemInfoPanel"));
+            Assert.Equal("VIP时效卡", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_name"));
+            Assert.Equal("获得1天VIP。", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_desc"));
+        }
+    }
+
     [Fact]
     public void JobsPlayerVipLevelFromPointsAndItsGiftIsBought()
     {
