@@ -418,6 +418,50 @@ public class JobsFightTests
         }
     }
 
+    // A raid landed on the barracks by the lower strip (the whole base, not only the inner city): the raiders walk on to the
+    // rally point, whose four marines see them come on the radar, run out to meet them and fight them until they fall.
+    [Fact]
+    public void TheRallyPointsTroopsRunOutToTheRaidersOnTheRadarAndFightThem()
+    {
+        using (GameSession game = new GameSession())
+        {
+            Account defender = game.Server.CreateAccount("holder", "secret");
+            defender.Buildings.RemoveAll(b => b.Type == "b1001" || b.Type == "b1014");
+            defender.Buildings[0].Y = 0;
+            Troops(defender, 4);
+            Account raider = game.Server.CreateAccount("raider", "secret");
+            Troops(raider, 5);
+            game.LoginToCity("raider");
+            game.RunUntil(s => s.Contains("\"5/20\""));
+            SearchOpponentAndFightHolder(game, raider);
+            game.RunUntil(s => s.Contains("FightCommonUI") && s.Contains("[b]5"));
+            game.Click(FightUI + "soldierlist/soldier/scrollbar/soldier1");
+            for (int i = 0; i < 5; i++)
+            {
+                game.Click("/Scene/Fight/b1007_01_20000");
+                game.RunUntil(s => false, 10);
+            }
+            game.Click(FightUI + "soldierlist/autoai");
+            var start = new System.Collections.Generic.Dictionary<int, (float, float)>();
+            float moved = 0f;
+            int raidersHp = 300;
+            game.RunUntil(s =>
+            {
+                dynamic[] all = ((System.Collections.IEnumerable)game.Call("Game", "SoldierUtil", "GetSoldiersByType", "s001")).Cast<dynamic>().ToArray();
+                foreach (dynamic d in all.Where(m => m.side.ToString() == "defenseSide"))
+                {
+                    (float x, float z) = ((float)d.transform.position.x, (float)d.transform.position.z);
+                    (float, float) first = start.TryAdd((int)d.Id, (x, z)) ? (x, z) : start[(int)d.Id];
+                    moved = System.Math.Max(moved, System.Math.Abs(x - first.Item1) + System.Math.Abs(z - first.Item2));
+                }
+                raidersHp = all.Where(m => m.side.ToString() == "attackSide").Sum(m => (int)m.Hp);
+                return all.All(m => m.side.ToString() == "attackSide");
+            }, 1500);
+            Assert.True(moved > 5f);
+            Assert.InRange(raidersHp, 1, 299);
+        }
+    }
+
     /// <summary>The raider's HQ → 搜索对手 (btn24) → the 随机搜索 tab shows the search fee → the list's found player "holder" → his FightBtn.</summary>
     static void SearchOpponentAndFightHolder(GameSession game, Account raider)
     {

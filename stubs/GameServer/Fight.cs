@@ -214,13 +214,14 @@ namespace GameServerStandIn
                 battle.Cells[b.Uid] = new[] { b.X, b.Y };
                 buildings.Add(new Dictionary<string, object> { { "id", b.Uid }, { "type", b.Type }, { "level", b.Level }, { "pos", new[] { b.X, b.Y } } });
             }
-            // the troops placed at the home rally point defend, in rows of four before the HQ
+            // the troops placed at the home rally point defend, in rows of four beside it (before the HQ without one)
             List<object> soldiers = new List<object>();
+            Building rally = defender.Buildings.FirstOrDefault(b => b.Type == "b3004");
             Building hq = defender.Buildings[0];
             foreach (Soldier s in defender.Soldiers.Where(s => s.Star == null && s.Slot > 0))
             {
                 int n = soldiers.Count;
-                soldiers.Add(new Dictionary<string, object> { { "id", s.Id }, { "type", s.Type }, { "hp", s.Hp }, { "level", s.Level }, { "pos", new[] { hq.X - 2 + n % 4, hq.Y - 3 - n / 4 } } });
+                soldiers.Add(new Dictionary<string, object> { { "id", s.Id }, { "type", s.Type }, { "hp", s.Hp }, { "level", s.Level }, { "pos", rally != null ? new[] { rally.X - 2 + n % 4, rally.Y + 5 + n / 4 } : new[] { hq.X - 2 + n % 4, hq.Y - 3 - n / 4 } } });
             }
             return new Dictionary<string, object>
             {
