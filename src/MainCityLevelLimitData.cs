@@ -14,7 +14,7 @@ public class MainCityLevelLimitData
         {
             data = Table(new[] { "id", "roleLevel" },
                 R("1", 1),
-                R("2", 1),
+                R("2", 2),
                 R("3", 4),
                 R("4", 6),
                 R("5", 8),

@@ -121,8 +121,9 @@ public class JobsPlayerTests
     {
         using (GameSession game = new GameSession())
         {
+            Account account = game.Server.CreateAccount("quester", "secret");
+            account.Resources["exp"] = 100; // a level 2 commander (a PvE win) may upgrade the main base
             game.LoginToCity("quester");
-            Account account = game.Server.FindAccount("quester");
             // task 1: build a crystal mine
             Assert.True(game.Click(GameSession.InfoPanel + "/CreateBtn"));
             game.RunUntil(s => s.Contains("ResBtn"));
