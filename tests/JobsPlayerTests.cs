@@ -185,7 +185,7 @@ public class JobsPlayerTests
         }
     }
 
-    // The HUD's build queue → its VIP slot lists the VIP card → a tap on the card shows its name and text.
+    // The HUD's build queue → its VIP slot lists the VIP card → a tap on the card shows its name and text; a tap outside closes it.
     [Fact]
     public void JobsPlayerTheQueuesVipSlotShowsItsItemsInfo()
     {
@@ -201,6 +201,9 @@ public class JobsPlayerTests
             game.RunUntil(s => s.Contains("ItemInfoPanel"));
             Assert.Equal("VIP时效卡", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_name"));
             Assert.Equal("获得1天VIP。", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_desc"));
+            // a tap outside the item closes it
+            Assert.True(game.Click(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/collider"));
+            game.RunUntil(s => !s.Contains("ItemInfoPanel(Clone)"));
         }
     }
 

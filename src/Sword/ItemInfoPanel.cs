@@ -65,6 +65,8 @@ namespace Sword
             // the constants.
             CompAddedItem = GameObjectUtil.GetChild<AddPrefabChildComp>(this.gameObject, PREFAB_ADDED_ITEM);
             CompAddedWeapon = GameObjectUtil.GetChild<AddPrefabChildComp>(this.gameObject, PREFAB_ADDED_WEAPON);
+            AddBottomCollider();
+            CallbackTouchBottom = () => { ViewMgr.Instance.Close<ItemInfoPanel>(); };
         }
 
         protected override void Enable()
@@ -82,8 +84,10 @@ namespace Sword
 
         protected override void Refresh(object param)
         {
-            // param must be an object[] with at least one element; the refresh dispatch passes
-            // Params, which SetViewEnable always sets as an array.
+            // Every view's refresh reaches this one; only its own Params (the item's id, set by
+            // SetViewEnable) change what it shows.
+            if (param != Params)
+                return;
             string id = (param as object[])[0].ToString();
             // Any id that contains "w" anywhere is treated as a weapon.
             if (id.Contains("w"))
