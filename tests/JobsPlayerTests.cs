@@ -185,13 +185,18 @@ public class JobsPlayerTests
         }
     }
 
-    // The HUD's build queue → its VIP slot lists the VIP card → a tap on the card shows its name and text; a tap outside closes it.
+    // The HUD's build queue → its VIP slot lists the VIP card → a tap on the card shows its name and text, kept
+    // through another view's refresh; a tap outside closes it.
     [Fact]
     public void JobsPlayerTheQueuesVipSlotShowsItsItemsInfo()
     {
         using (GameSession game = new GameSession())
         {
+            // a marine's training ends while the item is shown: the army's update refreshes the other views
+            Account account = game.Server.CreateAccount("queuer", "secret");
+            account.Training[account.Buildings[1].Uid] = new TrainQueue { Start = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5, Lots = { new object[] { "s001", 1 } } };
             game.LoginToCity("queuer");
+            System.IO.StringWriter log = game.GameLog();
             string queue = Panel + "BuildingQueuePanel/BuildingQueueView(Clone)/";
             game.Click(GameSession.InfoPanel + "/BuildingQueue");
             game.RunUntil(s => s.Contains("queue_vip3"));
@@ -201,6 +206,10 @@ public class JobsPlayerTests
             game.RunUntil(s => s.Contains("ItemInfoPanel"));
             Assert.Equal("VIP时效卡", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_name"));
             Assert.Equal("获得1天VIP。", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_desc"));
+            game.RunUntil(s => s.Contains("\"1/20\""), 1500);
+            game.Settle();
+            Assert.Equal("VIP时效卡", game.Label(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/lbl_name"));
+            Assert.DoesNotContain("Exception", log.ToString());
             // a tap outside the item closes it
             Assert.True(game.Click(Panel + "ItemInfoPanel/ItemInfoPanel(Clone)/collider"));
             game.RunUntil(s => !s.Contains("ItemInfoPanel(Clone)"));
