@@ -54,9 +54,15 @@ public class AllianceRequests : MonoBehaviour
 
     private void SpwanAllianceRequestItems()
     {
-        for (int i = 0; i < requestsDataSource.Count; i++)
+        for (int i = requestsUiItems.Count; i < requestsDataSource.Count; i++)
         {
             AddRequestItem();
+        }
+
+        while (requestsUiItems.Count > requestsDataSource.Count)
+        {
+            Destroy(requestsUiItems[requestsUiItems.Count - 1].gameObject);
+            requestsUiItems.RemoveAt(requestsUiItems.Count - 1);
         }
 
         ApplyData();
@@ -89,8 +95,8 @@ public class AllianceRequests : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike the member list, this does not check isViewInited, so a second call while active
-    /// spawns another set of rows.
+    /// Unlike the member list, this does not check isViewInited; a second call while active
+    /// reuses the existing rows and rebinds them.
     /// </summary>
     public void InitView(List<AllianceRequest> requests)
     {
