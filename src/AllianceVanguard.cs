@@ -145,12 +145,13 @@ public class AllianceVanguard : MonoBehaviour
     }
 
 	/// <summary>
-	/// Close destroys this object and clears Instance before the rank view opens. OnActive is
+	/// This object is hidden, not destroyed, before the rank view opens. OnActive is
 	/// handed to Rank as its visibility callback.
 	/// </summary>
 	private void OnRankPage(object args)
 	{
-		_instance.Close();
+		gameObject.SetActive(false);
+		Sword.Singleton<Sword.ViewMgr>.Instance.Open(typeof(MainInfo).Name);
 		Rank.Instance(OnActive).SetVisible(true);
 	}
 
