@@ -277,6 +277,10 @@ public class Arena : Sword.ComCacheObject
         rewarddict = (Dictionary<string, object>)jsonRet["reward"];
         // rewarddict must hold at least an empty dictionary before ActiveRewardChannel, which
         // reads its Count.
+        if (myui == null)
+        {
+            return;
+        }
         ActiveRewardChannel();
     }
 
