@@ -92,13 +92,13 @@ public class AudioManager : MonoBehaviour
 
             AudioSource audio = tr.GetComponent<AudioSource>();
             audio.volume = IsBgAudio(tr.name)? bgVolume : effectVolume;
-            // A channel at zero stops its sources; otherwise any stopped source, including a
-            // one-shot that has ended, starts playing again.
+            // A channel at zero stops its sources; otherwise a stopped looping source starts
+            // playing again.
             if (audio != null && volume <= 0)
             {
                 audio.Stop();
             }
-            else if (!audio.isPlaying)
+            else if (!audio.isPlaying && audio.loop)
             {
                 audio.Play();
             }
@@ -228,6 +228,7 @@ public class AudioManager : MonoBehaviour
             return;
         }
         AudioSource audio = AudioManager.CreateAudio2D(clip, audioId);
+        audio.name = audioId;
         audio.clip = clip;
         audio.loop = false;
         audio.volume = AudioManager.effectVolume;
@@ -342,6 +343,17 @@ public class AudioManager : MonoBehaviour
                 trList.Add(tr);
             }
         }
+        if (root != null)
+        {
+            foreach (Transform tr in root.transform)
+            {
+                // Sounds under the root are named after their path, not their id.
+                if (AudioManager.GetPath(audioId) == tr.name)
+                {
+                    trList.Add(tr);
+                }
+            }
+        }
         foreach (Transform tr in trList)
         {
             GameObject.Destroy(tr.gameObject);
@@ -364,6 +376,7 @@ public class AudioManager : MonoBehaviour
             TimeManager.RemoveSchedule(timers[i]);
         }
         timers.Clear();
+        queueAudioList.Clear();
 
         foreach (Transform tr in m_instance.transform)
         {
