@@ -713,7 +713,7 @@ public class BuildingBase : BuildingUnit
     {
         if (!transform) return; // 避免报错
         Vector3 toPos = new Vector3(transform.localPosition.x, transform.localPosition.y + deltaY, transform.localPosition.z);
-        this.gameObject.transform.position = toPos;
+        this.gameObject.transform.localPosition = toPos;
         Vector3 scal = deltaSca * transform.localScale;
         TweenScale ts = TweenScale.Begin(this.gameObject, 0.1f, scal);
         ts.method = UITweener.Method.EaseInOut;
