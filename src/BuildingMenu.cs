@@ -225,6 +225,9 @@ public class BuildingMenu
         if (btnList == null)
         {
             UtilLog.LogSpecial(string.Format("Cannot not find key {0} in building menu data", key));
+            foreach (BuildingButton button in buttons.Values) {
+                button.gameObject.SetActive (false);
+            }
             return;
         }
         // The list is copied so that filterBtnList can remove ids without changing the array
