@@ -566,8 +566,8 @@ public class BuildingUpgradeCtrl : MonoBehaviour
         int upLevel= level == maxLevel ? maxLevel : level + 1;
         string upId = UtilString.GetIdFromTypeLevel(type, upLevel);
 
-        // isFullUpgrade compares the clamped next level with the max grade.
-        bool isFullUpgrade = upLevel == maxLevel ? true : false;
+        // isFullUpgrade compares the current level with the max grade.
+        bool isFullUpgrade = level == maxLevel ? true : false;
 
         if (isFullUpgrade )
         {
