@@ -37,6 +37,7 @@ public class ChargeRewards : UnityEngine.MonoBehaviour
     /// negative.
     /// </summary>
     static int leftTime = -1;
+    static float leftTimeReceivedAt = 0f;
     static int chargedAmount = 0;
 
 
@@ -101,6 +102,7 @@ public class ChargeRewards : UnityEngine.MonoBehaviour
         allReawardsStatus.Clear();
 
         leftTime = UtilMath.GetJsonInt(comdata[0]);
+        leftTimeReceivedAt = UnityEngine.Time.realtimeSinceStartup;
         chargedAmount = UtilMath.GetJsonInt(comdata[1]);
         // Replaces the dictionary cleared above, so the Clear only matters if the cast throws.
         allReawardsStatus = (Dictionary<string, object>)comdata[2];
@@ -325,9 +327,9 @@ public class ChargeRewards : UnityEngine.MonoBehaviour
             return;
         }
 
-        // leftTime was sent relative to app start, so the seconds elapsed since then are
+        // leftTime counts from when the reply arrived, so the seconds elapsed since then are
         // subtracted; it can go negative once time runs out.
-        int leftTimeActual = leftTime - (int)UnityEngine.Time.realtimeSinceStartup;
+        int leftTimeActual = leftTime - (int)(UnityEngine.Time.realtimeSinceStartup - leftTimeReceivedAt);
         endTimeTr.Find("Time").GetComponent<UILabel>().text = string.Format(" 还剩下{0}:{1}结束"
             , "[FF981A][-]"
             , UtilMath.FormatColourCdTime(leftTimeActual, "[00FF00]"));
