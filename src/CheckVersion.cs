@@ -141,12 +141,14 @@ public class CheckVersion : ComMonoUpdate
             fs.Close();
             UnityEngine.Object.Destroy(fd);
             UtilCompress.ZipDecompressFile(patchPath, decompressPath);
-            Stream istream = File.OpenRead(curPackagePath);
-            Stream ostream = File.OpenWrite(latestPackagePath);
-            SELDENORDiffPatch.Apply(istream, () =>
+            using (Stream istream = File.OpenRead(curPackagePath))
+            using (Stream ostream = File.OpenWrite(latestPackagePath))
             {
-                return File.Open(decompressPath, FileMode.Open, FileAccess.Read, FileShare.Read);
-            }, ostream);
+                SELDENORDiffPatch.Apply(istream, () =>
+                {
+                    return File.Open(decompressPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                }, ostream);
+            }
             Loading.EndShow();
             Install(latestPackagePath);
 
