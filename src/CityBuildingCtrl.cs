@@ -1413,7 +1413,7 @@ public class CityBuildingCtrl : MonoBehaviour
         foreach (RaycastHit hit in hits)
         {
             sun = hit.collider.gameObject.GetComponent<Sundries>();
-            if (sun != null && sun == sundry)
+            if (sun != null)
             {
                 sundry = sun;
                 return true;
