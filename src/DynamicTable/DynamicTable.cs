@@ -743,7 +743,8 @@ namespace DynamicTable
                 if (targetItemGo != null && targetItemGo.activeSelf)
                 {
                     _extraGo.transform.localPosition += offsetVector;
-                    onShowExtra(_extraGo, getIndexByItem(targetItemGo));
+                    _extraItemIndex = getIndexByItem(targetItemGo);
+                    onShowExtra(_extraGo, _extraItemIndex);
                 }
                 else
                 {
@@ -823,12 +824,18 @@ namespace DynamicTable
 
             if (_extraStatus == ExtraStatus.Hide || _extraStatus == ExtraStatus.Hiding)
             {
+                GameObject extraItemGo = getItemByIndex(_extraItemIndex);
+                if (extraItemGo == null)
+                {
+                    Debug.LogError("Add extra error : because item is not currently shown");
+                    _extraItemIndex = -1;
+                    return;
+                }
+
                 _extraStatus = ExtraStatus.Showing;
 
                 _extraBelowItemDic.Clear();
                 _extraUpsideItemDic.Clear();
-
-                GameObject extraItemGo = getItemByIndex(_extraItemIndex);
                 int extraItemDataIndex = getIndexByItem(extraItemGo);
                 // getDataRowIndexByIndex is 1-based, so comparing it to DataRowCount marks the
                 // final data row.
