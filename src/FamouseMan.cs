@@ -473,9 +473,9 @@ public class FamouseMan : MonoBehaviour
             exploitData.Add(new ExploitRank(item));
         }
 
-        // Data is always cached, but rows are redrawn only while the panel is visible; otherwise
-        // the next Open or tab switch draws it.
-        if (instance != null && instance.transform.gameObject.activeInHierarchy)
+        // Data is always cached, but rows are redrawn only while the panel is visible with this
+        // tab selected; otherwise the next Open or tab switch draws it.
+        if (instance != null && instance.transform.gameObject.activeInHierarchy && curPos == TabPos.ExploitBtn)
         {
             UpdateExploit();
         }
@@ -501,7 +501,7 @@ public class FamouseMan : MonoBehaviour
             fightGodData.Add(new FightGod(item));
         }
 
-        if (instance != null && instance.transform.gameObject.activeInHierarchy)
+        if (instance != null && instance.transform.gameObject.activeInHierarchy && curPos == TabPos.FightGadBtn)
         {
             UpdateFightGod();
         }
@@ -622,7 +622,7 @@ public class FamouseMan : MonoBehaviour
             arenaData.Add(new ArenaRank(item));
         }
 
-        if (instance != null && instance.transform.gameObject.activeInHierarchy)
+        if (instance != null && instance.transform.gameObject.activeInHierarchy && curPos == TabPos.ArenaBtn)
         {
             UpdateArena();
         }
@@ -644,7 +644,7 @@ public class FamouseMan : MonoBehaviour
             assemblyData.Add(new AssemblyRank(item));
         }
 
-        if (instance != null && instance.transform.gameObject.activeInHierarchy)
+        if (instance != null && instance.transform.gameObject.activeInHierarchy && curPos == TabPos.AssemblyBtn)
         {
             UpdateAssembly();
         }
