@@ -820,12 +820,12 @@ public class BulletUnit : MonoBehaviour
                 {
                     // Soldier against soldier damage goes through
                     // FightUtil.GetSoldier2SoldierAttack for each soldier.
-                    attack = FightUtil.GetSoldier2SoldierAttack(bType, attack, soldier);
+                    int soldierAttack = FightUtil.GetSoldier2SoldierAttack(bType, attack, soldier);
                     if (soldier == target.GetComponent<Soldier>())
                     {
                         soldier.PlayHitEffect(hitEffectId);
                     }
-                    soldier.Hp = soldier.Hp - (int)(attack * damagePercent);
+                    soldier.Hp = soldier.Hp - (int)(soldierAttack * damagePercent);
                 }
                 else
                 {//FightBuilding
