@@ -190,9 +190,8 @@ public class FightGesture : MonoBehaviour // 支持一指，二指短按(长按)
             else //没有点选任何其他对象，移动选中的部队
             {
                 TouchEffectComp.Instance.Touch(pos);
-                // Checked with the screen position, while the branch above checked the ground
-                // position v3.
-                if (!FightLoginManager.IsInLandingArea(pos))
+                // Checked with the ground position v3, as in the branch above.
+                if (!FightLoginManager.IsInLandingArea(v3))
                 {
                     Soldier s = null;
                     foreach (var soldier in soldierList)
