@@ -125,10 +125,14 @@ public class FingerManager : Sword.SingletonMonoBehaviour<FingerManager>
 
         // SortedDictionary enumerates keys in ascending order, so handlers with smaller order
         // numbers are asked first, and ORDER_CAMERA at 9000 comes last.
-        foreach (int order in picker.Keys)
+        foreach (int order in picker.Keys.ToList())
         {
-            List<GestureFunc> callbackList = picker[order];
-            foreach (GestureFunc callback in callbackList)
+            List<GestureFunc> callbackList;
+            if (!picker.TryGetValue(order, out callbackList))
+            {
+                continue;
+            }
+            foreach (GestureFunc callback in callbackList.ToList())
             {
                 try
                 {
@@ -461,6 +465,7 @@ public class FingerManager : Sword.SingletonMonoBehaviour<FingerManager>
 
     void OnFingerUp(FingerUpEvent e)
     {
+        CheckTwoFingersUp(e);
 		List<object> args = GetArgs();
         FingerGestures.Finger finger = e.Finger;
         args.Add(finger.Index);
