@@ -14,10 +14,10 @@ public class GridHelper : UIGrid {
                 UtilLog.LogError("no child object!");
                 return false;
         }
-        // Index is read before the new child is parented, so this expects one child already under
-        // the grid.
-        int index = transform.childCount-1;
+        // Index is read after the new child is parented, so it is right whether or not the caller
+        // already put the child under the grid.
 		obj.transform.parent = this.transform;
+        int index = transform.childCount-1;
 		obj.transform.localScale = Vector3.one;
 		if(arrangement==Arrangement.Vertical)
 			obj.transform.localPosition = new Vector3(0f,-cellHeight*index,0f);
@@ -48,10 +48,11 @@ public class GridHelper : UIGrid {
         // cells.
         int tempIndex = getChildIndex(tempItem);
         Vector3 pos = tempItem.transform.localPosition;
-        // Destroy is deferred, so the deleted child still counts in childCount and GetChild during
-        // this loop.
+        // Destroy is deferred, so the deleted child is detached first to keep it out of GetChild
+        // during this loop.
+        tempItem.transform.parent = null;
         GameObject.Destroy(tempItem);
-		for(int i = tempIndex;i<childCount;i++){
+		for(int i = tempIndex;i<childCount-1;i++){
 			Transform childItem = this.transform.GetChild(i);
 			Vector3 vec = Vector3.zero;
 			if(arrangement==Arrangement.Vertical){
