@@ -51,9 +51,9 @@ public class GuardArea
                 // The key comes from MakeGridKey, so each cell gets its own entry.
                 int index = UtilMap.MakeGridKey(x, y);
 
-                // Dictionary.Add throws if the cell is already present, so guard areas from
-                // repeated or overlapping calls must not share cells.
-                Area.Add(index, new Int2(x, y));
+                // Assigning by key keeps one entry per cell, so guard areas from
+                // repeated or overlapping calls may share cells.
+                Area[index] = new Int2(x, y);
             }
         }
     }
