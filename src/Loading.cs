@@ -115,6 +115,10 @@ public class Loading : MonoBehaviour
     {
         // mProgress is only reset here; Update and the stage logic use progress, not this field.
         mProgress = 0;
+        if (getInstance() != null)
+        {
+            getInstance().gameObject.SetActive(true);
+        }
         Active(true);
         OnSetShowType(type);
         // The begin callback fires once and is then cleared, so it must be registered before
@@ -136,7 +140,15 @@ public class Loading : MonoBehaviour
     {
         BeginShow(type);
         // Closes the screen automatically after the given number of seconds.
-        TimeManager.RunAfterTime(time, OnTimeEnd, null);
+        if (getInstance() != null)
+        {
+            TimeManager.RemoveSchedule(getInstance().closeScheId);
+            getInstance().closeScheId = TimeManager.RunAfterTime(time, OnTimeEnd, null);
+        }
+        else
+        {
+            TimeManager.RunAfterTime(time, OnTimeEnd, null);
+        }
     }
 
     public static void OnTimeEnd(object args)
