@@ -77,14 +77,16 @@ public class LoginRewardItem : MonoBehaviour
         }
         else if (showType == LoginReward.RewardType.Weanpon)
         {
-            // Swaps to the atlas that holds the current sprite name; it runs before spriteName is
-            // set below, so it uses the previous name.
+            // Swaps to the atlas that holds the current sprite name; spriteName is set first so
+            // the lookup uses the new name.
+            icon.spriteName = atlasName;
             ChangeAtlas("AtlasNew/ShopIcon.prefab", icon);
             int amount = System.Convert.ToInt32(value[3]);
             strAmount = "x" + amount;
         }
         else if (showType == LoginReward.RewardType.Picture)
         {
+            icon.spriteName = atlasName;
             ChangeAtlas("AtlasNew/ShopIcon.prefab", icon);
             int amount = System.Convert.ToInt32(value[3]);
             strAmount = "x" + amount;
