@@ -44,6 +44,9 @@ public class MainCamera : MonoBehaviour
 
     private Vector3 lastMove = Vector2.zero;
 
+    private int easeVersion;
+    private int easeFrame = -1;
+
     public bool IsCanMove = true;
     #endregion
 
@@ -169,9 +172,10 @@ public class MainCamera : MonoBehaviour
     {
         // The delay runs before the zero-duration check, so a non-positive time waits and then
         // does nothing at all, not even a jump to toPos.
+        int version = easeVersion;
         yield return new WaitForSeconds(startTime);
 
-        if (time <= 0f)
+        if (time <= 0f || version != easeVersion)
         {
             yield break;
         }
@@ -183,6 +187,10 @@ public class MainCamera : MonoBehaviour
 
         while (passTime < time)
         {
+            if (version != easeVersion)
+            {
+                yield break;
+            }
             // The factor is computed before passTime advances, so the first frame applies 0. Sine
             // ease-out: with time = 1, passTime 0.5 gives sin(0.25π) ≈ 0.71 of the way.
             float factor = passTime / time;
@@ -195,22 +203,29 @@ public class MainCamera : MonoBehaviour
         }
 
         // Snaps exactly onto toPos, because the last loop step stops short of factor 1.
+        if (version != easeVersion)
+        {
+            yield break;
+        }
         SetDirectPosition(toPos);
     }
 
     public void StartEaseOutMove(Vector3 toPos, float time, float startTime = 0f)
     {
-        StopEaseOutMove();
+        if (easeFrame != Time.frameCount)
+        {
+            StopEaseOutMove();
+        }
+        easeFrame = Time.frameCount;
 
         StartCoroutine(EaseOutMove(toPos, time, startTime));
     }
 
     public void StopEaseOutMove()
     {
-        // The coroutine was started from an IEnumerator, not by name. Stopping by string name
-        // therefore does not end it, and chained StartEaseOutMove calls (as in the Pvp and Defense
-        // presets) run side by side with their delays.
-        StopCoroutine("EaseOutMove");
+        // Raising the version ends every running ease. Chained StartEaseOutMove calls made in the
+        // same frame (as in the Pvp and Defense presets) run side by side with their delays.
+        easeVersion++;
     }
     #endregion
 
@@ -532,10 +547,10 @@ public class MainCamera : MonoBehaviour
 
         while (duration > runTime)
         {
-            // Only the local copy tmpV is changed. Nothing writes it back to the transform.
             tmpV.x += plus ? range : -1f * range;
             tmpV.y += plus ? range : -1f * range;
             plus = !plus;
+            SetDirectPosition(tmpV);
             yield return new WaitForSeconds(0.02f);
             runTime += 0.02f;
         }
