@@ -251,14 +251,14 @@ public static class Map
 	}
 
 	/// <summary>
-	/// The tenths come from the fraction above floor(pos), but the cell comes from floor(pos -
-	/// 0.5). For example, x = 3.7 gives offset 7 and cell 3, so 37. x = 3.2 gives offset 2 and cell
-	/// 2, so 22. The result is clamped to -490..1189 on both axes.
+	/// The tenths come from the fraction above floor(pos - 0.5), and the cell comes from floor(pos -
+	/// 0.5). For example, x = 3.7 gives offset 2 and cell 3, so 32. x = 3.2 gives offset 7 and cell
+	/// 2, so 27. The result is clamped to -490..1189 on both axes.
 	/// </summary>
 	public static Int2 Pos2ScaledInt2(Vector3 pos)
 	{
-		float fractionX = pos.x - UtilMath.FloorToInt(pos.x);
-		float fractionZ = pos.z - UtilMath.FloorToInt(pos.z);
+		float fractionX = (pos.x - 0.5f) - Mathf.FloorToInt(pos.x - 0.5f);
+		float fractionZ = (pos.z - 0.5f) - Mathf.FloorToInt(pos.z - 0.5f);
 		int offsetX = (int)(fractionX * 10f);
 		int offsetY = (int)(fractionZ * 10f);
 		Int2 cell = new Int2(Mathf.FloorToInt(pos.x - 0.5f), Mathf.FloorToInt(pos.z - 0.5f));
