@@ -46,6 +46,7 @@ public class MonthCard : MonoBehaviour
     /// 剩余时间
     /// </summary>
     private static int leftTime = -1;
+    private static float leftTimeReceivedAt;
     private static int leftDays = -1;
     private static ShowStatus showStatus = ShowStatus.NotInited;
     private static int schId = -1;
@@ -71,6 +72,7 @@ public class MonthCard : MonoBehaviour
         List<object> list = (List<object>)data;
         showStatus = (ShowStatus)UtilMath.GetJsonInt(list[0]);
         leftTime = UtilMath.GetJsonInt(list[1]);
+        leftTimeReceivedAt = UnityEngine.Time.realtimeSinceStartup;
         leftDays = UtilMath.GetJsonInt(list[2]);
         UpdateUIStatus();
         UpdateCountNum();
@@ -260,14 +262,14 @@ public class MonthCard : MonoBehaviour
         {
             return;
         }
-        if (leftTime <= 0)
+        // Counts down from the server value using time since it arrived. For example, leftTime 3600
+        // received 100 seconds ago shows 3500.
+        int time = leftTime - (int)(UnityEngine.Time.realtimeSinceStartup - leftTimeReceivedAt);
+        if (leftTime <= 0 || time <= 0)
         {
             endTimeTr.GetComponent<UILabel>().text = "已结束";
             return;
         }
-        // Counts down from the server value using time since startup. For example, leftTime 3600
-        // at 100 seconds since startup shows 3500.
-        int time = leftTime - (int)UnityEngine.Time.realtimeSinceStartup;
         endTimeTr.GetComponent<UILabel>().text = String.Format(" 还剩下{0}:{1}结束", "[FF981A][-]", UtilMath.FormatColourCdTime(time, "[00FF00]"));
         leftDaysTr.GetComponent<UILabel>().text = String.Format(" 还可以领取[00FF00]{0}[-]天", leftDays);
     }
