@@ -480,13 +480,13 @@ public class MyUIDragCamera : MonoBehaviour
             // The target is clamped so the last cell is not scrolled past the bottom-right edge of
             // the view, and so the move never goes the wrong way. The movement is only ever toward
             // the end.
-            delta.x = Mathf.Max(dist_bottomRight.x, dist_center.x);
-            delta.x = Mathf.Min(delta.x, 0);
+            delta.x = Mathf.Min(dist_bottomRight.x, dist_center.x);
+            delta.x = Mathf.Max(delta.x, 0);
         }
         else
         {
-            delta.y = Mathf.Min(dist_bottomRight.y, dist_center.y);
-            delta.y = Mathf.Max(0, delta.y);
+            delta.y = Mathf.Max(dist_bottomRight.y, dist_center.y);
+            delta.y = Mathf.Min(0, delta.y);
         }
 
         return delta;
