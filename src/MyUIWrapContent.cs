@@ -45,11 +45,12 @@ public class MyUIWrapContent : MonoBehaviour
     int _moveToIndex = -1;
 
     /// <summary>
-    /// Setting a new prefab clears every existing child. inited is forced false first, so the Init
-    /// call below never runs and Init has to be called again.
+    /// Setting a new prefab clears every existing child. If the view was already initialised, Init
+    /// runs again to rebuild it.
     /// </summary>
     public void Set(GameObject prefab, int _cellWidth, int _cellHeight, int _maxPerLine = 1, OnInitItem fillAct = null, OnCreateItem initAct = null)
     {
+        bool wasInited = inited;
         inited = false;
         this._cellWidth = _cellWidth;
         this._cellHeight = _cellHeight;
@@ -57,7 +58,7 @@ public class MyUIWrapContent : MonoBehaviour
         onCreateItem = initAct;
         this._maxPerLine = _maxPerLine;
         ChildModel = prefab;
-        if (inited)
+        if (wasInited)
             Init();
     }
 
@@ -202,6 +203,7 @@ public class MyUIWrapContent : MonoBehaviour
                 if (index >= 0 && index < _cellCount)
                 {
                     t.localPosition = pos;
+                    t.gameObject.SetActive(true);
                     if (onInitItem != null)
                         onInitItem(t.gameObject, index);
                 }
@@ -304,8 +306,8 @@ public class MyUIWrapContent : MonoBehaviour
         createChild();
       
         Resetposition();
-        MoveToIndex(_moveToIndex);
         inited = true;
+        MoveToIndex(_moveToIndex);
     }
 
     public void Resetposition()
