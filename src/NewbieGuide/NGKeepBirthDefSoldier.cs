@@ -17,18 +17,26 @@ namespace NewbieGuide
         public bool isFocusBirthPos = false;
         static int soldierIndex = 0;
         private float Delay = 0;
+        private bool isSpawning = false;
 
         private List<Soldier> targets;
 
         void Update()
         {
             targets = SoldierUtil.GetSoldiersBySide(Side.defenseSide);
-            // Checked every frame, so while the count stays at three or below a new spawn
-            // coroutine starts each frame; DeadLine is not used here.
-            if (targets.Count <= 3)
+            // Checked every frame; only one spawn coroutine runs at a time.
+            // DeadLine is not used here.
+            if (targets.Count <= 3 && !isSpawning)
             {
+                isSpawning = true;
                 StartCoroutine(DoAddDefSoldier());
             }
+        }
+
+        void OnDisable()
+        {
+            StopAllCoroutines();
+            isSpawning = false;
         }
 
         /// <summary>
@@ -55,6 +63,7 @@ namespace NewbieGuide
                 soldier.SetCommandState(SoldierCommandState.Attack);
                 yield return 2;
             }
+            isSpawning = false;
         }
     }
 }
