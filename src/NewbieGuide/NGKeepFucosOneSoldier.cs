@@ -21,13 +21,13 @@ namespace NewbieGuide
         void Start()
         {
             List<Soldier> targets = SoldierUtil.GetSoldiersBySide(side);
-            // The random pick is made before the empty check, so with no soldiers the camera line
-            // below can throw.
-            randomTarget = targets.RandomChoice();
+            // With no soldiers there is nothing to focus on, so the camera is left alone.
             if (targets.Count == 0)
             {
                 UtilLog.LogError("NewBieGuide -- Camera Try To Focus . But No Target !");
+                return;
             }
+            randomTarget = targets.RandomChoice();
             MainCamera.Instance.EaseFocusAt(randomTarget.transform.position, -15f, new Vector2(0.5f, 0.5f), 0.5f);
 
             StartCoroutine(Focus());
