@@ -25,11 +25,12 @@ namespace NewbieGuide
             while (true)
             {
                 List<Soldier> soldiers = SoldierUtil.GetSoldiersByType(soldierType);
-                // When there are amount soldiers or fewer, this waits one frame but then goes on
-                // to issue the orders anyway.
+                // When there are amount soldiers or fewer, this waits one frame and then checks
+                // again.
                 if (soldiers.Count <= amount)
                 {
                     yield return 0;
+                    continue;
                 }
                 Vector2 toPos = new Vector2(position.x, position.z);
                 foreach (Soldier soldier in soldiers)
