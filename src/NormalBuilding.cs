@@ -106,7 +106,7 @@ public class NormalBuilding : BuildingBase
         countDownSlider.value = (this.ResearchDuration - timeRemains) / (this.ResearchDuration * 1.0f);
 
         // Sends RPC 1016 to finish research one second after time runs out.
-        if (timeRemains <= -1)
+        if (timeRemains <= -1 && isClientDetermineResearching)
         {
             List<object> args = new List<object>();
             args.Add(this.UID);
