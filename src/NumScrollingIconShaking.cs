@@ -25,6 +25,8 @@ public class NumScrollingIconShaking : MonoBehaviour
     private int mCurValue;
     private int mValue;
     private int mTotal;
+    private Color? mTextColor;
+    private Color? mText2Color;
 
     public Transform EndPos;
     public GameObject FlyEffect;
@@ -71,6 +73,7 @@ public class NumScrollingIconShaking : MonoBehaviour
         if (!gameObject.activeInHierarchy || !isScroll)
         {
             mValue = mCurValue = value;
+            mTotal = total;
             RefleshValue();
             return;
         }
@@ -152,13 +155,21 @@ public class NumScrollingIconShaking : MonoBehaviour
                 Text.text = UtilMath.FormatDouHao(mCurValue);
             }
             // 在这里做这个特例是为了AbilityLv，以后要修改的话将在Text里面的内容删了即可
-            Text.color = mCurValue > mTotal ? Color.red : Text.color;
+            if (mTextColor == null)
+            {
+                mTextColor = Text.color;
+            }
+            Text.color = mCurValue > mTotal ? Color.red : mTextColor.Value;
         }
         if (Text2 != null)
         {
             Text2.text = UtilMath.FormatDouHao(mCurValue);
             // 在这里做这个特例是为了AbilityLv，以后要修改的话将在Text里面的内容删了即可
-            Text2.color = mCurValue > mTotal ? Color.red : Text2.color;
+            if (mText2Color == null)
+            {
+                mText2Color = Text2.color;
+            }
+            Text2.color = mCurValue > mTotal ? Color.red : mText2Color.Value;
         }
         if (bar != null)
         {
