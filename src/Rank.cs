@@ -102,8 +102,8 @@ public class Rank : MonoBehaviour
     {
         int level = RankInfo.GetLevelByJungong(Singleton<UserData>.Instance.Jungong);
         // The next rank is the current level + 1, e.g. level 3 shows the merit needed for 4 and
-        // the reward of 4.
-        int nextlevel = level + 1;
+        // the reward of 4. At the highest rank the next rank is capped at that rank.
+        int nextlevel = Mathf.Min(level + 1, RankInfo.GetMax());
         UtilUnity.FindChild(myuilist.transform, "curRank").GetComponent<UILabel>().text = RankInfo.GetNameByLevel(level);
         UtilUnity.FindChild(myuilist.transform, "curRankExp").GetComponent<UILabel>().text = string.Format("{0} / {1}", Singleton<UserData>.Instance.Jungong, RankInfo.GetJunGong(nextlevel));
         UtilUnity.FindChild(myuilist.transform, "curRankExtra").GetComponent<UILabel>().text = string.Format("{0}%", RankInfo.GetExtraRewardByLevel(level));
