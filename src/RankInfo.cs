@@ -141,7 +141,7 @@ public class RankInfo
             else startIndex = midIndex + 1;
         }
         var result = startIndex;
-        if (jungong > GetJungongByLevel(result + 1))
+        if (jungong >= GetJungongByLevel(result + 1))
             result = result + 1;
         if (jungong < GetJungongByLevel(result))
             result = result - 1;
