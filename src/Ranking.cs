@@ -158,6 +158,7 @@ public class Ranking : MonoBehaviour
 		rightParttr = null;
 		curPos = TabPos.MILITARY;
 		curTabBtnTr = null;
+		isLoading = false;
 		
 		ClearConsumeList();
 		ClearMilitaryList();
@@ -556,10 +557,14 @@ public class Ranking : MonoBehaviour
 			}
 		}
 		
-		// Data that arrives while another tab or a hidden panel is showing is only stored. It is
-		// drawn when the tab is next opened.
+		// Data that arrives while another tab or a hidden panel is showing is only stored, and the
+		// loading gate is lifted. It is drawn when the tab is next opened.
 		if(!IsConsumeAppearing())
 		{
+			if(rootTr != null)
+			{
+				ShowLoadingLog(false);
+			}
 			return;
 		}
 		
@@ -1018,7 +1023,7 @@ public class Ranking : MonoBehaviour
 		    }
 		}
 		
-        if (bFirstTimeOpen)
+        if (bFirstTimeOpen && rootTr != null)
 		{
 			OpenRankList();
 			return;
@@ -1159,8 +1164,8 @@ public class Ranking : MonoBehaviour
 	
     /// <summary>
     /// The first-open flag must be read before anything else, because the list items are created
-    /// only by OpenRankList. A response for a tab that is not on screen updates only the cached
-    /// data.
+    /// only by OpenRankList. A response for a tab that is not on screen updates the cached data
+    /// and lifts the loading gate.
     /// </summary>
     public static void InitChargeData(object json)
 	{
@@ -1205,6 +1210,10 @@ public class Ranking : MonoBehaviour
 		
 		if(!IsChargeAppearing())
 		{
+			if(rootTr != null)
+			{
+				ShowLoadingLog(false);
+			}
 			return;
 		}
 		
