@@ -104,7 +104,7 @@ public class ReplayBuilding : MonoBehaviour {
             Destroy(this.animation);
         }
 
-        CurrentFrame = 0;
+        CurrentFrame = -1;
     }
 
 	/// <summary>
@@ -449,9 +449,8 @@ public class ReplayBuilding : MonoBehaviour {
             }
             var cSoldier = t.parent.GetComponent<ReplaySoldier>();
             float pec = 0;
-            // Target is the child TargetPoint, so this lookup may return null. When it does, a
-            // null soldier match leaves every soldier on AoePercent.
-            if( cSoldier == Target.GetComponent<ReplaySoldier>())
+            // Target is the child TargetPoint, so the soldier is looked up on its parent.
+            if( cSoldier == Target.parent.GetComponent<ReplaySoldier>())
             {
                 pec = 1;
             }
