@@ -218,6 +218,7 @@ public class ResearchMissionGuide : BaseMissionGuide
         if (item.ArmyId != soldierType)
             return;
         
+        step = Step.Close;
         ExecClose();
     }
     
