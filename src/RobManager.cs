@@ -33,7 +33,7 @@ public class RobManager
         gotHp += hp;
         // With 1000 resources, 400 HP destroyed of 2000 gives 200; totalHp must be set through
         // AddHp first, since zero gives infinity or NaN before the int cast.
-        totalRobAmount = (int)(resourceAmount * gotHp * 1.0f / totalHp);
+        totalRobAmount = (int)((double)resourceAmount * gotHp / totalHp);
     }
 
     public void SubHp(int hp, string type)
