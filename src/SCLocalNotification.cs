@@ -148,9 +148,9 @@ public class SCLocalNotification
             return;
         int seconds = Sword.Singleton<UserData>.Instance.Protecttime - TimeManager.GetServerTime();
         // Warns only when at least 300 seconds (5 minutes) of protection remain, and the reminder
-        // is set for when protection ends.
+        // is set for 5 minutes before protection ends.
         if (seconds >= 300)
-            PushAfterSeconds(seconds, text6);
+            PushAfterSeconds(seconds - 300, text6);
     }
 
     //////////////////////////////////////////////////////
