@@ -162,11 +162,8 @@ public class SelectArmy : MonoBehaviour
     /// <returns></returns>
     private bool OnDoubleTap(object param)
     {
-        // Outside editor mode this returns at once, and in editor mode the later check returns
-        // too, so the method always returns false before selecting.
-        if (!TaskManager.IsEditorMode)
-            return false;
-
+        // In editor mode the later check returns, so double-tap selection works outside editor
+        // mode only.
         if (FightGuide.DisableDoubleSelectSoldier)
             return false;
 
@@ -480,6 +477,10 @@ public class SelectArmy : MonoBehaviour
 
         for (int i = 0; i < selectedSoldiers.Count; i++)
         {
+            if (selectedSoldiers[i] == null)
+            {
+                continue;
+            }
             GameObject circle = AssetManager.Clone(AttackRangeCircle);
             circle.transform.parent = selectedSoldiers[i].transform;
             // Slight lift above the soldier's origin so the circle stays above the ground plane.
