@@ -265,7 +265,11 @@ public class ServerList : MonoBehaviour
         //优先使用用户上次登录的服务器,然后使用默认服务器
         int useServer = lastLoginServer > 0 ? lastLoginServer : defaultServer;
         Dictionary<int, ServerInfo> serverTable = GetServerTable(tempRes);
-        // Throws KeyNotFoundException when the chosen id is absent from the table, including the
+        if (!serverTable.ContainsKey(useServer))
+        {
+            useServer = defaultServer;
+        }
+        // Throws KeyNotFoundException when the default id is also absent from the table, including the
         // -1 returned when neither last_sid nor default_sid is set.
         ServerInfo defaultServerInfo = serverTable[useServer];
 
@@ -275,11 +279,9 @@ public class ServerList : MonoBehaviour
         if (Singleton<GameStarterSetting>.Instance.IsAutoLogin)
         {
             // The half-second delay lets the panel shown above appear before auto-login connects;
-            // this path does not call SetLoginedInfo, the maintenance check or LoginPush, unlike
-            // OnBeginGame.
+            // this path goes through the same steps as OnBeginGame.
             TimeManager.RunAfterTime(0.5f, (obj) => {
-                Login.OnChooseServer(defaultServerInfo.id, defaultServerInfo.address, defaultServerInfo.port);
-                ServerList.Close();
+                OnBeginGame(defaultServerInfo);
             }, null);
         }
     }
