@@ -122,8 +122,8 @@ public class Settings : UnityEngine.MonoBehaviour
 		// uidLabel is looked up relative to rootTr, while the other parts are found by their
 		// absolute UI paths.
 		uidLabel = rootTr.Find("Account/Name").gameObject.GetComponent<UILabel>();
-		// Button visibility depends only on the channel. Each of the two calls below moves the
-		// other button, so when both show, the last call wins the position.
+		// Button visibility depends only on the channel. Each of the two calls below may move the
+		// other button; when both show, log-out keeps its prefab position.
 		ShowLogOutBtn(!hideLogoutBtnList.Contains(Config.chanelId));
 		ShowUserCenterBtn(!hideUserCenterBtnList.Contains(Config.chanelId));
 	}
@@ -173,7 +173,8 @@ public class Settings : UnityEngine.MonoBehaviour
 		if (changeAccountBtn && userCenterBtn)
 		{
 			userCenterBtn.gameObject.SetActive(show);
-			changeAccountBtn.localPosition = show ?  new Vector3(-90, -175, 0) : new Vector3(10, -175, 0);
+			if (!show)
+				changeAccountBtn.localPosition = new Vector3(10, -175, 0);
 		}
 	}
 
