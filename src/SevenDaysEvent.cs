@@ -133,8 +133,11 @@ public class SevenDaysEvent : MonoBehaviour
 
         UpdateFinishStatus();
 
-        Ui.UpdateRewardStatus();
-        Ui.ApplayRewards();
+        if(Ui != null)
+        {
+            Ui.UpdateRewardStatus();
+            Ui.ApplayRewards();
+        }
     }
 
     void UpdateItem(object json)
@@ -152,7 +155,10 @@ public class SevenDaysEvent : MonoBehaviour
         // The item setter clamps the value to Total, so a server value above the goal still counts
         // as finished.
         Items[id].Current = Convert.ToInt32(data[1]);
-        Ui.UpdateItem(Items[id]);
+        if(Ui != null)
+        {
+            Ui.UpdateItem(Items[id]);
+        }
 
         UpdateFinishStatus();
 
@@ -263,7 +269,10 @@ public class SevenDaysEvent : MonoBehaviour
         UpdateFinishStatus();
 
         LoginActivity.SetTotalNewCount();
-        Ui.ApplyData();
+        if(Ui != null)
+        {
+            Ui.ApplyData();
+        }
     }
 
     public void UpdateFinishStatus()
@@ -272,6 +281,12 @@ public class SevenDaysEvent : MonoBehaviour
         if (RewardStatus == null || RewardStatus.Count < 7)
         {
             UnFinish = 0;
+            return;
+        }
+
+        // Before the task data sets a day there is nothing to count, so the server's count is kept.
+        if (CurrentDay < 1)
+        {
             return;
         }
 
