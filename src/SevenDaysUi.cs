@@ -153,7 +153,16 @@ public class SevenDaysUi : MonoBehaviour
 
 		this.Day.text = this.FormatDay();
 		
+		this.Tasks.gameObject.SetActive(true);
+		this.SenventhPanel.gameObject.SetActive(false);
+
 		ApplayItems();
+
+		// The reward flags arrive after the task data on the first load.
+		if (SevenDaysEvent.Instance.RewardStatus != null)
+		{
+			UpdateRewardStatus();
+		}
 		
 		this.Loading.gameObject.SetActive(false);
 	}
