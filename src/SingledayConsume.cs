@@ -271,8 +271,8 @@ public class SingledayConsume : MonoBehaviour
     /// <param name="args">Index of the card being clicked.</param>
     public static void OnCardsClicked(object args)
     {
-        // Clicks are ignored while the countdown between rounds runs.
-        if (isCountingDown)
+        // Clicks are ignored while the countdown between rounds runs or once three cards are picked.
+        if (isCountingDown || selectedCard.Count >= 3)
         {
             return;
         }
