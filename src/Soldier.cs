@@ -1360,11 +1360,10 @@ public class Soldier : FightUnit
 	private void UpdateAttackSideOrder()
 	{
 		int curFrame = FightCtrl.instance.Frame;
-		// The time test compares the stamp against current time plus 0.5, so after any order has
-		// been given it always holds. From then on the under-attack and in-range checks below are
-		// skipped.
+		// The time test holds for 0.5 s after an order has been given. During that time the
+		// under-attack and in-range checks below are skipped.
 		if (this.order.orderType == OrderType.Guard || this.order.orderType == OrderType.Heal ||
-			(this.lastGiveOrderTime != 0 && this.lastGiveOrderTime < Time.realtimeSinceStartup + 0.5f))
+			(this.lastGiveOrderTime != 0 && this.lastGiveOrderTime > Time.realtimeSinceStartup - 0.5f))
 		{
 			return;
 		}
