@@ -223,6 +223,6 @@ public class SoldierDeployManager
     {
         // Also true when the round budget cannot fit even the smallest own-troop population, e.g.
         // 3 left with a minimum of 5.
-        return (typeQueueMap.Count == 0 && helpTypeQueueMap.Count == 0) || (GetCurRoundLeftPop() < GetMinDeployPop());
+        return (typeQueueMap.Count == 0 && helpTypeQueueMap.Count == 0) || (typeQueueMap.Count > 0 && GetCurRoundLeftPop() < GetMinDeployPop());
     }
 }
