@@ -217,6 +217,10 @@ public class SoldierInfoCtrl : MonoBehaviour
         SetProgressBar(_instance.contentsTr, "_LifePb", GetLifeProgressVal(GetNextLevelSoldierId(soldierId)));
 
         Transform modelTr = rootTr.Find("Soldier");
+        if (soldierModelTr)
+        {
+            UIManager.DestoryUI(soldierModelTr);
+        }
         soldierModelTr = InitUISoldier(soldierId, modelTr);
 
         // Particles on the cloned model are turned off so that effects do not play inside the
