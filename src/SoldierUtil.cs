@@ -15,7 +15,7 @@ public class SoldierUtil
     public static int IdBase = 10000;
     public static bool IsSoldierId(int id)
     {
-        return id > 10000 && id < 20000;
+        return id >= 10000 && id < 20000;
     }
     public static UnityEngine.Object LoadSoldierPrefab(string path)
     {
