@@ -120,7 +120,8 @@ namespace StarCraft.Starter
             else
             {
                 this.localVersionCode = (AssetManager.GetAsset(Local_VersionCode_Url) as TextAsset).text;
-                this.remoteVersionCode = (AssetManager.GetAsset(Local_Temp_VersionCode_Url) as TextAsset).text;
+                TextAsset remoteAsset = AssetManager.GetAsset(Local_Temp_VersionCode_Url) as TextAsset;
+                this.remoteVersionCode = remoteAsset != null ? remoteAsset.text : this.localVersionCode;
             }
         }
         private IEnumerator OvrriedVersionCode(Action onFinish)
