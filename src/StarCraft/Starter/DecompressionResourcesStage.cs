@@ -41,6 +41,7 @@ namespace StarCraft.Starter
         private bool inited = false;
         private bool isReadXml = false;
         private bool isLoading = false;
+        private bool isFailed = false;
 
         private int index = 0;
         private List<string> files = null;
@@ -87,7 +88,14 @@ namespace StarCraft.Starter
                         isLoading = true;
                         StartCoroutine(loadFile(files[index], (string file, byte[] bytes) =>
                         {
-                            decompressFile(file, bytes);
+                            if (bytes != null)
+                            {
+                                decompressFile(file, bytes);
+                            }
+                            else
+                            {
+                                isFailed = true;
+                            }
 
                             index++;
                             isLoading = false;
@@ -96,7 +104,11 @@ namespace StarCraft.Starter
                 }
                 else
                 {
-                    createDecompressFlag();
+                    // A file that failed to load leaves the flag unset, so the next start extracts again.
+                    if (!isFailed)
+                    {
+                        createDecompressFlag();
+                    }
                     OnComplete();
                 }
             }
@@ -197,6 +209,7 @@ namespace StarCraft.Starter
             else
             {
                 Debug.LogError(www.error);
+                callback(file, null);
             }
         }
         private IEnumerator loadFile(string file, Action<string, string> callback)
@@ -210,6 +223,7 @@ namespace StarCraft.Starter
             else
             {
                 Debug.LogError(www.error);
+                OnComplete();
             }
         }
         #endregion
