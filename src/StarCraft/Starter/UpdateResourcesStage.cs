@@ -151,7 +151,7 @@ namespace StarCraft.Starter
             string localPath = this.LocalHeader + this.Local_VersionMD5_Url + this.Extension_AssetBundle;
             string historyPath = this.LocalHeader + this.Local_History_VersionMD5_Url + this.Extension_AssetBundle;
 
-            if (File.Exists(localPath))
+            if (File.Exists(localPath) && File.Exists(this.LocalHeader + this.Local_Temp_VersionMD5_Url + this.Extension_AssetBundle))
             {
                 string historyDir = Path.GetDirectoryName(historyPath);
                 if (Directory.Exists(historyDir))
@@ -273,8 +273,13 @@ namespace StarCraft.Starter
             {
                 string saveFilePath = task.localPath.Replace(this.Extension_Zip, string.Empty);
                 File.Delete(saveFilePath);
-                Util7zip.DecompressFileLZMA(task.localPath, saveFilePath);
+                bool bDecompress = Util7zip.DecompressFileLZMA(task.localPath, saveFilePath);
                 File.Delete(task.localPath);
+                if (!bDecompress)
+                {
+                    Debug.LogError("Decompress file [" + task.localPath + "] fail");
+                    return;
+                }
                 string file = task.localPath.Replace(this.LocalHeader, string.Empty);
                 VersionMD5.AddFileCacheVersion(file, task.md5);
                 fileIndex++;
