@@ -13,6 +13,7 @@ namespace Sword
             NetDispatcher.Instance.AddListener(1026, ResActivityList);
             NetDispatcher.Instance.AddListener(2060, ResMonthCardStatus);
             NetDispatcher.Instance.AddListener(2061, ResMonthCardReward);
+            NetDispatcher.Instance.AddListener(2037, ResSevenDaySatus);
         }
 
         //-------------------------月卡------------------------------
