@@ -98,8 +98,9 @@ public class ArmyController : Singleton<ArmyController> ,IController
 			Dictionary<string , object> buildingTrain = soldierData["queue"] as Dictionary<string , object>;
 			Dictionary<string , TrainInfo> trainDict = new Dictionary<string, TrainInfo>();
 			// Drops the pending queue refresh so each reply schedules anew instead of stacking
-			// timers. scheduleId keeps only the id of the last room scheduled below.
+			// timers. scheduleId keeps the id of the one refresh scheduled for the earliest room.
 			TimeManager.RemoveSchedule(scheduleId);
+			int minRemainTime = int.MaxValue;
 			foreach(KeyValuePair<string , object> kvp in buildingTrain){
 				string roomId = kvp.Key;
 				Dictionary<string ,object> obj=kvp.Value as Dictionary<string , object>;
@@ -133,8 +134,11 @@ public class ArmyController : Singleton<ArmyController> ,IController
 					// Time left for the head item, e.g. NeedTrainTime 60, StartTime 1000, server
 					// time 1030 gives 30, so the refresh runs after 31 seconds.
 					int remainTime = trainInfo.TrainItemList[0].ArmyInfo.NeedTrainTime + trainInfo.StartTime - TimeManager.GetServerTime();
-					scheduleId = TimeManager.RunAfterTime(remainTime + 1 , new ScheduleCallback(ReqRefleshTrian), null);
+					minRemainTime = Math.Min(minRemainTime, remainTime);
 				}
+			}
+			if(minRemainTime != int.MaxValue){
+				scheduleId = TimeManager.RunAfterTime(minRemainTime + 1 , new ScheduleCallback(ReqRefleshTrian), null);
 			}
 			Singleton<ArmyModel>.Instance.SetTrainDic(trainDict);
 
