@@ -60,6 +60,7 @@ namespace Sword
             {
                 Quit();
             }
+            tcpBuff = null;
 
             clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             // True only means the attempt started. The outcome arrives later as a NetConnected or
