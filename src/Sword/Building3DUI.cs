@@ -35,12 +35,13 @@ namespace Sword
         public static Transform GetTrans (string uid, string name)
         {
             List<GameObject> list = dic[name];
-            // Any inactive object is reused as it is, without being moved to this uid's marker
+            // Any inactive object is reused after being moved to this uid's marker
             // root.
             foreach(GameObject child in list)
             {
                 if (!child.activeSelf)
                 {
+                    child.transform.parent = Hud3D(uid);
                     //赋值逻辑依具体情况而定
                     return child.transform;
                 }
