@@ -235,10 +235,10 @@ namespace Sword
             foreach (KeyValuePair<object, object> x in config)
             {
                 string type = x.Key.ToString();
-                // Every key in the config gets the same count_limit_{level} value minus the
+                // Every key in the config gets its own entry's count_limit_{level} value minus the
                 // existing count of that key's type. The value can be negative when there are more
                 // buildings than the limit.
-                exceptionBuild[type] = Util.ToInt(config[string.Format("count_limit_{0}", level)]) - GetBuildingByType(type).Count;
+                exceptionBuild[type] = Util.ToInt(((Dictionary<object, object>)x.Value)[string.Format("count_limit_{0}", level)]) - GetBuildingByType(type).Count;
             }
             return exceptionBuild;
         }
