@@ -195,13 +195,16 @@ namespace Sword{
         // 关闭
         private void Close()
         {
-            // Only signals both threads to stop. They exit after their current blocking call
-            // returns, and sock is dropped only if the link had been established.
+            // Signals both threads to stop and closes the socket, which ends their blocking
+            // calls. sock is dropped only if the link had been established.
             if (socketReceiveTask != null)
                 socketReceiveTask.Close();
             if (socketSendBuff != null)
                 socketSendBuff.Close();
 
+            var oldSock = sock;
+            if (oldSock != null)
+                oldSock.Close();
             if (isConnect)
             {
                 sock = null;
@@ -571,10 +574,18 @@ namespace Sword{
             {
                 MsgPacket pkt = new MsgPacket();
                 byte[] headerBuffer = new byte[SERVER_PACKET_HEADER_SIZE];
+                int headerRead = 0;
                 try
                 {
                     // 接受数据包头
                     int readCount = sock.Receive(headerBuffer, SERVER_PACKET_HEADER_SIZE, SocketFlags.None);
+                    headerRead = readCount;
+                    while (readCount > 0 && readCount < SERVER_PACKET_HEADER_SIZE)
+                    {
+                        int more = sock.Receive(headerBuffer, readCount, SERVER_PACKET_HEADER_SIZE - readCount, SocketFlags.None);
+                        readCount = more == 0 ? 0 : readCount + more;
+                        headerRead = readCount;
+                    }
                     UtilLog.LogNet("readCount " + readCount);
 
                     // From now on, receives time out after 2000 ms by throwing. On a header read
@@ -599,8 +610,15 @@ namespace Sword{
                 }
                 catch(Exception ex)
                 {
-                    // Header errors, including the timeout, wait 200 ms and retry. After Close,
-                    // running is false, so the continue ends the loop.
+                    // A timeout before any header byte waits 200 ms and retries; other errors
+                    // report a disconnect. After Close, running is false, so the loop ends.
+                    SocketException se = ex as SocketException;
+                    if (running && (headerRead > 0 || se == null || se.SocketErrorCode != SocketError.TimedOut))
+                    {
+                        UtilLog.LogError("Receive:" + ex.ToString());
+                        Disconnect();
+                        break;
+                    }
                     Thread.Sleep(200);
                     continue;
                 }
@@ -635,7 +653,7 @@ namespace Sword{
                             {
                                 UtilLog.LogError("Receive:zero");
                                 Disconnect();
-                                break;
+                                return;
                             }
                             for (int i = 0; i < readCount; i++)
                             {
@@ -670,8 +688,9 @@ namespace Sword{
         // 关闭
         private void Disconnect()
         {
-            // Reports on this thread first, then stops the loop.
-            if (onDisconnect != null)
+            // Reports on this thread first, then stops the loop. Nothing is reported after Close,
+            // which closes the socket and so fails the pending receive.
+            if (running && onDisconnect != null)
                 onDisconnect.Invoke(sock);
             running = false;
         }
@@ -779,7 +798,7 @@ namespace Sword{
 
         private void Disconnect()
         {
-            if (onDisconnect != null)
+            if (running && onDisconnect != null)
                 onDisconnect.Invoke(sock);
             running = false;
         }
