@@ -72,9 +72,8 @@ namespace Sword
         protected virtual IEnumerator CoroutineRefresh()
         {
             yield return new WaitForEndOfFrame(); 
-            // Sent through the global dispatcher one frame later, so any listening view gets this
-            // view's Params as well.
-            GlobalDispatcher.Instance.Dispatch(GlobalNotifyName.VIEW_NOTIFY_REFRESH, Params);
+            // Refreshes only this view, one frame later, with this view's Params.
+            Refresh(Params);
         }
 
         private void OnDisable()

@@ -84,7 +84,7 @@ namespace Sword
 
         protected override void Refresh(object param)
         {
-            // Every view's refresh reaches this one; only its own Params (the item's id, set by
+            // Shared refreshes reach this one too; only its own Params (the item's id, set by
             // SetViewEnable) change what it shows.
             if (param != Params)
                 return;
