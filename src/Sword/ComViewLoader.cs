@@ -118,7 +118,7 @@ namespace Sword{
         private void LoadGrid()
         {
             eUIWidgetName eName = eUIWidgetName.grid_;
-            UIGrid[] widgets = this.gameObject.GetComponentsInChildren<UIGrid>();
+            UIGrid[] widgets = this.gameObject.GetComponentsInChildren<UIGrid>(true);
             if (widgets != null)
             {
                 Dictionary<string, MonoBehaviour> dicWidgets = GetWidgetDictionary(eName);
