@@ -24,6 +24,8 @@ namespace Sword
             string s = CityBuildingCtrl.GetBarrackType(rallyType);
             List<BuildingBase> data = CityBuildingCtrl.GetBuildingsByType(s);
             UnityEngine.Debug.LogError("buildingType " + s + " " + data.Count);
+            if (data.Count == 0)
+                return;
             string uid = data[0].UID;
             GetDefense(uid);
 		}
@@ -61,8 +63,8 @@ namespace Sword
             int num = (int)dic[soldierType];           
             num += isAdd ? 1 : -1;
             dic[soldierType] = num;
-            // Sends isAdd as the refresh parameter so the view can shift the available counts by
-            // one.
+            // Sends isAdd as the refresh parameter; the view recounts the free soldiers from the
+            // plan.
             GlobalDispatcher.Instance.Dispatch(GlobalNotifyName.VIEW_NOTIFY_REFRESH, isAdd);
         }
 
