@@ -199,8 +199,8 @@ namespace Sword
         }
 
         /// <summary>
-        /// isAdd adjusts the shown count by one: adding to the plan takes one away, removing puts
-        /// one back.
+        /// The shown count is the soldiers of that type not yet placed in the plan, so adding to
+        /// the plan takes one away and removing puts one back.
         /// </summary>
         private void updateItemA(ItemsA nameA,bool? isAdd)
         {
@@ -223,10 +223,12 @@ namespace Sword
             }
             int num = ProduceSoldierCtrl._dicType2Soldiers[info.Type].Count;
           
-            if (isAdd != null)
+            Dictionary<string, object> planned = (Dictionary<string, object>)DefenseData[1];
+            object plannedNum;
+            if (planned.TryGetValue(info.Type, out plannedNum))
             {
-                // For example 4 soldiers after an add show 3, and after a remove show 5.
-                num += isAdd == true ? -1 : 1;
+                // For example 4 soldiers with 1 in the plan show 3.
+                num -= (int)plannedNum;
             }
             if (num <= 0)
             {
