@@ -64,10 +64,12 @@ namespace Sword
             if (curTexture != null)
             {
                 GameObjectUtil.Release(curTexture);
+                curTexture = null;
+                TexRole.mainTexture = null;
             }
             
             SetText(entity.Text);
-            // With no TexName the old texture stays assigned, even though it was just released.
+            // With no TexName no portrait is assigned.
             if (!Util.IsNullOrEmpty(entity.TexName))
             {           
                 curTexture = AssetManager.GetAsset(string.Format("UI/Texture/{0}.png", entity.TexName)) as Texture;
