@@ -8,7 +8,7 @@ namespace Sword
         public static void ShowEvpPreDrama(int evpid, bool isFirstTime, Action callback)
         {
             // The config value must be an object array; any other type becomes null and
-            // ShowBattleDrama throws on .Length.
+            // ShowBattleDrama treats it as an empty list.
             object[] dramaList = ConfigMgr.GetValue("EvpAttribute", evpid.ToString(), "preDramaList") as object[];
             ShowBattleDrama(dramaList, isFirstTime, callback);
         }
@@ -43,7 +43,7 @@ namespace Sword
         {
             // When the drama is skipped, the callback runs right away, so callers continue in the
             // same call.
-            if (isFirstTime == false || arrDramaID.Length == 0)
+            if (isFirstTime == false || arrDramaID == null || arrDramaID.Length == 0)
             {
                 if (callback != null)
                 {
