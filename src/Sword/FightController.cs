@@ -45,9 +45,8 @@ namespace Sword
 				{
 				case LoginType.LoginInner:
 				case LoginType.LoginAll:
-					// Full landing wakes inner buildings only, because LoginAll shares the inner
-					// case.
-					if(Map.InInSide(pair.Value.Coor))
+					// Full landing wakes buildings in both the inner and the outer zone.
+					if(Map.InInSide(pair.Value.Coor) || (FightModel.Instance.CurrentType == LoginType.LoginAll && Map.InOutSide(pair.Value.Coor)))
 					{
 						pair.Value.state = UnitState.StateStart;
 					}
