@@ -83,6 +83,9 @@ namespace Sword
         public Int2 ParseOutPointByInnerPoint(int x, int y)
         {
             //外城建筑坐标 = 内城建筑坐标 + 外城占用的坐标 -  内城占用坐标 / 2
+            if (FunctionConfig.IsNewRally)
+                return new Int2(x, y);
+
             x += (OutSizeMax - InnerSizeMax) / 2;
             y += (OutSizeMax - InnerSizeMax) / 2;
             return new Int2(x, y);
