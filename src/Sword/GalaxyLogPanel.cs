@@ -160,13 +160,13 @@ namespace Sword
 
 				void showLevel()
 				{
-						// Outpost logs hide the level row; other types show it but never set it
-						// active again here.
+						// Outpost logs hide the level row; other types set it active again here.
 						if (info.Type == FightLogInfo.LogType.Sience_defense_succed)
 						{
 								levelGo.SetActive(false);
 								return;
 						}
+						levelGo.SetActive(true);
 						levelLabel.text = string.Format("[00ff00]LV{0} [-]", info.DefenserLevel);
 						nameLabel.text = info.DefenserName;
 				}
