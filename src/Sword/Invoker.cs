@@ -91,9 +91,12 @@ namespace Sword
             base.ComUpdate();
             if (!GameStarterSetting.Instance.IsStarter)
                 return;
-            foreach (var entity in _listEntity)
+            int count = _listEntity.Count;
+            for (int i = 0; i < count; i++)
             {
-                entity.Update(Time.deltaTime);
+                var entity = _listEntity[i];
+                if (entity.Status != InvokerEntity.InvokeStatus.Remove)
+                    entity.Update(Time.deltaTime);
             }
             // Checked again because a handler may stop the game, and marked entries then stay
             // until a later running frame.
