@@ -95,7 +95,8 @@ namespace Sword
                 CompAddedItem.gameObject.SetActive(false);
                 CompAddedWeapon.gameObject.SetActive(true);
                 CompWeapon.Set(id);
-                // In the weapon branch lbl_name is not set, so it keeps the text it had before.
+                // In the weapon branch lbl_name is cleared, so no earlier item's name remains.
+                loader.SetLabelText(Node.lbl_name, string.Empty);
                 loader.SetLabelText(Node.lbl_desc, WeaponConfig.GetWeaponDesc(id, true));
             }
             else
