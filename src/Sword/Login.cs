@@ -27,6 +27,18 @@ namespace Sword
         /// </summary>
         private Dictionary<LoginState, System.Action> stateDictionary = new Dictionary<LoginState, System.Action>();
 
+        private static readonly object hostLock = new object();
+        private static string resolvedIp;
+        private static int resolvedPort;
+        private static bool loginReplied;
+
+        private void CheckLoginReply()
+        {
+            if (loginReplied)
+                return;
+            CheckNet();
+        }
+
         /// <summary>
         /// A startConnectTime of zero or below means "not started", so the first call stamps the
         /// clock and later calls measure elapsed real time against CONNECT_TIMEOUT.
@@ -54,6 +66,25 @@ namespace Sword
 
         private void CheckHost()
         {
+            string ip;
+            int port;
+            lock (hostLock)
+            {
+                ip = resolvedIp;
+                port = resolvedPort;
+                resolvedIp = null;
+            }
+            if (ip != null)
+            {
+                Singleton<LoginModel>.Instance.state = LoginState.WaitConnect;
+                Net net = SingletonComUpdate<Net>.Instance;
+
+                Loading.ShowStage("正在建立连接...", 3.5f, 6);
+                net.InitTcp(ip, port);
+                // Resetting to zero makes CheckNet start the connect timeout on its next frame.
+                LoginModel.startConnectTime = 0;
+                return;
+            }
             //检查域名解析是否超时
             //检查连接是否超时
             CheckNet();
@@ -107,6 +138,7 @@ namespace Sword
             {
                 object args = new object[] { LoginModel.loginKey, Config.versionCode, Config.version };
                 TcpRpc.CallLogin(args);
+                loginReplied = false;
                 Singleton<LoginModel>.Instance.state = LoginState.Logined;
                 // Reset to zero so CheckNet, which runs in the Logined state, starts a new timeout
                 // window for the server reply.
@@ -488,13 +520,11 @@ namespace Sword
             }
             string ip = ipAddress[0].ToString();
             int port = (int)arrayList[1];
-            Singleton<LoginModel>.Instance.state = LoginState.WaitConnect;
-            Net net = SingletonComUpdate<Net>.Instance;
-
-            Loading.ShowStage("正在建立连接...", 3.5f, 6);
-            net.InitTcp(ip, port);
-            // Resetting to zero makes CheckNet start the connect timeout on its next frame.
-            LoginModel.startConnectTime = 0;
+            lock (hostLock)
+            {
+                resolvedIp = ip;
+                resolvedPort = port;
+            }
         }
         public static void OnSocketErrorMsg(string msg)
         {
@@ -610,6 +640,7 @@ namespace Sword
             else
             {
 
+                loginReplied = true;
                 Singleton<LoginModel>.Instance.state = LoginState.Logined;
                 AlertDialog.Close();
                 OnLoginSuccess();
@@ -694,8 +725,8 @@ namespace Sword
             StartCoroutine(DoSendDevStats(url));
         }
         /// <summary>
-        /// Registers the per-frame handlers; Logined and WaitConnect share CheckNet, so both states
-        /// time out after CONNECT_TIMEOUT.
+        /// Registers the per-frame handlers; Logined (until the server replies) and WaitConnect
+        /// both time out after CONNECT_TIMEOUT.
         /// </summary>
         protected override void OnStart()
         {
@@ -706,7 +737,7 @@ namespace Sword
             stateDictionary[LoginState.ThirdPlatform]   = LoginThirdPlatformSccess;
             stateDictionary[LoginState.GetServerList]   = GetServerList;
             stateDictionary[LoginState.WaitGetHost]     = CheckHost;
-            stateDictionary[LoginState.Logined]         = CheckNet;
+            stateDictionary[LoginState.Logined]         = CheckLoginReply;
             stateDictionary[LoginState.WaitConnect]     = CheckNet;
         }
 
