@@ -40,7 +40,7 @@ namespace Sword
 			}
 			LoginModel.verifyForm = form;
 			Debug.LogError("verifyUrl " + verifyUrl);
-			HttpRpc.HttpRequest(Config.thirdPlatformURL, null, form, new WWWCallback(OnVerifyThirdPlatform));
+			HttpRpc.HttpRequest(verifyUrl, null, form, new WWWCallback(OnVerifyThirdPlatform));
 		}
 
 		public static void OnVerifyThirdPlatform(WWW www)
@@ -168,6 +168,12 @@ namespace Sword
 			UtilLog.LogNormal("OnGetServerList=" + www.text);
 
 			var result = (Dictionary<string, object>)HttpRpc.GetJsonResult(www);
+			if (result == null)
+			{
+				UtilLog.LogError("get server list error");
+				AlertMsg("登录失败");
+				return;
+			}
 			var send_result = System.Convert.ToInt32(result["result"]);
 			var message = (string)result["message"];
 			if (send_result == 0)
