@@ -69,11 +69,15 @@ namespace Sword {
             // not each call.
             try
             {
-                // A callback that registers or unregisters during this loop changes the dictionary
-                // and throws, which skips the rest of the frame.
-                foreach (var kvp in UpdateDictionary)
+                // Iterates over a copy of the names, so a callback may register or unregister
+                // during this loop; names added during the loop run from the next frame.
+                foreach (var key in new List<string>(UpdateDictionary.Keys))
                 {
-                    kvp.Value();
+                    DelegateUpdate fun;
+                    if (UpdateDictionary.TryGetValue(key, out fun))
+                    {
+                        fun();
+                    }
                 }
             }
             catch (Exception e)
