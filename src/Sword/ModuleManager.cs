@@ -63,8 +63,11 @@ namespace Sword
 			MonoBehaviour mod;
 			foreach(string name in moduleNames)
 			{
-				// Looks up components on the root object itself by type name, not on its children.
-				mod = root.gameObject.GetComponent(name) as MonoBehaviour;
+				// Looks up the module child of the root object by name.
+				GameObject child = GameObjectUtil.GetChild(root, name);
+				if (child == null)
+					continue;
+				mod = child.GetComponent<MonoBehaviour>();
 				if (mod == null)
 					continue;
 				DelModule(mod);
