@@ -181,8 +181,9 @@ namespace Sword
 			string type = data[0].ToString();
 			int need = Util.ToInt(data[1]);
 			int curTraining = Singleton<ArmyModel>.Instance.CurTrainNum(type);
-			// Throws if the player has no army entry for this type.
-			int curNum = Singleton<ArmyModel>.Instance.GetArmyByType(type).Num;
+			// Counts as zero if the player has no army entry for this type.
+			ArmyInfo armyInfo = Singleton<ArmyModel>.Instance.GetArmyByType(type);
+			int curNum = armyInfo != null ? armyInfo.Num : 0;
 			
 			int fin = need - curTraining - curNum;
 			if(fin > 0)
