@@ -268,9 +268,13 @@ namespace Sword
         /// <param name="type"></param>
         public void RemoveBuilding( string type )
         {
-            // If no building of this type exists, GetOneBuilding returns null and this call
-            // dereferences it.
-            this.RemoveBuilding( this.GetOneBuilding( type ) );
+            // If no building of this type exists, GetOneBuilding returns null and nothing is
+            // removed.
+            OuterBuilding building = this.GetOneBuilding( type );
+            if( building != null )
+            {
+                this.RemoveBuilding( building );
+            }
         }
 
         public void RemoveBuilding( OuterBuilding building )
