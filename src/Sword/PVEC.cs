@@ -43,6 +43,7 @@ namespace Sword
                     else if (_info.PirateId > 0)
                     {
                         removeEffect();
+                        closeSiencePanel();
                         showTimePanel();
                     }
                 }
