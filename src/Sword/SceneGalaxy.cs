@@ -91,9 +91,9 @@ public class SceneGalaxy : Singleton<SceneGalaxy>, IScene
     void loadPrefab()
     {
         GameObject prefab = (GameObject)AssetManager.GetAsset("Effect/A_New/Galaxy1.prefab", true, null);
-        GameObjectUtil.AddPrefabChildTo(Root, prefab);
+        GameObject galaxy = GameObjectUtil.AddPrefabChildTo(Root, prefab);
 
-        GameObject obj = GameObjectUtil.GetChild(prefab, "xingxi");
+        GameObject obj = GameObjectUtil.GetChild(galaxy, "xingxi");
         obj.AddComponent<XingxiC>();
     }
 
