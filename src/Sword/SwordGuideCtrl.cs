@@ -233,6 +233,7 @@ namespace Sword
         {
             // Stops any pending touch check or disable coroutine left over from the previous path.
             StopAllCoroutines();
+            StopHideFinger();
             if (!isSwallow)
             {
                 WidgetGuide.transform.localPosition = Vector3.zero;
@@ -445,6 +446,7 @@ namespace Sword
                         AssighFightBuildingTarget();
                         break;
                     case NodeType.Coor:
+                        Target = null;
                         WidgetGuide.width = 150;
                         WidgetGuide.height = 150;
                         SetTargetPos(CurNode.Coor);
@@ -488,6 +490,7 @@ namespace Sword
         private void AssignBuildingTarget()
         {
             CurBuilding = null;
+            Target = null;
             if (!CityBuildingCtrl.Instance) { return; }
             // Swallow steps always pick the highest-level building; otherwise the choice depends
             // on the current task type.
@@ -663,9 +666,9 @@ namespace Sword
             {
                 return;
             }
-            // Kills every active DOTween tween in the game, not just the finger's, including the
-            // alpha fade.
-            DG.Tweening.DOTween.KillAll();
+            // Kills the finger's own tweens, including the alpha fade.
+            DG.Tweening.DOTween.Kill(GOGuide.transform);
+            DG.Tweening.DOTween.Kill(TextureFinger);
             CurNode .IsNeedMove= false;
             InitAnimOriginPos();
             if (!CurNode.IsNeedChangeParent)
@@ -765,7 +768,7 @@ namespace Sword
                 case NodeType.UI:
                     TextureFinger.alpha = 0;
                     // UI fingers fade in from 0 to 1 over one second.
-                    DOTween.To(() => { return TextureFinger.alpha; }, (x) => TextureFinger.alpha = x, 1.0f, 1.0f);
+                    DOTween.To(() => { return TextureFinger.alpha; }, (x) => TextureFinger.alpha = x, 1.0f, 1.0f).SetTarget(TextureFinger);
                     break;
                 default:
                     //No need
@@ -862,13 +865,13 @@ namespace Sword
                     // Int2 fields are written below, so this may change the shared fallback entry
                     // unless Int2 is a value type.
                     size = dicType2XY[NodeType.None];
-                    UIWidget widget = Target.GetComponent<UIWidget>();
+                    UIWidget widget = Target ? Target.GetComponent<UIWidget>() : null;
                     if (widget)
                     {
                         size.x = widget.width;
                         size.y = widget.height;
                     }
-                    else
+                    else if (Target)
                     {
                         BoxCollider collider = Target.GetComponent<BoxCollider>();
                         if (collider)

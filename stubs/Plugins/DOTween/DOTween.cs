@@ -1,4 +1,4 @@
-// Replaces DOTween (DG.Tweening): the Transform shortcuts and DOTween.To/KillAll the game calls.
+// Replaces DOTween (DG.Tweening): the Transform shortcuts, DOTween.To/Kill/KillAll and SetTarget the game calls.
 // Tweens run linearly on the frame loop, advanced by a driver object made on demand.
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
 	public class Tweener
 	{
-		readonly UnityEngine.Object target;
+		internal object target;
 		readonly float duration;
 		readonly Action<float> apply;
 		float elapsed;
@@ -23,7 +23,7 @@ namespace DG.Tweening
 		// Returns true when the tween is over (finished or its target destroyed).
 		internal bool Step(float deltaTime)
 		{
-			if (!ReferenceEquals(target, null) && target == null)
+			if (target is UnityEngine.Object unityTarget && unityTarget == null)
 				return true;
 			elapsed += deltaTime;
 			float t = duration > 0f ? Math.Min(1f, elapsed / duration) : 1f;
@@ -41,6 +41,12 @@ namespace DG.Tweening
 		{
 			float from = getter();
 			return Add(null, duration, t => setter(from + (endValue - from) * t));
+		}
+
+		// Kills the tweens whose target is the given object.
+		public static int Kill(object target)
+		{
+			return tweens.RemoveAll(tween => Equals(tween.target, target));
 		}
 
 		public static int KillAll()
@@ -70,6 +76,15 @@ namespace DG.Tweening
 				if (tweens.Contains(tween) && tween.Step(deltaTime))
 					tweens.Remove(tween);
 			}
+		}
+	}
+
+	public static class TweenSettingsExtensions
+	{
+		public static Tweener SetTarget(this Tweener tween, object target)
+		{
+			tween.target = target;
+			return tween;
 		}
 	}
 
