@@ -52,6 +52,10 @@ public class TimeManager : ComMonoUpdate
 		frameSchedule.Keys.CopyTo (keys, 0);
 		foreach (int key in keys)
 		{
+			if (!frameSchedule.ContainsKey(key))
+			{
+				continue;
+			}
 			para = frameSchedule[key];
 
 			if (para == null)
@@ -277,6 +281,10 @@ public class TimeManager : ComMonoUpdate
 			{
 				//fix time 如果 设置时间 小于当前时间 直接执行回调函数,并把时间 设定为 当前时间
 				callback.Invoke(args);
+				if (runCnt > 0 && --runCnt == 0)
+				{
+					return 0;
+				}
 				startTime =  Time.realtimeSinceStartup;
 			}		
 		}
