@@ -101,6 +101,10 @@ public class TrainArmyCtrl : MonoBehaviour
         finishBtnTr = null;
         populationTr = null;
         curbuildLogic = null;
+        if (scheduleId != -1)
+        {
+            TimeManager.RemoveSchedule(scheduleId);
+        }
         scheduleId = -1;
         costPopulation = 0;
         allSoldierItems.Clear();
