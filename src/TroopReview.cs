@@ -324,6 +324,11 @@ public class TroopReview
             // towers, row 2 gets towers 1 and 2, and row 3 gets tower 3 and an empty slot.
             firstIdx = (armyMap.Count % 2 != 0) ? (2 * number + 1) : (2 * number);
             tempTr = troopItems[i];
+            if(firstIdx >= defendBuildings.Count)
+            {
+                tempTr.gameObject.SetActive(false);
+                continue;
+            }
             tempTr.gameObject.SetActive(true);
             tempItem = tempTr.gameObject.GetComponent<TroopItem>();
             if(firstIdx + 1 >= defendBuildings.Count)
