@@ -13,7 +13,7 @@ public class UIPanelAdjust : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         uiStretch = gameObject.GetComponentInParent<UIStretch>();
-        if (uiStretch == null) { enabled = false; }
+        if (uiStretch == null) { enabled = false; return; }
 
         uiPanel = gameObject.GetComponent<UIPanel>();
         if (uiPanel == null) { enabled = false; return; }
@@ -50,6 +50,7 @@ public class UIPanelAdjust : MonoBehaviour {
     /// </summary>
     void adjust() {
         Vector3 stretchScale = uiStretch.transform.localScale;
+        Vector3 prevScale = uiPanel.transform.localScale;
 
         Vector3 adjustScale = Vector3.one;
         adjustScale.x /= stretchScale.x;
@@ -58,8 +59,8 @@ public class UIPanelAdjust : MonoBehaviour {
         uiPanel.transform.localScale = adjustScale;
 
         Vector4 baseClipRegion = uiPanel.baseClipRegion;
-        baseClipRegion.z *= stretchScale.x;
-        baseClipRegion.w *= stretchScale.y;
+        baseClipRegion.z *= stretchScale.x * prevScale.x;
+        baseClipRegion.w *= stretchScale.y * prevScale.y;
         uiPanel.baseClipRegion = baseClipRegion;
 
         uiPanel.Refresh();
