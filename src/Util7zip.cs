@@ -106,7 +106,7 @@ public class Util7zip
         CoderPropID[] PropIDs = new CoderPropID[] { CoderPropID.DictionarySize, CoderPropID.PosStateBits, CoderPropID.LitContextBits, CoderPropID.LitPosBits, CoderPropID.Algorithm, CoderPropID.NumFastBytes, CoderPropID.MatchFinder, CoderPropID.EndMarker };
         object[] properties = new object[]
 		{
-			23,
+			1 << 23,
 			2,
 			3,
 			2,
@@ -116,7 +116,7 @@ public class Util7zip
 			true
 		};
         Encoder coder = new Encoder();
-        // Dictionary size 23 is an exponent, giving a 2^23 = 8 MiB dictionary. EndMarker true lets
+        // Dictionary size is given in bytes, 1 << 23 = 8 MiB. EndMarker true lets
         // the decoder stop without knowing the size.
         coder.SetCoderProperties(PropIDs, properties);
         MemoryStream input = new MemoryStream(inpbuf);
