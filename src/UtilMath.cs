@@ -381,10 +381,8 @@ public class UtilMath : UnityEngine.Object
 	public static string FormatDouHao(int value)
 	{
 		string formattedNumber = string.Empty;
-		// C0 groups digits with no decimals, and Substring(1) drops a leading one-character
-		// currency symbol.
-		formattedNumber = value.ToString("C0");
-		formattedNumber = formattedNumber.Substring(1);
+		// N0 groups digits with no decimals and no currency symbol.
+		formattedNumber = value.ToString("N0");
 		return formattedNumber;
 	}
 
