@@ -102,7 +102,7 @@ public static class UtilTime
     public static int GetNextTimeStamp(int hour, int minute, int second)
     {
         DateTime dt = GetNextDateTime(hour, minute, second);
-        return GetTimeStamp(dt);
+        return GetTimeStamp(dt.ToUniversalTime());
     }
 
     public static DateTime GetServerDateTime()
