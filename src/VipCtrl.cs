@@ -329,7 +329,7 @@ public class VipCtrl : MonoBehaviour
 		{
 			return false;
 		}
-		else if(curUIState == VipUIState.VIP_VIEW_DETAIL && curUIState == VipUIState.VIP_GIFT)
+		else if(curUIState == VipUIState.VIP_GIFT)
 		{
 			//如果还可以看右边，则有右边的按钮
 			return Mathf.Abs(giftPage) < GetGiftPageNum() - 1;
