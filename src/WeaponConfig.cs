@@ -146,9 +146,8 @@ public class WeaponConfig
             if (formula == 1)
             {
                 float value = DataManager.GetTable<TableWeapon>().GetCell<float>(weaponID, "percentValue");
-                // percentValue is printed as stored, with no scaling. For example 12.5 gives
-                // "12.5%". GetWeaponInfoFromSoldierTypeOrBuildingType multiplies the same column
-                // by 100 first, so the two texts assume different units.
+                // percentValue is already a percent and is printed as stored. For example 12.5
+                // gives "12.5%", as in GetWeaponInfoFromSoldierTypeOrBuildingType.
                 string strValue = string.Format("{0:F1}%", value);
 
                 if (funcType == FuncType.AttackRance)
@@ -558,9 +557,8 @@ public class WeaponConfig
 
                     UtilLog.LogDebug("persent value:" + weapon.id + "," + value);
 
-                    // percentValue is treated as a fraction here. For example 0.125 becomes
-                    // "12.5%".
-                    value *= 100;
+                    // percentValue is already a percent, as WeaponModel applies it (x 0.01). For
+                    // example 12.5 becomes "12.5%".
                     string strValue = string.Format("{0:F1}%", value);
 
 
