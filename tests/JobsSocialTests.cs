@@ -184,6 +184,12 @@ public class JobsSocialTests
             Assert.Equal(cash + 1000, alice.Resources["cash"]);
             Assert.Equal(3, alice.VanguardStatus);
             Assert.NotEqual(-1, alice.AllianceId);
+            // the rank tab shows the military rank over the event; closing it brings the event back
+            Assert.True(game.Click(Vanguard + "/VanguardPanel/Tabs/Tab3"));
+            game.RunUntil(s => s.Contains("RankList"));
+            Assert.True(game.Click("/ALL_UI/UIRoot/Camera/Stretch/StretchPanel/RankList/close"));
+            game.Settle();
+            Assert.NotNull(game.Label(Vanguard + "/VanguardPanel/Values/Jungong"));
             Assert.DoesNotContain("Exception", log.ToString());
         }
     }
