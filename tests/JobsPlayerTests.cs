@@ -377,6 +377,30 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSingleDayConsumeTapWhileTheCardsFlipSpendsNoRound()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // gold used for two rounds; a fourth tap lands while the three picked cards turn
+            Account account = game.Server.CreateAccount("tapper", "secret");
+            account.GoldUsedDay = DateTime.Today;
+            account.GoldUsed = 1000;
+            game.LoginToCity("tapper");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("单日消耗"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            foreach (string card in new[] { "Card_0", "Card_4", "Card_8", "Card_2" })
+                Assert.True(game.Click(Panel + "SingleDayConsume/Cards/" + card));
+            game.RunUntil(s => s.Contains("LastReward"));
+            game.Settle();
+            Assert.Equal(1, account.ConsumeRounds);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerSuperSoldierIsTrainedFromItsCards()
     {
         using (GameSession game = new GameSession())
