@@ -513,6 +513,23 @@ public class JobsPlayerTests
         }
     }
 
+    // At exactly the top rank's merit the rank panel shows that rank, and as the next rank too.
+    [Fact]
+    public void JobsPlayerRankListAtTheTopRank()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Server.CreateAccount("topplayer", "secret").Resources["jungong"] = 465600;
+            game.LoginToCity("topplayer");
+            Assert.True(game.Click(GameSession.InfoPanel + "/PlayerInfoBtn"));
+            game.RunUntil(s => s.Contains("AccountInformation"));
+            Assert.True(game.Click(Panel + "AccountInformation/MarkInfo"));
+            game.RunUntil(s => s.Contains("RankList"));
+            Assert.Equal("上将83星", game.Label(Panel + "RankList/curRank"));
+            Assert.Equal("上将83星", game.Label(Panel + "RankList/nextRank"));
+        }
+    }
+
     [Fact]
     public void JobsPlayerFirstChargeShowsItsRewardAndNeverCompletesAPayment()
     {
