@@ -92,6 +92,49 @@ public class NetTests
         }
     }
 
+    // TCP may hand over the 4-byte length in pieces; the link must stay up and the frame arrive.
+    [Fact]
+    public void AFrameWhoseLengthArrivesInTwoReadsIsStillHandled()
+    {
+        EngineLoop.Reset();
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        object heard = null;
+        NotifyHandler listener = (id, data) => heard = data;
+        NetDispatcher.Instance.AddListener(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, listener);
+        GameStarterSetting.Instance.IsStarter = true;
+        try
+        {
+            Net net = new GameObject("Net").AddComponent<Net>();
+            EngineLoop.RunFrame();
+            net.InitTcp(IPAddress.Loopback.ToString(), ((IPEndPoint)server.LocalEndpoint).Port);
+            using TcpClient peer = server.AcceptTcpClient();
+            peer.NoDelay = true;
+            NetworkStream stream = peer.GetStream();
+            RunFramesUntil(() => net.HaveConnected());
+
+            byte[] body = Zlib("[2007,{\"cash\":4321,\"gold\":65}]");
+            byte[] header = new byte[4];
+            BinaryPrimitives.WriteInt32LittleEndian(header, body.Length);
+            stream.Write(header, 0, 2);
+            stream.Flush();
+            System.Threading.Thread.Sleep(50);
+            stream.Write(header, 2, 2);
+            stream.Write(body);
+            RunFramesUntil(() => heard != null);
+
+            Assert.Equal(4321, UserData.Instance.Mineral);
+            Assert.True(net.HaveConnected());
+        }
+        finally
+        {
+            Net.Clear();
+            GameStarterSetting.Instance.IsStarter = false;
+            NetDispatcher.Instance.RemoveListener(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, listener);
+            server.Stop();
+        }
+    }
+
     // Most Sword requests go out through TcpRpc.CallWebProxy; their replies come back wrapped as
     // [2, [innerId, data, serverTime]] and must reach the handlers of the inner id only.
     [Fact]
