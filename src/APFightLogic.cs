@@ -138,7 +138,7 @@ public class APFightLogic : FightLogic
 
     public override void StartFight()
     {
-        uj = Time.realtimeSinceStartup;
+        fightStartTime = Time.realtimeSinceStartup;
         stage = FightStage.preparing;
     }
 

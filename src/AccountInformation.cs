@@ -244,15 +244,15 @@ public class AccountInformation : MonoBehaviour
             return;
         }
         string value = myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value;
-        string aj = string.Empty;
+        string filteredName = string.Empty;
         for (int j = 0; j < value.Length; j++)
         {
             if (value[j] != 12288 && value[j] != ' ' && value[j] != '\n' && value[j] != ';')
             {
-                aj += value[j];
+                filteredName += value[j];
             }
         }
-        myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = aj;
+        myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value = filteredName;
     }
 
     void changenamecertain2_callback(object args)
@@ -273,10 +273,9 @@ public class AccountInformation : MonoBehaviour
             AlertDialog.ShowDialog(OnShowTip, null, "提示", "请修改昵称!", new string[] { "确定" }, AlertDialog.Style.Error);
             return;
         }
-        List<object> aj = new List<object>() {
+        List<object> arguments = new List<object>() {
       myui2.transform.Find("nicknameinput").gameObject.GetComponent<UIInput>().value
     };
-        var arguments = aj;
         // The rename result arrives asynchronously through OnChangeNickname and OnNicknameChange.
         // The dialog closes right away, whatever the server answers.
         TcpRpc.Call(1024, arguments);

@@ -4,9 +4,9 @@ using System.Collections;
 partial class AllianceVanguardMgr : MonoBehaviour
 {
     /// <summary>
-    /// The coroutine waits for the given number of seconds, whatever its name says.
+    /// The coroutine waits for the given number of seconds.
     /// </summary>
-    IEnumerator WaitTwoSecs(float sec)
+    IEnumerator WaitSeconds(float sec)
     {
         yield return new WaitForSeconds(sec);
     }

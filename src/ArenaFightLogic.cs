@@ -100,7 +100,7 @@ public class ArenaFightLogic : FightLogic
 	
 	public override void StartFight()
 	{
-		uj = Time.realtimeSinceStartup;
+		fightStartTime = Time.realtimeSinceStartup;
 		stage = FightStage.preparing;
     }
 

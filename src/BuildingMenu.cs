@@ -177,8 +177,8 @@ public class BuildingMenu
 			// on as args.
 			UIEventListener.Get(button.mainTf.gameObject).onClick=
 				delegate(GameObject btnGo1) {
-					string mmm=btnGo1.transform.parent.name;
-					BuildingButtonCallbacks[mmm](btnGo1);
+					string buttonName=btnGo1.transform.parent.name;
+					BuildingButtonCallbacks[buttonName](btnGo1);
 			};
         }
 

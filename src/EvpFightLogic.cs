@@ -78,7 +78,7 @@ public class EvpFightLogic : FightLogic
 
     public override void StartFight()
     {
-        uj = Time.realtimeSinceStartup;
+        fightStartTime = Time.realtimeSinceStartup;
         stage = FightStage.preparing;
 
         // Units are always auto-controlled in this mode, and the defence soldiers' selection

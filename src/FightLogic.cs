@@ -38,7 +38,7 @@ public class FightLogic
         set { _stage = value; }
     }
 
-    protected float uj;
+    protected float fightStartTime;
 
     protected float lastDeployTime;
 

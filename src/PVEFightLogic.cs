@@ -163,7 +163,7 @@ public class PVEFightLogic : FightLogic
     {
         base.StartFight();
         GlobalDispatcher.Instance.AddListener(Const.Notify.FIGHT_GUIDE, FightGuideFinger, NotifyEntry.EntryPriority.NORMAL);
-        uj = Time.realtimeSinceStartup;
+        fightStartTime = Time.realtimeSinceStartup;
         stage = FightStage.preparing;
         PrePlot();
     }

@@ -305,7 +305,7 @@ public class PVPFightLogic : FightLogic
     /// </summary>
     public override void StartFight()
     {
-        uj = Time.realtimeSinceStartup;
+        fightStartTime = Time.realtimeSinceStartup;
         stage = FightStage.preparing;
     }
 

@@ -109,7 +109,7 @@ namespace Sword
         /// Finger z rotation per direction, in degrees; the finger art points up at 0, so Right is
         /// 270 (a clockwise quarter turn).
         /// </summary>
-        public static readonly Dictionary<NodeDirection, float> Directino2Angle = new Dictionary<NodeDirection, float>() {
+        public static readonly Dictionary<NodeDirection, float> DirectionToAngle = new Dictionary<NodeDirection, float>() {
             { NodeDirection.Up, 0 },
             { NodeDirection.Right, 270 },
             { NodeDirection.Down, 180 },
@@ -724,7 +724,7 @@ namespace Sword
                     case NodeType.UI:
                     case NodeType.UI3D:
                     case NodeType.BuildingMenu:
-                        rot = new Vector3(0, 0, Directino2Angle[CurNode.Direction]);
+                        rot = new Vector3(0, 0, DirectionToAngle[CurNode.Direction]);
                         break;
                     case NodeType.Galaxy:
                         rot = new Vector3(0, 0, 0);
@@ -737,7 +737,7 @@ namespace Sword
             }
             else
             {
-                rot = new Vector3(0, 0, Directino2Angle[CurNode.Direction]);
+                rot = new Vector3(0, 0, DirectionToAngle[CurNode.Direction]);
             }
             return rot;
         }
