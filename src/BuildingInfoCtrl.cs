@@ -39,7 +39,6 @@ public class BuildingInfoCtrl : MonoBehaviour {
     private List<string> ModeBuildings5;
     private List<string> ModeBuildings6;
 
-	private static Dictionary<string, int> tw;
 
 	/// <summary>
 	/// These lists map each building type to one of the six stat layouts under Infos/Mode1..6. A

@@ -136,7 +136,6 @@ public class PvpBattleResult : MonoBehaviour
         return new BattleResultBean();
     }
 
-    static Main.RunAfterInitDelegate tj;
     static void SetBalueBean(BattleResultBean bean)
     {
         // Active must run first to set battleResultTr, otherwise the bean is dropped and nothing
@@ -201,7 +200,7 @@ public class PvpBattleResult : MonoBehaviour
                     if(i < totalCount){
                         countLabel.gameObject.SetActive(true);
                         IconSp.gameObject.SetActive(true);
-                        countLabel.text = (string)"x" + count;
+                        countLabel.text = "x" + count;
                         IconSp.spriteName = soldierIcon;                        
                     }else{
                         countLabel.gameObject.SetActive(false);
@@ -373,7 +372,7 @@ public class PvpBattleResult : MonoBehaviour
                     }
 
                     UILabel CountLabel = prop.FindChild("Count").GetComponent<UILabel>();
-                    CountLabel.text = (string)"x" + (int)itemInfo[2];
+                    CountLabel.text = "x" + (int)itemInfo[2];
                     gridPropList.AddItem(prop.gameObject);
                 }     
      

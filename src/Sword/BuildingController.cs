@@ -10,7 +10,6 @@ namespace Sword
     /// </summary>
     public class BuildingController
     {
-        static private ScheduleCallback om;
 
         public static Dictionary<string, int> scheduleDic = new Dictionary<string, int>();
         /// <summary>

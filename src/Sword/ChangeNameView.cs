@@ -8,7 +8,6 @@ namespace Sword
     /// </summary>
     public class ChangeNameView : ComUIView
     {
-        static EventDelegate.Callback qb;
         enum Node
         {
             lbl_name,
