@@ -276,7 +276,7 @@ partial class AllianceVanguardMgr : MonoBehaviour
         yield return new WaitForSeconds(5f);
 
         // 引导完成初始步骤
-        SetState(2);
+        SetState((int)ActivityState.TestOneFinish);
         ProcessState();
     }
 

@@ -26,7 +26,7 @@ public class ArmyResearchCtrl : MonoBehaviour{
         Transform ResApp = UIManager.InstantiateToParent("UI/Panels/ArmyResearchPanel",
                                                          "/ALL_UI/UIRoot/Camera/Stretch/StretchPanel",
                                                          "ArmyResearchPanel");
-        ((GameObject)ResApp.gameObject).AddComponent<ArmyResearchCtrl>();
+        ResApp.gameObject.AddComponent<ArmyResearchCtrl>();
         // The panel starts inactive. Show turns it on only after the scroll position and resource
         // labels are set.
         ResApp.gameObject.SetActive(false);
@@ -187,7 +187,7 @@ public class ArmyResearchCtrl : MonoBehaviour{
         int VLimit = count % 2;
         itemTr.localPosition = new Vector3(312 * HLimit, -160 * VLimit, 0);
         itemTr.GetComponent<UIDragCamera>().draggableCamera = ScrollCamera;
-        ArmyResearchItem item = ((GameObject)itemTr.gameObject).AddComponent<ArmyResearchItem>();
+        ArmyResearchItem item = itemTr.gameObject.AddComponent<ArmyResearchItem>();
         item.ArmyId = armyID;
         item.CurrentLevel = Singleton<UserData>.Instance.GetSoldierLevel(armyID);
         item.Init();

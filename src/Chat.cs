@@ -336,7 +336,7 @@ public class Chat : MonoBehaviour
     {
         List<object> list = new List<object>();
 
-        list.Add((int)0);
+        list.Add(NetMacro.CHAT_CHANNEL_WORLD);
         list.Add(msg);
 
         TcpRpc.Call(2003, list);
@@ -346,7 +346,7 @@ public class Chat : MonoBehaviour
     {
         List<object> list = new List<object>();
 
-        list.Add((int)1);
+        list.Add(NetMacro.CHAT_CHANNEL_ALLIANCE);
         list.Add(msg);
 
         TcpRpc.Call(2003, list);
@@ -362,7 +362,7 @@ public class Chat : MonoBehaviour
 
         List<object> list = new List<object>();
 
-        list.Add((int)2);
+        list.Add(NetMacro.CHAT_CHANNEL_SPEAKER);
         list.Add(msg);
 
         TcpRpc.Call(2003, list);
@@ -1090,10 +1090,9 @@ public class Chat : MonoBehaviour
         else if (btnType.Equals("加入联盟"))
         {
             int leagueId = Convert.ToInt32(id);
-            int cmd = 2012;
             List<object> list = new List<object>();
             list.Add(leagueId);
-            TcpRpc.Call(cmd, list);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_ALLIANCE_JOIN, list);
         }
     }
 
@@ -1133,10 +1132,9 @@ public class Chat : MonoBehaviour
             return;
         }
 
-        int cmd = 2035;
         List<object> list = new List<object>();
         list.Add(0);
-        TcpRpc.Call(cmd, list);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_CHAT_SHORTCUT, list);
         lastAllianceRequestTime = TimeManager.GetServerTime();
     }
 

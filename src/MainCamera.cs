@@ -760,12 +760,6 @@ public class MainCamera : MonoBehaviour
     {
         if (targetPosition != currentPosition)
         {
-            float tx = targetPosition.x;
-            float ty = targetPosition.y;
-            float tz = targetPosition.z;
-            float cx = currentPosition.x;
-            float cy = currentPosition.y;
-            float cz = currentPosition.z;
 
             // MoveTowards steps at most Speed per frame and does not overshoot. With Speed 2.5, a
             // 10-unit gap closes in 4 frames, independent of frame time.

@@ -94,7 +94,6 @@ public class StarSystem: MonoBehaviour {
 		int x2=(int)(center.x+IOS5sScreenSize.x/2);
 		int y2=(int)(center.y+IOS5sScreenSize.y/2);
 		//向服务器请求这个矩形内的数据
-		Vector4 v4=new Vector4(x1/MapScale,y1/MapScale,x2/MapScale,y2/MapScale);
 		TcpRpc.ExploreUniverse(x1/MapScale,y1/MapScale,x2/MapScale,y2/MapScale);
 	}
 

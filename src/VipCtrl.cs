@@ -703,8 +703,6 @@ public class VipCtrl : MonoBehaviour
 		{
 			return;
 		}
-		
-		int cl = Mathf.Abs(selectedLevel);
 	}
 #endregion
 	

@@ -97,10 +97,9 @@ namespace Sword
 			string id = (string)allianceId;
 			UtilLog.LogNormal("OnVisitAllianceBtnClicked,allianceId is :\t " + id);
 			// RPC 2027 is sent with the alliance id as its only argument.
-			int rpcId = 2027;
 			List<object> obj = new List<object>();
 			obj.Add(id);
-			TcpRpc.Call(rpcId, obj);
+			TcpRpc.Call(RpcDispatch.RPC_SERVER_ALLIANCE_VIEW_BY_AID, obj);
 		}
 	}
 }
