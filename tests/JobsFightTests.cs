@@ -289,7 +289,7 @@ public class JobsFightTests
         }
     }
 
-    // Job 23: a raid on a player's base → at his next login the defence report opens (mail reports tab), and
+    // A raid on a player's base → at his next login the defence report opens (mail reports tab), and
     // the galaxy log's entry plays the raid's clip back in the replay scene.
     [Fact]
     public void TheRaidedPlayerSeesHisReportAndReplaysTheRaid()
