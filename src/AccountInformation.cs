@@ -278,7 +278,7 @@ public class AccountInformation : MonoBehaviour
     };
         // The rename result arrives asynchronously through OnChangeNickname and OnNicknameChange.
         // The dialog closes right away, whatever the server answers.
-        TcpRpc.Call(1024, arguments);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_CHANGE_NICKNAME, arguments);
         changenamecancel_callback(null);
     }
 
@@ -327,7 +327,7 @@ public class AccountInformation : MonoBehaviour
     /// </summary>
     void changenamerandon_callback(object json)
     {
-        TcpRpc.Call(1071, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_NICKNAME, null);
     }
 
     void changeprotecttime_callback(object json)

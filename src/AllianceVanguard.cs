@@ -181,7 +181,7 @@ public class AllianceVanguard : MonoBehaviour
 
         UpdateNewCount();
 
-        TcpRpc.Call(1058, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_FIRST_JUNXIAN_REWARD, null);
     }
 
     /// <summary>
@@ -194,7 +194,7 @@ public class AllianceVanguard : MonoBehaviour
         PickToday.GetComponent<BoxCollider>().enabled = false;
         PickToday.Find("Bg").GetComponent<UISprite>().spriteName = "button_04";
 
-        TcpRpc.Call(1057, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_TODAY_JUNXIAN_REWARD, null);
 
         AllianceVanguardMgr.Instance.CanTodayRewardPick = false;
 

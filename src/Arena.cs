@@ -133,7 +133,7 @@ public class Arena : Sword.ComCacheObject
     private static void ServerGetArenaMessage()
     {
         List<object> jsonArray = new List<object>();
-        TcpRpc.Call(1030, jsonArray);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ARENA_MESSAGE, jsonArray);
     }
 
     /// <summary>
@@ -263,7 +263,7 @@ public class Arena : Sword.ComCacheObject
     /// </summary>
     public static void RequestIsDuringEvent()
     {
-        TcpRpc.Call(2063, string.Empty);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_ARENA_REWARD_STATUS, string.Empty);
         Sword.NetDispatcher.Instance.AddListener(2063, ResponseIsDuringEvent);
     }
 
@@ -1240,7 +1240,7 @@ public class Arena : Sword.ComCacheObject
     {
         if (isSure)
         {
-            TcpRpc.Call(3007, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_ARENA_CLEAR_CD, null);
         }
     }
 

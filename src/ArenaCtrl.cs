@@ -355,7 +355,7 @@ public class ArenaCtrl
         }
         else
         {
-            TcpRpc.Call(1077, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_ARENA_DEF_SAVE, null);
             // Set only on the free path; the paid path sends a different call and leaves this flag
             // unchanged.
             Arena.GetInstance().isGetMsgShowDefDone = true;
@@ -366,7 +366,7 @@ public class ArenaCtrl
     {
         if (isSure)
         {
-            TcpRpc.Call(1079, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_ARENA_DEF_CLEAR_CD, null);
 		}
 	}
 	
@@ -396,14 +396,14 @@ public class ArenaCtrl
 	{
 		List<object> obj = new List<object>();
 
-        TcpRpc.Call(2064, obj);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ARENA_REWARD, obj);
 	}
 	
 	private static void ServerBuyArenaFight()
 	{	
 		List<object> obj = new List<object>();
 		obj.Add(buytime);
-        TcpRpc.Call(1034, obj);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_ARENA_FIGHT, obj);
 	}
 	
 	static void GoToCashShop(bool isSure, System.Object args)
@@ -437,14 +437,14 @@ public class ArenaCtrl
 	{
 		List<object> obj = new List<object>();
 		obj.Add(currankingIndex);
-        TcpRpc.Call(1031, obj);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ARENA_RANKING, obj);
 	}
 	
 	public static void ServerGetArenaReport(int curzhanbaoIndex)
 	{
 		List<object> obj = new List<object>();
 		obj.Add(curzhanbaoIndex);
-        TcpRpc.Call(1032, obj);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ARENA_REPORT, obj);
 	}
 	
 	private static int totalAttackWon = 0;

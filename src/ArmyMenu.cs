@@ -196,7 +196,7 @@ public class ArmyMenu : MonoBehaviour
         }
         List<object> args = new List<object>();
         args.Add(stateMap);
-        TcpRpc.Call(1035, args);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SET_SOLDIER_STATE, args);
     }
 
     /// <summary>

@@ -495,7 +495,7 @@ public class ArmyResearchItem : MonoBehaviour
 		param.Add(ArmyId);
 		param.Add(gold);
 
-		TcpRpc.Call(1009, param);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_BEGIN_RESEARCH, param);
 	}
 
 	public void OnCancel(object args)
@@ -540,7 +540,7 @@ public class ArmyResearchItem : MonoBehaviour
 		param.Add(FusionResearcher.UID);
 		param.Add(ArmyId);
 
-		TcpRpc.Call(1010, param);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_CANCEL_RESEARCH, param);
 	}
 
 	public void OnFinish(object args)
@@ -604,7 +604,7 @@ public class ArmyResearchItem : MonoBehaviour
 		param.Add(FusionResearcher.UID);
 		param.Add(ArmyId);
 
-		TcpRpc.Call(1011, param);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_RESEARCH, param);
 	}
 
 	void OnShowArmyInfo(object args)

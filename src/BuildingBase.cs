@@ -216,7 +216,7 @@ public class BuildingBase : BuildingUnit
             if (RemainTime <= -0.5f)
             {
                 List<object> parameters = new List<object>() { UID };
-                TcpRpc.Call(1003, parameters);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_BUILDING, parameters);
                 isClientUpgrading = false;
             }
         }
@@ -409,7 +409,7 @@ public class BuildingBase : BuildingUnit
         if (canReach && !Coordinate.Equals(this.OriginCoor))
         {
             List<object> parameters = new List<object>() { UID, Coordinate.x, Coordinate.y };
-            TcpRpc.Call(1002, parameters);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_MOVE_BUILDING, parameters);
             AudioManager.PlaySingleAndStopForwardBuilding("m149");
             LoadSmokingEffect();
             IsDragging = false;
@@ -840,7 +840,7 @@ public class BuildingBase : BuildingUnit
         StartCoroutine(WaitForUpgradeFreezeTime());
 
         List<object> parameters = new List<object>() { UID, requireGold };
-        TcpRpc.Call(1005, parameters);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_UPGRADE_BUILDING, parameters);
     }
 
     void OnUpgradeInsufficientRes(bool isSure, object args)
@@ -894,7 +894,7 @@ public class BuildingBase : BuildingUnit
         StartCoroutine(WaitForCancelUpgradeFreezeTime());
 
         List<object> parameters = new List<object>() { UID };
-        TcpRpc.Call(1006, parameters);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_CANCEL_UPGRADE, parameters);
 
         // A level-0 building was only being built, so cancelling removes it from the map.
         if (Level == 0)
@@ -934,7 +934,7 @@ public class BuildingBase : BuildingUnit
         StartCoroutine(WaitForFinishUpgradeFreezeTime());
 
         List<object> parameters = new List<object>() { UID };
-        TcpRpc.Call(1007, parameters);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_UPGRADE, parameters);
     }
 
     static void GoToCashShop(bool isSure, object args)

@@ -298,7 +298,7 @@ public class BuildingUpgradeCtrl : MonoBehaviour
                 // The server receives the building UID and the premium cost of the missing
                 // minerals only; the time part of the price is not sent.
                 param.Add(needMineralGold);
-                TcpRpc.Call(2320, param);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_UPGRADE_BUILDING_NOW, param);
                 // The listener is added after the call is sent. It removes itself on the first
                 // 2320 reply.
                 NetDispatcher.Instance.AddListener(2320, TryUpgradeFinishCallBack, NotifyEntry.EntryPriority.NORMAL);

@@ -74,7 +74,7 @@ public class CashShop : MonoBehaviour
 
     public static void GetGoodServerInfo()
     {
-        TcpRpc.Call(1029, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_GOOD_CDTIME, null);
     }
 
     /// <summary>
@@ -1205,7 +1205,7 @@ public class CashShop : MonoBehaviour
     static void BuyGood(string goodId)
     {
         // Requests one unit per call; the outcome is handled in OnBuyGoodResult.
-        TcpRpc.Call(1028, new List<object> { goodId, 1 });
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_GOOD, new List<object> { goodId, 1 });
     }
 
     /// <summary>

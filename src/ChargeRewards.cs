@@ -50,12 +50,12 @@ public class ChargeRewards : UnityEngine.MonoBehaviour
     /// </summary>
     public static void GetStatus()
     {
-        TcpRpc.Call(2080, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_TOTAL_PAY_INFO, null);
     }
 
     public static void PickOneRewards(object id)
     {
-        TcpRpc.Call(2081, id);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_TOTAL_PAY_PICK_REWARD, id);
     }
 
     /// <summary>

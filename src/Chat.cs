@@ -339,7 +339,7 @@ public class Chat : MonoBehaviour
         list.Add(NetMacro.CHAT_CHANNEL_WORLD);
         list.Add(msg);
 
-        TcpRpc.Call(2003, list);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SENT_CHAT_MESSAGE, list);
     }
 
     private void SendMsgToTroopGroupChannel(string msg)
@@ -349,7 +349,7 @@ public class Chat : MonoBehaviour
         list.Add(NetMacro.CHAT_CHANNEL_ALLIANCE);
         list.Add(msg);
 
-        TcpRpc.Call(2003, list);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SENT_CHAT_MESSAGE, list);
     }
 
     private void SendMsgToLabaChannel(string msg)
@@ -365,7 +365,7 @@ public class Chat : MonoBehaviour
         list.Add(NetMacro.CHAT_CHANNEL_SPEAKER);
         list.Add(msg);
 
-        TcpRpc.Call(2003, list);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SENT_CHAT_MESSAGE, list);
     }
 
     private void SendMsgToHintChannel(string msg)
@@ -1145,7 +1145,7 @@ public class Chat : MonoBehaviour
     public static void OnVisitClicked(UIEventSender evtSender)
     {
         UtilLog.LogDebug("参观申请");
-        TcpRpc.Call(1060, string.Empty);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_INVITE_VIEW, string.Empty);
     }
 
     /////////////////////////////////////////////////////////////////

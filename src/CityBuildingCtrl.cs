@@ -199,7 +199,7 @@ public class CityBuildingCtrl : MonoBehaviour
             {
                 calls.Add(rallyCall);
             }
-            TcpRpc.Call(1004, calls);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_CREATE_BUILDING, calls);
             AudioManager.PlayFirstLevelBtnAudio();
             ClearUnconfirmedBuilding();
             if (_instance.unconfirmedBuidingRadius)
@@ -685,7 +685,7 @@ public class CityBuildingCtrl : MonoBehaviour
                 // The arena building and the 1001 building request are made only for the main
                 // city.
                 ArenaBuilding = Instance.PurchaseArenaBuilding();
-                TcpRpc.Call(1001);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_HOME);
             }
         }
         else

@@ -106,17 +106,17 @@ public class DiscountSale
 
     static void DrawDiscount()
     {
-        TcpRpc.Call(1075, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_DRAW_DISCOUNT, null);
     }
 
     static void PickPrize()
     {
-        TcpRpc.Call(1081, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_DISCOUNT_PRIZE, null);
     }
 
     static void BuyGoods()
     {
-        TcpRpc.Call(1076, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_DISCOUNT_GOODS, null);
     }
 
 #region class data

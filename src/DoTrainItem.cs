@@ -218,7 +218,7 @@ public class DoTrainItem : MonoBehaviour
 		param.Add(soldierType);
 		param.Add(num);
 		
-		TcpRpc.Call(1012, param);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_DO_TRAIN_ARMY, param);
 	}
 
 	public void UpdateUI(string sType, string bldKey)

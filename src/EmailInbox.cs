@@ -77,7 +77,7 @@ public class EmailInbox : MonoBehaviour {
 
 	public static void CallServerInfo() {
 		List<object> args = new List<object>();
-		TcpRpc.Call(1019, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_EMAIL_INFO, args);
 	}
 
 	//call unread email info from server
@@ -85,7 +85,7 @@ public class EmailInbox : MonoBehaviour {
 		//call tac unread
 		EmailBattleReport.CallServerRevangeList();
 		List<object> args = new List<object>();
-		TcpRpc.Call(1023, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_EMAIL_NEW_NUM, args);
 	}
 
 	//response banner mail number and email notice number

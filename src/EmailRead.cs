@@ -185,12 +185,12 @@ public class EmailRead : MonoBehaviour {
 	public static void CallC2SReadEmail(string mailKey) {
 		Email.OnReadEmail();
 		List<object> args = new List<object>(){mailKey};
-		TcpRpc.Call(1020, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_EMAIL_READ, args);
 	}
 
 	public static void CallC2SEmailAccessory(string mailKey) {
 		List<object> args = new List<object>(){mailKey};
-		TcpRpc.Call(1022, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_EMAIL_ACCESSORY, args);
 	}
 	
 	void Awake() {

@@ -207,7 +207,7 @@ public class FightChooseCtrl
 		poolList.Add(FightChoose.GetInstance().curye);
 		poolList.Add(FightChoose.GetInstance().curgift);
 
-		TcpRpc.Call(2002, poolList);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_PVEFUBEN_REWARD, poolList);
 	}
 
 	public static void SetLeftYuanBingTimes(int times)
@@ -496,7 +496,7 @@ public class FightChooseCtrl
 
 	public static void GetPVEFubenData()
 	{
-		TcpRpc.Call(2001,null);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_PVEFUBEN,null);
 	}
 
 	public static void GetPveReward(object json)

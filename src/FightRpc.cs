@@ -271,7 +271,7 @@ public class FightRpc
         UtilLog.LogNormal("ReqLeftHelpSoldierTimes~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~");
         // Message 2040 asks for the remaining help-soldier count. The answer arrives in
         // UpdateUIHelpSoldierTimes.
-        TcpRpc.Call(2040, string.Empty);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_HELP_SOLDIER_TIMES, string.Empty);
     }
 
     public static void EndFight(object rpcData)
@@ -357,7 +357,7 @@ public class FightRpc
     public static void SendInviteFight()
     {
         // Message 1061 is sent with an empty payload.
-        TcpRpc.Call(1061, string.Empty);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_INVITE_FIGHT, string.Empty);
     }
     public static void SyncClientTime()
     {

@@ -49,7 +49,7 @@ public class FirstCharge
 
 	public static void GetStatus()
 	{
-        TcpRpc.Call(2060, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_FIRST_CHARGE_STATUS, null);
 	}
 
 	/// <summary>
@@ -95,7 +95,7 @@ public class FirstCharge
 	// 获取列表
 	private static void GetRewardList()
 	{
-		TcpRpc.Call(2061, null);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_FIRST_CHARGE_REWARD_LIST, null);
 	}
 
 	/// <summary>
@@ -290,7 +290,7 @@ public class FirstCharge
 	{
 		AudioManager.PlaySecondLevelBtnAudio();
         Singleton<ViewMgr>.Instance.Close(ViewMgr.Old.FirstCharge);
-        TcpRpc.Call(2062, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_FIRST_CHARGE_REWARD, null);
 	}
 
 	private static void UpdatePrizeUI()

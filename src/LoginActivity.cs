@@ -315,7 +315,7 @@ public class LoginActivity : MonoBehaviour
     static public void GetLoginInfoData()
     {
         List<object> list = new List<object>();
-        TcpRpc.Call(1045, list);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_LOGIN_ACTIVITY_INFO, list);
     }
 
 

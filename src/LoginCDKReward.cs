@@ -74,7 +74,7 @@ public class LoginCDKReward : MonoBehaviour
 
         // The code is sent as the only argument. The outcome arrives later through the server
         // reply, not from this call.
-        TcpRpc.Call(1048, cdkrewardArgs);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_LOGIN_CDK_GET, cdkrewardArgs);
     }
 
     /// <summary>

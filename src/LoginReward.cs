@@ -129,12 +129,12 @@ public class LoginReward : MonoBehaviour
     public static void GetLoginRewardInfoData()
     {
         List<object> rData = new List<object>();
-        TcpRpc.Call(1042, rData);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_LOGIN_REWARD_INFO, rData);
     }
     public static void GetLoginReward()
     {
         List<object> rData = new List<object>();
-        TcpRpc.Call(1043, rData);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_LOGIN_REWARD_GET, rData);
     }
     #endregion
 

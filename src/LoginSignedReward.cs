@@ -282,7 +282,7 @@ public class LoginSignedReward : MonoBehaviour
         List<object> tempData = new List<object>();
         // The request carries no arguments; the server decides the reward, and the clicked card
         // only affects how the result is shown.
-        TcpRpc.Call(1056,tempData);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_LIANXU_SIGNED_REWARD,tempData);
         clickname=UtilUnity.GetFullPath(sender.transform);
         UIManager.GetUITransform(LoginReward.URLROOT + "LoginSignedReward/ChouJiang/reward1").gameObject.GetComponent<BoxCollider>().enabled=false;
         UIManager.GetUITransform(LoginReward.URLROOT + "LoginSignedReward/ChouJiang/reward2").gameObject.GetComponent<BoxCollider>().enabled=false;

@@ -121,12 +121,12 @@ public class LoginSignedRewardItem : MonoBehaviour
     {
         List<object> args = new List<object>();
         args.Add(signCnt);
-        TcpRpc.Call(1040, args);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SIGNED_REWARD_RESIGN, args);
     }
 
     public void SignC2S()
     {
         List<object> args = new List<object>();
-        TcpRpc.Call(1039, args);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SIGNED_REWARD_SIGN, args);
     }
 }

@@ -52,7 +52,7 @@ public class MilitaryBuilding : BuildingBase
             {
                 List<object> args = new List<object>();
                 args.Add(this.UID);
-                TcpRpc.Call(1016, args);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_RESEARCH_INFO, args);
             }
         }
     }

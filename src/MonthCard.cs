@@ -90,7 +90,7 @@ public class MonthCard : MonoBehaviour
 
     public static void GetStatus()
     {
-        TcpRpc.Call(2070);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_YUEKA_INFO);
     }
 
     public static bool CanOpen()
@@ -232,7 +232,7 @@ public class MonthCard : MonoBehaviour
 
     private static void PickRewards()
     {
-        TcpRpc.Call(2071);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_YUKA_PICK_REWARD);
     }
 
     private static void ShowEffect(bool show)

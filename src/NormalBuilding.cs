@@ -111,7 +111,7 @@ public class NormalBuilding : BuildingBase
             List<object> args = new List<object>();
             args.Add(this.UID);
 
-            TcpRpc.Call(1016, args);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_RESEARCH_INFO, args);
 
             isClientDetermineResearching = false;
         }

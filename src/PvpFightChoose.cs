@@ -276,7 +276,7 @@ public class PvpFightChoose : MonoBehaviour
 
             if (hassendgetpvpalllist == false)
             {
-                TcpRpc.Call(1025, null);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_PVP_ALLLIST, null);
                 hassendgetpvpalllist = true;
             }
         }

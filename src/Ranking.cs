@@ -513,7 +513,7 @@ public class Ranking : MonoBehaviour
 	{
 		// Sends the start rank and the page size.
 		List<object> argList = new List<object>{start , RANK_DATA_OFFSET};	
-		TcpRpc.Call(1038, argList);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_CONSUME_RANK_DATA, argList);
 	}
 	
     /// <summary>
@@ -1159,7 +1159,7 @@ public class Ranking : MonoBehaviour
 	public static void GetChargeData(int start)
 	{
 		List<object> argList = new List<object>{start , RANK_DATA_OFFSET};	
-		TcpRpc.Call(1051, argList);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_CHARGE_RANK_DATA, argList);
 	}
 	
     /// <summary>

@@ -132,7 +132,7 @@ public class ResourceBuilding : BuildingBase
         List<object> args = new List<object>();
         args.Add(UID);
 
-        TcpRpc.Call(1008, args);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_BUILDING_COLLECT, args);
         ResourceCollectionIcon.gameObject.SetActive(false);
 
         // Must run before LastCollectTime is reset, because the amount it shows is based on the

@@ -612,7 +612,7 @@ public class SelectArmy : MonoBehaviour
         var param = new List<object>{soldierPosMap};
         // RPC 1018 takes a single argument, a map from soldier server id to a [x, y] list of
         // scaled ints.
-        TcpRpc.Call(1018, param);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SET_SOLDIER_POS, param);
     }
 
     public static void MoveSoldiersToScreenPos(Vector2 screenPos)

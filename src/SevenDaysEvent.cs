@@ -40,7 +40,7 @@ public class SevenDaysEvent : MonoBehaviour
         instance = this;
         // Requests the event status as soon as the object exists; the replies arrive through the
         // static handlers below.
-        TcpRpc.Call(2050, new List<object> { });
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT_STATUS, new List<object> { });
         FingerManager.RegisterEvent(FingerManager.GestureType.Tap, 501, OnTap);
 
         // Scheduled only once per instance; OnDestroy removes it and resets the id to -1.
@@ -59,8 +59,8 @@ public class SevenDaysEvent : MonoBehaviour
 
     public static void NewdayCallback(object param)
     {
-        TcpRpc.Call(2050, new List<object> { });
-        TcpRpc.Call(2051, new List<object>{});
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT_STATUS, new List<object> { });
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT, new List<object>{});
     }
 
     public static void OnSevenDayEventStatusReturn(object json)
@@ -339,7 +339,7 @@ public class SevenDaysEvent : MonoBehaviour
             {
                 // Task data is requested only when none has loaded yet; the reply fills Days and
                 // refreshes the panel.
-                TcpRpc.Call(2051, new List<object> { });
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT, new List<object> { });
             }
             if (instance.Ui == null)
             {

@@ -367,7 +367,7 @@ public class SevenDaysUi : MonoBehaviour
 			
 			// The claimed flag is set right after the call, without waiting for a reply, so a
 			// second tap returns early at the RewardStatus check above.
-			TcpRpc.Call(2052, this.CurrentUiDay);
+			TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_TARGET_DAY_REWARD, this.CurrentUiDay);
 			SevenDaysEvent.Instance.RewardStatus[this.CurrentUiDay - 1] = true;
 			
 			SevenDaysEvent.Instance.UpdateFinishStatus();
@@ -382,7 +382,7 @@ public class SevenDaysUi : MonoBehaviour
 			}
 			
 			// Both flags are flipped locally so the button greys out and repeat taps are ignored.
-			TcpRpc.Call(2053, new object());
+			TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_TARGET_FINAL_REWARD, new object());
 			SevenDaysEvent.Instance.IsFinalRewardCanPick = false;
 			SevenDaysEvent.Instance.IsFinalRewardPicked = true;
 			

@@ -360,7 +360,7 @@ public class SingledayConsume : MonoBehaviour
         {
             choice
         };
-        TcpRpc.Call(2111, sendData);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_SINGLE_DAY_CONSUME_REWARD, sendData);
         instance.StartCoroutine(instance.ShowCardsEffect(choice));
     }
 

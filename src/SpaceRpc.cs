@@ -5,7 +5,7 @@ public class SpaceRpc
     public static void C2SGetSpaceData()
     {
         // The server answers through S2CGetSpaceData, which replaces all star data.
-        TcpRpc.Call(2090, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_SPACE_DATA, null);
     }
 
     public static void S2CGetSpaceData(object data)
@@ -15,12 +15,12 @@ public class SpaceRpc
 
     public static void C2SGetTransmitPoint()
     {
-        TcpRpc.Call(2091, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_TRANSMIT_POINT, null);
     }
 
 	public static void C2SCollect(int starID)
 	{
-		TcpRpc.Call(2093, starID);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_SPACE_COLLECT, starID);
 	}
 
     public static void S2CGetTransmitPoint(object data)
@@ -31,13 +31,13 @@ public class SpaceRpc
     //购买传送点
     public static void C2SBuyTransmitPoint(int cnt)
     {
-        TcpRpc.Call(2094, cnt);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_TRANSMIT_POINT, cnt);
     }
 
     //放弃星球
     public static void C2SGiveUpStar(int starID)
     {
-        TcpRpc.Call(2092, starID);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GIVEUP_STAR, starID);
     }
 
     //更新星球数据

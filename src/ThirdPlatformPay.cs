@@ -271,7 +271,7 @@ public class ThirdPlatformPay : Singleton<ThirdPlatformPay>
         // Arguments are channel id, goodId, then a fixed 1. The reply comes back to
         // OnRpcGetOrderCode.
         List<object> errRpcArgs = new List<object>() { (int)Config.chanelId, goodId, 1};
-        TcpRpc.Call(1055, errRpcArgs);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_REQ_ORDER_CODE, errRpcArgs);
     }
     /// <summary>
     /// The reply is a list: [status, orderCode or error text, ordersn, extra map]. Status 0 means

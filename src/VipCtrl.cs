@@ -675,7 +675,7 @@ public class VipCtrl : MonoBehaviour
 	{
 		// Always requests a quantity of 1.
 		List<object> args = new List<object>{goodId, 1};
-		TcpRpc.Call(1028, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_GOOD, args);
 	}
 
 	private static void ShowGiftDetail(bool show)

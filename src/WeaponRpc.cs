@@ -10,7 +10,7 @@ public class WeaponRpc
     /// </summary>
     public static void C2SRequestWeaponData()
     {
-        TcpRpc.Call(2305, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_GET_DATA, null);
     }
 
     public static void C2SRequestShopData(int type = 0)
@@ -19,7 +19,7 @@ public class WeaponRpc
         {
             type,
         };
-        TcpRpc.Call(2301, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_SHOP_GET_DATA, paramList);
     }
 
     public static void C2SRequestBuyWeapon(string serverID)
@@ -28,7 +28,7 @@ public class WeaponRpc
         {
             serverID,
         };
-        TcpRpc.Call(2303, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_SHOP_BUY, paramList);
     }
 
     public static void C2SRequestClearShopCDTime(int junfei)
@@ -37,7 +37,7 @@ public class WeaponRpc
         {
             junfei,
         };
-        TcpRpc.Call(2304, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_SHOP_CLEAR_CD, paramList);
     }
 
     public static void C2SRequestPutOnWeapon(string serverID, int pos)
@@ -47,7 +47,7 @@ public class WeaponRpc
             serverID,
             pos,
         };
-        TcpRpc.Call(2306, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_ARM_PUT_ON, paramList);
     }
 
     public static void C2SRequestTakeOffWeapon(string weaponID, int pos)
@@ -57,7 +57,7 @@ public class WeaponRpc
             weaponID,
             pos,
         };
-        TcpRpc.Call(2307, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_ARM_TAKE_OFF, paramList);
     }
 
     public static void C2SRequestStrengthWeapon(string serverID)
@@ -66,7 +66,7 @@ public class WeaponRpc
         {
             serverID,
         };
-        TcpRpc.Call(2309, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_STRENGTHEN_EXECUTE, paramList);
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class WeaponRpc
         {
             serverIDs,
         };
-        TcpRpc.Call(2308, paramList);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_WEAPON_LIB_BREAK_DOWN, paramList);
     }
 
     /// <summary>

@@ -19,18 +19,18 @@ namespace Sword
         //-------------------------月卡------------------------------
         public static void ReqPickMonthCard()
         {
-            TcpRpc.Call(2071, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_YUKA_PICK_REWARD, null);
         }
 
         //-------------------------七天------------------------------
         public static void ReqSevenDayStatus()
         {
-            TcpRpc.Call(2050, new List<object>());
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT_STATUS, new List<object>());
         }
 
         public static void ReqSevenDayEvent() 
         {
-            TcpRpc.Call(2051, new List<object>());
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT, new List<object>());
         }
 
         private void ResActivityList(int n, object json)

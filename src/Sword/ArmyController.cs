@@ -9,31 +9,31 @@ public class ArmyController : Singleton<ArmyController> ,IController
 		public static void ReqBeginUpGrade(string buildingUid , string armyType , int  gold = 0)
 		{
 				List<object> dict = new List<object>(){buildingUid, armyType, gold};
-				TcpRpc.Call(1009, dict);
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_BEGIN_RESEARCH, dict);
 		}
 	
 		public static void ReqCancelUpGrade(string buildingUid , string armyType)
 		{
 				List<object> dict = new List<object>(){buildingUid, armyType};
-				TcpRpc.Call(1010, dict);
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_CANCEL_RESEARCH, dict);
 		}
 	
 		public static void ReqFinishUpGrade(string buildingUid , string armyType)
 		{
 				List<object> dict = new List<object>(){buildingUid, armyType};
-				TcpRpc.Call(1011, dict);
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_RESEARCH, dict);
 		}
 	
 		public static void ReqFinishTrian(string buildingUid)
 		{
 				List<object> dict = new List<object>(){buildingUid };
-				TcpRpc.Call(1014, dict);
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_TRAIN_ARMY, dict);
 		}
 	
 		public static void ReqBeginTrian(string buildingUid , string ArmyType , int num)
 		{	
 				List<object> dict = new List<object>(){buildingUid, ArmyType , num };
-				TcpRpc.Call(1012, dict);		
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_DO_TRAIN_ARMY, dict);		
 		}
 	
 		/// <summary>
@@ -41,7 +41,7 @@ public class ArmyController : Singleton<ArmyController> ,IController
 		/// </summary>
 		public static void ReqRefleshTrian(object obj = null)
 		{	
-				TcpRpc.Call(1015,null);	
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_REFRESH_TRAIN_INFO,null);	
 				
 		}
 	
@@ -49,7 +49,7 @@ public class ArmyController : Singleton<ArmyController> ,IController
 		{
 				
 				List<object> dict= new List<object>(){buildUid, armyType , num};
-				TcpRpc.Call(1013 , dict);
+				TcpRpc.Call(RpcDispatch.RPC_SERVER_UNDO_TRAIN_ARMY , dict);
 
 		}
 		public static void ResArmyList(object json){

@@ -117,12 +117,12 @@ namespace Sword
         #region req
         public static void ReqBagData()
         {
-            TcpRpc.Call(2311, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_BAG, null);
         }
 
         public static void ReqBagUpdate()
         {
-            TcpRpc.Call(2312, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_BAG, null);
         }
 
         public static void ReqPropUse(string id, int num, params string[] param)
@@ -133,7 +133,7 @@ namespace Sword
 
             lst.Add(paramList);
 
-            TcpRpc.Call(2313, lst);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_USE_PROP, lst);
         }
 
         public static void ReqPropsBuy(string id, int num)

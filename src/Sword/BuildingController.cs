@@ -19,7 +19,7 @@ namespace Sword
         {
             // Protocol ids are fixed numbers that must match the server; the reply arrives
             // separately, and this call does not handle it.
-            TcpRpc.Call(1067, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_BUILDING_LIST, null);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Sword
             // ReqFinishUpGadeBuilding.
             List<object> data = new List<object>() { uid, 0 };
 
-            TcpRpc.Call(1005, data);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPGRADE_BUILDING, data);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Sword
         {
             List<object> data = new List<object>() { uid, gold };
 
-            TcpRpc.Call(1007, data);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_UPGRADE, data);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Sword
         {
             List<object> data = new List<object>() { uid };
 
-            TcpRpc.Call(1003, data);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_BUILDING, data);
         }
         
         /// <summary>
@@ -78,7 +78,7 @@ namespace Sword
         {
             List<object> data = new List<object>() { uid, x, y };
 
-            TcpRpc.Call(1002, data);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_MOVE_BUILDING, data);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Sword
             loader.RegisterButtonEvent(Node.btn_random, delegate
             {
                 // The label is filled later by Refresh from GuideModel.Name, not in this callback.
-                TcpRpc.Call(1071);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_NICKNAME);
             });
             loader.RegisterButtonEvent(Node.btn_confirm, delegate
             {
@@ -31,7 +31,7 @@ namespace Sword
         }
         protected override void Enable()
         {
-            TcpRpc.Call(1071);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_NICKNAME);
         }
         protected override void Disable()
         {

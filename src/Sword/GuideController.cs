@@ -26,7 +26,7 @@ namespace Sword
 
 			List<object> args = new List<object>();
 			args.Add(name);
-			TcpRpc.Call(1024, args);
+			TcpRpc.Call(RpcDispatch.RPC_SERVER_CHANGE_NICKNAME, args);
 		}
 
 		public void ReqGetNewbieGuideStep()

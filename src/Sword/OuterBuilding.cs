@@ -136,7 +136,7 @@ namespace Sword
             objs.Add(UID);
             objs.Add(Coordinate.x);
             objs.Add(Coordinate.y);
-            TcpRpc.Call(1002, objs);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_MOVE_BUILDING, objs);
         }
         #endregion
 

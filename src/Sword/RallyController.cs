@@ -200,7 +200,7 @@ namespace Sword
         {
             // The star id is passed here directly, not through starAddId.
             List<object> param = new List<object> { starId };
-            TcpRpc.Call(4020, param);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_RALLY_POINT_STAR, param);
         }
 
         #endregion

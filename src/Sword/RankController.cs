@@ -67,7 +67,7 @@ namespace Sword
             list.Add(start);
             list.Add(end);
 
-            TcpRpc.Call(1036, list);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_MILITARY_RANK_DATA, list);
         }
 
         static void ResAllianceData(int start, int end)
@@ -77,7 +77,7 @@ namespace Sword
             list.Add(start);
             list.Add(end);
 
-            TcpRpc.Call(1037, list);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ALLIANCE_RANK_DATA, list);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Sword
             //获取背包信息
             BagController.ReqBagData();
             // RPC 1015 is sent with no arguments as the last step of login loading.
-            TcpRpc.Call(1015, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_REFRESH_TRAIN_INFO, null);
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Sword
         public static void RecordFirstLessRes()
         {
             // RPC 8888 is sent with no arguments.
-            TcpRpc.Call(8888, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_FIRST_LESS_RES_STATUS, null);
         }
 
         /// <summary>

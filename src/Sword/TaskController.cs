@@ -26,12 +26,12 @@ namespace Sword
         #region  Achievement Reqs
         public void GetAchieveData()
         {
-            TcpRpc.Call(2100, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ACHIEVE_DATA, null);
         }
 
         public void PickReward(object args)
         {
-            TcpRpc.Call(2101, args);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_ACHIEVE_PRIZE, args);
         }
 
         public static void InitAchieveData(object jsonData)
