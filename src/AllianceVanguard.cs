@@ -145,12 +145,13 @@ public class AllianceVanguard : MonoBehaviour
     }
 
 	/// <summary>
-	/// Close destroys this object and clears Instance before the rank view opens. OnActive is
+	/// This object is hidden, not destroyed, before the rank view opens. OnActive is
 	/// handed to Rank as its visibility callback.
 	/// </summary>
 	private void OnRankPage(object args)
 	{
-		_instance.Close();
+		gameObject.SetActive(false);
+		Sword.Singleton<Sword.ViewMgr>.Instance.Open(typeof(MainInfo).Name);
 		Rank.Instance(OnActive).SetVisible(true);
 	}
 
@@ -180,7 +181,7 @@ public class AllianceVanguard : MonoBehaviour
 
         UpdateNewCount();
 
-        TcpRpc.Call(1058, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_FIRST_JUNXIAN_REWARD, null);
     }
 
     /// <summary>
@@ -193,7 +194,7 @@ public class AllianceVanguard : MonoBehaviour
         PickToday.GetComponent<BoxCollider>().enabled = false;
         PickToday.Find("Bg").GetComponent<UISprite>().spriteName = "button_04";
 
-        TcpRpc.Call(1057, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_TODAY_JUNXIAN_REWARD, null);
 
         AllianceVanguardMgr.Instance.CanTodayRewardPick = false;
 

@@ -177,8 +177,8 @@ public class BuildingMenu
 			// on as args.
 			UIEventListener.Get(button.mainTf.gameObject).onClick=
 				delegate(GameObject btnGo1) {
-					string mmm=btnGo1.transform.parent.name;
-					BuildingButtonCallbacks[mmm](btnGo1);
+					string buttonName=btnGo1.transform.parent.name;
+					BuildingButtonCallbacks[buttonName](btnGo1);
 			};
         }
 
@@ -225,6 +225,9 @@ public class BuildingMenu
         if (btnList == null)
         {
             UtilLog.LogSpecial(string.Format("Cannot not find key {0} in building menu data", key));
+            foreach (BuildingButton button in buttons.Values) {
+                button.gameObject.SetActive (false);
+            }
             return;
         }
         // The list is copied so that filterBtnList can remove ids without changing the array

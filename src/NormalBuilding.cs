@@ -106,12 +106,12 @@ public class NormalBuilding : BuildingBase
         countDownSlider.value = (this.ResearchDuration - timeRemains) / (this.ResearchDuration * 1.0f);
 
         // Sends RPC 1016 to finish research one second after time runs out.
-        if (timeRemains <= -1)
+        if (timeRemains <= -1 && isClientDetermineResearching)
         {
             List<object> args = new List<object>();
             args.Add(this.UID);
 
-            TcpRpc.Call(1016, args);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_RESEARCH_INFO, args);
 
             isClientDetermineResearching = false;
         }

@@ -40,7 +40,7 @@ public class SevenDaysEvent : MonoBehaviour
         instance = this;
         // Requests the event status as soon as the object exists; the replies arrive through the
         // static handlers below.
-        TcpRpc.Call(2050, new List<object> { });
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT_STATUS, new List<object> { });
         FingerManager.RegisterEvent(FingerManager.GestureType.Tap, 501, OnTap);
 
         // Scheduled only once per instance; OnDestroy removes it and resets the id to -1.
@@ -59,8 +59,8 @@ public class SevenDaysEvent : MonoBehaviour
 
     public static void NewdayCallback(object param)
     {
-        TcpRpc.Call(2050, new List<object> { });
-        TcpRpc.Call(2051, new List<object>{});
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT_STATUS, new List<object> { });
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT, new List<object>{});
     }
 
     public static void OnSevenDayEventStatusReturn(object json)
@@ -133,8 +133,11 @@ public class SevenDaysEvent : MonoBehaviour
 
         UpdateFinishStatus();
 
-        Ui.UpdateRewardStatus();
-        Ui.ApplayRewards();
+        if(Ui != null)
+        {
+            Ui.UpdateRewardStatus();
+            Ui.ApplayRewards();
+        }
     }
 
     void UpdateItem(object json)
@@ -152,7 +155,10 @@ public class SevenDaysEvent : MonoBehaviour
         // The item setter clamps the value to Total, so a server value above the goal still counts
         // as finished.
         Items[id].Current = Convert.ToInt32(data[1]);
-        Ui.UpdateItem(Items[id]);
+        if(Ui != null)
+        {
+            Ui.UpdateItem(Items[id]);
+        }
 
         UpdateFinishStatus();
 
@@ -263,7 +269,10 @@ public class SevenDaysEvent : MonoBehaviour
         UpdateFinishStatus();
 
         LoginActivity.SetTotalNewCount();
-        Ui.ApplyData();
+        if(Ui != null)
+        {
+            Ui.ApplyData();
+        }
     }
 
     public void UpdateFinishStatus()
@@ -272,6 +281,12 @@ public class SevenDaysEvent : MonoBehaviour
         if (RewardStatus == null || RewardStatus.Count < 7)
         {
             UnFinish = 0;
+            return;
+        }
+
+        // Before the task data sets a day there is nothing to count, so the server's count is kept.
+        if (CurrentDay < 1)
+        {
             return;
         }
 
@@ -324,7 +339,7 @@ public class SevenDaysEvent : MonoBehaviour
             {
                 // Task data is requested only when none has loaded yet; the reply fills Days and
                 // refreshes the panel.
-                TcpRpc.Call(2051, new List<object> { });
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_7DAY_EVENT, new List<object> { });
             }
             if (instance.Ui == null)
             {

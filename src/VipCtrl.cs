@@ -329,7 +329,7 @@ public class VipCtrl : MonoBehaviour
 		{
 			return false;
 		}
-		else if(curUIState == VipUIState.VIP_VIEW_DETAIL && curUIState == VipUIState.VIP_GIFT)
+		else if(curUIState == VipUIState.VIP_GIFT)
 		{
 			//如果还可以看右边，则有右边的按钮
 			return Mathf.Abs(giftPage) < GetGiftPageNum() - 1;
@@ -675,7 +675,7 @@ public class VipCtrl : MonoBehaviour
 	{
 		// Always requests a quantity of 1.
 		List<object> args = new List<object>{goodId, 1};
-		TcpRpc.Call(1028, args);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_BUY_GOOD, args);
 	}
 
 	private static void ShowGiftDetail(bool show)
@@ -703,8 +703,6 @@ public class VipCtrl : MonoBehaviour
 		{
 			return;
 		}
-		
-		int cl = Mathf.Abs(selectedLevel);
 	}
 #endregion
 	

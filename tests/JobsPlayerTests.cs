@@ -377,6 +377,30 @@ public class JobsPlayerTests
     }
 
     [Fact]
+    public void JobsPlayerSingleDayConsumeTapWhileTheCardsFlipSpendsNoRound()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // gold used for two rounds; a fourth tap lands while the three picked cards turn
+            Account account = game.Server.CreateAccount("tapper", "secret");
+            account.GoldUsedDay = DateTime.Today;
+            account.GoldUsed = 1000;
+            game.LoginToCity("tapper");
+            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+            game.RunUntil(s => s.Contains("单日消耗"));
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.Settle();
+            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            foreach (string card in new[] { "Card_0", "Card_4", "Card_8", "Card_2" })
+                Assert.True(game.Click(Panel + "SingleDayConsume/Cards/" + card));
+            game.RunUntil(s => s.Contains("LastReward"));
+            game.Settle();
+            Assert.Equal(1, account.ConsumeRounds);
+        }
+    }
+
+    [Fact]
     public void JobsPlayerSuperSoldierIsTrainedFromItsCards()
     {
         using (GameSession game = new GameSession())
@@ -486,6 +510,23 @@ public class JobsPlayerTests
             Assert.True(game.Click(Panel + "AccountInformation/MarkInfo"));
             screen = game.RunUntil(s => s.Contains("RankList"));
             Assert.Equal("列兵", game.Label(Panel + "RankList/curRank"));
+        }
+    }
+
+    // At exactly the top rank's merit the rank panel shows that rank, and as the next rank too.
+    [Fact]
+    public void JobsPlayerRankListAtTheTopRank()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Server.CreateAccount("topplayer", "secret").Resources["jungong"] = 465600;
+            game.LoginToCity("topplayer");
+            Assert.True(game.Click(GameSession.InfoPanel + "/PlayerInfoBtn"));
+            game.RunUntil(s => s.Contains("AccountInformation"));
+            Assert.True(game.Click(Panel + "AccountInformation/MarkInfo"));
+            game.RunUntil(s => s.Contains("RankList"));
+            Assert.Equal("上将83星", game.Label(Panel + "RankList/curRank"));
+            Assert.Equal("上将83星", game.Label(Panel + "RankList/nextRank"));
         }
     }
 

@@ -84,7 +84,7 @@ namespace Sword
 
         protected override void Refresh(object param)
         {
-            // Every view's refresh reaches this one; only its own Params (the item's id, set by
+            // Shared refreshes reach this one too; only its own Params (the item's id, set by
             // SetViewEnable) change what it shows.
             if (param != Params)
                 return;
@@ -95,7 +95,8 @@ namespace Sword
                 CompAddedItem.gameObject.SetActive(false);
                 CompAddedWeapon.gameObject.SetActive(true);
                 CompWeapon.Set(id);
-                // In the weapon branch lbl_name is not set, so it keeps the text it had before.
+                // In the weapon branch lbl_name is cleared, so no earlier item's name remains.
+                loader.SetLabelText(Node.lbl_name, string.Empty);
                 loader.SetLabelText(Node.lbl_desc, WeaponConfig.GetWeaponDesc(id, true));
             }
             else
