@@ -351,21 +351,28 @@ public class JobsPlayerTests
         }
     }
 
+    /// <summary>A new account that has used the given gold today opens the single-day consume page.</summary>
+    static Account OpenSingleDayConsume(GameSession game, string player, int goldUsed)
+    {
+        Account account = game.Server.CreateAccount(player, "secret");
+        account.GoldUsedDay = DateTime.Today;
+        account.GoldUsed = goldUsed;
+        game.LoginToCity(player);
+        Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
+        game.RunUntil(s => s.Contains("单日消耗"));
+        Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+        game.Settle();
+        Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
+        game.RunUntil(s => s.Contains("轮翻牌机会"));
+        return account;
+    }
+
     [Fact]
     public void JobsPlayerSingleDayConsumeRoundGivesThreeCards()
     {
         using (GameSession game = new GameSession())
         {
-            Account account = game.Server.CreateAccount("spender", "secret");
-            account.GoldUsedDay = DateTime.Today;
-            account.GoldUsed = 100;
-            game.LoginToCity("spender");
-            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
-            game.RunUntil(s => s.Contains("单日消耗"));
-            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
-            game.Settle();
-            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
-            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            Account account = OpenSingleDayConsume(game, "spender", 100);
             Assert.Equal("100/30000", game.Label(Panel + "SingleDayConsume/TotalCount"));
             long before = account.Resources["cash"] + account.Resources["mine"] + account.Resources["gold"];
             foreach (string card in new[] { "Card_0", "Card_4", "Card_8" })
@@ -382,16 +389,7 @@ public class JobsPlayerTests
         using (GameSession game = new GameSession())
         {
             // gold used for two rounds; a fourth tap lands while the three picked cards turn
-            Account account = game.Server.CreateAccount("tapper", "secret");
-            account.GoldUsedDay = DateTime.Today;
-            account.GoldUsed = 1000;
-            game.LoginToCity("tapper");
-            Assert.True(game.Click(GameSession.InfoPanel + "/Btn4"));
-            game.RunUntil(s => s.Contains("单日消耗"));
-            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
-            game.Settle();
-            Assert.True(game.Click(Panel + "LoginActivityPanel/Top/Activity/24"));
-            game.RunUntil(s => s.Contains("轮翻牌机会"));
+            Account account = OpenSingleDayConsume(game, "tapper", 1000);
             foreach (string card in new[] { "Card_0", "Card_4", "Card_8", "Card_2" })
                 Assert.True(game.Click(Panel + "SingleDayConsume/Cards/" + card));
             game.RunUntil(s => s.Contains("LastReward"));

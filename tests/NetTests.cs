@@ -61,14 +61,18 @@ public class NetTests
             net.InitTcp(IPAddress.Loopback.ToString(), ((IPEndPoint)server.LocalEndpoint).Port);
             using TcpClient peer = server.AcceptTcpClient();
             peer.ReceiveTimeout = 10000;
+            peer.NoDelay = true;
             NetworkStream stream = peer.GetStream();
             RunFramesUntil(() => net.HaveConnected());
 
             byte[] body = Zlib("[2007,{\"cash\":1234,\"gold\":56}]");
             byte[] header = new byte[4];
             BinaryPrimitives.WriteInt32LittleEndian(header, body.Length);
-            stream.Write(header);
-            stream.Write(body, 0, 5); // the body arrives in two reads
+            stream.Write(header, 0, 2); // the length arrives in two reads, and so does the body
+            stream.Flush();
+            System.Threading.Thread.Sleep(50);
+            stream.Write(header, 2, 2);
+            stream.Write(body, 0, 5);
             stream.Flush();
             System.Threading.Thread.Sleep(50);
             stream.Write(body, 5, body.Length - 5);
@@ -82,49 +86,6 @@ public class NetTests
             int length = BinaryPrimitives.ReadInt32LittleEndian(ReadExactly(stream, 4));
             using ZLibStream unzip = new ZLibStream(new MemoryStream(ReadExactly(stream, length)), CompressionMode.Decompress);
             Assert.Equal("[10,[-3,4,5,6]]", JsonDocument.Parse(unzip).RootElement.GetRawText());
-        }
-        finally
-        {
-            Net.Clear();
-            GameStarterSetting.Instance.IsStarter = false;
-            NetDispatcher.Instance.RemoveListener(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, listener);
-            server.Stop();
-        }
-    }
-
-    // TCP may hand over the 4-byte length in pieces; the link must stay up and the frame arrive.
-    [Fact]
-    public void AFrameWhoseLengthArrivesInTwoReadsIsStillHandled()
-    {
-        EngineLoop.Reset();
-        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-        server.Start();
-        object heard = null;
-        NotifyHandler listener = (id, data) => heard = data;
-        NetDispatcher.Instance.AddListener(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, listener);
-        GameStarterSetting.Instance.IsStarter = true;
-        try
-        {
-            Net net = new GameObject("Net").AddComponent<Net>();
-            EngineLoop.RunFrame();
-            net.InitTcp(IPAddress.Loopback.ToString(), ((IPEndPoint)server.LocalEndpoint).Port);
-            using TcpClient peer = server.AcceptTcpClient();
-            peer.NoDelay = true;
-            NetworkStream stream = peer.GetStream();
-            RunFramesUntil(() => net.HaveConnected());
-
-            byte[] body = Zlib("[2007,{\"cash\":4321,\"gold\":65}]");
-            byte[] header = new byte[4];
-            BinaryPrimitives.WriteInt32LittleEndian(header, body.Length);
-            stream.Write(header, 0, 2);
-            stream.Flush();
-            System.Threading.Thread.Sleep(50);
-            stream.Write(header, 2, 2);
-            stream.Write(body);
-            RunFramesUntil(() => heard != null);
-
-            Assert.Equal(4321, UserData.Instance.Mineral);
-            Assert.True(net.HaveConnected());
         }
         finally
         {
