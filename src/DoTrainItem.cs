@@ -243,6 +243,7 @@ public class DoTrainItem : MonoBehaviour
 
 		if (soldierState == SoldierState.UnLocked)
 		{
+			gasCost = ArmyNatureInfo.GetTrainCost(UtilString.GetIdFromTypeLevel(soldierType, soldierLevel))[1];
 			soldierIcon.spriteName = soldierType;
 			numLable.text = UtilMath.FormatDouHao(gasCost);
 			lvLable.text = soldierLevel.ToString();

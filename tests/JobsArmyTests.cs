@@ -223,6 +223,8 @@ public class JobsArmyTests
             Account account = game.Server.CreateAccount("drill", "secret");
             account.Soldiers.Add(new GameServerStandIn.Soldier { Id = "m0", Type = "s001", Level = 1, Hp = 60, Slot = 1 });
             account.Resources["cash"] = 120;
+            account.Resources["mine"] = 10;
+            account.UnitLevels["s002"] = 1;
             game.LoginToCity("drill");
             Bar(game, "Btn8");
             game.RunUntil(s => s.Contains("TroopItem0"));
@@ -233,6 +235,13 @@ public class JobsArmyTests
             game.Click(Panels + "TrainPanel/SoldierList/AddSoldierItem0");
             game.RunUntil(s => account.Resources["cash"] == 20);
             Assert.Equal(2, (int)account.Training.Values.Single().Lots.Single()[1]);
+
+            // a firebat costs 20 gas, with 10 held
+            Assert.Equal("20", game.Label(Panels + "TrainPanel/SoldierList/AddSoldierItem1/Num"));
+            game.Click(Panels + "TrainPanel/SoldierList/AddSoldierItem1");
+            Assert.Contains("你的天然气不足！", game.Settle());
+            game.Click("/ALL_UI/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtCancel");
+            Assert.Single(account.Training.Values.Single().Lots);
 
             // the barracks' own train panel: 30 cash short of a marine, gold offered for it
             game.Click(Panels + "TrainPanel/CloseBtn");
