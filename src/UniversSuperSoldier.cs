@@ -420,7 +420,7 @@ public class UniversSuperSoldier : MonoBehaviour
         else
         {
             // 发起训练超兵命令
-            SendTrainSpSoldier();
+            SendTrainSpSoldier(spInfo1[0].ToString());
         }
     }
 
@@ -452,10 +452,10 @@ public class UniversSuperSoldier : MonoBehaviour
         TcpRpc.Call((int)CmdId.UniverseSuperSolderResearch, new List<object>() { count });
     }
 
-    private static void SendTrainSpSoldier()
+    private static void SendTrainSpSoldier(string spType)
     {
-        UtilLog.LogDebug("Univers Super Soldier Train");
-        TcpRpc.Call((int)CmdId.UnicerseSuperSolderTrain, null);
+        UtilLog.LogDebug("Univers Super Soldier Train " + spType);
+        TcpRpc.Call((int)CmdId.UnicerseSuperSolderTrain, new List<object>() { spType });
     }
     #endregion
 }

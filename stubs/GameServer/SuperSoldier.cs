@@ -1,5 +1,5 @@
 // Stand-in of the game server's universe super soldier activity (7): research (1083 [times]) costs gold and
-// gives one of the soldier's nine fragment cards a time; with every card held, training (1084) spends one of
+// gives one of the soldier's nine fragment cards a time; with every card held, training (1084 [type]) spends one of
 // each and adds the soldier to the army. The activity's new state goes back as activity data (1025).
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace GameServerStandIn
             };
             handlers[1084] = (account, data, replies) =>
             {
-                if (account.SuperCards.Any(n => n <= 0))
+                if (PlayerArg(data, 0) != SuperType || account.SuperCards.Any(n => n <= 0))
                     return;
                 for (int i = 0; i < account.SuperCards.Length; i++)
                     account.SuperCards[i]--;
