@@ -6,17 +6,24 @@ using StarCraft.Resource;
 public class AssetManager
 {
     /// <summary>
-    /// Read by the static constructor, so it must be set before the first use of AssetManager to
-    /// have any effect.
+    /// Read when the cache is built, so it must be set before the first use of the cache to have
+    /// any effect.
     /// </summary>
     public static ResourceStorageType storageType;
-    public static ResourceCache cache;
+    static ResourceCache _cache;
 
-    static AssetManager()
+    public static ResourceCache cache
     {
-        // The cache is built once, on the first access to any AssetManager member.
-        cache = new ResourceCache(storageType);
-        cache.Init();
+        get
+        {
+            // The cache is built once, on its first use.
+            if (_cache == null)
+            {
+                _cache = new ResourceCache(storageType);
+                _cache.Init();
+            }
+            return _cache;
+        }
     }
 
 
