@@ -17,6 +17,7 @@ namespace Sword
         }
         public override void ComStart()
         {
+            base.ComStart();
         }
         public override void ComEnable()
         {
@@ -27,6 +28,7 @@ namespace Sword
         }
         public override void ComDestory()
         {
+            base.ComDestory();
         }
     }
 }

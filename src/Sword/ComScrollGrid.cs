@@ -56,6 +56,7 @@ namespace Sword
 
         public override void ComStart()
         {
+            base.ComStart();
         }
 
         public override void ComEnable()
@@ -68,6 +69,7 @@ namespace Sword
 
         public override void ComDestory()
         {
+            base.ComDestory();
         }
     }
 }
