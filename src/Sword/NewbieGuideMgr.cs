@@ -196,10 +196,11 @@ namespace Sword
         {
             if (JudgeEnd())
             {
+                // As in NotifyTouch, the end events of CurStep run before it moves.
+                ExecuteEventEnd();
                 Singleton<GuideModel>.Instance.CurStep = SingletonConfig<NewbieConfig>.Instance.GetEndID(Singleton<GuideModel>.Instance.CurStep);
                 Singleton<GuideController>.Instance.ReqSetNewbieGuideStep();
                 Singleton<GuideModel>.Instance.StateGuide = GuideModel.NewbieState.Stop;
-                ExecuteEventEnd();
             }
 
             // This runs every idle frame, whether or not the step ended.
