@@ -11,8 +11,7 @@ public class NormalActivityScroll : MonoBehaviour
     static NormalActivityScroll sInstance;
     List<LoginActivityBean> mSortedBeans;
     /// <summary>
-    /// Keyed by the display name; UpdateShow indexes this directly, so a bean whose name is missing
-    /// here throws KeyNotFoundException.
+    /// Keyed by the display name; a bean whose name is missing here keeps the item's name sprite.
     /// </summary>
     Dictionary<string, string> nameToPic = new Dictionary<string, string>()
     {
@@ -121,7 +120,10 @@ public class NormalActivityScroll : MonoBehaviour
             // an item.
             child.gameObject.GetComponent<UIDragCamera>().draggableCamera = tr.gameObject.GetComponent<UIDraggableCamera>();
             child.Find("Name").GetComponent<UILabel>().text = bean.name;
-            child.Find("Name").FindChild("Sprite").GetComponent<UISprite>().spriteName = nameToPic[bean.name];
+            if (nameToPic.ContainsKey(bean.name))
+            {
+                child.Find("Name").FindChild("Sprite").GetComponent<UISprite>().spriteName = nameToPic[bean.name];
+            }
             SetCountDownTime(bean, child);
             SetIconAndImage(bean, child);
 
