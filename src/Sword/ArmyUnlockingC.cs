@@ -55,17 +55,10 @@ namespace Sword {
         }
 
         /// <summary>
-        /// Cancel stops when the gold price of the remaining research exceeds current gold, even
-        /// though cancelling refunds part of the cost.
+        /// Cancelling costs no gold; it refunds part of the cost.
         /// </summary>
         private void OnCancelConfirm(bool isSure, object args) {
             if (!isSure) {
-                return;
-            }
-            IBuildingData direct = Singleton<BuildingModel>.Instance.GetSingleBuildingByType("b1014");
-            int gold = UtilMath.ConvertResearchTimeToGold(direct.ResearchRemainTime, direct.ResearchRequireTime);
-            if (gold > Singleton<RoleModel>.Instance.RoleInfo.Gold) {
-                AlertDialog.ShowLessGold(gold);
                 return;
             }
             ArmyController.ReqCancelUpGrade(Singleton<ArmyModel>.Instance.CurBuildingUid, armyInfo.Type);
