@@ -278,6 +278,7 @@ namespace StarCraft.Starter
                 if (!bDecompress)
                 {
                     Debug.LogError("Decompress file [" + task.localPath + "] fail");
+                    fileIndex++;
                     return;
                 }
                 string file = task.localPath.Replace(this.LocalHeader, string.Empty);
@@ -287,6 +288,7 @@ namespace StarCraft.Starter
             else
             {
                 Debug.LogError("Download file [" + task.url + "] fail error code " + task.errorCode);
+                fileIndex++;
             }
         }
     }
