@@ -345,9 +345,9 @@ public class Loading : MonoBehaviour
             return;
         }
 
-        // Time.deltaTime covers only this frame although the step runs every tenth frame. With
-        // LoadingSpeed 1 and TotalStep 4 it adds about 0.004 at 60 fps.
-        float d = Time.deltaTime * (LoadingSpeed / TotalStep);
+        // The step runs every tenth frame, so it covers ten frames' time. With LoadingSpeed 1 and
+        // TotalStep 4 it adds about 0.04 at 60 fps.
+        float d = Time.deltaTime * 10 * (LoadingSpeed / TotalStep);
         if (delta <= nowProgress)
         {
             progress = delta;
